@@ -1,0 +1,80 @@
+namespace Dialogs
+{
+    using System;
+    using System.Windows.Forms;
+
+    using Dranefen.GUI;
+
+    using Dranefen.General;
+
+    /// <summary>
+    /// Dialog asking the user for a text value.
+    /// </summary>
+    internal sealed partial class InputDialog : SkinnedForm
+    {
+        #region Components
+
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+        private Dranefen.GUI.Button button1;
+        private TextBox textBox1;
+        private Dranefen.GUI.Button buttonSend;
+        private bool uploadEnabled;
+        private OnIdleCommand onIdleRefresh;
+        #endregion
+
+        private Label stateLabel;
+        /// <summary>
+        /// Stays empty unless the OK handler runs, so a cancelled dialog returns an empty string,
+        /// never null.
+        /// </summary>
+        private string password = string.Empty;
+
+        public InputDialog()
+        {
+            InitializeComponent();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                if (components != null)
+                {
+                    components.Dispose();
+                }
+            }
+            onIdleRefresh.Stop();
+            base.Dispose(disposing);
+        }
+
+        private void ButtonClick(object sender, EventArgs e)
+        {
+            DialogResult = DialogResult.OK;
+            // Copied before Close so GetResult returns the typed text once the modal call returns.
+            password = textBox1.Text;
+            Close();
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public string GetResult()
+        {
+            return password;
+        }
+        private void ButtonSend(object sender, EventArgs e)
+        {
+            // Reports Cancel and leaves the stored value unchanged.
+            DialogResult = DialogResult.Cancel;
+            Close();
+        }
+
+        private void RefreshData()
+        {
+            // Follows the upload flag on every refresh, and the state label is hidden each time.
+            buttonSend.Enabled = uploadEnabled;
+            stateLabel.Visible = false;
+        }
+    }
+}

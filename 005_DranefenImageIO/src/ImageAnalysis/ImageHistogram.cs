@@ -1,0 +1,367 @@
+namespace Dranefen.ImageIO.ImageAnalysis
+{
+	using System;
+	using System.ComponentModel;
+	using System.Drawing;
+	using System.Windows.Forms;
+
+	/// <summary>
+	/// Control that draws image histogran.
+	/// </summary>
+	public partial class ImageHistogram : UserControl
+	{
+		/// <summary>
+		/// Required designer variable.
+		/// </summary>
+		private IContainer components = null;
+
+		/// <summary>
+		/// Blue channel histogram chechbox.
+		/// </summary>
+		private CheckBox blueChannelCheckBox;
+
+		/// <summary>
+		/// Green channel histogram chechbox.
+		/// </summary>
+		private CheckBox greenChannelCheckBox;
+
+		/// <summary>
+		/// Red channel histogram chechbox.
+		/// </summary>
+		private CheckBox redChannelCheckBox;
+
+		/// <summary>
+		/// Common histogram chechbox.
+		/// </summary>
+		private CheckBox commonHistogramCheckBox;
+
+		/// <summary>
+		/// Backing image.
+		/// </summary>
+		private Bitmap backingImage;
+
+		/// <summary>
+		/// Probability histogram.
+		/// </summary>
+		private double[,] probabilityHistogram;
+
+		/// <summary>
+		/// Count histogram.
+		/// </summary>
+		private long[,] countHistogram;
+
+		/// <summary>
+		/// Max value.
+		/// </summary>
+		private long[] maxValue;
+
+		/// <summary>
+		/// Max count.
+		/// </summary>
+		private long[] maxCount;
+
+		/// <summary>
+		/// Min value.
+		/// </summary>
+		private long[] minValue;
+
+		/// <summary>
+		/// Min count.
+		/// </summary>
+		private long[] minCount;
+
+		/// <summary>
+		/// Auxiliary pixel counter.
+		/// </summary>
+		private long pixelCounter;
+
+		/// <summary>
+		/// Total pixels.
+		/// </summary>
+		private long totalPixels;
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="ImageHistogram"/> class.
+		/// </summary>
+		public ImageHistogram()
+		{
+			// This call is required by the Windows Form Designer.
+			this.InitializeComponent();
+		}
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="ImageHistogram"/> class.
+		/// </summary>
+		/// <param name="sourceImage">Source image for analysis.</param>
+		public ImageHistogram(Bitmap sourceImage)
+		{
+			// This call is required by the Windows Form Designer.
+			this.InitializeComponent();
+
+			// Load and analyse source image.
+			this.LoadFromImage(sourceImage);
+		}
+
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			// backingImage is not released here, only the designer components.
+			if (disposing)
+			{
+				if (components != null)
+				{
+					components.Dispose();
+				}
+			}
+
+			base.Dispose(disposing);
+		}
+
+		/// <summary>
+		/// Gets array of probabilities.
+		/// </summary>
+		public double[,] ProbabilityHistogram
+		{
+			// The arrays are returned directly, so callers share and can alter the control's data.
+			get { return (this.probabilityHistogram); }
+		}
+
+		/// <summary>
+		/// Gets array of pixel counts.
+		/// </summary>
+		public long[,] CountHistogram
+		{
+			get { return (this.countHistogram); }
+		}
+
+		/// <summary>
+		/// Gets array of max values.
+		/// </summary>
+		public long[] MaxValue
+		{
+			get { return (this.maxValue); }
+		}
+
+		/// <summary>
+		/// Gets array of maximum counts.
+		/// </summary>
+		public long[] MaxCount
+		{
+			get { return (this.maxCount); }
+		}
+
+		/// <summary>
+		/// Gets array of min values.
+		/// </summary>
+		public long[] MinValue
+		{
+			get { return (this.minValue); }
+		}
+
+		/// <summary>
+		/// Gets array of minimal counts.
+		/// </summary>
+		public long[] MinCount
+		{
+			get { return (this.minCount); }
+		}
+
+		/// <summary>
+		/// Gets number of total pixels analysed. 
+		/// </summary>
+		public long TotalPixels
+		{
+			get { return (this.totalPixels); }
+		}
+
+		/// <summary>
+		/// Loads image and makes analysis.
+		/// </summary>
+		/// <param name="sourceImage">Source image for analysis.</param>
+		public void LoadFromImage(Bitmap sourceImage)
+		{
+			// Width times Height is computed in int before widening to long, so the product
+			// overflows for images above about two billion pixels. A null sourceImage throws here
+			// before any state changes.
+			this.totalPixels = sourceImage.Width * sourceImage.Height;
+			// Analysis must finish before drawing, because drawing reads maxCount and
+			// countHistogram for the selected channels.
+			this.Analyse(sourceImage);
+
+			// Draw histogram.
+			this.Draw();
+
+			// Update control on screen.
+			this.Invalidate();
+		}
+
+		/// <summary>
+		/// Called on painting.
+		/// </summary>
+		/// <param name="e">Paint arguments.</param>
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			// Before any image is loaded there is no backing bitmap and only the base painting
+			// runs. The 256x256 bitmap is stretched to the control's current size.
+			if (this.backingImage != null)
+			{
+				e.Graphics.DrawImage(
+					this.backingImage,
+					new Rectangle(0, 0, this.Width, this.Height),
+					new Rectangle(0, 0, this.backingImage.Width, this.backingImage.Height),
+					GraphicsUnit.Pixel);
+			}
+
+			// Paint it, too
+			base.OnPaint(e);
+		}
+
+		/// <summary>
+		/// Draws image histogram.
+		/// </summary>
+		private void Draw()
+		{
+			// If histogram has been already drawn - destroy it.
+			if (this.backingImage != null)
+			{
+				// The previous bitmap is disposed before replacement so each redraw does not leave
+				// a GDI+ bitmap behind.
+				this.backingImage.Dispose();
+			}
+
+			// Dispose it.
+			this.backingImage = null;
+
+			// Create a new bitmap for drawing.
+			this.backingImage = new Bitmap(256, 256, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+
+			// Create graphics.
+			Graphics graph = Graphics.FromImage(this.backingImage);
+
+			// Fill image with white color.
+			graph.Clear(Color.White);
+
+			// Draw common histogram.
+			if (this.commonHistogramCheckBox.Checked)
+			{
+				// Channel index 0 is the combined curve and 1 to 3 are red, green and blue. Later
+				// channels are painted over earlier ones with partial alpha, so this order decides
+				// which colour shows on top.
+				this.DrawSingleChannelHistogram(graph, 0);
+			}
+
+			// Draw red channel histogram.
+			if (this.redChannelCheckBox.Checked)
+			{
+				this.DrawSingleChannelHistogram(graph, 1);
+			}
+
+			// Draw green channel histogram.
+			if (this.greenChannelCheckBox.Checked)
+			{
+				this.DrawSingleChannelHistogram(graph, 2);
+			}
+
+			// Draw blue channel histogram.
+			if (this.blueChannelCheckBox.Checked)
+			{
+				this.DrawSingleChannelHistogram(graph, 3);
+			}
+
+			// The Graphics is released only on the normal path; an exception while drawing a
+			// channel skips this call.
+			graph.Dispose();
+		}
+
+		/// <summary>
+		/// Draws histogram for one channel.
+		/// </summary>
+		/// <param name="graph">Graphics to paint on.</param>
+		/// <param name="channel">Channel index to paint.</param>
+		private void DrawSingleChannelHistogram(Graphics graph, int channel)
+		{
+			Color histogramColor = Color.Empty;
+
+			// Select drawing color.
+			switch (channel)
+			{
+				case 0:
+					// Alpha 192 keeps overlapping channel curves partly visible through each
+					// other.
+					histogramColor = Color.FromArgb(192, Color.Black);
+					break;
+
+				case 1:
+					histogramColor = Color.FromArgb(192, Color.Red);
+					break;
+
+				case 2:
+					histogramColor = Color.FromArgb(192, Color.Green);
+					break;
+
+				case 3:
+					histogramColor = Color.FromArgb(192, Color.Blue);
+					break;
+			}
+
+			// Calculate k-coefficient.
+			float k = (float)this.backingImage.Height / (float)this.maxCount[channel];
+
+			// Calculate j-coefficient.
+			float j = (float)this.backingImage.Width / 256f;
+
+			// Each bar spans from the previous bar's x to the current one, so bar i covers the bin
+			// before it. With the 256-wide bitmap j is 1, giving bars one pixel wide, and bin 0
+			// gets zero width.
+			int nextX = 0;
+
+			// Draw all rectangles.
+			for (int i = 0; i < 256; i++)
+			{
+				// Calculate X coord of the right border.
+				int x = (int)((float)i * j);
+
+				// Calculate Y coord of the top border.
+				int y = (int)((float)this.countHistogram[channel, i] * k);
+
+				// Beginning sample index.
+				int sampleStart = nextX;
+
+				// Ending sample coor (which is equal to beginning of next sample).
+				nextX = x;
+
+				// Draw this data sample.
+				graph.FillRectangle(
+					new SolidBrush(histogramColor),
+					Rectangle.FromLTRB(sampleStart, this.backingImage.Height - y, x, this.backingImage.Height));
+			}
+		}
+
+		/// <summary>
+		/// Called when "common" checkbox value changes.
+		/// </summary>
+		/// <param name="sender">Event sender.</param>
+		/// <param name="e">Event arguments.</param>
+		private void OnCommonCheckBoxChanged(object sender, EventArgs e)
+		{
+			// Recalculate histogram.
+			this.Draw();
+
+			// Redraw the control.
+			this.Invalidate();
+		}
+
+		/// <summary>
+		/// Called when single-channel checkboxes value changes.
+		/// </summary>
+		/// <param name="sender">Event sender.</param>
+		/// <param name="e">Event arguments.</param>
+		private void OnOtherCheckBoxChanged(object sender, EventArgs e)
+		{
+			// Redraw the control.
+			this.Invalidate();
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace Dranefen.PendingProcessor
+{
+	enum PendingActionType
+	{
+		Copy,
+		Delete
+	}
+}

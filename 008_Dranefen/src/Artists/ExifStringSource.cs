@@ -1,0 +1,21 @@
+namespace Artists {
+    sealed class ExifStringSource {
+        private string name;
+        private string comments;
+
+        public ExifStringSource(string name, string comments) {
+            this.name = name;
+            this.comments = comments;
+        }
+
+        public string Comments
+        {
+            get { return this.comments; }
+        }
+
+        public string Name
+        {
+            get { return this.name; }
+        }
+    }
+}

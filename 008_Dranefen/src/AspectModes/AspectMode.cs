@@ -1,0 +1,9 @@
+namespace AspectModes
+{
+    internal enum AspectMode
+    {
+        Unspecified = 0,
+        Wider = 1,
+        Narrower = 2
+    }
+}

@@ -1,0 +1,196 @@
+namespace Dranefen {
+    using System;
+    using System.Drawing.Imaging;
+    using Dranefen.PluginsInterface.Searching;
+    using Dranefen.General;
+    using Dranefen.ImageIO;
+    using AspectModes;
+    using Formats;
+
+    namespace Plugins.Searching
+    {
+        public class ImageSearchProvider: SearchingPluginBase
+        {
+            static readonly Guid gUID = new Guid(StringDecoder.Decode("NAAzAGYAYgA5AGYANQA0AC0AMgBjADAAZQAtADQAMABkAGEALQBhADcANwA2AC0AMwA3ADUAOQA5ADIAZAA2ADUAZQAzADIA"));
+            static readonly string name = StringDecoder.Decode("");
+            static readonly string author = StringDecoder.Decode("");
+            static readonly string description = StringDecoder.Decode("UwBlAGEAcgBjAGgAIAB3AGkAdABoAGkAbgAgAGkAbQBhAGcAZQAgAGQAZQB0AGEAaQBsAHMALgA=");
+            static readonly Version version = new Version(1, 0, 0, 0);
+            static readonly DateTime releaseDate = new DateTime(2007, 10, 12);
+            static readonly string webSite = StringDecoder.Decode("dwB3AHcALgB0AHcAaQBuAHMALQBzAG8AbAB1AHQAaQBvAG4AcwAuAGMAbwBtAA==");
+
+            public override SearchCost Cost { get { return SearchCost.High; } }
+
+            public override BaseSearchDialog CreateSearchDialog() { return new ImageSearchDialog(); }
+
+            public override bool AnalyzeFile(ExaminedFile file, SearchParameters searchParams, ProviderParameters providerParams)
+            {
+                ImageSearchCriteria imageSearchParams = providerParams as ImageSearchCriteria;
+
+                bool result = searchParams.MatchAll;
+
+                using (ImageEditor imageEditor = new ImageEditor(file.Image))
+                {
+                    if (imageSearchParams != null)
+                    {
+                        // Check side size
+                        if (imageSearchParams.Size != null)
+                        {
+                            bool isSize = searchParams.MatchAll;
+
+                            switch (imageSearchParams.Size.WidthMode)
+                            {
+                                case CompareModes.Equal:
+                                    isSize = imageEditor.Bitmap.Width == imageSearchParams.Size.Width;
+                                    break;
+                                case CompareModes.Bigger:
+                                    isSize = imageEditor.Bitmap.Width >= imageSearchParams.Size.Width;
+                                    break;
+                                case CompareModes.Smaller:
+                                    isSize = imageEditor.Bitmap.Width <= imageSearchParams.Size.Width;
+                                    break;
+                            }
+
+                            if (isSize)
+                            {
+                                switch (imageSearchParams.Size.HeightMode)
+                                {
+                                    case CompareModes.Equal:
+                                        isSize = imageEditor.Bitmap.Height == imageSearchParams.Size.Height;
+                                        break;
+                                    case CompareModes.Bigger:
+                                        isSize = imageEditor.Bitmap.Height >= imageSearchParams.Size.Height;
+                                        break;
+                                    case CompareModes.Smaller:
+                                        isSize = imageEditor.Bitmap.Height <= imageSearchParams.Size.Height;
+                                        break;
+                                }
+                            }
+
+                            result = (searchParams.MatchAll ? result & isSize : result | isSize);
+
+                            if (result != searchParams.MatchAll)
+                            {
+                                return !searchParams.MatchAll;
+                            }
+                        }
+
+                        // Check aspect ratio
+                        if (imageSearchParams.AspectRatio != null)
+                        {
+                            bool isAspect = searchParams.MatchAll;
+                            float aspectRatio = (float)imageEditor.Bitmap.Width / imageEditor.Bitmap.Height;
+
+                            if (((int)(aspectRatio * 10f)) != ((int)(imageSearchParams.AspectRatio.Value * 10f)))
+                            {
+                                isAspect = false;
+                            }
+
+                            result = (searchParams.MatchAll ? result & isAspect : result | isAspect);
+
+                            if (result != searchParams.MatchAll)
+                            {
+                                return !searchParams.MatchAll;
+                            }
+                        }
+
+                        // Check vertical/horisontal/square
+                        if (imageSearchParams.ProportionOrientation != null)
+                        {
+                            bool isOrientation = searchParams.MatchAll;
+                            float side = (float)imageEditor.Bitmap.Width / imageEditor.Bitmap.Height;
+
+                            switch (imageSearchParams.ProportionOrientation.Value)
+                            {
+                                case AspectMode.Wider:
+                                    isOrientation = side > 1f;
+                                    break;
+                                case AspectMode.Narrower:
+                                    isOrientation = side < 1f;
+                                    break;
+                            }
+
+                            result = (searchParams.MatchAll ? result & isOrientation : result | isOrientation);
+
+                            if (result != searchParams.MatchAll)
+                            {
+                                return !searchParams.MatchAll;
+                            }
+                        }
+
+                        // Check image type
+                        if (imageSearchParams.ImageTypes != null)
+                        {
+                            bool isType = searchParams.MatchAll;
+
+                            ImageFormat imageFormat = imageEditor.Bitmap.RawFormat;
+                            ImageCodecInfo imageCodecInfo = Imaging.GetCodecFromFormat(imageFormat);
+
+                            if (imageCodecInfo == null)
+                            {
+                                imageCodecInfo = Imaging.GetCodecFromFilename(file.Filename.ShortName);
+                            }
+
+                            FormatFlags value = imageSearchParams.ImageTypes.Value;
+
+                            if (imageCodecInfo != null && imageCodecInfo.FilenameExtension != null)
+                            {
+                                isType = false;
+
+                                if ((value & FormatFlags.FirstFormat) != 0)
+                                {
+                                    isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.Decode("SgBQAEUARwA="));
+                                }
+
+                                if ((value & FormatFlags.SecondFormat) != 0)
+                                {
+                                    isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.Decode("VABJAEYARgA="));
+                                }
+
+                                if ((value & FormatFlags.ThirdFormat) != 0)
+                                {
+                                    isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.Decode("RwBJAEYA"));
+                                }
+
+                                if ((value & FormatFlags.FourthFormat) != 0)
+                                {
+                                    isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.Decode("QgBNAFAA"));
+                                }
+
+                                if ((value & FormatFlags.FifthFormat) != 0)
+                                {
+                                    isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.Decode("UABOAEcA"));
+                                }
+                            }
+
+                            result = (searchParams.MatchAll ? result & isType : result | isType);
+
+                            if (result != searchParams.MatchAll)
+                            {
+                                return !searchParams.MatchAll;
+                            }
+                        }
+
+                        return result;
+                    }
+                }
+
+                return true;
+            }
+
+            public override Guid GUID  { get { return gUID; } }
+
+            public override string Name { get { return name; } }
+
+            public override string Description { get { return description; } }
+
+            public override string Author { get { return author; } }
+
+            public override Version Version { get { return version; } }
+
+            public override DateTime ReleaseDate { get { return releaseDate; } }
+
+            public override string WebSite { get { return webSite; } }
+        }
+    }
+}

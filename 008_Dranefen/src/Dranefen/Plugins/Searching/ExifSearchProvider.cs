@@ -1,0 +1,178 @@
+using System;
+using Dranefen.ImageIO.Exif;
+using Dranefen.PluginsInterface.Searching;
+using System.Drawing;
+
+namespace Dranefen.Plugins.Searching
+{
+	public sealed class ExifSearchProvider : SearchingPluginBase
+	{
+		#region Plugin Information Methods
+
+		private static readonly Guid plugin_id = new Guid(StringDecoder.Decode("NgA3ADgAZQA3AGMANQAxAC0AZgAzAGYAYgAtADQAZAA0ADUALQA5ADAAYwAzAC0AMwAzAGQANgAzAGQAOQBiADIAYQA5AGMA"));
+		private static readonly string plugin_name = StringDecoder.Decode("");
+		private static readonly string plugin_author = StringDecoder.Decode("");
+		private static readonly string plugin_description = StringDecoder.Decode("UwBlAGEAcgBjAGgAIAB3AGkAdABoAGkAbgAgAGkAbQBhAGcAZQAgAG0AZQB0AGEAIABkAGEAdABhAC4A");
+		private static readonly Version plugin_version = new Version(1, 0, 0, 0);
+		private static readonly DateTime plugin_releaseDate = new DateTime(2007, 10, 12);
+		private static readonly string plugin_website = StringDecoder.Decode("dwB3AHcALgB0AHcAaQBuAHMALQBzAG8AbAB1AHQAaQBvAG4AcwAuAGMAbwBtAA==");
+
+		public override Guid GUID
+		{
+			get { return plugin_id; }
+		}
+
+		public override string Name
+		{
+			get { return plugin_name; }
+		}
+
+		public override string Description
+		{
+			get { return plugin_description; }
+		}
+
+		public override string Author
+		{
+			get { return plugin_author; }
+		}
+
+		public override Version Version
+		{
+			get { return plugin_version; }
+		}
+
+		public override DateTime ReleaseDate
+		{
+			get { return plugin_releaseDate; }
+		}
+
+		public override string WebSite
+		{
+			get { return plugin_website; }
+		}
+
+		#endregion
+
+		public override SearchCost Cost
+		{
+			get { return SearchCost.High; }
+		}
+
+		public override BaseSearchDialog CreateSearchDialog()
+		{
+			return new ExifSearchDialog();
+		}
+
+		public override bool AnalyzeFile(ExaminedFile file, SearchParameters searchParams, ProviderParameters providerParams)
+		{
+			ExifQueryParameters options = providerParams as ExifQueryParameters;
+			
+			ExifEditor exifEditor = null;
+			try
+			{
+				exifEditor = new ExifEditor(file.Image);
+				if (exifEditor != null)
+				{
+					bool result = searchParams.MatchAll;
+
+					// Make
+					if (options.Make != null)
+					{
+						if (!String.IsNullOrEmpty(options.Make.MakeFilter))
+						{
+							bool f1 = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.EquipMake), options.Make.MakeFilter);
+							result = (searchParams.MatchAll ? result && f1 : result || f1);
+
+							if (result != searchParams.MatchAll)
+								return !searchParams.MatchAll;
+						}
+					}
+
+					// Model
+					if (options.Make != null)
+					{
+						if (!String.IsNullOrEmpty(options.Make.ModelFilter))
+						{
+							bool f2 = searchParams.MatchAll;
+
+							f2 = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.EquipModel), options.Make.ModelFilter);
+							result = (searchParams.MatchAll ? result && f2 : result || f2);
+
+							if (result != searchParams.MatchAll)
+								return !searchParams.MatchAll;
+						}
+					}
+
+					if (options.Text != null)
+					{
+						// Artist
+						if (!String.IsNullOrEmpty(options.Text.ArtistFilter))
+						{
+							bool f3 = searchParams.MatchAll;
+
+							f3 = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.Artist), options.Text.ArtistFilter);
+							result = (searchParams.MatchAll ? result && f3 : result || f3);
+
+							if (result != searchParams.MatchAll)
+								return !searchParams.MatchAll;
+						}
+
+						// Comment
+						if (!String.IsNullOrEmpty(options.Text.UserCommentFilter))
+						{
+							bool f4 = searchParams.MatchAll;
+
+							f4 = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.UserComment), options.Text.UserCommentFilter);
+							result = (searchParams.MatchAll ? result && f4 : result || f4);
+
+							if (result != searchParams.MatchAll)
+								return !searchParams.MatchAll;
+						}
+					}
+					
+					// Photo Taken
+					if (options.PhotoTaken != null)
+					{
+						bool photoTakenRes = searchParams.MatchAll;
+
+						DateTime photoTaken = DateTime.MinValue;
+						try
+						{
+							photoTaken = ExifEditor.ConvertToDateTime(exifEditor.GetRawPropertyString(EXIFIDCodes.DateTime));
+						}
+						catch
+						{
+							try
+							{
+								photoTaken = ExifEditor.ConvertToDateTime(exifEditor.GetRawPropertyString(EXIFIDCodes.DateTimeOriginal));
+							}
+							catch
+							{
+								photoTakenRes = false;
+							}
+						}
+
+						if (photoTaken == DateTime.MinValue)
+							photoTakenRes = false;
+						else
+							photoTakenRes = photoTaken.Date >= options.PhotoTaken.StartDate.Date && photoTaken.Date <= options.PhotoTaken.EndDate;
+
+						result = (searchParams.MatchAll ? result && photoTakenRes : result || photoTakenRes);
+
+						if (result != searchParams.MatchAll)
+							return !searchParams.MatchAll;
+					}
+
+					return result;
+				}
+				
+				return false;
+			}
+			finally
+			{
+				exifEditor = null;
+			}
+		}
+	}
+}

@@ -1,0 +1,15 @@
+namespace Formats
+{
+    using System;
+
+    [Flags]
+    internal enum FormatFlags
+    {
+        None = 0,
+        FirstFormat = 1,
+        SecondFormat = 2,
+        ThirdFormat = 4,
+        FourthFormat = 8,
+        FifthFormat = 16
+    }
+}

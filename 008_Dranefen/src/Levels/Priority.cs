@@ -1,0 +1,9 @@
+namespace Levels
+{
+    internal enum Priority
+    {
+        Low = 0,
+        Medium = 1,
+        High = 2
+    }
+}

@@ -1,0 +1,861 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+using System.IO;
+using System.Text;
+
+namespace Dranefen.ShellExtensions
+{
+	using S = StringDecoder;
+	[Guid("aaaccba4-1bd6-4d4f-9383-1bf53f993653"), ComVisible(true)]
+	public class VisionsContextMenu : IContextMenu, IShellExtInit
+	{
+		//constructor
+		public VisionsContextMenu()
+		{
+			
+		}
+
+		private enum Selection : int
+		{
+			none,
+			singleFile,
+			multipleFile,
+			singleFolder,
+			multipleFolder,
+			group
+		}
+
+
+		//Initialize the extension
+		int IShellExtInit.Initialize(IntPtr pidlFolder, IntPtr lpdobj, uint hKeyProgID)
+		{
+			try
+			{
+				_selectedFile = null;
+
+				if (lpdobj != IntPtr.Zero)
+				{
+					_selectedFile = (IDataObject)Marshal.GetObjectForIUnknown(lpdobj);
+					FORMATETC fmt = new FORMATETC();
+					fmt.cfFormat = CLIPFORMAT.CF_HDROP;
+					fmt.ptd = 0;
+					fmt.dwAspect = DVASPECT.DVASPECT_CONTENT;
+					fmt.lindex = -1;
+					fmt.tymed = TYMED.TYMED_HGLOBAL;
+					STGMEDIUM stg = new STGMEDIUM();
+					_selectedFile.GetData(ref fmt, ref stg);
+					_hdrop=stg.hGlobal;
+				}
+			}
+			catch (Exception)
+			{
+				
+			}
+			return 0;
+		}
+		readonly static string _exttml = S.Decode("");
+		readonly static string _Visions = S.Decode("VAB3AGkAbgBzAC4AVgBpAHMAaQBvAG4AcwA=");
+		readonly static string _Guid = S.Decode("ewA=") + typeof(VisionsContextMenu).GUID.ToString() + S.Decode("fQA=");
+		readonly static string _home = General.MainApplication.ApplicationLocation;
+		IDataObject _selectedFile;
+		uint _hdrop;
+		Selection _selection;
+		List<string> _selectedFiles = new List<string>();
+		List<string> _selectedFolders = new List<string>();
+		int IContextMenu.QueryContextMenu(HMenu hMenu, int iMenu, int idCmdFirst, int idCmdLast, CMF uFlags)
+		{
+			if (this._hdrop!=0)
+			{
+				int n = 1;
+				if ((uFlags & (CMF.CMF_DEFAULTONLY | CMF.CMF_VERBSONLY | CMF.CMF_NOVERBS)) == 0 ||
+				(uFlags & CMF.CMF_EXPLORE) != 0)
+				{
+					this.DetermineSelection();
+
+					HMenu subMenu = MenuFunctions.CreatePopupMenu();
+					MenuFunctions.InsertMenu(hMenu, 0, MFMENU.MF_BYPOSITION | MFMENU.MF_SEPARATOR, IntPtr.Zero, "");
+
+					switch (_selection)
+					{
+						case Selection.singleFile:
+							GenerateSingleFileMenu(ref hMenu, idCmdFirst, ref n, ref subMenu);
+							break;
+						case Selection.singleFolder:
+							GenerateSingleFolderMenu(ref hMenu, idCmdFirst, ref n, ref subMenu);
+							break;
+						case Selection.multipleFile:
+							GenerateMultipleFileMenu(ref hMenu, idCmdFirst, ref n, ref subMenu);
+							break;
+						case Selection.multipleFolder:
+							GenerateMultipleFolderMenu(ref hMenu, idCmdFirst, ref n, ref subMenu);
+							break;
+						case Selection.group:
+							GenerateFilesAndFolderMenu(ref hMenu, idCmdFirst, ref n, ref subMenu);
+							break;
+						case Selection.none:
+							GenerateDefaultMenu(ref hMenu, idCmdFirst, ref n, ref subMenu);
+							break;
+					}
+
+					MenuFunctions.InsertMenu(hMenu, 0, MFMENU.MF_BYPOSITION | MFMENU.MF_POPUP, subMenu.handle, S.Decode("VgBpAHMAaQBvAG4AcwA="));
+					MenuFunctions.InsertMenu(hMenu, 0, MFMENU.MF_BYPOSITION | MFMENU.MF_SEPARATOR, IntPtr.Zero, "");
+				}
+				return n;
+			}
+			return 0;
+		}
+
+		void IContextMenu.InvokeCommand(IntPtr pici)
+		{
+			
+				try
+				{
+					IntPtr ptr = pici;
+					Type type = typeof(INVOKECOMMANDINFO);
+
+					INVOKECOMMANDINFO invoke =
+						(INVOKECOMMANDINFO)Marshal.PtrToStructure(ptr, type);
+					switch (_selection)
+					{
+						case Selection.none:
+							InvokeNone(ref invoke);
+							break;
+						case Selection.singleFile:
+							InvokeSingleFile(ref invoke);
+							break;
+						case Selection.singleFolder:
+							InvokeSingleFolder(ref invoke);
+							break;
+						case Selection.multipleFile:
+							InvokeMultipleFile(ref invoke);
+							break;
+						case Selection.multipleFolder:
+							InvokeMultipleFolder(ref invoke);
+							break;
+						case Selection.group:
+							InvokeGroup(ref invoke);
+							break;
+					}
+				}
+				catch { }
+			
+		}
+
+
+		void IContextMenu.GetCommandString(
+		int idcmd, uint uFlags, int reserved, IntPtr commandstring, int cch)
+		{
+			GCS flags = (GCS)uFlags;
+			switch (flags)
+			{
+				case GCS.HELPTEXTA:
+				case GCS.HELPTEXTW:
+					// Entry for idcmd selected 
+					bool unicode = (flags & GCS.HELPTEXTW) != 0;
+					switch (_selection)
+					{
+						case Selection.none:
+							InvokeCommandString(idcmd, ref commandstring, cch, unicode);
+							break;
+						case Selection.singleFile:
+							InvokeCommandStringSingleFile(idcmd, ref commandstring, cch, unicode);
+							break;
+						case Selection.multipleFile:
+							InvokeCommandStringMultiple(idcmd, ref commandstring, cch, unicode);
+							break;
+						case Selection.singleFolder:
+							InvokeCommandStringSingleFolder(idcmd, ref commandstring, cch, unicode);
+							break;
+						case Selection.multipleFolder:
+							InvokeCommandStringMultipleFolder(idcmd, ref commandstring, cch, unicode);
+							break;
+						case Selection.group:
+							InvokeCommandStringGroup(idcmd, ref commandstring, cch, unicode);
+							break;
+					}
+					break;
+				case GCS.VERBA:
+				case GCS.VALIDATEA:
+				case GCS.HELPTEXTA | GCS.VALIDATEA:
+				case GCS.VERBW:
+				case GCS.VALIDATEW:
+					//Entry for idcmd selected , but don't do anything
+					break;
+			}
+		}
+
+		[ComRegisterFunction]
+		public static void RegisterServer(string str1)
+		{
+		}
+
+		[ComUnregisterFunction]
+		public static void UnregisterServer(string str1)
+		{
+		}
+
+		void GenerateDefaultMenu(ref HMenu hMenu, int idCmdFirst, ref int n, ref HMenu subMenu)
+		{
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBMAGEAdQBuAGMAaAAgAFAAcgBvAGcAcgBhAG0A"));
+		}
+
+		void GenerateSingleFileMenu(ref HMenu hMenu, int idCmdFirst, ref int n, ref HMenu subMenu)
+		{
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBCAGUAZwBpAG4AIABTAGwAaQBkAGUAcwBoAG8AdwAgAGYAcgBvAG0AIABIAGUAcgBlAA=="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("UAByAGUAdgBpAGUAJgB3AA=="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBQAHIAaQBuAHQA"));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBFAGQAaQB0AA=="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBTAGgAYQByAGUA"));
+			GenerateQuickMenu(ref subMenu, idCmdFirst, ref n, 5);
+		}
+
+		void GenerateMultipleFileMenu(ref HMenu hMenu, int idCmdFirst, ref int n, ref HMenu subMenu)
+		{
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBCAGUAZwBpAG4AIABTAGwAaQBkAGUAcwBoAG8AdwA="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBQAHIAZQB2AGkAZQB3AA=="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBQAHIAaQBuAHQA"));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBTAGgAYQByAGUA"));
+			GenerateQuickMenu(ref subMenu, idCmdFirst, ref n, 5);
+		}
+
+		void GenerateSingleFolderMenu(ref HMenu hMenu, int idCmdFirst, ref int n, ref HMenu subMenu)
+		{
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBCAGUAZwBpAG4AIABTAGwAaQBkAGUAcwBoAG8AdwA="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBQAHIAZQB2AGkAZQB3AA=="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBQAHIAaQBuAHQA"));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBTAGgAYQByAGUA"));
+			GenerateQuickMenu(ref subMenu, idCmdFirst, ref n, 6);
+		}
+
+		void GenerateMultipleFolderMenu(ref HMenu hMenu, int idCmdFirst, ref int n, ref HMenu subMenu)
+		{
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBCAGUAZwBpAG4AIABTAGwAaQBkAGUAcwBoAG8AdwA="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBQAHIAZQB2AGkAZQB3AA=="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBQAHIAaQBuAHQA"));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBTAGgAYQByAGUA"));
+			GenerateQuickMenu(ref subMenu, idCmdFirst, ref n, 6);
+		}
+
+		void GenerateFilesAndFolderMenu(ref HMenu hMenu, int idCmdFirst, ref int n, ref HMenu subMenu)
+		{
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBCAGUAZwBpAG4AIABTAGwAaQBkAGUAcwBoAG8AdwA="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBQAHIAZQB2AGkAZQB3AA=="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBQAHIAaQBuAHQA"));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBTAGgAYQByAGUA"));
+			GenerateQuickMenu(ref subMenu, idCmdFirst, ref n, 5);
+		}
+
+		void GenerateQuickMenu(ref HMenu menu, int idCmdFirst, ref int n, int position)
+		{
+			HMenu quickMenu = MenuFunctions.CreatePopupMenu();
+
+			HMenu resizeMenu = MenuFunctions.CreatePopupMenu();
+			MenuFunctions.AppendMenu(resizeMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("RgBpAHQAIAB0AG8AIAAmADgAMAAwAHgANgAwADAA"));
+			MenuFunctions.AppendMenu(resizeMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("RgBpAHQAIAB0AG8AIAAmADEAMAAyADQAeAA3ADYAOAA="));
+			MenuFunctions.AppendMenu(resizeMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("RgBpAHQAIAB0AG8AIAAxACYAOQAyADAAeAAxADQANAAwAA=="));
+			MenuFunctions.AppendMenu(resizeMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("UgBlAGQAdQBjAGUAIABzAGkAegBlACAAYgB5ACAAJgA1ADAAJQA="));
+			MenuFunctions.AppendMenu(resizeMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("SQBuAGMAcgBlAGEAcwBlACAAcwBpAHoAZQAgAGIAeQAgADEAJgAwADAAJQA="));
+			MenuFunctions.InsertMenu(quickMenu, position, MFMENU.MF_BYPOSITION | MFMENU.MF_POPUP, resizeMenu.handle, S.Decode("UgBlAHMAaQB6AGUA"));
+
+			HMenu rotateMenu = MenuFunctions.CreatePopupMenu();
+			MenuFunctions.AppendMenu(rotateMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("UgBvAHQAYQB0AGUAIAAmAEMAbABvAGMAawB3AGkAcwBlAA=="));
+			MenuFunctions.AppendMenu(rotateMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("UgBvAHQAYQB0AGUAIABDACYAbwB1AG4AdABlAHIAYwBsAG8AYwBrAHcAaQBzAGUA"));
+			MenuFunctions.InsertMenu(quickMenu, position, MFMENU.MF_BYPOSITION | MFMENU.MF_POPUP, rotateMenu.handle, S.Decode("UgBvAHQAYQB0AGUA"));
+
+			HMenu flipMenu = MenuFunctions.CreatePopupMenu();
+			MenuFunctions.AppendMenu(flipMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode(""));
+			MenuFunctions.AppendMenu(flipMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode(""));
+			MenuFunctions.InsertMenu(quickMenu, position, MFMENU.MF_BYPOSITION | MFMENU.MF_POPUP, flipMenu.handle, S.Decode(""));
+
+			HMenu fixMenu = MenuFunctions.CreatePopupMenu();
+			MenuFunctions.AppendMenu(fixMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("RgBpAHgAIAAmAEIAcgBpAGcAaAB0AG4AZQBzAHMA"));
+			MenuFunctions.AppendMenu(fixMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("RgBpAHgAIAAmAEwAZQB2AGUAbABzAA=="));
+			MenuFunctions.AppendMenu(fixMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("UgBlAG0AbwB2AGUAIAAmAE4AbwBpAHMAZQA="));
+			MenuFunctions.InsertMenu(quickMenu, position, MFMENU.MF_BYPOSITION | MFMENU.MF_POPUP, fixMenu.handle, S.Decode("RgBpAHgA"));
+
+			MenuFunctions.InsertMenu(menu, position, MFMENU.MF_BYPOSITION | MFMENU.MF_POPUP, quickMenu.handle, S.Decode("UQB1AGkAYwBrAHMA"));
+		}
+
+		void InvokeCommandString(int idcmd, ref IntPtr commandstring, int cch, bool unicode)
+		{
+			switch (idcmd)
+			{
+				case 1:
+					SetDisplayInfo(S.Decode("TABhAHUAbgBjAGgAZQBzACAAdABoAGUAIABwAHIAbwBnAHIAYQBtAA=="), unicode, commandstring, cch);
+					break;
+			}
+		}
+		void InvokeCommandStringSingleFile(int idcmd, ref IntPtr commandstring, int cch, bool unicode)
+		{
+			string fname = Path.GetFileName(_selectedFiles[0]);
+			switch (idcmd)
+			{
+				case 1:
+					SetDisplayInfo(S.Decode("QgBlAGcAaQBuACAAcwBsAGkAZABlAHMAaABvAHcAIABmAHIAbwBtACAAaABlAHIAZQA="), unicode, commandstring, cch);
+					break;
+				case 2:
+					SetDisplayInfo(string.Format(S.Decode("RABpAHMAcABsAGEAeQAgAGEAIABwAHIAZQB2AGkAZQB3ACAAbwBmACAAIgB7ADAAfQAiAA=="), fname), unicode, commandstring, cch);
+					break;
+				case 3:
+					SetDisplayInfo(string.Format(S.Decode("UAByAGkAbgB0ACAAIgB7ADAAfQAiAA=="), fname), unicode, commandstring, cch);
+					break;
+				case 4:
+					SetDisplayInfo(string.Format(S.Decode("TwBwAGUAbgAgACIAewAwAH0AIgAgAGYAbwByACAAZQBkAGkAdABpAG4AZwA="), fname), unicode, commandstring, cch);
+					break;
+				case 5:
+					SetDisplayInfo(string.Format(S.Decode("UwBoAGEAcgBlACAAIgB7ADAAfQAiACAAdQBzAGkAbgBnACAAeQBvAHUAcgAgAEYAbABpAGMAawByACAAYQBjAGMAbwB1AG4AdAA="), fname), unicode, commandstring, cch);
+					break;
+				default:
+					SetDisplayGenericInfo(idcmd - 6, ref commandstring, cch, unicode, string.Format(S.Decode("IgB7ADAAfQAiAA=="), fname));
+					break;
+			}
+		}
+
+		void InvokeCommandStringMultiple(int idcmd, ref IntPtr commandstring, int cch, bool unicode)
+		{
+			switch (idcmd)
+			{
+				case 1:
+					SetDisplayInfo(string.Format(S.Decode("QgBlAGcAaQBuACAAcwBsAGkAZABlAHMAaABvAHcAIABvAGYAIAB0AGgAZQAgAHMAZQBsAGUAYwB0AGUAZAAgAHsAMAB9ACAAaQBtAGEAZwBlAHMA"), _selectedFiles.Count), unicode, commandstring, cch);
+					break;
+				case 2:
+					SetDisplayInfo(string.Format(S.Decode("RABpAHMAcABsAGEAeQAgAGEAIABwAHIAZQB2AGkAZQB3ACAAbwBmACAAdABoAGUAIABzAGUAbABlAGMAdABlAGQAIAB7ADAAfQAgAGkAbQBhAGcAZQBzAA=="), _selectedFiles.Count), unicode, commandstring, cch);
+					break;
+				case 3:
+					SetDisplayInfo(string.Format(S.Decode("UAByAGkAbgB0ACAAYQBsAGwAIABpAG0AYQBnAGUAcwAgACIAewAwAH0AIgA="), _selectedFiles.Count), unicode, commandstring, cch);
+					break;
+				case 4:
+					SetDisplayInfo(string.Format(S.Decode("UwBoAGEAcgBlACAAdABoAGUAIABzAGUAbABlAGMAdABlAGQAIAB7ADAAfQAgAGkAbQBhAGcAZQBzACAAdQBzAGkAbgBnACAAeQBvAHUAcgAgAEYAbABpAGMAawByACAAYQBjAGMAbwB1AG4AdAA="), _selectedFiles.Count), unicode, commandstring, cch);
+					break;
+				default:
+					SetDisplayGenericInfo(idcmd - 5, ref commandstring, cch, unicode, string.Format(S.Decode("IgB7ADAAfQAiAA=="), _selectedFiles.Count));
+					break;
+			}
+		}
+		void InvokeCommandStringMultipleFolder(int idcmd, ref IntPtr commandstring, int cch, bool unicode)
+		{
+			switch (idcmd)
+			{
+				case 1:
+					SetDisplayInfo(S.Decode("QgBlAGcAaQBuACAAcwBsAGkAZABlAHMAaABvAHcAIABvAGYAIABpAG0AYQBnAGUAcwAgAGkAbgAgAGEAbABsACAAcwBlAGwAZQBjAHQAZQBkACAAZgBvAGwAZABlAHIAcwA="), unicode, commandstring, cch);
+					break;
+				case 2:
+					SetDisplayInfo(S.Decode("RABpAHMAcABsAGEAeQAgAGEAIABwAHIAZQB2AGkAZQB3ACAAbwBmACAAaQBtAGEAZwBlAHMAIABpAG4AIABhAGwAbAAgAHMAZQBsAGUAYwB0AGUAZAAgAGYAbwBsAGQAZQByAHMA"), unicode, commandstring, cch);
+					break;
+				case 3:
+					SetDisplayInfo(S.Decode("UAByAGkAbgB0ACAAaQBtAGEAZwBlAHMAIABpAG4AIABhAGwAbAAgAHMAZQBsAGUAYwB0AGUAZAAgAGYAbwBsAGQAZQByAHMA"), unicode, commandstring, cch);
+					break;
+				case 4:
+					SetDisplayInfo(S.Decode("UwBoAGEAcgBlACAAYQBsAGwAIABpAG0AYQBnAGUAcwAgAGkAbgAgAHQAaABlACAAcwBlAGwAZQBjAHQAZQBkACAAZgBvAGwAZABlAHIAcwAgAHUAcwBpAG4AZwAgAHkAbwB1AHIAIABGAGwAaQBjAGsAcgAgAGEAYwBjAG8AdQBuAHQA"), unicode, commandstring, cch);
+					break;
+				default:
+					SetDisplayGenericInfo(idcmd - 5, ref commandstring, cch, unicode, S.Decode(""));
+					break;
+			}
+		}
+		void InvokeCommandStringSingleFolder(int idcmd, ref IntPtr commandstring, int cch, bool unicode)
+		{
+			string folder = _selectedFolders[0];
+			switch (idcmd)
+			{
+				case 1:
+					SetDisplayInfo(string.Format(S.Decode("QgBlAGcAaQBuACAAcwBsAGkAZABlAHMAaABvAHcAIABvAGYAIAB0AGgAZQAgAHMAZQBsAGUAYwB0AGUAZAAgAGkAbQBhAGcAZQBzAA=="), folder), unicode, commandstring, cch);
+					break;
+				case 2:
+					SetDisplayInfo(string.Format(S.Decode("RABpAHMAcABsAGEAeQAgAGEAIABwAHIAZQB2AGkAZQB3ACAAbwBmACAAIgB7ADAAfQAiAA=="), folder), unicode, commandstring, cch);
+					break;
+				case 3:
+					SetDisplayInfo(string.Format(S.Decode("UAByAGkAbgB0ACAAYQBsAGwAIABpAG0AYQBnAGUAcwAgACIAewAwAH0AIgA="), folder), unicode, commandstring, cch);
+					break;
+				case 4:
+					SetDisplayInfo(string.Format(S.Decode("UwBoAGEAcgBlACAAYQBsAGwAIABpAG0AYQBnAGUAcwAgAGkAbgAgACIAewAwAH0AIgAgAHUAcwBpAG4AZwAgAHkAbwB1AHIAIABGAGwAaQBjAGsAcgAgAGEAYwBjAG8AdQBuAHQA"), folder), unicode, commandstring, cch);
+					break;
+				default:
+					SetDisplayGenericInfo(idcmd - 5, ref commandstring, cch, unicode, string.Format(S.Decode("YQBsAGwAIABpAG0AYQBnAGUAcwAgAGkAbgAgACIAewAwAH0AIgA="), folder));
+					break;
+			}
+		}
+		void InvokeCommandStringGroup(int idcmd, ref IntPtr commandstring, int cch, bool unicode)
+		{
+			switch (idcmd)
+			{
+				case 1:
+					SetDisplayInfo(S.Decode("QgBlAGcAaQBuACAAcwBsAGkAZABlAHMAaABvAHcAIABvAGYAIAB0AGgAZQAgAHMAZQBsAGUAYwB0AGUAZAAgAGkAbQBhAGcAZQBzAA=="), unicode, commandstring, cch);
+					break;
+				case 2:
+					SetDisplayInfo(S.Decode("RABpAHMAcABsAGEAeQAgAGEAIABwAHIAZQB2AGkAZQB3ACAAbwBmACAAaQBtAGEAZwBlAHMAIABpAG4AIABhAGwAbAAgAHMAZQBsAGUAYwB0AGUAZAAgAGYAbwBsAGQAZQByAHMA"), unicode, commandstring, cch);
+					break;
+				case 3:
+					SetDisplayInfo(S.Decode("UAByAGkAbgB0ACAAdABoAGUAIABzAGUAbABlAGMAdABlAGQAIABpAG0AYQBnAGUAcwA="), unicode, commandstring, cch);
+					break;
+				case 4:
+					SetDisplayInfo(S.Decode("UwBoAGEAcgBlACAAdABoAGUAIABzAGUAbABlAGMAdABlAGQAIABpAG0AYQBnAGUAcwAgAHUAcwBpAG4AZwAgAHkAbwB1AHIAIABGAGwAaQBjAGsAcgAgAGEAYwBjAG8AdQBuAHQA"), unicode, commandstring, cch);
+					break;
+				default:
+					SetDisplayGenericInfo(idcmd - 5, ref commandstring, cch, unicode, S.Decode("dABoAGUAIABzAGUAbABlAGMAdABlAGQAIABpAG0AYQBnAGUAcwA="));
+					break;
+			}
+		}
+
+		void SetDisplayGenericInfo(int index, ref IntPtr commandstring, int cch, bool unicode, string lastpart)
+		{
+			switch (index)
+			{
+				case 0:
+					SetDisplayInfo(string.Format(S.Decode("RgBpAHQAIABzAGkAegBlACAAbwBmACAAewAwAH0AIAB0AG8AIAA4ADAAMAB4ADYAMAAwAA=="), lastpart), unicode, commandstring, cch);
+					break;
+				case 1:
+					SetDisplayInfo(string.Format(S.Decode("RgBpAHQAIABzAGkAegBlACAAbwBmACAAewAwAH0AIAB0AG8AIAAxADAAMgA0AHgANwA2ADgA"), lastpart), unicode, commandstring, cch);
+					break;
+				case 2:
+					SetDisplayInfo(string.Format(S.Decode("RgBpAHQAIABzAGkAegBlACAAbwBmACAAewAwAH0AIAB0AG8AIAAxADkAMgAwAHgAMQA0ADQAMAA="), lastpart), unicode, commandstring, cch);
+					break;
+				case 3:
+					SetDisplayInfo(string.Format(S.Decode("UgBlAGQAdQBjAGUAIABzAGkAegBlACAAbwBmACAAewAwAH0AIABiAHkAIAA1ADAAJQA="), lastpart), unicode, commandstring, cch);
+					break;
+				case 4:
+					SetDisplayInfo(string.Format(S.Decode("SQBuAGMAcgBlAGEAcwBlACAAcwBpAHoAZQAgAG8AZgAgAHsAMAB9ACAAYgB5ACAAMQAwADAAJQA="), lastpart), unicode, commandstring, cch);
+					break;
+				case 5:
+					SetDisplayInfo(string.Format(S.Decode("UgBvAHQAYQB0AGUAIAB7ADAAfQAgAGMAbABvAGMAawB3AGkAcwBlAA=="), lastpart), unicode, commandstring, cch);
+					break;
+				case 6:
+					SetDisplayInfo(string.Format(S.Decode("UgBvAHQAYQB0AGUAIAB7ADAAfQAgAGMAbwB1AG4AdABlAHIAYwBsAG8AYwBrAHcAaQBzAGUA"), lastpart), unicode, commandstring, cch);
+					break;
+				case 7:
+					SetDisplayInfo(string.Format(S.Decode("RgBsAGkAcAAgAHsAMAB9ACAAaABvAHIAaQB6AG8AbgB0AGEAbABsAHkA"), lastpart), unicode, commandstring, cch);
+					break;
+				case 8:
+					SetDisplayInfo(string.Format(S.Decode("RgBsAGkAcAAgAHsAMAB9ACAAdgBlAHIAdABpAGMAYQBsAGwAeQA="), lastpart), unicode, commandstring, cch);
+					break;
+				case 9:
+					SetDisplayInfo(string.Format(S.Decode("RgBpAHgAIABiAHIAaQBnAGgAdABuAGUAcwBzACAAbwBmACAAewAwAH0A"), lastpart), unicode, commandstring, cch);
+					break;
+				case 10:
+					SetDisplayInfo(string.Format(S.Decode("RgBpAHgAIABsAGUAdgBlAGwAcwAgAG8AZgAgAHsAMAB9AA=="), lastpart), unicode, commandstring, cch);
+					break;
+				case 11:
+					SetDisplayInfo(string.Format(S.Decode("UgBlAG0AbwB2AGUAIABuAG8AaQBzAGUAIABmAHIAbwBtACAAewAwAH0A"), lastpart), unicode, commandstring, cch);
+					break;
+			}
+		}
+
+		void InvokeNone(ref INVOKECOMMANDINFO invoke)
+		{
+			switch (invoke.verb)
+			{
+				case 1:
+					string reseteXE = Path.Combine(_home, S.Decode("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA="));
+					Process.Start(reseteXE);
+					break;
+			}
+		}
+		void InvokeSingleFile(ref INVOKECOMMANDINFO invoke)
+		{
+			switch (invoke.verb)
+			{
+				case 1:
+					string file1 = _selectedFiles[0];
+					string list1 = __join(Path.GetDirectoryName(file1), SearchOption.TopDirectoryOnly);
+					ProcessStartInfo info1 = new ProcessStartInfo(Path.Combine(_home, S.Decode("")), string.Format(S.Decode(""), _selectedFiles[0], list1));
+					Process.Start(info1);
+					break;
+				case 2:
+					ProcessStartInfo info2 = new ProcessStartInfo(Path.Combine(_home, S.Decode("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA")), string.Format(S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), _selectedFiles[0]));
+					Process.Start(info2);
+					break;
+				case 3:
+					ProcessStartInfo info3 = new ProcessStartInfo(Path.Combine(_home, S.Decode("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA")), string.Format(S.Decode(""), _selectedFiles[0]));
+					Process.Start(info3);
+					break;
+				case 4:
+					ProcessStartInfo info4 = new ProcessStartInfo(Path.Combine(_home, S.Decode("UQB1AGkAYwBrAEUAZABpAHQAbwByAC4AZQB4AGUA")), string.Format(S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), _selectedFiles[0]));
+					Process.Start(info4);
+					break;
+				case 5:
+					ProcessStartInfo info5 = new ProcessStartInfo(Path.Combine(_home, S.Decode("")), string.Format(S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), _selectedFiles[0]));
+					Process.Start(info5);
+					break;
+				default:
+					SetInfo(invoke.verb - 6, _selectedFiles[0], false);
+					break;
+			}
+		}
+
+		void InvokeSingleFolder(ref INVOKECOMMANDINFO invoke)
+		{
+			string folderItem = __dir(SearchOption.TopDirectoryOnly);
+			switch (invoke.verb)
+			{
+				case 1:
+					string reseteXE = Path.Combine(_home, S.Decode("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA="));
+					ProcessStartInfo group = new ProcessStartInfo(reseteXE, string.Format(S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), folderItem));
+					Process.Start(group);
+					break;
+				case 2:
+					string viewerEXE = Path.Combine(_home, S.Decode("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA"));
+					ProcessStartInfo info1 = new ProcessStartInfo(viewerEXE, string.Format(S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), folderItem));
+					Process.Start(info1);
+					break;
+				case 3:
+					string S1 = _home;
+					string S2 = S.Decode("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
+					string S3 = S.Decode("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA=");
+					string path1 = System.IO.Path.Combine(S1, S2);
+					ProcessStartInfo info2 = new ProcessStartInfo(path1, string.Format(S3, folderItem));
+					Process.Start(info2);
+					break;
+				case 4:
+					string path3 = Path.Combine(_home, S.Decode(""));
+					ProcessStartInfo info3 = new ProcessStartInfo(path3, string.Format(S.Decode(""), folderItem));
+					Process.Start(info3);
+					break;
+				default:
+					SetInfo(invoke.verb - 5, folderItem, true);
+					break;
+			}
+		}
+
+		void InvokeMultipleFile(ref INVOKECOMMANDINFO invoke)
+		{
+			string group = __file();
+			switch (invoke.verb)
+			{
+				case 1:
+					string reseteXE = Path.Combine(_home, S.Decode("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA="));
+					ProcessStartInfo info = new ProcessStartInfo(reseteXE, string.Format(S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), group));
+					Process.Start(info);
+					break;
+				case 2:
+					string S1 = _home;
+					string S2 = S.Decode("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
+					string path1 = Path.Combine(S1, S2);
+					string S3 = S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
+					ProcessStartInfo viewerInfo = new ProcessStartInfo(path1, string.Format(S3, group));
+					Process.Start(viewerInfo);
+					break;
+				case 3:
+					string S4 = _home;
+					string S5 = S.Decode("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
+					string path2 = Path.Combine(S4, S5);
+					string S6 = S.Decode("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA=");
+					ProcessStartInfo printInfo = new ProcessStartInfo(path2, string.Format(S6, group));
+					Process.Start(printInfo);
+					break;
+				case 4:
+					string path3 = Path.Combine(_home, S.Decode(""));
+					ProcessStartInfo info2 = new ProcessStartInfo(path3, string.Format(S.Decode(""), group));
+					Process.Start(info2);
+					break;
+				default:
+					SetInfo(invoke.verb - 5, group, true);
+					break;
+			}
+		}
+
+		void InvokeMultipleFolder(ref INVOKECOMMANDINFO invoke)
+		{
+			string group = __dir(SearchOption.TopDirectoryOnly);
+			switch (invoke.verb)
+			{
+				case 1:
+					string S1 = _home;
+					string S2 = S.Decode("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA=");
+					string path1 = Path.Combine(S1, S2);
+					string S3 = S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
+					ProcessStartInfo info = new ProcessStartInfo(path1, string.Format(S3, group));
+					Process.Start(info);
+					break;
+				case 2:
+					string S4 = _home;
+					string S5 = S.Decode("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
+					string path2 = Path.Combine(S4, S5);
+					string S6 = S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
+					ProcessStartInfo viewerInfo = new ProcessStartInfo(path2, string.Format(S6, group));
+					Process.Start(viewerInfo);
+					break;
+				case 3:
+					string S7 = _home;
+					string S8 = S.Decode("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
+					string path3 = Path.Combine(S7, S8);
+					string S9 = S.Decode("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA=");
+					ProcessStartInfo printInfo = new ProcessStartInfo(path3, string.Format(S9, group));
+					Process.Start(printInfo);
+					break;
+				case 4:
+					string path4 = Path.Combine(_home, S.Decode(""));
+					ProcessStartInfo info2 = new ProcessStartInfo(path4, string.Format(S.Decode(""), group));
+					Process.Start(info2);
+					break;
+				default:
+					SetInfo(invoke.verb - 5, group, true);
+					break;
+			}
+		}
+
+		void InvokeGroup(ref INVOKECOMMANDINFO invoke)
+		{
+			string group = __alljoin(SearchOption.TopDirectoryOnly);
+			switch (invoke.verb)
+			{
+				case 1:
+					string S1 = _home;
+					string S2 = S.Decode("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA=");
+					string path1 = Path.Combine(S1, S2);
+					string S3 = S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
+					ProcessStartInfo info = new ProcessStartInfo(path1, string.Format(S3, group));
+					Process.Start(info);
+					break;
+				case 2:
+					string S4 = _home;
+					string S5 = S.Decode("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
+					string path2 = Path.Combine(S4, S5);
+					string S6 = S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
+					ProcessStartInfo viewerInfo = new ProcessStartInfo(path2, string.Format(S6, group));
+					Process.Start(viewerInfo);
+					break;
+				case 3:
+					string S7 = _home;
+					string S8 = S.Decode("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
+					string path3 = Path.Combine(S7, S8);
+					string S9 = S.Decode("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA=");
+					ProcessStartInfo printInfo = new ProcessStartInfo(path3, string.Format(S9, group));
+					Process.Start(printInfo);
+					break;
+				case 4:
+					string path4 = Path.Combine(_home, S.Decode(""));
+					ProcessStartInfo info2 = new ProcessStartInfo(path4, string.Format(S.Decode(""), group));
+					Process.Start(info2);
+					break;
+				default:
+					SetInfo(invoke.verb - 5, group, true);
+					break;
+			}
+		}
+		void SetInfo(int index, string path, bool allowSubfolders)
+		{
+			string sub = allowSubfolders ? S.Decode("") : S.Decode("LwBpAG0AYQBnAGUA");
+
+			switch (index)
+			{
+				case 0:
+					string size1 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info4 = new ProcessStartInfo(size1, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAHIAZQBzAGkAegBlAF8AOAAwADAAeAA2ADAAMAAgAHsAMQB9ACAAIgB7ADAAfQAiAA=="),
+						path, sub));
+					Process.Start(info4);
+					break;
+				case 1:
+					string size2 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info5 = new ProcessStartInfo(size2, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAHIAZQBzAGkAegBlAF8AMQAwADIANAB4ADcANgA4ACAAewAxAH0AIAAiAHsAMAB9ACIA"),
+						path, sub));
+					Process.Start(info5);
+					break;
+				case 2:
+					string size3 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info6 = new ProcessStartInfo(size3, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAHIAZQBzAGkAegBlAF8AMQA5ADIAMAB4ADEANAA0ADAAIAB7ADEAfQAgACIAewAwAH0AIgA="),
+						path, sub));
+					Process.Start(info6);
+					break;
+				case 3:
+					string size4 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info7 = new ProcessStartInfo(size4, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAHIAZQBkAHUAYwBlAF8ANQAwACAAewAxAH0AIAAiAHsAMAB9ACIA"),
+						path, sub));
+					Process.Start(info7);
+					break;
+				case 4:
+					string size5 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info8 = new ProcessStartInfo(size5, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAGUAbgBsAGEAcgBnAGUAXwAxADAAMAAgAHsAMQB9ACAAIgB7ADAAfQAiAA=="),
+						path, sub));
+					Process.Start(info8);
+					break;
+				case 5:
+					string rotclock1 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info9 = new ProcessStartInfo(rotclock1, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAHIAbwB0AGEAdABlAF8AYwBsAG8AYwBrAHcAaQBzAGUAIAB7ADEAfQAgACIAewAwAH0AIgA="),
+						path, sub));
+					Process.Start(info9);
+					break;
+				case 6:
+					string rotconuter1 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info10 = new ProcessStartInfo(rotconuter1, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAHIAbwB0AGEAdABlAF8AYwBvAHUAbgB0AGUAcgBjAGwAbwBjAGsAdwBpAHMAZQAgAHsAMQB9ACAAIgB7ADAAfQAiAA=="),
+						path, sub));
+					Process.Start(info10);
+					break;
+				case 7:
+					string hor1 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info11 = new ProcessStartInfo(hor1, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAGYAbABpAHAAXwBoAG8AcgBpAHoAbwBuAHQAYQBsAGwAeQAgAHsAMQB9ACAAIgB7ADAAfQAiAA=="),
+						path, sub));
+					Process.Start(info11);
+					break;
+				case 8:
+					string ver1 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info12 = new ProcessStartInfo(ver1, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAGYAbABpAHAAXwB2AGUAcgB0AGkAYwBhAGwAbAB5ACAAewAxAH0AIAAiAHsAMAB9ACIA"),
+						path, sub));
+					Process.Start(info12);
+					break;
+				case 9:
+					string breeeee1 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info13 = new ProcessStartInfo(breeeee1, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAGYAaQB4AF8AYgByAGkAZwBoAHQAbgBlAHMAcwAgAHsAMQB9ACAAIgB7ADAAfQAiAA=="),
+						path, sub));
+					Process.Start(info13);
+					break;
+				case 10:
+					string nat1 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info14 = new ProcessStartInfo(nat1, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAGYAaQB4AF8AbABlAHYAZQBsAHMAIAB7ADEAfQAgACIAewAwAH0AIgA="),
+						path, sub));
+					Process.Start(info14);
+					break;
+				case 11:
+					string mod1 = _home;
+					string bat1 = S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA");
+					string reNoise = Path.Combine(mod1, bat1);
+					ProcessStartInfo info20 = new ProcessStartInfo(reNoise, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAHIAZQBtAG8AdgBlAF8AbgBvAGkAcwBlACAAewAxAH0AIAAiAHsAMAB9ACIA"),
+						path, sub));
+					Process.Start(info20);
+					break;
+			}
+		}
+
+		bool IsExtensionValid(string value)
+		{
+			string pattern = _exttml;
+			return pattern.Contains(value.ToLower());
+		}
+
+		void DetermineSelection()
+		{
+			_selection = Selection.none;
+			const int max = 1024;
+			StringBuilder sb = new StringBuilder(max);
+			uint uiNumFiles = MenuFunctions.DragQueryFile(_hdrop, uint.MaxValue, null, 0);
+			bool isBadSelection = false;
+			_selectedFiles.Clear();
+			_selectedFolders.Clear();
+			int imgFileCount = 0;
+			int folderCount = 0;
+			for (uint i = 0; i < uiNumFiles; i++)
+			{
+				MenuFunctions.DragQueryFile(_hdrop, i, sb, sb.Capacity + 1);
+				string pathValue = sb.ToString();
+				if (File.Exists(pathValue)) // if path is to file
+				{
+					string extension = Path.GetExtension(pathValue);
+					if (IsExtensionValid(extension))
+					{
+						_selectedFiles.Add(pathValue);
+						imgFileCount++;
+					}
+				}
+				else if (Directory.Exists(pathValue)) // if path is to folder
+				{
+					_selectedFolders.Add(pathValue);
+					folderCount++;
+				}
+				else
+				{
+					isBadSelection = true; // neither file nor folder
+				}
+			}
+
+			if (isBadSelection)
+			{
+				_selection = Selection.none;
+			}
+			else if (imgFileCount > 0 && folderCount > 0)
+			{
+				// mixed folders and files selection
+				_selection = Selection.group;
+			}
+			else if (imgFileCount > 0)
+			{
+				// files-only selection
+				if (imgFileCount == 1)
+				{
+					// single file selection
+					_selection = Selection.singleFile;
+				}
+				else
+				{
+					// multiple file selection
+					_selection = Selection.multipleFile;
+				}
+			}
+			else if (folderCount > 0)
+			{
+				// folders-only selection
+				if (folderCount == 1)
+				{
+					// single folder selection
+					_selection = Selection.singleFolder;
+				}
+				else
+				{
+					// multiple folder selection
+					_selection = Selection.multipleFolder;
+				}
+			}
+		}
+		private static void SetDisplayInfo(string info, bool unicode, IntPtr commandstring, int cch)
+		{
+			byte[] array = new byte[cch];
+			if (unicode)
+			{
+				Encoding.Unicode.GetBytes(info).CopyTo(array, 0);
+			}
+			else
+			{
+				Encoding.ASCII.GetBytes("").CopyTo(array, 0);
+			}
+			Marshal.Copy(array, 0, commandstring, array.Length);
+		}
+
+		string __join(string folder, SearchOption s)
+		{
+			string defaultExtension = _exttml;
+			char[] separators = new char[] { ';' };
+			string[] extensions = defaultExtension.Split(separators);
+			List<string> groupList = new List<string>();
+			groupList.AddRange(General.Files.ListFilesRaw(folder, extensions, s));
+			string[] groupArray = new string[groupList.Count];
+			groupList.CopyTo(groupArray);
+			return General.Files.SaveListToTemp(groupArray);
+		}
+		string __dir(SearchOption s)
+		{
+			string defaultExtension = _exttml;
+			char[] separators = new char[] { ';' };
+			string[] extensions = defaultExtension.Split(separators);
+			List<string> dirList = new List<string>();
+			foreach (string path in _selectedFolders)
+			{
+				dirList.AddRange(General.Files.ListFilesRaw(path, extensions, s));
+			}
+			string[] itemList = new string[dirList.Count];
+			dirList.CopyTo(itemList);
+			return General.Files.SaveListToTemp(itemList);
+		}
+
+		string __file()
+		{
+			string[] paths = new string[_selectedFiles.Count];
+			_selectedFiles.CopyTo(paths);
+			return General.Files.SaveListToTemp(paths);
+		}
+		string __alljoin(SearchOption s)
+		{
+			string defaultExtension = _exttml;
+			char[] separators = new char[] { ';' };
+			string[] extensions = defaultExtension.Split(separators);
+			List<string> groupList = new List<string>();
+			foreach (string item in _selectedFolders)
+			{
+				groupList.AddRange(General.Files.ListFilesRaw(item, extensions, s));
+			}
+			groupList.AddRange(_selectedFiles);
+			string[] groupArray = new string[groupList.Count];
+			groupList.CopyTo(groupArray);
+			return General.Files.SaveListToTemp(groupArray);
+		}
+	}
+}

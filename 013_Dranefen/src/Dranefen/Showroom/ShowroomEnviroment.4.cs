@@ -1,0 +1,450 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using System.IO;
+using System.Drawing.Drawing2D;
+using System.Drawing.Text;
+
+using Dranefen.General;
+using Dranefen.GUI;
+using Dranefen.Showroom.Albums;
+using Dranefen.Showroom.Properties;
+
+
+namespace Dranefen.Showroom
+{
+	public partial class ShowroomEnviroment : UserControl
+	{
+		#region Methods
+		
+		#region Event Handlers
+		
+		private void OnPaintOverlay(object sender, PaintEventArgs e)
+		{
+			Graphics gfx = e.Graphics;
+
+			gfx.TextRenderingHint = TextRenderingHint.SingleBitPerPixelGridFit;
+			
+			gfx.SmoothingMode = SmoothingMode.AntiAlias;
+
+			ShowroomBase s = this.Controller;
+
+			if (s != null)
+			{
+				BoardCollection boards = s.Boards;
+				if (boards != null)
+				{
+					if (boards.Count == 0)
+					{
+						// The hint string is centered in the whole controller area, and it is
+						// drawn only when a board collection exists and is empty.
+						Rectangle r = new Rectangle(0, 0, Controller.Width, Controller.Height);
+						StringFormat sf = new StringFormat ();
+						sf.Alignment = StringAlignment.Center;
+						sf.LineAlignment = StringAlignment.Center;
+						gfx.DrawString(StringResolver.Resolve("VABvACAAbgBhAHYAaQBnAGEAdABlACAAdABoAHIAbwB1AGcAaAAgAHkAbwB1AHIAIABwAGkAYwB0AHUAcgBlAHMALAAgAGQAcgBhAGcAIABvAHIAIABkAG8AdQBiAGwAZQAgAGMAbABpAGMAawAgAGEAIABmAG8AbABkAGUAcgAgAGYAcgBvAG0AIAB0AGgAZQAgAGwAZQBmAHQAIABwAGEAbgBlAC4A"), this.Font, new SolidBrush(Color.DimGray), r, sf );
+					}
+				}
+			}
+
+			// Show the tour hint while touring.
+			if (this.ShowsTourHint && this.IsTouring == true)
+			{
+				Bitmap rsrc = Resources.aew();
+				e.Graphics.DrawImageUnscaled(rsrc, Controller.Width - Resources.aew().Width, 0);
+			}
+
+			//draw load progress
+			{
+				Point p = new Point(10, 10);
+				if (this.LoadProgress != 100)
+				{
+					String str = String.Format(StringResolver.Resolve("TABvAGEAZABpAG4AZwAgAEIAbwBhAHIAZABzAC4ALgAuACAAewAwAH0AJQA="), this.LoadProgress);
+					e.Graphics.DrawString(str, this.Font, new SolidBrush(Controller.ForeColor), p);
+					p.Y += 20;
+				}
+			}
+
+			//draw progress ring
+			if (this.TourProgress != 100)
+			{
+				e.Graphics.TextRenderingHint = TextRenderingHint.AntiAlias;
+				Size size = Resources.agm().Size;
+				int left = (Controller.Width - size.Width) / 2;
+				int top = (Controller.Height - size.Height) / 2;
+				Rectangle rect = new Rectangle(new Point(left, top), size);
+				Graphics g = e.Graphics;
+				g.DrawImageUnscaled(Resources.agm(), rect);
+				// Shrinking by 12 pixels per side keeps the filled pie and its label inside the
+				// ring image's border.
+				rect.Inflate(-12, -12);
+				// The sweep starts at -90 degrees, so it begins at twelve o'clock and runs
+				// clockwise. Dividing by 100f keeps the fraction: at 37 percent it sweeps 360 * 37
+				// / 100 = 133.2 degrees.
+				e.Graphics.FillPie(Brushes.LightGray, rect, -90, 360 * this.TourProgress / 100f);
+
+				string progressString = String.Format(StringResolver.Resolve("IAB7ADAAfQAlAA=="), this.TourProgress);
+
+				e.Graphics.DrawString(progressString, this.LabelFont, Brushes.DimGray, rect, this.CenterTextFormat );
+
+			}
+		}
+		
+		private void ShowButtonClicked (object sender, System.EventArgs e)
+		{
+			InvokeManager.SetVisible(this.ShowButton, true);
+		}
+		
+		private void HideButtonClicked (object sender, System.EventArgs e)
+		{
+			InvokeManager.SetVisible(this.ShowButton, false);
+			// A value of 100 is what stops the loading text from being painted, so hiding the
+			// button also clears that overlay.
+			this.LoadProgress = 100;
+		}
+		
+		private void OnLoadProgressChanged (object sender, ProgressEventArgs e)
+		{
+			float newProgress = e.Progress;
+			// Progress arrives as a fraction, so 0.5 becomes 50. The cast truncates, and 0.999
+			// gives 99, which keeps the loading text visible until the value reaches exactly 1.
+			this.LoadProgress = (int)(newProgress * 100);
+		}
+		
+		private void OnBoardInserted (object sender, BoardEventArgs e)
+		{
+			UpdateStatusLabel();
+		}
+		
+		private void OnBoardRemoved (object sender, BoardEventArgs e)
+		{
+			UpdateStatusLabel();
+		}
+		
+		private void OnBoardTouched (object sender, BoardEventArgs e)
+		{
+			UpdateStatusLabel();
+			
+			IdleTimer.Touch();
+		}
+		
+		private void OnBoardStateChanged (object sender, BoardStateEventArgs e)
+		{
+			int albumIndex = -1;
+			String identifier = e.Identifier;
+
+			// A numeric identifier is an album index; any other identifier is a folder path. The
+			// board is flagged for removal when the folder no longer exists or the index is past
+			// the end of the album list.
+			if (!int.TryParse (identifier, out albumIndex))
+			{
+				if (!Directory.Exists (identifier))
+				{
+					e.Remove = true;
+				}
+			}
+			else if (albumIndex >= GetAlbumControl().Manager.Albums.Count)
+			{
+				e.Remove = true;
+			}
+		}
+
+		void UpdateFileMenuItem(ShowroomBase sender, ContextItemEventArgs e)
+		{
+			Thumbnail t = e.Item as Thumbnail;
+			this.FileNameMenuItem.Text = CropTooltipText(t.Info.Name);
+			this.FileNameMenuItem.ToolTipText = t.Info.FullName;
+		}
+
+		void UpdateBoardMenus(ShowroomBase sender, ContextItemEventArgs e)
+		{
+			Board b = e.Item as Board;
+
+			this.BoardTitleMenuItem.Text = this.BoardTitleMenuItem.ToolTipText = CropTooltipText(b.Title);
+			if (!String.IsNullOrEmpty(b.Subtitle))
+			{
+				this.BoardTitleMenuItem.ToolTipText += StringResolver.Resolve("DQAKAA==") + CropTooltipText(b.Subtitle);
+			}
+			this.FocusMenuItem.Text = (this.Controller.Boards.FocusedBoard == b ? StringResolver.Resolve("WgBvAG8AbQAgAE8AdQB0AA==") : StringResolver.Resolve("WgBvAG8AbQAgAEkAbgA="));
+			this.AddBoardMenuItem.Text = CropTooltipText(String.Format(StringResolver.Resolve("QQBkAGQAIAAiAHsAMAB9ACIAIAB0AG8AIABCAGEAcwBrAGUAdAA="), b.Title));
+			// Actions on the board's selection are enabled only while the board holds at least one
+			// selected thumbnail.
+			this.ThumbnailSelectionMenuItem.Enabled = this.BoardActionsMenuItem.Enabled = b.Thumbnails.ContainsSelectedThumbnails();
+			this.SelectedBoardsMenuItem.Enabled = (this.Controller.SelectedBoards.Count > 0);
+			// The extra board items are shown only for boards the controller owns or references.
+			// Details are shown only for boards it owns.
+			bool showBoardProp = this.Controller.OwnsBoard(b) || this.Controller.ReferencesBoard(b);
+			this.BoardSeparator.Visible = showBoardProp;
+			this.ExtraBoardMenuItem.Visible = showBoardProp;
+			this.DetailsMenuItem.Visible = this.Controller.OwnsBoard(b);
+		}
+
+		void UpdateBoardSelectionMenu(ShowroomBase sender, ContextItemEventArgs e)
+		{
+			this.BoardSelectionMenuItem.Enabled = (this.Controller.SelectedBoards.Count > 0);
+		}
+
+		void RefreshTourState(object sender, System.EventArgs e)
+		{
+			UpdateTourState();
+		}
+		
+		/// <summary>
+		/// This handler differs from OnUserInteraction because it also resets the tour, so the next
+		/// tour begins from the start.
+		/// </summary>
+		void OnInteractionTouched(object sender, System.EventArgs e)
+		{
+			StopTour();
+			ResetTour();
+			IdleTimer.Touch();
+		}
+		
+		private void OnBoardFocusChanged(object sender, BoardEventArgs e)
+		{
+			// Clicking the already focused board unfocuses it, and clicking any other board moves
+			// the focus to that board.
+			if (Controller.Boards.Focused && (Controller.Boards.FocusedBoard.Equals(e.Board)))
+			{
+				Controller.Boards.UnFocus();
+			}
+			else
+			{
+				Controller.Boards.Focus(e.Board);
+			}
+		}
+		
+		private void OnThumbnailSelected(object sender, ThumbnailEventArgs e)
+		{
+			Thumbnail thumbnail = e.Thumbnail;
+			ViewThumbnailImage(thumbnail);
+		}
+		
+		private void OnUserInteraction(object sender, System.EventArgs e)
+		{
+			StopTour();
+			IdleTimer.Touch();
+		}
+		
+		private void OnThumbnailItemChanged(object sender, ItemEventArgs e)
+		{
+			if (!(e.Item is Thumbnail) ||
+				ApplicationPanel == null)
+			{
+				return;
+			}
+			
+			String note = (e.Item as Thumbnail).Info.FullName;
+			ApplicationPanel.Host.UpdateExtraDetails(note);
+		}
+		
+		private void OnTourInterrupted(object sender, ItemEventArgs e)
+		{
+			StopTour();
+		}
+		
+		private void SuspendResize ()
+		{
+			IsResizeSuspended = true;
+		}
+		
+		private void ResumeResize ()
+		{
+			IsResizeSuspended = false;
+		}
+		
+		private void OnThumbnailSizeChanged(object sender, System.EventArgs e)
+		{
+			// While resizing is suspended, track bar changes are ignored, so setting the value
+			// programmatically does not resize the boards.
+			if (IsResizeSuspended)
+			{
+				return;
+			}
+			
+			float currentValue = this.ThumbnailSizeTrackBar.Value;
+			// The track bar value becomes a fraction of TrackMaximum. Width and height get the
+			// same fraction and depth is scaled by ThumbnailDepthRatio, so if TrackMaximum is 200,
+			// a value of 50 gives 0.25.
+			float lang = currentValue / TrackMaximum;
+			
+			float newThumbWidth       = lang;
+			float newThumbHeight      = lang;
+			float newThumbnailDepth   = lang * ThumbnailDepthRatio;
+			
+			// With a board focused, only that board is resized; otherwise every board gets the new
+			// size.
+			if (Controller.Boards.Focused)
+			{
+				Board focusedBoard = Controller.Boards.FocusedBoard;
+
+				focusedBoard.ThumbnailHeight        = newThumbHeight;
+				focusedBoard.ThumbnailWidth         = newThumbWidth;
+				focusedBoard.ThumbnailDepth         = newThumbnailDepth;
+
+				bool animateSizeChange = Configuration().AnimateThumbnailsSizeChange;
+				if (animateSizeChange)
+				{
+					focusedBoard.Thumbnails.Reposition();
+				}
+				else
+				{
+					focusedBoard.Thumbnails.RepositionWithoutAnimation();
+				}
+			}
+			else
+			{
+				foreach (Board board in Controller.Boards)
+				{
+					board.ThumbnailHeight      = newThumbHeight;
+					board.ThumbnailWidth       = newThumbWidth;
+					board.ThumbnailDepth       = newThumbnailDepth;
+
+					if (Configuration().AnimateThumbnailsSizeChange)
+					{
+						board.Thumbnails.Reposition();
+					}
+					else
+					{
+						board.Thumbnails.RepositionWithoutAnimation();
+					}
+				}
+			}
+		}
+		
+		void UpdateTourMenu(object sender, EventArgs e)
+		{
+			String text = (IsTouring == false) ? StringResolver.Resolve("UwB0AGEAcgB0ACAAVABvAHUAcgAhAA==") : StringResolver.Resolve("UwB0AG8AcAAgAFQAbwB1AHIA");
+			this.TourMenuItem.Text = text;
+			TourMenuItem.Image = (IsTouring ? Resources.agh() : Resources.afh());
+			// A tour needs at least one board, so the menu item is disabled when the collection is
+			// empty.
+			this.TourMenuItem.Enabled = (this.Controller.Boards.Count>0);
+			
+			// The labels are refreshed before the menu opens, so it always reflects the current
+			// tour state.
+			Dranefen.GUI.General.OpenControlContextMenu(ToolbarButton, ToolbarContextMenu);
+		}
+		
+		void ShowNavigationMenu(object sender, System.EventArgs e)
+		{
+			Dranefen.GUI.General.OpenControlContextMenu(NavigationButton, NavigationContextMenu);
+		}
+		
+		/// <summary>
+		/// Any manual rotation stops a running tour first, so the tour does not rotate the layout
+		/// again straight away.
+		/// </summary>
+		void RotateFormationForward (object sender, EventArgs e)
+		{
+			StopTour();
+
+			BoardCollection boards = Controller.Boards;
+			int value = 1;
+			boards.RotateFormation (value);
+		}
+		
+		void RotateFormationBackward (object sender, EventArgs e)
+		{
+			StopTour();
+
+			BoardCollection boards = Controller.Boards;
+			int value = -1;
+			boards.RotateFormation (value);
+		}
+		
+		void ToggleFullScreen (object sender, System.EventArgs e)
+		{
+			if (Controller.IsFullScreen)
+			{
+				Controller.ExitFullScreen();
+				return;
+			}
+			
+			Controller.EnterFullScreen(FullScreenPanel);
+			return;
+		}
+		
+		void ScrollToMinimum (object sender, System.EventArgs e)
+		{
+			StopTour();
+			this.ThumbnailScrollBar.Value = this.ThumbnailScrollBar.Minimum;
+		}
+		
+		void ScrollToMaximum (object sender, System.EventArgs e)
+		{
+			StopTour();
+			this.ThumbnailScrollBar.Value = this.ThumbnailScrollBar.Maximum;
+		}
+		
+		private void SyncThumbnailsLevel (object sender, EventArgs e)
+		{
+			Board b = Controller.Boards.FocusedBoard;
+
+			// With only one board, that board is synced even when nothing is focused.
+			if (Controller.Boards.Count == 1)
+			{
+				b = Controller.Boards[0];
+			}
+			
+			if (b != null)
+			{
+				int desiredValue = ThumbnailScrollBar.Value;
+
+				// The level is set only when it differs from the scroll bar value, which avoids a
+				// redundant reposition when the scroll bar raises repeated change events.
+				if (b.ThumbnailsLevel != desiredValue)
+				{
+					b.SetThumbnailsLevel(desiredValue, true);
+				}
+			}
+		}
+		
+		void FocusScrollBar (object sender, System.EventArgs e)
+		{
+			this.ThumbnailScrollBar.Focus();
+		}
+		
+		void DecreaseThumbnailSize (object sender, System.EventArgs e)
+		{
+			StopTour();
+			// Stepping past the track bar's Minimum or Maximum makes the TrackBar throw, so these
+			// steps rely on the value staying within range.
+			this.ThumbnailSizeTrackBar.Value -= this.ThumbnailSizeTrackBar.LargeChange;
+		}
+		
+		void IncreaseThumbnailSize (object sender, System.EventArgs e)
+		{
+			StopTour();
+			this.ThumbnailSizeTrackBar.Value += this.ThumbnailSizeTrackBar.LargeChange;
+		}
+		
+		void RefreshShowroom (object sender, System.EventArgs e)
+		{
+			this.Controller.Rebuild();
+		}
+		
+		void ApplyFormationType0 (object sender, System.EventArgs e)
+		{
+			ApplyFormation (BoardCollection.FormationTypes.Row);
+		}
+		
+		void ApplyFormationType1 (object sender, System.EventArgs e)
+		{
+			ApplyFormation (BoardCollection.FormationTypes.HighColumn);
+		}
+		
+		void ApplyFormationType3 (object sender, System.EventArgs e)
+		{
+			ApplyFormation (BoardCollection.FormationTypes.FourBoard);
+		}
+		
+		void ApplyFormationType4 (object sender, System.EventArgs e)
+		{
+			ApplyFormation (BoardCollection.FormationTypes.SixBoard);
+		}
+		#endregion
+		
+		#endregion
+	}
+}

@@ -1,0 +1,336 @@
+namespace Dranefen.Showroom
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Drawing;
+    using System.Windows.Forms;
+    using Dranefen.General;
+    using Dranefen.GUI;
+    using Dranefen.Showroom.Properties;
+
+    public partial class ShowroomEnviroment : UserControl
+    {
+        private void ApplyDiscsFormation(object sender, EventArgs e) {
+            BoardCollection.FormationTypes formation = BoardCollection.FormationTypes.Discs;
+            this.ApplyFormation(formation);
+        }
+
+        private void ApplyCarouselFormation(object sender, EventArgs e) {
+            BoardCollection.FormationTypes formation = BoardCollection.FormationTypes.Carousel;
+            this.ApplyFormation(formation);
+        }
+
+        private void OnToggleCameraSwing(object sender, EventArgs e) {
+            this.Controller.ToggleCameraSwing();
+            // The flag is read back from the controller after toggling instead of being flipped
+            // locally, so the menu text follows the controller's actual state.
+            this.cameraSwinging = this.Controller.IsSwinging;
+            this.swingMenuItem.Text = this.cameraSwinging ? this.swingStopText : this.swingStartText;
+        }
+
+        /// <summary>
+        /// Any running tour is stopped before the camera offset reset mode changes, so the tour
+        /// does not keep moving the camera afterwards.
+        /// </summary>
+        private void EnableCameraOffsetReset(object sender, EventArgs e) {
+            this.StopTour();
+            this.Controller.Boards.ResetFormationCameraOffset(true);
+        }
+
+        private void DisableCameraOffsetReset(object sender, EventArgs e) {
+            this.StopTour();
+            this.Controller.Boards.ResetFormationCameraOffset(false);
+        }
+
+        private void HandleAujClick(object sender, EventArgs e) {
+            this.ConfirmClearBoards();
+        }
+
+        private void HandleAyeClick(object sender, EventArgs e) {
+            this.aye();
+        }
+
+        private void HandleAuhClick(object sender, EventArgs e) {
+            this.AddAllFilesToBasket();
+        }
+
+        private void HandleAumClick(object sender, EventArgs e) {
+            this.AddSelectedImagesToBasket();
+        }
+
+        private void OnFocusedBoardAction(object sender, EventArgs e) {
+            this.AddBoardImagesToBasket(this.Controller.Boards.FocusedBoard);
+        }
+
+        /// <summary>
+        /// Each quick edit item passes null and a fixed action to ayo.
+        /// </summary>
+        private void OnQuickEdit0Click(object sender, EventArgs e) {
+            this.ayo(null, QuickEditActions.BringToFront);
+        }
+
+        private void OnQuickEdit1Click(object sender, EventArgs e) {
+            this.ayo(null, QuickEditActions.SendToBack);
+        }
+
+        private void OnQuickEdit2Click(object sender, EventArgs e) {
+            this.ayo(null, QuickEditActions.Remove);
+        }
+
+        private void OnQuickEdit3Click(object sender, EventArgs e) {
+            this.ayo(null, QuickEditActions.EditInTimeline);
+        }
+
+        private void UpdateLayoutState() {
+            this.axy();
+            this.axx();
+        }
+
+        /// <summary>
+        /// Custom and any formation not listed report false, so no menu item can select them.
+        /// </summary>
+        private bool CanApplyFormation(BoardCollection.FormationTypes formation) {
+            switch (formation) {
+                case BoardCollection.FormationTypes.CylindricGrid:
+                    return this.Controller.Boards.CylinderLayoutEngine.CanLayout;
+
+                case BoardCollection.FormationTypes.Colosseum:
+                    return this.Controller.Boards.ColosseumLayoutEngine.CanLayout;
+
+                case BoardCollection.FormationTypes.HorizontalWheel:
+                    return this.Controller.Boards.HorizontalWheelLayoutEngine.CanLayout;
+
+                case BoardCollection.FormationTypes.VerticalWheel:
+                    return this.Controller.Boards.VerticalWheelLayoutEngine.CanLayout;
+
+                case BoardCollection.FormationTypes.Discs:
+                    return this.Controller.Boards.DiscsLayoutEngine.CanLayout;
+
+                case BoardCollection.FormationTypes.Carousel:
+                    return this.Controller.Boards.CarouselLayoutEngine.CanLayout;
+            }
+            return false;
+        }
+
+        private void UpdateFormationState() {
+            // Falls back to the cylindric grid when the current formation can no longer be laid
+            // out, e.g. after boards were removed. If the grid cannot lay out either,
+            // ApplyFormation leaves the formation unchanged.
+            if (!this.CanApplyFormation(this.Controller.Boards.Formation)) {
+                this.ApplyFormation(BoardCollection.FormationTypes.CylindricGrid);
+            }
+            // A tour needs boards to step through, so it is stopped once the collection is empty.
+            if ((this.Controller.Boards.Count == 0) && this.IsTouring) {
+                this.StopTour();
+            }
+            this.axv();
+            this.axw();
+            this.axx();
+            this.ayb();
+            this.axu();
+            // Touching the idle timer after every formation update counts board changes as
+            // activity.
+            this.IdleTimer.Touch();
+        }
+
+        /// <summary>
+        /// The formation is only assigned when its layout engine reports CanLayout; otherwise the
+        /// call does nothing, and Custom is never set from here.
+        /// </summary>
+        private void ApplyFormation(BoardCollection.FormationTypes formation) {
+            switch (formation) {
+                case BoardCollection.FormationTypes.CylindricGrid:
+                    if (this.Controller.Boards.CylinderLayoutEngine.CanLayout) {
+                        this.Controller.Boards.Formation = BoardCollection.FormationTypes.CylindricGrid;
+                    }
+                    return;
+
+                case BoardCollection.FormationTypes.Colosseum:
+                    if (this.Controller.Boards.ColosseumLayoutEngine.CanLayout) {
+                        this.Controller.Boards.Formation = BoardCollection.FormationTypes.Colosseum;
+                    }
+                    return;
+
+                case BoardCollection.FormationTypes.Custom:
+                    return;
+
+                case BoardCollection.FormationTypes.HorizontalWheel:
+                    if (this.Controller.Boards.HorizontalWheelLayoutEngine.CanLayout) {
+                        this.Controller.Boards.Formation = BoardCollection.FormationTypes.HorizontalWheel;
+                    }
+                    return;
+
+                case BoardCollection.FormationTypes.VerticalWheel:
+                    if (this.Controller.Boards.VerticalWheelLayoutEngine.CanLayout) {
+                        this.Controller.Boards.Formation = BoardCollection.FormationTypes.VerticalWheel;
+                    }
+                    return;
+
+                case BoardCollection.FormationTypes.Discs:
+                    if (this.Controller.Boards.DiscsLayoutEngine.CanLayout) {
+                        this.Controller.Boards.Formation = BoardCollection.FormationTypes.Discs;
+                    }
+                    return;
+
+                case BoardCollection.FormationTypes.Carousel:
+                    if (this.Controller.Boards.CarouselLayoutEngine.CanLayout) {
+                        this.Controller.Boards.Formation = BoardCollection.FormationTypes.Carousel;
+                    }
+                    return;
+            }
+        }
+
+        /// <summary>
+        /// Formations not listed, such as Custom, leave the button with empty text and no image.
+        /// </summary>
+        private void UpdateFormationButton() {
+            string text = string.Empty;
+            Bitmap activeFormationIcon = null;
+            switch (this.Controller.Boards.Formation) {
+                case BoardCollection.FormationTypes.CylindricGrid:
+                    text = BoardCollection.FormationTypes.CylindricGrid.ToString();
+                    activeFormationIcon = Resources.adi();
+                    break;
+
+                case BoardCollection.FormationTypes.Colosseum:
+                    text = BoardCollection.FormationTypes.Colosseum.ToString();
+                    activeFormationIcon = Resources.adc();
+                    break;
+
+                case BoardCollection.FormationTypes.HorizontalWheel:
+                    text = StringResolver.tl("SABvAHIAaQB6AG8AbgB0AGEAbAAgAFcAaABlAGUAbAA=");
+                    activeFormationIcon = Resources.aep();
+                    break;
+
+                case BoardCollection.FormationTypes.VerticalWheel:
+                    text = StringResolver.tl("VgBlAHIAdABpAGMAYQBsACAAVwBoAGUAZQBsAA==");
+                    activeFormationIcon = Resources.aha();
+                    break;
+
+                case BoardCollection.FormationTypes.Discs:
+                    text = BoardCollection.FormationTypes.Discs.ToString();
+                    activeFormationIcon = Resources.adp();
+                    break;
+
+                case BoardCollection.FormationTypes.Carousel:
+                    text = BoardCollection.FormationTypes.Carousel.ToString();
+                    activeFormationIcon = Resources.acu();
+                    break;
+            }
+            this.NavigationButton.Text = text;
+            this.NavigationButton.Image = activeFormationIcon;
+        }
+
+        private void UpdateLayoutMenuItems() {
+            this.cylinderMenuItem.Enabled = this.CanApplyFormation(BoardCollection.FormationTypes.CylindricGrid);
+            this.colosseumMenuItem.Enabled = this.CanApplyFormation(BoardCollection.FormationTypes.Colosseum);
+            this.horizontalWheelMenuItem.Enabled = this.CanApplyFormation(BoardCollection.FormationTypes.HorizontalWheel);
+            this.verticalWheelMenuItem.Enabled = this.CanApplyFormation(BoardCollection.FormationTypes.VerticalWheel);
+            this.discsMenuItem.Enabled = this.CanApplyFormation(BoardCollection.FormationTypes.Discs);
+            this.carouselMenuItem.Enabled = this.CanApplyFormation(BoardCollection.FormationTypes.Carousel);
+        }
+
+        private void UpdateBoardMenuItem() {
+            // Touring is offered only while at least one board exists, matching the stop in
+            // UpdateFormationState when the last board goes.
+            this.TourMenuItem.Enabled = this.Controller.Boards.Count > 0;
+        }
+
+        private void UpdateNavigationButtons() {
+            // Focus and stepping both depend on whether a board is focused, so this button is set
+            // first on the same condition.
+            this.focusButton.Enabled = this.Controller.Boards.Focused;
+            if (this.Controller.Boards.Focused) {
+                bool flag = true;
+                bool flag2 = true;
+                // In a circular layout stepping wraps around, so both directions stay enabled;
+                // only a linear layout disables the direction at either end.
+                if (!this.Controller.Boards.CurrentLayoutEngine.Circular) {
+                    Board focusedBoard = this.Controller.Boards.FocusedBoard;
+                    int num = this.Controller.Boards.IndexOf(focusedBoard);
+                    // The else-if means a single board at index 0 disables only the previous
+                    // button, leaving next enabled.
+                    if (num == 0) {
+                        flag = false;
+                    }
+                    else if (num == (this.Controller.Boards.Count - 1)) {
+                        flag2 = false;
+                    }
+                }
+                this.previousBoardButton.Enabled = flag;
+                this.nextBoardButton.Enabled = flag2;
+            }
+            else if (this.Controller.Boards.Count > 2) {
+                this.previousBoardButton.Enabled = this.nextBoardButton.Enabled = this.Controller.Boards.CurrentLayoutEngine.Circular;
+            }
+            else {
+                this.previousBoardButton.Enabled = this.nextBoardButton.Enabled = false;
+            }
+        }
+
+        private void UpdateThumbnailScrollBar() {
+            Board board = this.Controller.Boards.FocusedBoard;
+            // With exactly one board it drives the scroll bar even when nothing is focused;
+            // otherwise an unfocused collection leaves board null and the controls are disabled.
+            if (this.Controller.Boards.Count == 1) {
+                board = this.Controller.Boards[0];
+            }
+            int maxLevel = (board != null) ? board.MaxThumbnailsLevel : 0;
+            // A board with no thumbnail levels beyond zero has nothing to page, so the scroll bar
+            // and both page buttons are disabled together.
+            if (maxLevel <= 0) {
+                this.ThumbnailScrollBar.Enabled = this.previousPageButton.Enabled = this.nextPageButton.Enabled = false;
+            }
+            else {
+                this.ThumbnailScrollBar.Enabled = true;
+                // The scroll bar can only be scrolled to Maximum - LargeChange + 1, so adding
+                // LargeChange - 1 makes the reachable top equal maxLevel; e.g. maxLevel 4 with
+                // LargeChange 3 gives Maximum 6, and 6 - 3 + 1 = 4.
+                this.ThumbnailScrollBar.Maximum = maxLevel + this.ThumbnailScrollBar.LargeChange - 1;
+                this.ThumbnailScrollBar.Value = board.ThumbnailsLevel;
+                this.previousPageButton.Enabled = this.nextPageButton.Enabled = true;
+            }
+        }
+
+        private void UpdateThumbnailSizeTrackBar() {
+            if (this.Controller.Boards.Focused) {
+                // Setting the track bar value raises its change handling; suspending resize keeps
+                // that from writing the size back to the board while the control is being synced.
+                this.SuspendResize();
+                Board focusedBoard = this.Controller.Boards.FocusedBoard;
+                // ThumbnailWidth is scaled by TrackMaximum into track units, e.g. 0.5 with
+                // TrackMaximum 100 sets the value 50; the track bar rejects a result outside its
+                // range.
+                this.ThumbnailSizeTrackBar.Value = (int) (focusedBoard.ThumbnailWidth * this.TrackMaximum);
+                this.ResumeResize();
+            }
+        }
+
+        private void UpdateLockMenuItem() {
+            this.gridMenuItem.Enabled = this.lockMenuItem.Enabled = !this.Controller.nn();
+        }
+
+        private void UpdateSelectionButtons() {
+            // These actions work on the whole board set and share one condition: at least one
+            // board.
+            bool flag = this.Controller.Boards.Count > 0;
+            this.deleteMenuItem.Enabled = this.exportMenuItem.Enabled = flag;
+            this.sortMenuItem.Enabled = flag;
+            this.loadButton.Enabled = this.fitMenuItem.Enabled = flag;
+            this.saveButton.Enabled = flag;
+            this.resetButton.Enabled = flag;
+        }
+
+        private void UpdateClipboardButtons() {
+            // All clipboard and reordering actions need at least one selected thumbnail; they are
+            // enabled and disabled as a group.
+            bool flag = this.Controller.SelectedThumbnails.Count > 0;
+            this.clearButton.Enabled = flag;
+            this.selectAllButton.Enabled = flag;
+            this.cutButton.Enabled = this.pasteButton.Enabled = flag;
+            this.moveUpButton.Enabled = flag;
+            this.copyMenuItem.Enabled = this.pasteMenuItem.Enabled = flag;
+            this.moveDownButton.Enabled = flag;
+        }
+    }
+}

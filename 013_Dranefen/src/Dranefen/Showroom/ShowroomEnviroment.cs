@@ -1,0 +1,482 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using Dranefen.Editor;
+using Dranefen.Flickr;
+using Dranefen.General;
+using Dranefen.GUI;
+using Dranefen.GUI.Components;
+using Dranefen.GUI.Controls;
+using Dranefen.Showroom.Albums;
+using AlbumShowroom;
+using ShowroomInteraction;
+
+namespace Dranefen.Showroom
+{
+    public partial class ShowroomEnviroment : UserControl
+    {
+        #region Fields 
+
+        private bool cameraSwinging;
+
+        private readonly string swingStartText;
+        private readonly string swingStopText;
+        private readonly float TrackMaximum;
+        private readonly float ThumbnailDepthRatio;
+        private bool IsResizeSuspended;
+        private int TourProgress;
+        private int LoadProgress;
+        private AlbumShowroomControl currentLayout;
+        private OnIdleCommand IdleTimer;
+        private int LastClickTick;
+        private BaseApplicationPanel applicationPanel;
+        private bool isDragging;
+        private Keys cameraModeKey;
+        private bool keyHandled;
+        private ImageViewer imageViewer;
+        private StringFormat CenterTextFormat;
+        private Font LabelFont;
+        private int MaxTextWidth;
+        private bool UseEllipsis;
+        private GraphicTreeNodeSelectionCollection FolderSelection;
+        private bool ShowsTourHint;
+        private Timer TourTimer;
+        private int CurrentBoardIndex;
+        private int ThumbnailsLevel;
+        private int LastBoardTick;
+        private IContainer Components;
+        private ShowroomMenuStrip boardMenuStrip;
+        private ToolStripMenuItem newBoardMenuItem;
+        private ToolStripMenuItem fitMenuItem;
+        private ToolStripMenuItem saveBoardMenuItem;
+        private ToolStripMenuItem copyMenuItem;
+        private ToolStripSeparator separatorAfterSave;
+        private ToolStripMenuItem sortMenuItem;
+        private ToolStripMenuItem pasteMenuItem;
+        private ToolStripSeparator separatorAfterRedo;
+        private ToolStripMenuItem BoardSelectionMenuItem;
+        private ToolStripMenuItem deleteMenuItem;
+        private ToolStripSeparator separatorAfterDelete;
+        private ToolStripMenuItem pasteMenuItem2;
+        private ToolStripMenuItem focusModeMenuItem;
+        private ToolStripMenuItem bringBoardsMenuItem;
+        private ToolStripSeparator separatorAfterFocus;
+        private ToolStripMenuItem exportMenuItem;
+        private Dranefen.GUI.Components.ToolTip toolTip;
+        private ContextMenuStrip ToolbarContextMenu;
+        private ToolStripMenuItem swingMenuItem;
+        private ToolStripSeparator separatorAfterThumbOpen;
+        private ToolStripMenuItem thumbRenameMenuItem;
+        private ToolStripMenuItem thumbPropertiesMenuItem;
+        private ShowroomMenuStrip albumMenuStrip;
+        private ToolStripMenuItem BoardTitleMenuItem;
+        private ToolStripMenuItem FocusMenuItem;
+        private ToolStripSeparator separatorAfterAlbumOpen;
+        private ToolStripMenuItem AddBoardMenuItem;
+        private ToolStripMenuItem BoardActionsMenuItem;
+        private ToolStripSeparator separatorAfterAlbumDelete;
+        private ToolStripMenuItem albumSortMenuItem;
+        private ToolStripMenuItem ThumbnailSelectionMenuItem;
+        private ToolStripSeparator separatorAfterAlbumExport;
+        private ToolStripMenuItem lockMenuItem;
+        private ToolStripMenuItem albumClearSelectionMenuItem;
+        private ToolStripMenuItem SelectedBoardsMenuItem;
+        private ToolStripSeparator BoardSeparator;
+        private ToolStripMenuItem albumPasteMenuItem;
+        private ShowroomMenuStrip boardsMenuStrip;
+        private ToolStripMenuItem FileNameMenuItem;
+        private ToolStripMenuItem boardsOpenMenuItem;
+        private ToolStripMenuItem boardsSaveMenuItem;
+        private ToolStripMenuItem boardsExportMenuItem;
+        private ToolStripMenuItem boardsRenameMenuItem;
+        private ToolStripMenuItem boardsDeleteMenuItem;
+        private ToolStripMenuItem boardsSortMenuItem;
+        private ToolStripSeparator separatorAfterBoardsSort;
+        private ToolStripMenuItem boardsSelectAllMenuItem;
+        private ToolStripSeparator separatorAfterBoardsSelectAll;
+        private ToolStripMenuItem boardsClearSelectionMenuItem;
+        private ToolStripSeparator separatorAfterBoardsClear;
+        private ToolStripMenuItem boardsCopyMenuItem;
+        private ToolStripMenuItem boardsCutMenuItem;
+        private ToolStripMenuItem gridMenuItem;
+        private ToolStripSeparator separatorAfterGrid;
+        private ToolStripMenuItem boardsPropertiesMenuItem;
+        private ContextMenuStrip NavigationContextMenu;
+        private ToolStripMenuItem cylinderMenuItem;
+        private ToolStripMenuItem colosseumMenuItem;
+        private ToolStripMenuItem horizontalWheelMenuItem;
+        private ToolStripMenuItem verticalWheelMenuItem;
+        private ToolStripMenuItem discsMenuItem;
+        private Panel FullScreenPanel;
+        private SimplePanel sidePanel;
+        private VScrollBar ThumbnailScrollBar;
+        private IconButton previousPageButton;
+        private IconButton nextPageButton;
+        private SimplePanel leftPanel;
+        private ControlHider controlHider;
+        private SimplePanel quickEditPanel;
+        private Separator toolbarSeparator;
+        private IconButton selectAllButton;
+        private IconButton cutButton;
+        private IconButton pasteButton;
+        private IconButton moveUpButton;
+        private Separator navigationSeparator;
+        private IconButton boardActionButton;
+        private IconButton moveDownButton;
+        private IconButton saveButton;
+        private IconButton loadButton;
+        private IconButton resetButton;
+        private SimplePanel bottomPanel;
+        private IconButton ShowButton;
+        private Panel thumbnailStrip;
+        private IconButton gridViewButton;
+        private IconButton listViewButton;
+        private HorizontalTrackBar ThumbnailSizeTrackBar;
+        private IconButton nextBoardButton;
+        private IconButton NavigationButton;
+        private IconButton previousBoardButton;
+        private IconButton ToolbarButton;
+        private IconButton fullScreenButton;
+        internal ShowroomController Controller;
+        private Label statusLabel;
+        private Separator statusSeparator;
+        private ContextMenuStrip treeContextMenu;
+        private ToolStripMenuItem treeNewFolderMenuItem;
+        private ToolStripMenuItem treeAddSubfoldersMenuItem;
+        private ToolStripMenuItem treeRenameMenuItem;
+        private ToolStripMenuItem ExtraBoardMenuItem;
+        private ToolStripMenuItem treeExpandMenuItem;
+        private ToolStripMenuItem TourMenuItem;
+        private ToolStripMenuItem carouselMenuItem;
+        private IconButton focusButton;
+        private ContextMenuStrip IconContextMenu;
+        private IconButton clearButton;
+        private ToolStripMenuItem listSortByNameMenuItem;
+        private ToolStripMenuItem listSortByDateMenuItem;
+        private ToolStripMenuItem listSortBySizeMenuItem;
+        private ToolStripMenuItem listSortAscendingMenuItem;
+        private ToolStripMenuItem listSortDescendingMenuItem;
+        private ToolStripMenuItem listViewLargeMenuItem;
+        private ToolStripMenuItem listViewSmallMenuItem;
+        private ToolStripMenuItem listViewDetailsMenuItem;
+        private ToolStripMenuItem listOpenMenuItem;
+        private ToolStripMenuItem listRenameMenuItem;
+        private ToolStripMenuItem listDeleteMenuItem;
+        private ToolStripMenuItem listCopyMenuItem;
+        private ToolStripMenuItem listPasteMenuItem;
+        private ToolStripMenuItem listSelectAllMenuItem;
+        private ToolStripMenuItem listClearSelectionMenuItem;
+        private ToolStripMenuItem listPropertiesMenuItem;
+        private ToolStripMenuItem DetailsMenuItem;
+        #endregion Fields 
+
+        #region Constructors (1) 
+
+        static ShowroomEnviroment()
+        {
+        }
+
+        #endregion Constructors 
+
+        #region Properties (1) 
+
+        public BaseApplicationPanel ApplicationPanel
+        {
+            get { return applicationPanel; }
+            set { applicationPanel = value; }
+        }
+
+        #endregion Properties 
+
+        #region Methods 
+
+        private ShowroomConfiguration GetShowroomConfiguration()
+        {
+            return ShowroomPanel.Configuration;
+        }
+
+        internal AlbumShowroomControl GetLayout()
+        {
+            return currentLayout;
+        }
+
+        internal void SetLayout(AlbumShowroomControl value)
+        {
+            currentLayout = value;
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+        }
+
+        private void UpdateDragEffect(object sender, DragEventArgs e)
+        {
+            e.Effect = (HasFileDrop(e) || CanAcceptImages(e) || HasTreeNodeDrag(e)) ? DragDropEffects.Copy : DragDropEffects.None;
+        }
+        private void HandleDrop(object sender, DragEventArgs e)
+        {
+            StopTour();
+
+            if (HasFileDrop(e))
+            {
+                foreach (string data in (string[])e.Data.GetData(DataFormats.FileDrop))
+                {
+                    this.Controller.LoadFolder(data);
+                }
+            }
+            else if (CanAcceptImages(e))
+            {
+                GraphicImagesList images = e.Data.GetData(typeof(GraphicImagesList)) as GraphicImagesList;
+
+                foreach (GraphicImage image in images)
+                {
+                    this.Controller.LoadAlbum(image.Tag as Album);
+                }
+            }
+            else if (HasTreeNodeDrag(e))
+            {
+                GraphicTreeDragNodeEventArgs data = e.Data.GetData(typeof(GraphicTreeDragNodeEventArgs)) as GraphicTreeDragNodeEventArgs;
+                
+                if (data.MouseEventArgs.Button == MouseButtons.Right)
+                {
+                    GraphicTreeNodeSelectionCollection selection = data.Collection;
+                    if (selection.Count == 1)
+                        this.treeAddSubfoldersMenuItem.Enabled = this.treeRenameMenuItem.Enabled = (data.Node.Nodes.Count > 0);
+                    else
+                        this.treeAddSubfoldersMenuItem.Enabled = this.treeRenameMenuItem.Enabled = true;
+                    this.FolderSelection = data.Collection;
+                    this.treeContextMenu.Show(new Point(e.X, e.Y));
+                }
+                else
+                {
+                    GraphicTreeNodeSelectionCollection selection = data.Collection;
+                    this.AddFolders(selection, true, false);
+                }
+            }
+        }
+
+        private bool CanAcceptImages(DragEventArgs e)
+        {
+            if (e.Data.GetDataPresent(typeof(GraphicImagesList)))
+            {
+                GraphicImagesList images = e.Data.GetData(typeof(GraphicImagesList)) as GraphicImagesList;
+                foreach (GraphicImage image in images)
+                {
+                    if (image.Tag is Album)
+                        return true;
+                }
+            }
+            return false;
+        }
+        private bool HasFileDrop(DragEventArgs e)
+        {
+            return e.Data.GetDataPresent(DataFormats.FileDrop);
+        }
+        private bool HasTreeNodeDrag(DragEventArgs e)
+        {
+            return e.Data.GetDataPresent(typeof(GraphicTreeDragNodeEventArgs));
+        }
+
+        private void OnRefreshTick(object sender, EventArgs e)
+        {
+            AddAllFilesToBasket();
+        }
+
+        private void OnFocusedBoardChanged(object sender, EventArgs e)
+        {
+            AddBoardImagesToBasket(Controller.Boards.FocusedBoard);
+        }
+
+        private void OnAlbumSlideshowClick(object sender, EventArgs e)
+        {
+            AddSelectedImagesToBasket();
+        }
+
+        /// <summary>
+        /// Selects all the boards
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void OnSelectAllBoardsClick(object sender,
+                                            EventArgs e)
+        {
+            Controller.Boards.SelectAll();
+        }
+
+        /// <summary>
+        /// Selects none of the boards
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void OnClearBoardSelectionClick(
+            object sender,
+            EventArgs e)
+        {
+            Controller.Boards.ClearSelection();
+        }
+
+        private void OnAlbumCopyClick(object sender, EventArgs e)
+        {
+            ConfirmClearSelectedBoards();
+        }
+
+        private void OnAlbumPasteClick(object sender, EventArgs e)
+        {
+            ConfirmClearBoards();
+        }
+
+        private void OnFocusModeOffClick(object sender, EventArgs e)
+        {
+            this.bringBoardsMenuItem.Checked = false;
+            this.focusModeMenuItem.Checked = true;
+            Controller.Boards.FocusType = BoardCollection.FocusTypes.Automatic;
+        }
+        private void OnFocusModeOnClick(object sender, EventArgs e)
+        {
+            this.bringBoardsMenuItem.Checked = true;
+            this.focusModeMenuItem.Checked = false;
+            Controller.Boards.FocusType = BoardCollection.FocusTypes.SelectionOnly;
+        }
+
+        private void OnPlaySlideshowClick(object sender, EventArgs e)
+        {
+            SlideshowAllBoards();
+        }
+
+        private void OnBoardFocusToggle(object sender,
+            EventArgs e)
+        {
+            Board board = GetClickedBoard(sender);
+            if (ReferenceEquals(Controller.Boards.FocusedBoard, board))
+            {
+                Controller.Boards.UnFocus();
+                return;
+            }
+            Controller.Boards.Focus(board);
+        }
+        private void OnBoardFocusClick(object sender,
+            EventArgs e)
+        {
+            Board board = GetClickedBoard(sender);
+            AddBoardImagesToBasket(board);
+        }
+        private void OnBoardUnfocusClick(object sender,
+            EventArgs e)
+        {
+            Board board = GetClickedBoard(sender);
+            AddSelectedBoardImagesToBasket(board);
+        }
+        private void OnBoardSelectAllThumbnailsClick(object sender,
+            EventArgs e)
+        {
+            Board board = GetClickedBoard(sender);
+            board.Thumbnails.SelectAll();
+        }
+        private void OnBoardClearThumbnailSelectionClick(object sender,
+            EventArgs e)
+        {
+            Board board = GetClickedBoard(sender);
+            board.Thumbnails.ClearSelection();
+        }
+        private void OnBoardDeleteClick(object sender,
+            EventArgs e)
+        {
+            Board board = GetClickedBoard(sender);
+            Controller.StartBoardDrag(board);
+        }
+        private void OnBoardCopyClick(object sender,
+            EventArgs e)
+        {
+            Board board = GetClickedBoard(sender);
+            ActivateBoard(board);
+        }
+        private void OnAlbumClearSelectionClick(object sender,
+            EventArgs e)
+        {
+            ConfirmClearSelectedBoards();
+        }
+        private void OnBoardRenameClick(object sender,
+            EventArgs e)
+        {
+            Board board = GetClickedBoard(sender);
+            SlideshowBoard(board);
+        }
+        private void OnThumbnailDeleteClick(object sender,
+          EventArgs e)
+        {
+            Thumbnail thumbnail = GetClickedThumbnail(sender);
+            ViewThumbnailImage(thumbnail);
+        }
+        private void OnThumbnailEditClick(object sender, EventArgs e)
+        {
+            Thumbnail thumbnailTarget = GetClickedThumbnail(sender);
+            string fileName = thumbnailTarget.Info.FullName;
+            EditImage(fileName);
+        }
+        private void OnThumbnailExifEditClick(object sender,
+          EventArgs e)
+        {
+            ShowroomPanel.azo = true;
+            Thumbnail thumbnailTarget = GetClickedThumbnail(sender);
+            string fileName = thumbnailTarget.Info.FullName;
+            ExifEditorDialog exifDialog = new ExifEditorDialog(fileName);
+            exifDialog.ShowDialog(this);
+            ShowroomPanel.azo = false;
+        }
+        private void OnFlickrUploadClick(object sender, EventArgs e)
+        {
+            if (!FlickrPanel.Configuration.AreUsersExist(false)
+                || string.IsNullOrEmpty(FlickrPanel.Configuration.CurrentUserToken))
+            {
+                //display flickr account options
+                AccountChooseDialog accountChooser =
+                    new AccountChooseDialog();
+                DialogResult result =
+                    accountChooser.ShowDialog(this);
+                if ((result != DialogResult.OK)
+                    || string.IsNullOrEmpty(FlickrPanel.Configuration.CurrentUserToken))
+                {
+                    return;
+                }
+            }
+
+            Thumbnail thumbnail = GetClickedThumbnail(sender);
+            PhotoUploadDetails[] details = null;
+            if (this.Controller.SelectedThumbnails.Count > 0)
+            {
+                details =
+                    new PhotoUploadDetails[this.Controller.SelectedThumbnails.Count];
+                for (int i = 0; i < this.Controller.SelectedThumbnails.Count; i++)
+                {
+                    string fullName =
+                        this.Controller.SelectedThumbnails[i].Info.FullName;
+                    details[i] = new PhotoUploadDetails(fullName,
+                        Path.GetFileNameWithoutExtension(fullName), string.Empty);
+                }
+            }
+            else
+            {
+                details = new PhotoUploadDetails[1];
+                details[0] = new PhotoUploadDetails(thumbnail.Info.FullName,
+                    Path.GetFileNameWithoutExtension(thumbnail.Info.FullName), string.Empty);
+            }
+
+            try
+            {
+                UploadPhotosDialog uploadWindow = new UploadPhotosDialog(details, 3);
+                uploadWindow.StartPosition =
+                    FormStartPosition.CenterParent;
+                uploadWindow.ShowDialog(this);
+            }
+            catch (UserTokenNotFoundException)
+            {
+                MsgBox.Show(StringResolver.tl(""));
+            }
+        }
+
+        #endregion Methods 
+    }
+}

@@ -1,0 +1,577 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+using Dranefen.General;
+using Dranefen.General.Forms;
+using Dranefen.General.Threading;
+using Dranefen.GUI;
+
+namespace Dranefen.Update
+{
+	public sealed partial class UpdateWizard : WizardBase
+	{
+		private IContainer components;
+
+		private Label label1;
+
+		private Label label2;
+
+		private Panel panel1;
+
+		private LinkLabel showChangesLinkLabel;
+
+		private Label updateInstalledLabel;
+
+		private Label label5;
+
+		private Label label6;
+
+		private HostedPanel pageUpdating;
+
+		private HostedPanel pageDownloading;
+
+		private Label label7;
+
+		private Label label8;
+
+		private Label label9;
+
+		private Dranefen.GUI.ProgressBar progressBarFile;
+
+		private Dranefen.GUI.ProgressBar progressBarTotal;
+
+		private Label labelFileProgress;
+
+		private Panel panelAdvancedOptions;
+
+		private Dranefen.GUI.CheckBox pageUpdatesCheckBox;
+
+		private ListView listViewChanges;
+
+		private ColumnHeader columnType;
+
+		private ColumnHeader columnDetails;
+
+		private Label label10;
+
+		private Label updateRequiredLabel;
+
+		private Label updateDetailsLabel;
+
+		private Panel panel2;
+
+		private Label labelDownloadPageSteps3;
+
+		private Label labelDownloadPageSteps2;
+
+		private Label labelDownloadPageSteps1;
+
+		private Panel panel3;
+
+		private Label labelCreditText;
+
+		private LinkLabel linkLabel1;
+
+		private PanelsHost panelsHost;
+
+		private HostedPanel pageChanges;
+
+		private HostedPanel defaultPanel3;
+
+		private Label labelMessage;
+
+		private Label labelHeader;
+
+		private LinkLabel linkLabel;
+
+		private HostedPanel defaultPanel4;
+
+		private Label label14;
+
+		private Label inlineHelpLabel;
+
+		private Label label16;
+
+		private Label label17;
+
+		private Label label18;
+
+		private Panel panel4;
+
+		private Label label19;
+
+		private ThreadQueueManager manager = new ThreadQueueManager(1);
+
+		private UpdateThreadManager threadManager;
+
+		private ProductVersion currentVersion;
+
+		private ProductVersion targetVersion;
+
+		private SerializableVersion updateProductVersion;
+
+		private ReleaseStage updateProductStage;
+
+		private string updateProductName;
+
+		private bool updateProcessRecoveryMode;
+
+		private bool updateProductRetrievalNeeded = true;
+
+		private ApplicationLocations managerLocations;
+
+		private bool launchApplicationOnUpdate;
+
+		private bool closeRequested;
+
+		private UpdateServerDetails serverDetails;
+
+		public UpdateWizard(ApplicationLocations applicationLocations, UpdateServerDetails serverDetails, ProductVersion currentVersion, ProductVersion targetVersion, bool restartAfterUpdate)
+		{
+			this.InitializeComponent();
+			this.pageUpdatesCheckBox.Checked = !MainApplication.Configuration.CheckForNonFinalVersions;
+			if (currentVersion.Equals(targetVersion))
+			{
+				throw new Exception("Product versions match.");
+			}
+			this.launchApplicationOnUpdate = restartAfterUpdate;
+			this.managerLocations = applicationLocations;
+			this.currentVersion = currentVersion;
+			this.targetVersion = targetVersion;
+			this.serverDetails = serverDetails;
+			this.updateProductName = this.currentVersion.ProductName;
+			this.updateProductVersion = this.currentVersion.Version;
+			this.updateProductStage = this.currentVersion.Stage;
+			this.updateProductRetrievalNeeded = true;
+			this.SetWindowTitlePattern(currentVersion.ProductName);
+			this.updateRequiredLabel.Text = this.GetDescriptiveVersionPattern(this.updateProductVersion, this.updateProductStage);
+		}
+
+		public UpdateWizard(ApplicationLocations applicationLocations, UpdateServerDetails serverDetails, string productName, SerializableVersion currentVersion, ReleaseStage currentStage, bool restartAfterUpdate)
+		{
+			this.InitializeComponent();
+			this.pageUpdatesCheckBox.Checked = !MainApplication.Configuration.CheckForNonFinalVersions;
+			this.launchApplicationOnUpdate = restartAfterUpdate;
+			this.managerLocations = applicationLocations;
+			this.updateProductVersion = currentVersion;
+			this.serverDetails = serverDetails;
+			this.updateProductName = productName;
+			this.updateProductStage = currentStage;
+			this.updateProductRetrievalNeeded = false;
+			this.SetWindowTitlePattern(productName);
+			this.updateRequiredLabel.Text = this.GetDescriptiveVersionPattern(currentVersion, currentStage);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				IContainer container = this.components;
+				if (container != null)
+				{
+					container.Dispose();
+				}
+			}
+			base.Dispose(disposing);
+		}
+
+		private string GetDescriptiveVersionPattern(SerializableVersion version, ReleaseStage stage)
+		{
+			string result;
+			result = string.Format(EncodedStrings.Decode("ewAwAH0AIAB7ADEAfQA="), version.ToString(), stage.ToString());
+			return result;
+		}
+
+		private void SetWindowTitlePattern(string productName)
+		{
+			base.Text = string.Format(EncodedStrings.Decode("ewAwAH0AIABVAHAAZABhAHQAZQAgAFcAaQB6AGEAcgBkAA=="), productName);
+		}
+
+		private void StartUpdate()
+		{
+			this.NavigationEnabled = false;
+			UpdatePlan plan = new UpdatePlan(this.managerLocations, this.currentVersion, this.targetVersion);
+			this.SetupThreadManager(plan);
+			this.EnqueueUpdateThread();
+		}
+
+		private void ShowCheckingForUpdatesPage()
+		{
+			this.NavigationEnabled = false;
+			this.Cursor = Cursors.AppStarting;
+			Application.DoEvents();
+			try
+			{
+				try
+				{
+					if (this.updateProductRetrievalNeeded)
+					{
+						this.currentVersion = UpdateInfoManager.GetProductVersionDetails(
+							this.serverDetails, this.updateProductName, this.updateProductVersion);
+						this.targetVersion = UpdateInfoManager.GetLatestVersionDetails(
+							this.serverDetails, this.updateProductName, this.pageUpdatesCheckBox.Checked ?
+							ReleaseStage.Final : ReleaseStage.Beta);
+					}
+					if (this.targetVersion == null ||
+						this.targetVersion.Equals(this.currentVersion))
+					{
+						string message = EncodedStrings.Decode("TgBvACAAVQBwAGQAYQB0AGUAcwAgAEYAbwB1AG4AZAA=");
+						string details = EncodedStrings.Decode("WQBvAHUAIABhAGwAcgBlAGEAZAB5ACAAaABhAHYAZQAgAHQAaABlACAAbABhAHQAZQBzAHQAIAB2AGUAcgBzAGkAbwBuAC4A");
+						this.ShowErrorPage(message, details);
+					}
+					else
+					{
+						this.ShowConfirmationPage();
+						bool canUpdate = this.currentVersion.Version.CompareTo(this.targetVersion.MinimumVersionRequired) >= 0;
+						this.linkLabel1.Text = this.targetVersion.DirectDownloadUrl;
+						this.panel3.Visible = !canUpdate;
+						this.label5.Visible = canUpdate;
+						base.NextEnabled = canUpdate;
+						this.PanelsHost.SelectedPanel = this.defaultPanel2;
+						this.NavigationEnabled = true;
+					}
+				}
+				catch (Exception ex)
+				{
+					string details = string.Format(EncodedStrings.Decode("QwBhAG4AbgBvAHQAIAByAGUAdAByAGkAZQB2AGUAIAB1AHAAZABhAHQAZQAgAGQAZQB0AGEAaQBsAHMALgAKAAoARQByAHIAbwByADoAIAB7ADAAfQA="), ex.Message);
+					this.ShowErrorPage(EncodedStrings.Decode("QwBhAG4AbgBvAHQAIABSAGUAdAByAGkAZQB2AGUAIABVAHAAZABhAHQAZQA="), details);
+				}
+			}
+			finally
+			{
+				this.Cursor = Cursors.Default;
+			}
+		}
+
+		private void ShowConfirmationPage()
+		{
+			this.updateInstalledLabel.Text = this.GetDescriptiveVersionPattern(this.targetVersion.Version, this.targetVersion.Stage);
+			this.listViewChanges.Items.Clear();
+			if (this.targetVersion.Meta != null && this.targetVersion.Meta.Changes != null)
+			{
+				foreach (VersionChange change in this.targetVersion.Meta.Changes)
+				{
+					ListViewItem item = new ListViewItem(change.ChangeType.ToString());
+					item.SubItems.Add(change.Description);
+					this.listViewChanges.Items.Add(item);
+				}
+			}
+			bool expandingPanel = true;
+			this.ShowHideChangesPanel(expandingPanel);
+		}
+
+		private void ShowErrorPage(string message, string details)
+		{
+			this.panelsHost.SelectedPanel = this.defaultPanel3;
+			this.labelMessage.Text = details;
+			this.pageDownloading.Text = message;
+			this.PanelsHost.SelectedPanel = this.pageDownloading;
+			base.PreviousEnabled = false;
+			base.NextEnabled = true;
+			base.CloseEnabled = false;
+		}
+
+		private void ShowFinishedPage(string message, HostedPanel contentPanel)
+		{
+			this.panelsHost.SelectedPanel = contentPanel;
+			this.pageDownloading.Text = message;
+			this.PanelsHost.SelectedPanel = this.pageDownloading;
+			base.PreviousEnabled = false;
+			base.NextEnabled = true;
+			base.CloseEnabled = false;
+		}
+
+		private void ShowUpdateFailedPage()
+		{
+			this.linkLabel.Text = this.targetVersion.DownloadPageUrl;
+			string details = EncodedStrings.Decode("VQBwAGQAYQB0AGUAIABmAGEAaQBsAGUAZAAgAGEAbgBkACAAcwBlAHQAdQBwACAAdwBhAHMAIAB1AG4AYQBiAGwAZQAgAHQAbwAgAHIAbwBsAGwAYgBhAGMAawAgAGMAaABhAG4AZwBlAHMAIABzAHUAYwBjAGUAcwBzAGYAdQBsAGwAeQAuAAoACgBJAHQAIABpAHMAIABoAGkAZwBoAGwAeQAgAHIAZQBjAG8AbQBtAGUAbgBkAGUAZAAgAHQAaABhAHQAIAB5AG8AdQAgAG0AYQBuAHUAYQBsAGwAeQAgAHIAZQBpAG4AcwB0AGEAbABsACAAdABoAGUAIABhAHAAcABsAGkAYwBhAHQAaQBvAG4ALgA=");
+			string message = EncodedStrings.Decode("VQBwAGQAYQB0AGUAIABGAGEAaQBsAGUAZAA=");
+			this.ShowErrorPage(message, details);
+		}
+
+		private void ShowHideChangesPanel(bool show)
+		{
+			this.showChangesLinkLabel.Text = show ? EncodedStrings.Decode("SABpAGQAZQAgAHYAZQByAHMAaQBvAG4AIABjAGgAYQBuAGcAZQBzAC4ALgAuAA==") : EncodedStrings.Decode("");
+			this.panel1.Visible = show;
+		}
+
+		private void SetupThreadManager(UpdatePlan plan)
+		{
+			this.threadManager = new UpdateThreadManager(plan, this.serverDetails, this.launchApplicationOnUpdate);
+			this.threadManager.Finished += new EventHandler(this.UpdateProcess_UpdatingSnapshot);
+			this.threadManager.Failed += new EventHandler<ProgressFailedEventArgs>(this.UpdateProcess_Error);
+			this.threadManager.Started += new EventHandler(this.UpdateProcess_Started);
+			this.threadManager.ProgressChanged += new EventHandler<ProgressEventArgs>(this.UpdateProcess_ProgressChanged);
+			this.threadManager.Canceled += new EventHandler(this.UpdateProcess_Canceled);
+			this.threadManager.SnapshotStarted += new EventHandler(this.UpdateProcess_SnapshotStarted);
+			this.threadManager.SnapshotFailed += new EventHandler<ProgressFailedEventArgs>(this.UpdateProcess_Snapshot);
+			this.threadManager.SnapshotProgressChanged += new EventHandler<ProgressEventArgs>(this.UpdateProcess_SnapshotProgressChanged);
+			this.threadManager.SnapshotCompleted += new EventHandler(this.UpdateProcess_SnapshotCompleted);
+			this.threadManager.ItemStarted += new EventHandler<ItemUpdateEventArgs>(this.UpdateProcess_ItemStarted);
+			this.threadManager.ItemProgressChanged += new EventHandler<ItemUpdateProgressEventArgs>(this.UpdateProcess_ItemProgressChanged);
+			this.threadManager.ItemFailed += new EventHandler<ItemProgressFailedEventArgs>(this.UpdateProcess_ItemError);
+			this.threadManager.ItemCompleted += new EventHandler<ItemUpdateEventArgs>(this.UpdateProcess_ItemCompleted);
+			this.threadManager.ApplicationClosing += new EventHandler<CancelEventArgs>(this.UpdateProcess_ApplicationClosing);
+			this.threadManager.CommandCompleted += new EventHandler<CommandResultEventArgs>(this.UpdateProcess_SituationLog);
+			this.threadManager.CommandStarting += new EventHandler<CommandEventArgs>(this.UpdateProcess_CommandStarting);
+		}
+
+		private void UpdateProcess_ApplicationClosing(object sender, CancelEventArgs e)
+		{
+			if (base.InvokeRequired)
+			{
+				EventHandler<CancelEventArgs> d =
+					new EventHandler<CancelEventArgs>(this.UpdateProcess_ApplicationClosing);
+				base.Invoke(d, new object[]
+				{
+					sender,
+					e
+				});
+				return;
+			}
+			if (this.launchApplicationOnUpdate)
+			{
+				string restartNote = this.launchApplicationOnUpdate ? EncodedStrings.Decode("") : null;
+				string message = EncodedStrings.Decode("VQBwAGQAYQB0AGUAIAB3AGkAegBhAHIAZAAgAGkAcwAgAGEAYgBvAHUAdAAgAHQAbwAgAGMAbABvAHMAZQAgAHQAaABpAHMAIABhAHAAcABsAGkAYwBhAHQAaQBvAG4AIABpAG4AIABvAHIAZABlAHIAIAB0AG8AIABmAGkAbgBpAHMAaAAgAHQAaABlACAAdQBwAGQAYQB0AGUAIABwAHIAbwBjAGUAcwBzAC4A") + restartNote;
+				MsgBox.Show(
+					message, EncodedStrings.Decode("VQBwAGQAYQB0AGUAIABGAGkAbgBpAHMAaABlAGQA"),
+					MessageBoxButtons.OK, MessageBoxIcon.Information);
+			}
+		}
+
+		private void EnqueueUpdateThread()
+		{
+			this.manager.EnqueueThread(new QueuedThreadStart(this.RunUpdateThread), null);
+		}
+
+		private void RunUpdateThread(QueuedThreadState state)
+		{
+			this.threadManager.Run();
+		}
+
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+			if (this.closeRequested)
+			{
+				base.Close();
+				return;
+			}
+
+			if (!UpdateThreadManager.IsUpdaterAvailable())
+			{
+				string message = EncodedStrings.Decode("UwBvAG0AZQAgAGYAaQBsAGUAcwAgAHQAaABhAHQAIABhAHIAZQAgAHIAZQBxAHUAaQByAGUAZAAgAGYAbwByACAAdABoAGUAIAB1AHAAZABhAHQAZQAgAHAAcgBvAGMAZQBzAHMAIABjAG8AdQBsAGQAIABuAG8AdAAgAGIAZQAgAGYAbwB1AG4AZAAuACAAVQBwAGQAYQB0AGUAIABjAGEAbgBuAG8AdAAgAG4AbwB0ACAAYgBlACAAcwB0AGEAcgB0AGUAZAAuAAoACgBQAGwAZQBhAHMAZQAgAHIAZQBpAG4AcwB0AGEAbABsACAAYwB1AHIAcgBlAG4AdAAgAHYAZQByAHMAaQBvAG4AIABhAG4AZAAgAHQAaABlAG4AIAB0AHIAeQAgAGEAZwBhAGkAbgAuAA==");
+				MsgBox.Show(
+					message, EncodedStrings.Decode("UABlAG4AZABpAG4AZwAgAEEAYwB0AGkAbwBuAHMAIABQAHIAbwBjAGUAcwBzAG8AcgAgAE0AaQBzAHMAaQBuAGcA"),
+					MessageBoxButtons.OK, MessageBoxIcon.Hand, this);
+				base.Close();
+				return;
+			}
+
+			if (!Directory.Exists(this.managerLocations.StartupPath))
+			{
+				string format = string.Format(
+					EncodedStrings.Decode("VQBuAGEAYgBsAGUAIAB0AG8AIABzAHQAYQByAHQAIAB0AGgAZQAgAHUAcABkAGEAdABlACAAcAByAG8AYwBlAHMAcwA6ACAAJwB7ADAAfQAnACAAaQBzACAAbgBvAHQAIABhACAAdgBhAGwAaQBkACAAZgBvAGwAZABlAHIA"), this.managerLocations.StartupPath);
+				MsgBox.Show(
+					format, EncodedStrings.Decode("RgBvAGwAZABlAHIAIABOAG8AdAAgAEYAbwB1AG4AZAA="),
+					MessageBoxButtons.OK, MessageBoxIcon.Hand, this);
+				base.Close();
+				return;
+			}
+			if (!File.Exists(this.managerLocations.MainModule))
+			{
+				string message = string.Format(
+					EncodedStrings.Decode("VQBuAGEAYgBsAGUAIAB0AG8AIABzAHQAYQByAHQAIAB0AGgAZQAgAHUAcABkAGEAdABlACAAcAByAG8AYwBlAHMAcwA6ACAAJwB7ADAAfQAnACAAaQBzACAAbgBvAHQAIABhACAAdgBhAGwAaQBkACAAZgBpAGwAZQA="), this.managerLocations.MainModule);
+				MsgBox.Show(
+					message, "Not Found",
+					MessageBoxButtons.OK, MessageBoxIcon.Hand, this);
+				base.Close();
+				return;
+			}
+			if (this.updateProductRetrievalNeeded)
+			{
+				this.ShowCheckingForUpdatesPage();
+				base.PreviousEnabled = false;
+			}
+		}
+
+		protected override void OnFormClosing(FormClosingEventArgs e)
+		{
+			base.OnFormClosing(e);
+			HostedPanel selectedPanel = base.PanelsHost.SelectedPanel;
+			if (selectedPanel == this.pageUpdating &&
+				this.threadManager != null)
+			{
+				RunningState localResult = this.threadManager.GetState();
+
+				if (localResult == RunningState.Running)
+				{
+					e.Cancel = true;
+					base.CloseEnabled = false;
+					this.threadManager.Cancel();
+				}
+			}
+		}
+
+		private void PanelsHost_HostedPanelClosing(object sender, PanelsHost.HostedPanelEventArgs e)
+		{
+			if (base.PanelsHost.SelectedPanel == this.defaultPanel1)
+			{
+				base.NextEnabled = true;
+			}
+			HostedPanel selectedPanel = base.PanelsHost.SelectedPanel;
+			if (selectedPanel == this.defaultPanel4)
+			{
+				this.ShowCheckingForUpdatesPage();
+				return;
+			}
+			if (base.PanelsHost.SelectedPanel == this.pageUpdating)
+			{
+				this.StartUpdate();
+			}
+		}
+
+		private void pageUpdatesCheckBox_CheckedChanged(object sender, EventArgs e)
+		{
+			this.panel2.Visible = !this.pageUpdatesCheckBox.Checked;
+			MainApplication.Configuration.CheckForNonFinalVersions =
+				!this.pageUpdatesCheckBox.Checked;
+		}
+
+		private void linkLabel_Click(object sender, LinkLabelLinkClickedEventArgs e)
+		{
+			this.ShowHideChangesPanel(!this.panel1.Visible);
+		}
+
+		private void downloadLink_Click(object sender, LinkLabelLinkClickedEventArgs e)
+		{
+			try
+			{
+				Process.Start(this.targetVersion.DirectDownloadUrl);
+			}
+			catch
+			{
+			}
+		}
+
+		private void UpdateProcess_Error(object sender, ProgressFailedEventArgs e)
+		{
+			if (base.InvokeRequired)
+			{
+				EventHandler<ProgressFailedEventArgs> d =
+					new EventHandler<ProgressFailedEventArgs>(this.UpdateProcess_Error);
+				base.Invoke(d, new object[] { sender, e });
+				return;
+			}
+			if (this.updateProcessRecoveryMode)
+			{
+				base.Close();
+				return;
+			}
+			this.ShowUpdateFailedPage();
+		}
+
+		private void UpdateProcess_UpdatingSnapshot(object sender, EventArgs e)
+		{
+			if (base.InvokeRequired)
+			{
+				EventHandler d = new EventHandler(this.UpdateProcess_UpdatingSnapshot);
+				base.Invoke(d, new object[]
+				{
+					sender,
+					e
+				});
+				return;
+			}
+			base.Close();
+		}
+
+		private void UpdateProcess_Snapshot(object sender, ProgressFailedEventArgs e)
+		{
+			if (base.InvokeRequired)
+			{
+				EventHandler<ProgressFailedEventArgs> d =
+					new EventHandler<ProgressFailedEventArgs>(this.UpdateProcess_Snapshot);
+				base.Invoke(d, new object[]
+				{
+					sender,
+					e
+				});
+				return;
+			}
+			this.updateProcessRecoveryMode = false;
+		}
+
+		private void UpdateProcess_SituationLog(object sender, CommandResultEventArgs e)
+		{
+			if (base.InvokeRequired)
+			{
+				EventHandler<CommandResultEventArgs> d =
+					new EventHandler<CommandResultEventArgs>(this.UpdateProcess_SituationLog);
+				base.Invoke(d, new object[]
+				{
+					sender,
+					e
+				});
+				return;
+			}
+			if (e.Exception != null)
+			{
+				string str = string.Format(
+					EncodedStrings.Decode("RQB4AGUAYwB1AHQAaQBvAG4AIABvAGYAIABjAG8AbQBtAGEAbgBkACAAJwB7ADAAfQAnACAAZgBhAGkAbABlAGQALgAgAFIAZQB0AHIAeQA/AAoACgBFAHgAYwBlAHAAdABpAG8AbgA6ACAAewAxAH0A"), e.Command.Title, e.Exception.Message);
+				DialogResult situationLogResult =
+					MessageBox.Show(
+						this, str, "", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Hand,
+						MessageBoxDefaultButton.Button2);
+				switch (situationLogResult)
+				{
+					case DialogResult.Abort:
+						e.HandlingMode = UpdateErrorHandlingMode.Cancel;
+						break;
+					case DialogResult.Retry:
+						e.HandlingMode = UpdateErrorHandlingMode.Retry;
+						break;
+					case DialogResult.Ignore:
+						e.HandlingMode = UpdateErrorHandlingMode.Ignore;
+						break;
+				}
+			}
+		}
+
+		private void UpdateProcess_ItemError(object sender, ItemProgressFailedEventArgs e)
+		{
+			if (base.InvokeRequired)
+			{
+				EventHandler<ItemProgressFailedEventArgs> d =
+					new EventHandler<ItemProgressFailedEventArgs>(this.UpdateProcess_ItemError);
+				base.Invoke(d, new object[]
+				{
+					sender,
+					e
+				});
+				return;
+			}
+			string str = string.Format(
+				EncodedStrings.Decode("VQBwAGQAYQB0AGUAIABvAGYAIAAnAHsAMAB9ACcAIABmAGEAaQBsAGUAZAAuAAoACgBFAHgAYwBlAHAAdABpAG8AbgA6ACAAewAxAH0A"), e.Item.Id, e.Exception.Message);
+			DialogResult itemResult =
+				MessageBox.Show(
+					this, str, EncodedStrings.Decode("SQB0AGUAbQAgAHUAcABkAGEAdABlACAAZgBhAGkAbABlAGQA"), MessageBoxButtons.AbortRetryIgnore,
+					MessageBoxIcon.Hand, MessageBoxDefaultButton.Button2);
+			switch (itemResult)
+			{
+				case DialogResult.Abort:
+					e.HandlingMode = UpdateErrorHandlingMode.Cancel;
+					break;
+				case DialogResult.Retry:
+					e.HandlingMode = UpdateErrorHandlingMode.Retry;
+					break;
+				case DialogResult.Ignore:
+					e.HandlingMode = UpdateErrorHandlingMode.Ignore;
+					break;
+			}
+		}
+
+	}
+}
