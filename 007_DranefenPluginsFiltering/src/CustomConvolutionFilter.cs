@@ -13,17 +13,17 @@ namespace Dranefen.Plugins.Filtering
 		/// Static readonly fields are decoded once, when the type is first used, not on each
 		/// property read.
 		/// </summary>
-		private static readonly Guid FilterGuid = new Guid(StringDecoder.Decode("ZAA1AGEAZQA2AGMAMQBhAC0AZABiADUAYwAtADQAYQAzADUALQA4ADAAZABhAC0AMQAzAGUANwA0ADkANwBhAGIAZQA3ADgA"));
+		private static readonly Guid FilterGuid = new Guid(StringDecoder.DecodeBase64("ZAA1AGEAZQA2AGMAMQBhAC0AZABiADUAYwAtADQAYQAzADUALQA4ADAAZABhAC0AMQAzAGUANwA0ADkANwBhAGIAZQA3ADgA"));
 
-		private static readonly string FilterName = StringDecoder.Decode("QwB1AHMAdABvAG0AIABDAG8AbgB2AG8AbAB1AHQAaQBvAG4A");
+		private static readonly string FilterName = StringDecoder.DecodeBase64("QwB1AHMAdABvAG0AIABDAG8AbgB2AG8AbAB1AHQAaQBvAG4A");
 
-		private static readonly string FilterDescription = StringDecoder.Decode("QQBwAHAAbAB5ACAAYwB1AHMAdABvAG0AIABjAG8AbgB2AG8AbAB1AHQAaQBvAG4A");
+		private static readonly string FilterDescription = StringDecoder.DecodeBase64("QQBwAHAAbAB5ACAAYwB1AHMAdABvAG0AIABjAG8AbgB2AG8AbAB1AHQAaQBvAG4A");
 
 		private static readonly Version FilterVersion = new Version(1, 0, 0, 0);
 
 		private static readonly FilterTypes FilterType = FilterTypes.Blur;
 
-		private static readonly string FilterCategory = StringDecoder.Decode("QgBsAHUAcgA=");
+		private static readonly string FilterCategory = StringDecoder.DecodeBase64("QgBsAHUAcgA=");
 
 		private readonly DateTime releaseDate = new DateTime(2007, 10, 14);
 

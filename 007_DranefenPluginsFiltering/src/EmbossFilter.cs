@@ -9,15 +9,15 @@ namespace Dranefen.Plugins.Filtering
 	/// </summary>
 	public sealed class EmbossFilter : ConvolutionFilter
 	{
-		private static readonly Guid FilterGuid = new Guid(StringDecoder.Decode("ZQBlAGIANQBlADAANQA2AC0AOQA2ADEANwAtADQANwA0AGEALQBiADcAOAA1AC0AMgA5AGMANAA4AGQAYQBkAGIAYQAyAGMA"));
+		private static readonly Guid FilterGuid = new Guid(StringDecoder.DecodeBase64("ZQBlAGIANQBlADAANQA2AC0AOQA2ADEANwAtADQANwA0AGEALQBiADcAOAA1AC0AMgA5AGMANAA4AGQAYQBkAGIAYQAyAGMA"));
 
-		private static readonly string FilterName = StringDecoder.Decode("RQBtAGIAbwBzAHMA");
+		private static readonly string FilterName = StringDecoder.DecodeBase64("RQBtAGIAbwBzAHMA");
 
-		private static readonly string FilterDescription = StringDecoder.Decode("QQBwAHAAbAB5ACAAZQBtAGIAbwBzAHMAIABlAGYAZgBlAGMAdAAgAHQAbwAgAGkAbQBhAGcAZQA=");
+		private static readonly string FilterDescription = StringDecoder.DecodeBase64("QQBwAHAAbAB5ACAAZQBtAGIAbwBzAHMAIABlAGYAZgBlAGMAdAAgAHQAbwAgAGkAbQBhAGcAZQA=");
 
 		private static readonly Version FilterVersion = new Version(1, 0, 0, 0);
 
-		private static readonly string FilterCategory = StringDecoder.Decode("QQByAHQAaQBzAHQAaQBjAA==");
+		private static readonly string FilterCategory = StringDecoder.DecodeBase64("QQByAHQAaQBzAHQAaQBjAA==");
 
 		private readonly DateTime releaseDate = new DateTime(2007, 10, 14);
 

@@ -14,18 +14,18 @@ namespace Dranefen.Plugins.Filtering {
 		private static readonly string pluginCategory;
 		private static readonly string pluginAuthor;
 		private readonly DateTime releaseDate = new DateTime(2007, 10, 14);
-		private readonly string webSite = bf.bm("");
+		private readonly string webSite = StringDecoder.DecodeBase64("");
 
 		public GammaFilter() : base((StateEnabledPluginConfugration)new v.al()) {
 		}
 
 		static GammaFilter() {
-			pluginGuid = new Guid(bf.bm("AB8BB0F2-3F75-45F1-9A84-FEAB636087DB"));
-			pluginName = bf.bm("BgBhAG0AbQBhAFAAcgBvAGMAZQBzAHMAbwByAA==");
-			pluginDescription = bf.bm("QQBwAHAAbAB5ACAAZwBhAG0AbQBhAC0AYwBvAHIAcgBlAGMAdABpAG8AbgAgAGMAbwBsAG8AcgAgAGYAaQBsAHQAZQByACAAdABvACAAaQBtAGEAZwBlAA==");
+			pluginGuid = new Guid("AB8BB0F2-3F75-45F1-9A84-FEAB636087DB");
+			pluginName = StringDecoder.DecodeBase64("BgBhAG0AbQBhAFAAcgBvAGMAZQBzAHMAbwByAA==");
+			pluginDescription = StringDecoder.DecodeBase64("QQBwAHAAbAB5ACAAZwBhAG0AbQBhAC0AYwBvAHIAcgBlAGMAdABpAG8AbgAgAGMAbwBsAG8AcgAgAGYAaQBsAHQAZQByACAAdABvACAAaQBtAGEAZwBlAA==");
 			pluginVersion = new Version(1, 0, 0, 0);
-			pluginCategory = bf.bm("RwBlAG4AZQByAGEAbAA=");
-			pluginAuthor = bf.bm("77+977+9Qu+/vS/vv73vv71DTQ==");
+			pluginCategory = StringDecoder.DecodeBase64("RwBlAG4AZQByAGEAbAA=");
+			pluginAuthor = StringDecoder.DecodeBase64("77+977+9Qu+/vS/vv73vv71DTQ==");
 		}
 
 		public override PreviewImageTypes PreviewImageType => PreviewImageTypes.Image32bppArgb;

@@ -90,7 +90,7 @@ namespace Dranefen.PluginsInterface.Automation
         /// <returns>A unique string ID of rule.</returns>
         public string GetRuleName()
         {
-            return string.Format("ewAwAH0ALgB7ADEAfQAuAHsAMgB9ADoAIgB7ADMAfQAiAA==".From64Base(), Type, Category, SubCategory, Method);
+            return string.Format(TextDecoder.DecodeBase64Text("ewAwAH0ALgB7ADEAfQAuAHsAMgB9ADoAIgB7ADMAfQAiAA=="), Type, Category, SubCategory, Method);
         }
 		/// <summary>
 		/// Parses the <see cref="SimplePreviewString"/> of this rule, replacing all parameters with their values if such variables are handled by this plugin. 
@@ -116,9 +116,9 @@ namespace Dranefen.PluginsInterface.Automation
 		{
 			string parsedString = previewString;
             if (string.IsNullOrEmpty(parsedString))
-                return "TgBvACAAUAByAGUAdgBpAGUAdwA=".From64Base();
+                return TextDecoder.DecodeBase64Text("TgBvACAAUAByAGUAdgBpAGUAdwA=");
             string result = null;
-            string[] items = parsedString.Split("JAB7ADAAfQA=".From64Base().ToCharArray());
+            string[] items = parsedString.Split(TextDecoder.DecodeBase64Text("JAB7ADAAfQA=").ToCharArray());
             if (items != null)
             {
                 for (int i = 0; i < items.Length; i++)
@@ -127,7 +127,7 @@ namespace Dranefen.PluginsInterface.Automation
                         result += items[i];
                     else
                     {
-                        string[] varSplitted = items[i].Split("PQA/ADoAQAA=".From64Base().ToCharArray());
+                        string[] varSplitted = items[i].Split(TextDecoder.DecodeBase64Text("PQA/ADoAQAA=").ToCharArray());
                         switch (varSplitted.Length)
                         {
                             case 2:
@@ -140,11 +140,11 @@ namespace Dranefen.PluginsInterface.Automation
                                     string parsedVariable = ParsePreviewStringArgument(value, editPlatform);
                                     // Convert its case
                                     string caseMode = varSplitted[1].ToLower();
-                                    if (caseMode == "dQBwAHAAZQByAGMAYQBzAGUA".From64Base())
+                                    if (caseMode == TextDecoder.DecodeBase64Text("dQBwAHAAZQByAGMAYQBzAGUA"))
                                         result += parsedVariable.ToUpper();
-                                    else if (caseMode == "JAB2AGEAbAB1AGUAJAA=".From64Base())
+                                    else if (caseMode == TextDecoder.DecodeBase64Text("JAB2AGEAbAB1AGUAJAA="))
                                         result += parsedVariable.ToLower();
-                                    else if (caseMode == "cwBoAG8AcgB0AGYAaQBsAGUAbgBhAG0AZQA=".From64Base())
+                                    else if (caseMode == TextDecoder.DecodeBase64Text("cwBoAG8AcgB0AGYAaQBsAGUAbgBhAG0AZQA="))
                                         result += System.IO.Path.GetFileName(parsedVariable);
                                 }
                                 catch { }
@@ -155,12 +155,12 @@ namespace Dranefen.PluginsInterface.Automation
                                     string subParsed;
                                     if (properties[varSplitted[0]].Value == varSplitted[1])
                                     {
-                                        if (varSplitted[2] == "JAB2AGEAbAB1AGUAJAA=".From64Base())
+                                        if (varSplitted[2] == TextDecoder.DecodeBase64Text("JAB2AGEAbAB1AGUAJAA="))
                                             subParsed = ParsePreviewStringArgument(properties[varSplitted[0]].Value, availableProperties[varSplitted[0]].EditPlatform);
                                         else
                                             subParsed = varSplitted[2];
                                     }
-                                    else if (varSplitted[3] == "JAB2AGEAbAB1AGUAJAA=".From64Base())
+                                    else if (varSplitted[3] == TextDecoder.DecodeBase64Text("JAB2AGEAbAB1AGUAJAA="))
                                     {
                                         subParsed = ParsePreviewStringArgument(properties[varSplitted[0]].Value, availableProperties[varSplitted[0]].EditPlatform);
                                     }
@@ -206,15 +206,15 @@ namespace Dranefen.PluginsInterface.Automation
 					doc.XmlResolver = null;
 					string result = null;
 					doc.LoadXml(value);
-                    XmlNode contet = doc.SelectSingleNode("YwBvAG4AdABlAG4AdAA=".From64Base());
+                    XmlNode contet = doc.SelectSingleNode(TextDecoder.DecodeBase64Text("YwBvAG4AdABlAG4AdAA="));
 					if (contet != null)
 					{
 						foreach (XmlNode node in contet.ChildNodes)
 						{
 							string name = node.Name;
-							if (name == "VGUAeAB0AA==".From64Base())
+							if (name == TextDecoder.DecodeBase64Text("VGUAeAB0AA=="))
 								result += node.InnerXml;
-							else if (name == "VgBhAHIAaQBhAGIAbABlAA==".From64Base())
+							else if (name == TextDecoder.DecodeBase64Text("VgBhAHIAaQBhAGIAbABlAA=="))
 								result += Variable.GetShortPreview(node.OuterXml);
 						}
 					}
@@ -230,7 +230,7 @@ namespace Dranefen.PluginsInterface.Automation
 		public override string ToString()
 		{
 			return string.Format(
-                "WwB7ADAAfQBdACAAewAxAH0ALwB7ADIAfQAvAHsAMwB9ADoAIAAnAHsANAB9ACcA".From64Base(),
+                TextDecoder.DecodeBase64Text("WwB7ADAAfQBdACAAewAxAH0ALwB7ADIAfQAvAHsAMwB9ADoAIAAnAHsANAB9ACcA"),
 				SourcePluginGUID.ToString(),
 				Type,
 				Category,

@@ -71,9 +71,9 @@ namespace Dranefen.PluginsInterface.Automation
 		public void Swap(AvailableRuleProperty x, AvailableRuleProperty y)
 		{
 			if (List.Contains(x) == false)
-				throw new Exception("UAByAG8AcABlAHIAdAB5ACAA".From64Base() + x.ToString() + "IABjAG8AdQBsAGQAIABuAG8AdAAgAGIAZQAgAGYAbwB1AG4AZAAuAA==".From64Base());
+				throw new Exception(TextDecoder.DecodeBase64Text("UAByAG8AcABlAHIAdAB5ACAA") + x.ToString() + TextDecoder.DecodeBase64Text("IABjAG8AdQBsAGQAIABuAG8AdAAgAGIAZQAgAGYAbwB1AG4AZAAuAA=="));
 			if (List.Contains(y) == false)
-				throw new Exception("UAByAG8AcABlAHIAdAB5ACAA".From64Base() + y.ToString() + "IABjAG8AdQBsAGQAIABuAG8AdAAgAGIAZQAgAGYAbwB1AG4AZAAuAA==".From64Base());
+				throw new Exception(TextDecoder.DecodeBase64Text("UAByAG8AcABlAHIAdAB5ACAA") + y.ToString() + TextDecoder.DecodeBase64Text("IABjAG8AdQBsAGQAIABuAG8AdAAgAGIAZQAgAGYAbwB1AG4AZAAuAA=="));
 			System.Collections.IList list = List;
 			int i;
 			
@@ -129,7 +129,7 @@ namespace Dranefen.PluginsInterface.Automation
 				if ((List[i] as AvailableRuleProperty).Name == property)
 					return List[i] as AvailableRuleProperty;
 			}
-			throw new ArgumentOutOfRangeException(property.ToString(), "UAByAG8AcABlAHIAdAB5ACAAdAB5AHAAZQAgAGMAbwB1AGwAZAAgAG4AbwB0ACAAYgBlACAAZgBvAHUAbgBkAC4A".From64Base());
+			throw new ArgumentOutOfRangeException(property.ToString(), TextDecoder.DecodeBase64Text("UAByAG8AcABlAHIAdAB5ACAAdAB5AHAAZQAgAGMAbwB1AGwAZAAgAG4AbwB0ACAAYgBlACAAZgBvAHUAbgBkAC4A"));
 		}
 	}
 }

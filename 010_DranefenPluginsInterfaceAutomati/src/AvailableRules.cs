@@ -34,9 +34,9 @@ namespace Dranefen.PluginsInterface.Automation
 		public void Swap(AvailableRule x, AvailableRule y)
 		{
 			if (List.Contains(x) == false)
-				throw new Exception("QQB2AGEAaQBsAGEAYgBsAGUAUgB1AGwAZQAgAA==".From64Base() + x.ToString() + "IABjAG8AdQBsAGQAIABuAG8AdAAgAGIAZQAgAGYAbwB1AG4AZAAuAA==".From64Base());
+				throw new Exception(TextDecoder.DecodeBase64Text("QQB2AGEAaQBsAGEAYgBsAGUAUgB1AGwAZQAgAA==") + x.ToString() + TextDecoder.DecodeBase64Text("IABjAG8AdQBsAGQAIABuAG8AdAAgAGIAZQAgAGYAbwB1AG4AZAAuAA=="));
 			if (List.Contains(y) == false)
-				throw new Exception("QQB2AGEAaQBsAGEAYgBsAGUAUgB1AGwAZQAgAA==".From64Base() + y.ToString() + "IABjAG8AdQBsAGQAIABuAG8AdAAgAGIAZQAgAGYAbwB1AG4AZAAuAA==".From64Base());
+				throw new Exception(TextDecoder.DecodeBase64Text("QQB2AGEAaQBsAGEAYgBsAGUAUgB1AGwAZQAgAA==") + y.ToString() + TextDecoder.DecodeBase64Text("IABjAG8AdQBsAGQAIABuAG8AdAAgAGIAZQAgAGYAbwB1AG4AZAAuAA=="));
 			IList list = List;
 			int i;
 			

@@ -55,9 +55,9 @@ namespace Dranefen.ShellExtensions
 			}
 			return 0;
 		}
-		readonly static string _exttml = S.Decode("");
-		readonly static string _Visions = S.Decode("VAB3AGkAbgBzAC4AVgBpAHMAaQBvAG4AcwA=");
-		readonly static string _Guid = S.Decode("ewA=") + typeof(VisionsContextMenu).GUID.ToString() + S.Decode("fQA=");
+		readonly static string _exttml = S.DecodeBase64("");
+		readonly static string _Visions = S.DecodeBase64("VAB3AGkAbgBzAC4AVgBpAHMAaQBvAG4AcwA=");
+		readonly static string _Guid = S.DecodeBase64("ewA=") + typeof(VisionsContextMenu).GUID.ToString() + S.DecodeBase64("fQA=");
 		readonly static string _home = General.MainApplication.ApplicationLocation;
 		IDataObject _selectedFile;
 		uint _hdrop;
@@ -99,7 +99,7 @@ namespace Dranefen.ShellExtensions
 							break;
 					}
 
-					MenuFunctions.InsertMenu(hMenu, 0, MFMENU.MF_BYPOSITION | MFMENU.MF_POPUP, subMenu.handle, S.Decode("VgBpAHMAaQBvAG4AcwA="));
+					MenuFunctions.InsertMenu(hMenu, 0, MFMENU.MF_BYPOSITION | MFMENU.MF_POPUP, subMenu.handle, S.DecodeBase64("VgBpAHMAaQBvAG4AcwA="));
 					MenuFunctions.InsertMenu(hMenu, 0, MFMENU.MF_BYPOSITION | MFMENU.MF_SEPARATOR, IntPtr.Zero, "");
 				}
 				return n;
@@ -198,52 +198,52 @@ namespace Dranefen.ShellExtensions
 
 		void GenerateDefaultMenu(ref HMenu hMenu, int idCmdFirst, ref int n, ref HMenu subMenu)
 		{
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBMAGEAdQBuAGMAaAAgAFAAcgBvAGcAcgBhAG0A"));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBMAGEAdQBuAGMAaAAgAFAAcgBvAGcAcgBhAG0A"));
 		}
 
 		void GenerateSingleFileMenu(ref HMenu hMenu, int idCmdFirst, ref int n, ref HMenu subMenu)
 		{
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBCAGUAZwBpAG4AIABTAGwAaQBkAGUAcwBoAG8AdwAgAGYAcgBvAG0AIABIAGUAcgBlAA=="));
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("UAByAGUAdgBpAGUAJgB3AA=="));
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBQAHIAaQBuAHQA"));
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBFAGQAaQB0AA=="));
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBTAGgAYQByAGUA"));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBCAGUAZwBpAG4AIABTAGwAaQBkAGUAcwBoAG8AdwAgAGYAcgBvAG0AIABIAGUAcgBlAA=="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("UAByAGUAdgBpAGUAJgB3AA=="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBQAHIAaQBuAHQA"));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBFAGQAaQB0AA=="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBTAGgAYQByAGUA"));
 			GenerateQuickMenu(ref subMenu, idCmdFirst, ref n, 5);
 		}
 
 		void GenerateMultipleFileMenu(ref HMenu hMenu, int idCmdFirst, ref int n, ref HMenu subMenu)
 		{
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBCAGUAZwBpAG4AIABTAGwAaQBkAGUAcwBoAG8AdwA="));
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBQAHIAZQB2AGkAZQB3AA=="));
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBQAHIAaQBuAHQA"));
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBTAGgAYQByAGUA"));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBCAGUAZwBpAG4AIABTAGwAaQBkAGUAcwBoAG8AdwA="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBQAHIAZQB2AGkAZQB3AA=="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBQAHIAaQBuAHQA"));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBTAGgAYQByAGUA"));
 			GenerateQuickMenu(ref subMenu, idCmdFirst, ref n, 5);
 		}
 
 		void GenerateSingleFolderMenu(ref HMenu hMenu, int idCmdFirst, ref int n, ref HMenu subMenu)
 		{
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBCAGUAZwBpAG4AIABTAGwAaQBkAGUAcwBoAG8AdwA="));
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBQAHIAZQB2AGkAZQB3AA=="));
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBQAHIAaQBuAHQA"));
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBTAGgAYQByAGUA"));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBCAGUAZwBpAG4AIABTAGwAaQBkAGUAcwBoAG8AdwA="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBQAHIAZQB2AGkAZQB3AA=="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBQAHIAaQBuAHQA"));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBTAGgAYQByAGUA"));
 			GenerateQuickMenu(ref subMenu, idCmdFirst, ref n, 6);
 		}
 
 		void GenerateMultipleFolderMenu(ref HMenu hMenu, int idCmdFirst, ref int n, ref HMenu subMenu)
 		{
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBCAGUAZwBpAG4AIABTAGwAaQBkAGUAcwBoAG8AdwA="));
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBQAHIAZQB2AGkAZQB3AA=="));
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBQAHIAaQBuAHQA"));
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBTAGgAYQByAGUA"));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBCAGUAZwBpAG4AIABTAGwAaQBkAGUAcwBoAG8AdwA="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBQAHIAZQB2AGkAZQB3AA=="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBQAHIAaQBuAHQA"));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBTAGgAYQByAGUA"));
 			GenerateQuickMenu(ref subMenu, idCmdFirst, ref n, 6);
 		}
 
 		void GenerateFilesAndFolderMenu(ref HMenu hMenu, int idCmdFirst, ref int n, ref HMenu subMenu)
 		{
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBCAGUAZwBpAG4AIABTAGwAaQBkAGUAcwBoAG8AdwA="));
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBQAHIAZQB2AGkAZQB3AA=="));
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBQAHIAaQBuAHQA"));
-			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("JgBTAGgAYQByAGUA"));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBCAGUAZwBpAG4AIABTAGwAaQBkAGUAcwBoAG8AdwA="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBQAHIAZQB2AGkAZQB3AA=="));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBQAHIAaQBuAHQA"));
+			MenuFunctions.AppendMenu(subMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("JgBTAGgAYQByAGUA"));
 			GenerateQuickMenu(ref subMenu, idCmdFirst, ref n, 5);
 		}
 
@@ -252,30 +252,30 @@ namespace Dranefen.ShellExtensions
 			HMenu quickMenu = MenuFunctions.CreatePopupMenu();
 
 			HMenu resizeMenu = MenuFunctions.CreatePopupMenu();
-			MenuFunctions.AppendMenu(resizeMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("RgBpAHQAIAB0AG8AIAAmADgAMAAwAHgANgAwADAA"));
-			MenuFunctions.AppendMenu(resizeMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("RgBpAHQAIAB0AG8AIAAmADEAMAAyADQAeAA3ADYAOAA="));
-			MenuFunctions.AppendMenu(resizeMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("RgBpAHQAIAB0AG8AIAAxACYAOQAyADAAeAAxADQANAAwAA=="));
-			MenuFunctions.AppendMenu(resizeMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("UgBlAGQAdQBjAGUAIABzAGkAegBlACAAYgB5ACAAJgA1ADAAJQA="));
-			MenuFunctions.AppendMenu(resizeMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("SQBuAGMAcgBlAGEAcwBlACAAcwBpAHoAZQAgAGIAeQAgADEAJgAwADAAJQA="));
-			MenuFunctions.InsertMenu(quickMenu, position, MFMENU.MF_BYPOSITION | MFMENU.MF_POPUP, resizeMenu.handle, S.Decode("UgBlAHMAaQB6AGUA"));
+			MenuFunctions.AppendMenu(resizeMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("RgBpAHQAIAB0AG8AIAAmADgAMAAwAHgANgAwADAA"));
+			MenuFunctions.AppendMenu(resizeMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("RgBpAHQAIAB0AG8AIAAmADEAMAAyADQAeAA3ADYAOAA="));
+			MenuFunctions.AppendMenu(resizeMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("RgBpAHQAIAB0AG8AIAAxACYAOQAyADAAeAAxADQANAAwAA=="));
+			MenuFunctions.AppendMenu(resizeMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("UgBlAGQAdQBjAGUAIABzAGkAegBlACAAYgB5ACAAJgA1ADAAJQA="));
+			MenuFunctions.AppendMenu(resizeMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("SQBuAGMAcgBlAGEAcwBlACAAcwBpAHoAZQAgAGIAeQAgADEAJgAwADAAJQA="));
+			MenuFunctions.InsertMenu(quickMenu, position, MFMENU.MF_BYPOSITION | MFMENU.MF_POPUP, resizeMenu.handle, S.DecodeBase64("UgBlAHMAaQB6AGUA"));
 
 			HMenu rotateMenu = MenuFunctions.CreatePopupMenu();
-			MenuFunctions.AppendMenu(rotateMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("UgBvAHQAYQB0AGUAIAAmAEMAbABvAGMAawB3AGkAcwBlAA=="));
-			MenuFunctions.AppendMenu(rotateMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("UgBvAHQAYQB0AGUAIABDACYAbwB1AG4AdABlAHIAYwBsAG8AYwBrAHcAaQBzAGUA"));
-			MenuFunctions.InsertMenu(quickMenu, position, MFMENU.MF_BYPOSITION | MFMENU.MF_POPUP, rotateMenu.handle, S.Decode("UgBvAHQAYQB0AGUA"));
+			MenuFunctions.AppendMenu(rotateMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("UgBvAHQAYQB0AGUAIAAmAEMAbABvAGMAawB3AGkAcwBlAA=="));
+			MenuFunctions.AppendMenu(rotateMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("UgBvAHQAYQB0AGUAIABDACYAbwB1AG4AdABlAHIAYwBsAG8AYwBrAHcAaQBzAGUA"));
+			MenuFunctions.InsertMenu(quickMenu, position, MFMENU.MF_BYPOSITION | MFMENU.MF_POPUP, rotateMenu.handle, S.DecodeBase64("UgBvAHQAYQB0AGUA"));
 
 			HMenu flipMenu = MenuFunctions.CreatePopupMenu();
-			MenuFunctions.AppendMenu(flipMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode(""));
-			MenuFunctions.AppendMenu(flipMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode(""));
-			MenuFunctions.InsertMenu(quickMenu, position, MFMENU.MF_BYPOSITION | MFMENU.MF_POPUP, flipMenu.handle, S.Decode(""));
+			MenuFunctions.AppendMenu(flipMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64(""));
+			MenuFunctions.AppendMenu(flipMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64(""));
+			MenuFunctions.InsertMenu(quickMenu, position, MFMENU.MF_BYPOSITION | MFMENU.MF_POPUP, flipMenu.handle, S.DecodeBase64(""));
 
 			HMenu fixMenu = MenuFunctions.CreatePopupMenu();
-			MenuFunctions.AppendMenu(fixMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("RgBpAHgAIAAmAEIAcgBpAGcAaAB0AG4AZQBzAHMA"));
-			MenuFunctions.AppendMenu(fixMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("RgBpAHgAIAAmAEwAZQB2AGUAbABzAA=="));
-			MenuFunctions.AppendMenu(fixMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.Decode("UgBlAG0AbwB2AGUAIAAmAE4AbwBpAHMAZQA="));
-			MenuFunctions.InsertMenu(quickMenu, position, MFMENU.MF_BYPOSITION | MFMENU.MF_POPUP, fixMenu.handle, S.Decode("RgBpAHgA"));
+			MenuFunctions.AppendMenu(fixMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("RgBpAHgAIAAmAEIAcgBpAGcAaAB0AG4AZQBzAHMA"));
+			MenuFunctions.AppendMenu(fixMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("RgBpAHgAIAAmAEwAZQB2AGUAbABzAA=="));
+			MenuFunctions.AppendMenu(fixMenu, MFMENU.MF_STRING, new IntPtr(idCmdFirst + n++), S.DecodeBase64("UgBlAG0AbwB2AGUAIAAmAE4AbwBpAHMAZQA="));
+			MenuFunctions.InsertMenu(quickMenu, position, MFMENU.MF_BYPOSITION | MFMENU.MF_POPUP, fixMenu.handle, S.DecodeBase64("RgBpAHgA"));
 
-			MenuFunctions.InsertMenu(menu, position, MFMENU.MF_BYPOSITION | MFMENU.MF_POPUP, quickMenu.handle, S.Decode("UQB1AGkAYwBrAHMA"));
+			MenuFunctions.InsertMenu(menu, position, MFMENU.MF_BYPOSITION | MFMENU.MF_POPUP, quickMenu.handle, S.DecodeBase64("UQB1AGkAYwBrAHMA"));
 		}
 
 		void InvokeCommandString(int idcmd, ref IntPtr commandstring, int cch, bool unicode)
@@ -283,7 +283,7 @@ namespace Dranefen.ShellExtensions
 			switch (idcmd)
 			{
 				case 1:
-					SetDisplayInfo(S.Decode("TABhAHUAbgBjAGgAZQBzACAAdABoAGUAIABwAHIAbwBnAHIAYQBtAA=="), unicode, commandstring, cch);
+					SetDisplayInfo(S.DecodeBase64("TABhAHUAbgBjAGgAZQBzACAAdABoAGUAIABwAHIAbwBnAHIAYQBtAA=="), unicode, commandstring, cch);
 					break;
 			}
 		}
@@ -293,22 +293,22 @@ namespace Dranefen.ShellExtensions
 			switch (idcmd)
 			{
 				case 1:
-					SetDisplayInfo(S.Decode("QgBlAGcAaQBuACAAcwBsAGkAZABlAHMAaABvAHcAIABmAHIAbwBtACAAaABlAHIAZQA="), unicode, commandstring, cch);
+					SetDisplayInfo(S.DecodeBase64("QgBlAGcAaQBuACAAcwBsAGkAZABlAHMAaABvAHcAIABmAHIAbwBtACAAaABlAHIAZQA="), unicode, commandstring, cch);
 					break;
 				case 2:
-					SetDisplayInfo(string.Format(S.Decode("RABpAHMAcABsAGEAeQAgAGEAIABwAHIAZQB2AGkAZQB3ACAAbwBmACAAIgB7ADAAfQAiAA=="), fname), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("RABpAHMAcABsAGEAeQAgAGEAIABwAHIAZQB2AGkAZQB3ACAAbwBmACAAIgB7ADAAfQAiAA=="), fname), unicode, commandstring, cch);
 					break;
 				case 3:
-					SetDisplayInfo(string.Format(S.Decode("UAByAGkAbgB0ACAAIgB7ADAAfQAiAA=="), fname), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("UAByAGkAbgB0ACAAIgB7ADAAfQAiAA=="), fname), unicode, commandstring, cch);
 					break;
 				case 4:
-					SetDisplayInfo(string.Format(S.Decode("TwBwAGUAbgAgACIAewAwAH0AIgAgAGYAbwByACAAZQBkAGkAdABpAG4AZwA="), fname), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("TwBwAGUAbgAgACIAewAwAH0AIgAgAGYAbwByACAAZQBkAGkAdABpAG4AZwA="), fname), unicode, commandstring, cch);
 					break;
 				case 5:
-					SetDisplayInfo(string.Format(S.Decode("UwBoAGEAcgBlACAAIgB7ADAAfQAiACAAdQBzAGkAbgBnACAAeQBvAHUAcgAgAEYAbABpAGMAawByACAAYQBjAGMAbwB1AG4AdAA="), fname), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("UwBoAGEAcgBlACAAIgB7ADAAfQAiACAAdQBzAGkAbgBnACAAeQBvAHUAcgAgAEYAbABpAGMAawByACAAYQBjAGMAbwB1AG4AdAA="), fname), unicode, commandstring, cch);
 					break;
 				default:
-					SetDisplayGenericInfo(idcmd - 6, ref commandstring, cch, unicode, string.Format(S.Decode("IgB7ADAAfQAiAA=="), fname));
+					SetDisplayGenericInfo(idcmd - 6, ref commandstring, cch, unicode, string.Format(S.DecodeBase64("IgB7ADAAfQAiAA=="), fname));
 					break;
 			}
 		}
@@ -318,19 +318,19 @@ namespace Dranefen.ShellExtensions
 			switch (idcmd)
 			{
 				case 1:
-					SetDisplayInfo(string.Format(S.Decode("QgBlAGcAaQBuACAAcwBsAGkAZABlAHMAaABvAHcAIABvAGYAIAB0AGgAZQAgAHMAZQBsAGUAYwB0AGUAZAAgAHsAMAB9ACAAaQBtAGEAZwBlAHMA"), _selectedFiles.Count), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("QgBlAGcAaQBuACAAcwBsAGkAZABlAHMAaABvAHcAIABvAGYAIAB0AGgAZQAgAHMAZQBsAGUAYwB0AGUAZAAgAHsAMAB9ACAAaQBtAGEAZwBlAHMA"), _selectedFiles.Count), unicode, commandstring, cch);
 					break;
 				case 2:
-					SetDisplayInfo(string.Format(S.Decode("RABpAHMAcABsAGEAeQAgAGEAIABwAHIAZQB2AGkAZQB3ACAAbwBmACAAdABoAGUAIABzAGUAbABlAGMAdABlAGQAIAB7ADAAfQAgAGkAbQBhAGcAZQBzAA=="), _selectedFiles.Count), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("RABpAHMAcABsAGEAeQAgAGEAIABwAHIAZQB2AGkAZQB3ACAAbwBmACAAdABoAGUAIABzAGUAbABlAGMAdABlAGQAIAB7ADAAfQAgAGkAbQBhAGcAZQBzAA=="), _selectedFiles.Count), unicode, commandstring, cch);
 					break;
 				case 3:
-					SetDisplayInfo(string.Format(S.Decode("UAByAGkAbgB0ACAAYQBsAGwAIABpAG0AYQBnAGUAcwAgACIAewAwAH0AIgA="), _selectedFiles.Count), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("UAByAGkAbgB0ACAAYQBsAGwAIABpAG0AYQBnAGUAcwAgACIAewAwAH0AIgA="), _selectedFiles.Count), unicode, commandstring, cch);
 					break;
 				case 4:
-					SetDisplayInfo(string.Format(S.Decode("UwBoAGEAcgBlACAAdABoAGUAIABzAGUAbABlAGMAdABlAGQAIAB7ADAAfQAgAGkAbQBhAGcAZQBzACAAdQBzAGkAbgBnACAAeQBvAHUAcgAgAEYAbABpAGMAawByACAAYQBjAGMAbwB1AG4AdAA="), _selectedFiles.Count), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("UwBoAGEAcgBlACAAdABoAGUAIABzAGUAbABlAGMAdABlAGQAIAB7ADAAfQAgAGkAbQBhAGcAZQBzACAAdQBzAGkAbgBnACAAeQBvAHUAcgAgAEYAbABpAGMAawByACAAYQBjAGMAbwB1AG4AdAA="), _selectedFiles.Count), unicode, commandstring, cch);
 					break;
 				default:
-					SetDisplayGenericInfo(idcmd - 5, ref commandstring, cch, unicode, string.Format(S.Decode("IgB7ADAAfQAiAA=="), _selectedFiles.Count));
+					SetDisplayGenericInfo(idcmd - 5, ref commandstring, cch, unicode, string.Format(S.DecodeBase64("IgB7ADAAfQAiAA=="), _selectedFiles.Count));
 					break;
 			}
 		}
@@ -339,19 +339,19 @@ namespace Dranefen.ShellExtensions
 			switch (idcmd)
 			{
 				case 1:
-					SetDisplayInfo(S.Decode("QgBlAGcAaQBuACAAcwBsAGkAZABlAHMAaABvAHcAIABvAGYAIABpAG0AYQBnAGUAcwAgAGkAbgAgAGEAbABsACAAcwBlAGwAZQBjAHQAZQBkACAAZgBvAGwAZABlAHIAcwA="), unicode, commandstring, cch);
+					SetDisplayInfo(S.DecodeBase64("QgBlAGcAaQBuACAAcwBsAGkAZABlAHMAaABvAHcAIABvAGYAIABpAG0AYQBnAGUAcwAgAGkAbgAgAGEAbABsACAAcwBlAGwAZQBjAHQAZQBkACAAZgBvAGwAZABlAHIAcwA="), unicode, commandstring, cch);
 					break;
 				case 2:
-					SetDisplayInfo(S.Decode("RABpAHMAcABsAGEAeQAgAGEAIABwAHIAZQB2AGkAZQB3ACAAbwBmACAAaQBtAGEAZwBlAHMAIABpAG4AIABhAGwAbAAgAHMAZQBsAGUAYwB0AGUAZAAgAGYAbwBsAGQAZQByAHMA"), unicode, commandstring, cch);
+					SetDisplayInfo(S.DecodeBase64("RABpAHMAcABsAGEAeQAgAGEAIABwAHIAZQB2AGkAZQB3ACAAbwBmACAAaQBtAGEAZwBlAHMAIABpAG4AIABhAGwAbAAgAHMAZQBsAGUAYwB0AGUAZAAgAGYAbwBsAGQAZQByAHMA"), unicode, commandstring, cch);
 					break;
 				case 3:
-					SetDisplayInfo(S.Decode("UAByAGkAbgB0ACAAaQBtAGEAZwBlAHMAIABpAG4AIABhAGwAbAAgAHMAZQBsAGUAYwB0AGUAZAAgAGYAbwBsAGQAZQByAHMA"), unicode, commandstring, cch);
+					SetDisplayInfo(S.DecodeBase64("UAByAGkAbgB0ACAAaQBtAGEAZwBlAHMAIABpAG4AIABhAGwAbAAgAHMAZQBsAGUAYwB0AGUAZAAgAGYAbwBsAGQAZQByAHMA"), unicode, commandstring, cch);
 					break;
 				case 4:
-					SetDisplayInfo(S.Decode("UwBoAGEAcgBlACAAYQBsAGwAIABpAG0AYQBnAGUAcwAgAGkAbgAgAHQAaABlACAAcwBlAGwAZQBjAHQAZQBkACAAZgBvAGwAZABlAHIAcwAgAHUAcwBpAG4AZwAgAHkAbwB1AHIAIABGAGwAaQBjAGsAcgAgAGEAYwBjAG8AdQBuAHQA"), unicode, commandstring, cch);
+					SetDisplayInfo(S.DecodeBase64("UwBoAGEAcgBlACAAYQBsAGwAIABpAG0AYQBnAGUAcwAgAGkAbgAgAHQAaABlACAAcwBlAGwAZQBjAHQAZQBkACAAZgBvAGwAZABlAHIAcwAgAHUAcwBpAG4AZwAgAHkAbwB1AHIAIABGAGwAaQBjAGsAcgAgAGEAYwBjAG8AdQBuAHQA"), unicode, commandstring, cch);
 					break;
 				default:
-					SetDisplayGenericInfo(idcmd - 5, ref commandstring, cch, unicode, S.Decode(""));
+					SetDisplayGenericInfo(idcmd - 5, ref commandstring, cch, unicode, S.DecodeBase64(""));
 					break;
 			}
 		}
@@ -361,19 +361,19 @@ namespace Dranefen.ShellExtensions
 			switch (idcmd)
 			{
 				case 1:
-					SetDisplayInfo(string.Format(S.Decode("QgBlAGcAaQBuACAAcwBsAGkAZABlAHMAaABvAHcAIABvAGYAIAB0AGgAZQAgAHMAZQBsAGUAYwB0AGUAZAAgAGkAbQBhAGcAZQBzAA=="), folder), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("QgBlAGcAaQBuACAAcwBsAGkAZABlAHMAaABvAHcAIABvAGYAIAB0AGgAZQAgAHMAZQBsAGUAYwB0AGUAZAAgAGkAbQBhAGcAZQBzAA=="), folder), unicode, commandstring, cch);
 					break;
 				case 2:
-					SetDisplayInfo(string.Format(S.Decode("RABpAHMAcABsAGEAeQAgAGEAIABwAHIAZQB2AGkAZQB3ACAAbwBmACAAIgB7ADAAfQAiAA=="), folder), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("RABpAHMAcABsAGEAeQAgAGEAIABwAHIAZQB2AGkAZQB3ACAAbwBmACAAIgB7ADAAfQAiAA=="), folder), unicode, commandstring, cch);
 					break;
 				case 3:
-					SetDisplayInfo(string.Format(S.Decode("UAByAGkAbgB0ACAAYQBsAGwAIABpAG0AYQBnAGUAcwAgACIAewAwAH0AIgA="), folder), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("UAByAGkAbgB0ACAAYQBsAGwAIABpAG0AYQBnAGUAcwAgACIAewAwAH0AIgA="), folder), unicode, commandstring, cch);
 					break;
 				case 4:
-					SetDisplayInfo(string.Format(S.Decode("UwBoAGEAcgBlACAAYQBsAGwAIABpAG0AYQBnAGUAcwAgAGkAbgAgACIAewAwAH0AIgAgAHUAcwBpAG4AZwAgAHkAbwB1AHIAIABGAGwAaQBjAGsAcgAgAGEAYwBjAG8AdQBuAHQA"), folder), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("UwBoAGEAcgBlACAAYQBsAGwAIABpAG0AYQBnAGUAcwAgAGkAbgAgACIAewAwAH0AIgAgAHUAcwBpAG4AZwAgAHkAbwB1AHIAIABGAGwAaQBjAGsAcgAgAGEAYwBjAG8AdQBuAHQA"), folder), unicode, commandstring, cch);
 					break;
 				default:
-					SetDisplayGenericInfo(idcmd - 5, ref commandstring, cch, unicode, string.Format(S.Decode("YQBsAGwAIABpAG0AYQBnAGUAcwAgAGkAbgAgACIAewAwAH0AIgA="), folder));
+					SetDisplayGenericInfo(idcmd - 5, ref commandstring, cch, unicode, string.Format(S.DecodeBase64("YQBsAGwAIABpAG0AYQBnAGUAcwAgAGkAbgAgACIAewAwAH0AIgA="), folder));
 					break;
 			}
 		}
@@ -382,19 +382,19 @@ namespace Dranefen.ShellExtensions
 			switch (idcmd)
 			{
 				case 1:
-					SetDisplayInfo(S.Decode("QgBlAGcAaQBuACAAcwBsAGkAZABlAHMAaABvAHcAIABvAGYAIAB0AGgAZQAgAHMAZQBsAGUAYwB0AGUAZAAgAGkAbQBhAGcAZQBzAA=="), unicode, commandstring, cch);
+					SetDisplayInfo(S.DecodeBase64("QgBlAGcAaQBuACAAcwBsAGkAZABlAHMAaABvAHcAIABvAGYAIAB0AGgAZQAgAHMAZQBsAGUAYwB0AGUAZAAgAGkAbQBhAGcAZQBzAA=="), unicode, commandstring, cch);
 					break;
 				case 2:
-					SetDisplayInfo(S.Decode("RABpAHMAcABsAGEAeQAgAGEAIABwAHIAZQB2AGkAZQB3ACAAbwBmACAAaQBtAGEAZwBlAHMAIABpAG4AIABhAGwAbAAgAHMAZQBsAGUAYwB0AGUAZAAgAGYAbwBsAGQAZQByAHMA"), unicode, commandstring, cch);
+					SetDisplayInfo(S.DecodeBase64("RABpAHMAcABsAGEAeQAgAGEAIABwAHIAZQB2AGkAZQB3ACAAbwBmACAAaQBtAGEAZwBlAHMAIABpAG4AIABhAGwAbAAgAHMAZQBsAGUAYwB0AGUAZAAgAGYAbwBsAGQAZQByAHMA"), unicode, commandstring, cch);
 					break;
 				case 3:
-					SetDisplayInfo(S.Decode("UAByAGkAbgB0ACAAdABoAGUAIABzAGUAbABlAGMAdABlAGQAIABpAG0AYQBnAGUAcwA="), unicode, commandstring, cch);
+					SetDisplayInfo(S.DecodeBase64("UAByAGkAbgB0ACAAdABoAGUAIABzAGUAbABlAGMAdABlAGQAIABpAG0AYQBnAGUAcwA="), unicode, commandstring, cch);
 					break;
 				case 4:
-					SetDisplayInfo(S.Decode("UwBoAGEAcgBlACAAdABoAGUAIABzAGUAbABlAGMAdABlAGQAIABpAG0AYQBnAGUAcwAgAHUAcwBpAG4AZwAgAHkAbwB1AHIAIABGAGwAaQBjAGsAcgAgAGEAYwBjAG8AdQBuAHQA"), unicode, commandstring, cch);
+					SetDisplayInfo(S.DecodeBase64("UwBoAGEAcgBlACAAdABoAGUAIABzAGUAbABlAGMAdABlAGQAIABpAG0AYQBnAGUAcwAgAHUAcwBpAG4AZwAgAHkAbwB1AHIAIABGAGwAaQBjAGsAcgAgAGEAYwBjAG8AdQBuAHQA"), unicode, commandstring, cch);
 					break;
 				default:
-					SetDisplayGenericInfo(idcmd - 5, ref commandstring, cch, unicode, S.Decode("dABoAGUAIABzAGUAbABlAGMAdABlAGQAIABpAG0AYQBnAGUAcwA="));
+					SetDisplayGenericInfo(idcmd - 5, ref commandstring, cch, unicode, S.DecodeBase64("dABoAGUAIABzAGUAbABlAGMAdABlAGQAIABpAG0AYQBnAGUAcwA="));
 					break;
 			}
 		}
@@ -404,40 +404,40 @@ namespace Dranefen.ShellExtensions
 			switch (index)
 			{
 				case 0:
-					SetDisplayInfo(string.Format(S.Decode("RgBpAHQAIABzAGkAegBlACAAbwBmACAAewAwAH0AIAB0AG8AIAA4ADAAMAB4ADYAMAAwAA=="), lastpart), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("RgBpAHQAIABzAGkAegBlACAAbwBmACAAewAwAH0AIAB0AG8AIAA4ADAAMAB4ADYAMAAwAA=="), lastpart), unicode, commandstring, cch);
 					break;
 				case 1:
-					SetDisplayInfo(string.Format(S.Decode("RgBpAHQAIABzAGkAegBlACAAbwBmACAAewAwAH0AIAB0AG8AIAAxADAAMgA0AHgANwA2ADgA"), lastpart), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("RgBpAHQAIABzAGkAegBlACAAbwBmACAAewAwAH0AIAB0AG8AIAAxADAAMgA0AHgANwA2ADgA"), lastpart), unicode, commandstring, cch);
 					break;
 				case 2:
-					SetDisplayInfo(string.Format(S.Decode("RgBpAHQAIABzAGkAegBlACAAbwBmACAAewAwAH0AIAB0AG8AIAAxADkAMgAwAHgAMQA0ADQAMAA="), lastpart), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("RgBpAHQAIABzAGkAegBlACAAbwBmACAAewAwAH0AIAB0AG8AIAAxADkAMgAwAHgAMQA0ADQAMAA="), lastpart), unicode, commandstring, cch);
 					break;
 				case 3:
-					SetDisplayInfo(string.Format(S.Decode("UgBlAGQAdQBjAGUAIABzAGkAegBlACAAbwBmACAAewAwAH0AIABiAHkAIAA1ADAAJQA="), lastpart), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("UgBlAGQAdQBjAGUAIABzAGkAegBlACAAbwBmACAAewAwAH0AIABiAHkAIAA1ADAAJQA="), lastpart), unicode, commandstring, cch);
 					break;
 				case 4:
-					SetDisplayInfo(string.Format(S.Decode("SQBuAGMAcgBlAGEAcwBlACAAcwBpAHoAZQAgAG8AZgAgAHsAMAB9ACAAYgB5ACAAMQAwADAAJQA="), lastpart), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("SQBuAGMAcgBlAGEAcwBlACAAcwBpAHoAZQAgAG8AZgAgAHsAMAB9ACAAYgB5ACAAMQAwADAAJQA="), lastpart), unicode, commandstring, cch);
 					break;
 				case 5:
-					SetDisplayInfo(string.Format(S.Decode("UgBvAHQAYQB0AGUAIAB7ADAAfQAgAGMAbABvAGMAawB3AGkAcwBlAA=="), lastpart), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("UgBvAHQAYQB0AGUAIAB7ADAAfQAgAGMAbABvAGMAawB3AGkAcwBlAA=="), lastpart), unicode, commandstring, cch);
 					break;
 				case 6:
-					SetDisplayInfo(string.Format(S.Decode("UgBvAHQAYQB0AGUAIAB7ADAAfQAgAGMAbwB1AG4AdABlAHIAYwBsAG8AYwBrAHcAaQBzAGUA"), lastpart), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("UgBvAHQAYQB0AGUAIAB7ADAAfQAgAGMAbwB1AG4AdABlAHIAYwBsAG8AYwBrAHcAaQBzAGUA"), lastpart), unicode, commandstring, cch);
 					break;
 				case 7:
-					SetDisplayInfo(string.Format(S.Decode("RgBsAGkAcAAgAHsAMAB9ACAAaABvAHIAaQB6AG8AbgB0AGEAbABsAHkA"), lastpart), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("RgBsAGkAcAAgAHsAMAB9ACAAaABvAHIAaQB6AG8AbgB0AGEAbABsAHkA"), lastpart), unicode, commandstring, cch);
 					break;
 				case 8:
-					SetDisplayInfo(string.Format(S.Decode("RgBsAGkAcAAgAHsAMAB9ACAAdgBlAHIAdABpAGMAYQBsAGwAeQA="), lastpart), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("RgBsAGkAcAAgAHsAMAB9ACAAdgBlAHIAdABpAGMAYQBsAGwAeQA="), lastpart), unicode, commandstring, cch);
 					break;
 				case 9:
-					SetDisplayInfo(string.Format(S.Decode("RgBpAHgAIABiAHIAaQBnAGgAdABuAGUAcwBzACAAbwBmACAAewAwAH0A"), lastpart), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("RgBpAHgAIABiAHIAaQBnAGgAdABuAGUAcwBzACAAbwBmACAAewAwAH0A"), lastpart), unicode, commandstring, cch);
 					break;
 				case 10:
-					SetDisplayInfo(string.Format(S.Decode("RgBpAHgAIABsAGUAdgBlAGwAcwAgAG8AZgAgAHsAMAB9AA=="), lastpart), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("RgBpAHgAIABsAGUAdgBlAGwAcwAgAG8AZgAgAHsAMAB9AA=="), lastpart), unicode, commandstring, cch);
 					break;
 				case 11:
-					SetDisplayInfo(string.Format(S.Decode("UgBlAG0AbwB2AGUAIABuAG8AaQBzAGUAIABmAHIAbwBtACAAewAwAH0A"), lastpart), unicode, commandstring, cch);
+					SetDisplayInfo(string.Format(S.DecodeBase64("UgBlAG0AbwB2AGUAIABuAG8AaQBzAGUAIABmAHIAbwBtACAAewAwAH0A"), lastpart), unicode, commandstring, cch);
 					break;
 			}
 		}
@@ -447,7 +447,7 @@ namespace Dranefen.ShellExtensions
 			switch (invoke.verb)
 			{
 				case 1:
-					string reseteXE = Path.Combine(_home, S.Decode("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA="));
+					string reseteXE = Path.Combine(_home, S.DecodeBase64("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA="));
 					Process.Start(reseteXE);
 					break;
 			}
@@ -459,23 +459,23 @@ namespace Dranefen.ShellExtensions
 				case 1:
 					string file1 = _selectedFiles[0];
 					string list1 = __join(Path.GetDirectoryName(file1), SearchOption.TopDirectoryOnly);
-					ProcessStartInfo info1 = new ProcessStartInfo(Path.Combine(_home, S.Decode("")), string.Format(S.Decode(""), _selectedFiles[0], list1));
+					ProcessStartInfo info1 = new ProcessStartInfo(Path.Combine(_home, S.DecodeBase64("")), string.Format(S.DecodeBase64(""), _selectedFiles[0], list1));
 					Process.Start(info1);
 					break;
 				case 2:
-					ProcessStartInfo info2 = new ProcessStartInfo(Path.Combine(_home, S.Decode("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA")), string.Format(S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), _selectedFiles[0]));
+					ProcessStartInfo info2 = new ProcessStartInfo(Path.Combine(_home, S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA")), string.Format(S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), _selectedFiles[0]));
 					Process.Start(info2);
 					break;
 				case 3:
-					ProcessStartInfo info3 = new ProcessStartInfo(Path.Combine(_home, S.Decode("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA")), string.Format(S.Decode(""), _selectedFiles[0]));
+					ProcessStartInfo info3 = new ProcessStartInfo(Path.Combine(_home, S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA")), string.Format(S.DecodeBase64(""), _selectedFiles[0]));
 					Process.Start(info3);
 					break;
 				case 4:
-					ProcessStartInfo info4 = new ProcessStartInfo(Path.Combine(_home, S.Decode("UQB1AGkAYwBrAEUAZABpAHQAbwByAC4AZQB4AGUA")), string.Format(S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), _selectedFiles[0]));
+					ProcessStartInfo info4 = new ProcessStartInfo(Path.Combine(_home, S.DecodeBase64("UQB1AGkAYwBrAEUAZABpAHQAbwByAC4AZQB4AGUA")), string.Format(S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), _selectedFiles[0]));
 					Process.Start(info4);
 					break;
 				case 5:
-					ProcessStartInfo info5 = new ProcessStartInfo(Path.Combine(_home, S.Decode("")), string.Format(S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), _selectedFiles[0]));
+					ProcessStartInfo info5 = new ProcessStartInfo(Path.Combine(_home, S.DecodeBase64("")), string.Format(S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), _selectedFiles[0]));
 					Process.Start(info5);
 					break;
 				default:
@@ -490,26 +490,26 @@ namespace Dranefen.ShellExtensions
 			switch (invoke.verb)
 			{
 				case 1:
-					string reseteXE = Path.Combine(_home, S.Decode("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA="));
-					ProcessStartInfo group = new ProcessStartInfo(reseteXE, string.Format(S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), folderItem));
+					string reseteXE = Path.Combine(_home, S.DecodeBase64("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA="));
+					ProcessStartInfo group = new ProcessStartInfo(reseteXE, string.Format(S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), folderItem));
 					Process.Start(group);
 					break;
 				case 2:
-					string viewerEXE = Path.Combine(_home, S.Decode("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA"));
-					ProcessStartInfo info1 = new ProcessStartInfo(viewerEXE, string.Format(S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), folderItem));
+					string viewerEXE = Path.Combine(_home, S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA"));
+					ProcessStartInfo info1 = new ProcessStartInfo(viewerEXE, string.Format(S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), folderItem));
 					Process.Start(info1);
 					break;
 				case 3:
 					string S1 = _home;
-					string S2 = S.Decode("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
-					string S3 = S.Decode("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA=");
+					string S2 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
+					string S3 = S.DecodeBase64("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA=");
 					string path1 = System.IO.Path.Combine(S1, S2);
 					ProcessStartInfo info2 = new ProcessStartInfo(path1, string.Format(S3, folderItem));
 					Process.Start(info2);
 					break;
 				case 4:
-					string path3 = Path.Combine(_home, S.Decode(""));
-					ProcessStartInfo info3 = new ProcessStartInfo(path3, string.Format(S.Decode(""), folderItem));
+					string path3 = Path.Combine(_home, S.DecodeBase64(""));
+					ProcessStartInfo info3 = new ProcessStartInfo(path3, string.Format(S.DecodeBase64(""), folderItem));
 					Process.Start(info3);
 					break;
 				default:
@@ -524,29 +524,29 @@ namespace Dranefen.ShellExtensions
 			switch (invoke.verb)
 			{
 				case 1:
-					string reseteXE = Path.Combine(_home, S.Decode("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA="));
-					ProcessStartInfo info = new ProcessStartInfo(reseteXE, string.Format(S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), group));
+					string reseteXE = Path.Combine(_home, S.DecodeBase64("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA="));
+					ProcessStartInfo info = new ProcessStartInfo(reseteXE, string.Format(S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), group));
 					Process.Start(info);
 					break;
 				case 2:
 					string S1 = _home;
-					string S2 = S.Decode("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
+					string S2 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
 					string path1 = Path.Combine(S1, S2);
-					string S3 = S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
+					string S3 = S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
 					ProcessStartInfo viewerInfo = new ProcessStartInfo(path1, string.Format(S3, group));
 					Process.Start(viewerInfo);
 					break;
 				case 3:
 					string S4 = _home;
-					string S5 = S.Decode("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
+					string S5 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
 					string path2 = Path.Combine(S4, S5);
-					string S6 = S.Decode("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA=");
+					string S6 = S.DecodeBase64("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA=");
 					ProcessStartInfo printInfo = new ProcessStartInfo(path2, string.Format(S6, group));
 					Process.Start(printInfo);
 					break;
 				case 4:
-					string path3 = Path.Combine(_home, S.Decode(""));
-					ProcessStartInfo info2 = new ProcessStartInfo(path3, string.Format(S.Decode(""), group));
+					string path3 = Path.Combine(_home, S.DecodeBase64(""));
+					ProcessStartInfo info2 = new ProcessStartInfo(path3, string.Format(S.DecodeBase64(""), group));
 					Process.Start(info2);
 					break;
 				default:
@@ -562,31 +562,31 @@ namespace Dranefen.ShellExtensions
 			{
 				case 1:
 					string S1 = _home;
-					string S2 = S.Decode("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA=");
+					string S2 = S.DecodeBase64("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA=");
 					string path1 = Path.Combine(S1, S2);
-					string S3 = S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
+					string S3 = S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
 					ProcessStartInfo info = new ProcessStartInfo(path1, string.Format(S3, group));
 					Process.Start(info);
 					break;
 				case 2:
 					string S4 = _home;
-					string S5 = S.Decode("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
+					string S5 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
 					string path2 = Path.Combine(S4, S5);
-					string S6 = S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
+					string S6 = S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
 					ProcessStartInfo viewerInfo = new ProcessStartInfo(path2, string.Format(S6, group));
 					Process.Start(viewerInfo);
 					break;
 				case 3:
 					string S7 = _home;
-					string S8 = S.Decode("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
+					string S8 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
 					string path3 = Path.Combine(S7, S8);
-					string S9 = S.Decode("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA=");
+					string S9 = S.DecodeBase64("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA=");
 					ProcessStartInfo printInfo = new ProcessStartInfo(path3, string.Format(S9, group));
 					Process.Start(printInfo);
 					break;
 				case 4:
-					string path4 = Path.Combine(_home, S.Decode(""));
-					ProcessStartInfo info2 = new ProcessStartInfo(path4, string.Format(S.Decode(""), group));
+					string path4 = Path.Combine(_home, S.DecodeBase64(""));
+					ProcessStartInfo info2 = new ProcessStartInfo(path4, string.Format(S.DecodeBase64(""), group));
 					Process.Start(info2);
 					break;
 				default:
@@ -602,31 +602,31 @@ namespace Dranefen.ShellExtensions
 			{
 				case 1:
 					string S1 = _home;
-					string S2 = S.Decode("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA=");
+					string S2 = S.DecodeBase64("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA=");
 					string path1 = Path.Combine(S1, S2);
-					string S3 = S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
+					string S3 = S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
 					ProcessStartInfo info = new ProcessStartInfo(path1, string.Format(S3, group));
 					Process.Start(info);
 					break;
 				case 2:
 					string S4 = _home;
-					string S5 = S.Decode("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
+					string S5 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
 					string path2 = Path.Combine(S4, S5);
-					string S6 = S.Decode("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
+					string S6 = S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
 					ProcessStartInfo viewerInfo = new ProcessStartInfo(path2, string.Format(S6, group));
 					Process.Start(viewerInfo);
 					break;
 				case 3:
 					string S7 = _home;
-					string S8 = S.Decode("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
+					string S8 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
 					string path3 = Path.Combine(S7, S8);
-					string S9 = S.Decode("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA=");
+					string S9 = S.DecodeBase64("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA=");
 					ProcessStartInfo printInfo = new ProcessStartInfo(path3, string.Format(S9, group));
 					Process.Start(printInfo);
 					break;
 				case 4:
-					string path4 = Path.Combine(_home, S.Decode(""));
-					ProcessStartInfo info2 = new ProcessStartInfo(path4, string.Format(S.Decode(""), group));
+					string path4 = Path.Combine(_home, S.DecodeBase64(""));
+					ProcessStartInfo info2 = new ProcessStartInfo(path4, string.Format(S.DecodeBase64(""), group));
 					Process.Start(info2);
 					break;
 				default:
@@ -636,81 +636,81 @@ namespace Dranefen.ShellExtensions
 		}
 		void SetInfo(int index, string path, bool allowSubfolders)
 		{
-			string sub = allowSubfolders ? S.Decode("") : S.Decode("LwBpAG0AYQBnAGUA");
+			string sub = allowSubfolders ? S.DecodeBase64("") : S.DecodeBase64("LwBpAG0AYQBnAGUA");
 
 			switch (index)
 			{
 				case 0:
-					string size1 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
-					ProcessStartInfo info4 = new ProcessStartInfo(size1, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAHIAZQBzAGkAegBlAF8AOAAwADAAeAA2ADAAMAAgAHsAMQB9ACAAIgB7ADAAfQAiAA=="),
+					string size1 = Path.Combine(_home, S.DecodeBase64("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info4 = new ProcessStartInfo(size1, string.Format(S.DecodeBase64("LwBhAGMAdABpAG8AbgAgAHIAZQBzAGkAegBlAF8AOAAwADAAeAA2ADAAMAAgAHsAMQB9ACAAIgB7ADAAfQAiAA=="),
 						path, sub));
 					Process.Start(info4);
 					break;
 				case 1:
-					string size2 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
-					ProcessStartInfo info5 = new ProcessStartInfo(size2, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAHIAZQBzAGkAegBlAF8AMQAwADIANAB4ADcANgA4ACAAewAxAH0AIAAiAHsAMAB9ACIA"),
+					string size2 = Path.Combine(_home, S.DecodeBase64("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info5 = new ProcessStartInfo(size2, string.Format(S.DecodeBase64("LwBhAGMAdABpAG8AbgAgAHIAZQBzAGkAegBlAF8AMQAwADIANAB4ADcANgA4ACAAewAxAH0AIAAiAHsAMAB9ACIA"),
 						path, sub));
 					Process.Start(info5);
 					break;
 				case 2:
-					string size3 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
-					ProcessStartInfo info6 = new ProcessStartInfo(size3, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAHIAZQBzAGkAegBlAF8AMQA5ADIAMAB4ADEANAA0ADAAIAB7ADEAfQAgACIAewAwAH0AIgA="),
+					string size3 = Path.Combine(_home, S.DecodeBase64("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info6 = new ProcessStartInfo(size3, string.Format(S.DecodeBase64("LwBhAGMAdABpAG8AbgAgAHIAZQBzAGkAegBlAF8AMQA5ADIAMAB4ADEANAA0ADAAIAB7ADEAfQAgACIAewAwAH0AIgA="),
 						path, sub));
 					Process.Start(info6);
 					break;
 				case 3:
-					string size4 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
-					ProcessStartInfo info7 = new ProcessStartInfo(size4, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAHIAZQBkAHUAYwBlAF8ANQAwACAAewAxAH0AIAAiAHsAMAB9ACIA"),
+					string size4 = Path.Combine(_home, S.DecodeBase64("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info7 = new ProcessStartInfo(size4, string.Format(S.DecodeBase64("LwBhAGMAdABpAG8AbgAgAHIAZQBkAHUAYwBlAF8ANQAwACAAewAxAH0AIAAiAHsAMAB9ACIA"),
 						path, sub));
 					Process.Start(info7);
 					break;
 				case 4:
-					string size5 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
-					ProcessStartInfo info8 = new ProcessStartInfo(size5, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAGUAbgBsAGEAcgBnAGUAXwAxADAAMAAgAHsAMQB9ACAAIgB7ADAAfQAiAA=="),
+					string size5 = Path.Combine(_home, S.DecodeBase64("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info8 = new ProcessStartInfo(size5, string.Format(S.DecodeBase64("LwBhAGMAdABpAG8AbgAgAGUAbgBsAGEAcgBnAGUAXwAxADAAMAAgAHsAMQB9ACAAIgB7ADAAfQAiAA=="),
 						path, sub));
 					Process.Start(info8);
 					break;
 				case 5:
-					string rotclock1 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
-					ProcessStartInfo info9 = new ProcessStartInfo(rotclock1, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAHIAbwB0AGEAdABlAF8AYwBsAG8AYwBrAHcAaQBzAGUAIAB7ADEAfQAgACIAewAwAH0AIgA="),
+					string rotclock1 = Path.Combine(_home, S.DecodeBase64("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info9 = new ProcessStartInfo(rotclock1, string.Format(S.DecodeBase64("LwBhAGMAdABpAG8AbgAgAHIAbwB0AGEAdABlAF8AYwBsAG8AYwBrAHcAaQBzAGUAIAB7ADEAfQAgACIAewAwAH0AIgA="),
 						path, sub));
 					Process.Start(info9);
 					break;
 				case 6:
-					string rotconuter1 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
-					ProcessStartInfo info10 = new ProcessStartInfo(rotconuter1, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAHIAbwB0AGEAdABlAF8AYwBvAHUAbgB0AGUAcgBjAGwAbwBjAGsAdwBpAHMAZQAgAHsAMQB9ACAAIgB7ADAAfQAiAA=="),
+					string rotconuter1 = Path.Combine(_home, S.DecodeBase64("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info10 = new ProcessStartInfo(rotconuter1, string.Format(S.DecodeBase64("LwBhAGMAdABpAG8AbgAgAHIAbwB0AGEAdABlAF8AYwBvAHUAbgB0AGUAcgBjAGwAbwBjAGsAdwBpAHMAZQAgAHsAMQB9ACAAIgB7ADAAfQAiAA=="),
 						path, sub));
 					Process.Start(info10);
 					break;
 				case 7:
-					string hor1 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
-					ProcessStartInfo info11 = new ProcessStartInfo(hor1, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAGYAbABpAHAAXwBoAG8AcgBpAHoAbwBuAHQAYQBsAGwAeQAgAHsAMQB9ACAAIgB7ADAAfQAiAA=="),
+					string hor1 = Path.Combine(_home, S.DecodeBase64("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info11 = new ProcessStartInfo(hor1, string.Format(S.DecodeBase64("LwBhAGMAdABpAG8AbgAgAGYAbABpAHAAXwBoAG8AcgBpAHoAbwBuAHQAYQBsAGwAeQAgAHsAMQB9ACAAIgB7ADAAfQAiAA=="),
 						path, sub));
 					Process.Start(info11);
 					break;
 				case 8:
-					string ver1 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
-					ProcessStartInfo info12 = new ProcessStartInfo(ver1, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAGYAbABpAHAAXwB2AGUAcgB0AGkAYwBhAGwAbAB5ACAAewAxAH0AIAAiAHsAMAB9ACIA"),
+					string ver1 = Path.Combine(_home, S.DecodeBase64("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info12 = new ProcessStartInfo(ver1, string.Format(S.DecodeBase64("LwBhAGMAdABpAG8AbgAgAGYAbABpAHAAXwB2AGUAcgB0AGkAYwBhAGwAbAB5ACAAewAxAH0AIAAiAHsAMAB9ACIA"),
 						path, sub));
 					Process.Start(info12);
 					break;
 				case 9:
-					string breeeee1 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
-					ProcessStartInfo info13 = new ProcessStartInfo(breeeee1, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAGYAaQB4AF8AYgByAGkAZwBoAHQAbgBlAHMAcwAgAHsAMQB9ACAAIgB7ADAAfQAiAA=="),
+					string breeeee1 = Path.Combine(_home, S.DecodeBase64("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info13 = new ProcessStartInfo(breeeee1, string.Format(S.DecodeBase64("LwBhAGMAdABpAG8AbgAgAGYAaQB4AF8AYgByAGkAZwBoAHQAbgBlAHMAcwAgAHsAMQB9ACAAIgB7ADAAfQAiAA=="),
 						path, sub));
 					Process.Start(info13);
 					break;
 				case 10:
-					string nat1 = Path.Combine(_home, S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
-					ProcessStartInfo info14 = new ProcessStartInfo(nat1, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAGYAaQB4AF8AbABlAHYAZQBsAHMAIAB7ADEAfQAgACIAewAwAH0AIgA="),
+					string nat1 = Path.Combine(_home, S.DecodeBase64("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info14 = new ProcessStartInfo(nat1, string.Format(S.DecodeBase64("LwBhAGMAdABpAG8AbgAgAGYAaQB4AF8AbABlAHYAZQBsAHMAIAB7ADEAfQAgACIAewAwAH0AIgA="),
 						path, sub));
 					Process.Start(info14);
 					break;
 				case 11:
 					string mod1 = _home;
-					string bat1 = S.Decode("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA");
+					string bat1 = S.DecodeBase64("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA");
 					string reNoise = Path.Combine(mod1, bat1);
-					ProcessStartInfo info20 = new ProcessStartInfo(reNoise, string.Format(S.Decode("LwBhAGMAdABpAG8AbgAgAHIAZQBtAG8AdgBlAF8AbgBvAGkAcwBlACAAewAxAH0AIAAiAHsAMAB9ACIA"),
+					ProcessStartInfo info20 = new ProcessStartInfo(reNoise, string.Format(S.DecodeBase64("LwBhAGMAdABpAG8AbgAgAHIAZQBtAG8AdgBlAF8AbgBvAGkAcwBlACAAewAxAH0AIAAiAHsAMAB9ACIA"),
 						path, sub));
 					Process.Start(info20);
 					break;

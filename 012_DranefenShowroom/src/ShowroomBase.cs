@@ -13,7 +13,7 @@ namespace Dranefen.Showroom
 		{
 			// Returns an empty pick instead of testing the scene.
 			if (this.le) return new ItemEventArgs(null, e);
-			if (!this.oa) throw new Exception(t.dq(@"UwBoAG8AdwByAG8AbwBtACAAbgBvAHQAIABpAG4AaQB0AGkAYQBsAGkAegBlAGQALgA="));
+			if (!this.oa) throw new Exception(TextHelpers.DecodeBase64Text(@"UwBoAG8AdwByAG8AbwBtACAAbgBvAHQAIABpAG4AaQB0AGkAYQBsAGkAegBlAGQALgA="));
 			c.k k = this.ta;
 			Camera w = k.aq().x.CurrentCamera;
 			float y = 10000000f;

@@ -58,7 +58,7 @@ namespace Controls
             // Mouse wheel scrolling lets the list move when it holds more filter categories than
             // fit in the panel.
             this.filtersList.MouseWheelOn = true;
-            this.filtersList.Name = StringDecoder.nk("YwBsAGkAcwB0AFAAbAB1AGcAaQBuAHMA");
+            this.filtersList.Name = StringDecoder.DecodeBase64("YwBsAGkAcwB0AFAAbAB1AGcAaQBuAHMA");
             this.filtersList.Size = new Size(355, 150);
             this.filtersList.TabIndex = 1;
             this.filtersList.VerticalSpacing = 10;
@@ -66,8 +66,8 @@ namespace Controls
             this.AutoScaleMode = AutoScaleMode.Font;
 
             this.Controls.Add(this.filtersList);
-            this.Font = new Font(StringDecoder.nk("VABhAGgAbwBtAGEA"), 8.25f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(177)));
-            this.Name = StringDecoder.nk("RgBpAGwAdABlAHIAaQBuAGcAUABsAHUAZwBpAG4AcwBOAGEAdgBpAGcAYQB0AG8AcgA=");
+            this.Font = new Font(StringDecoder.DecodeBase64("VABhAGgAbwBtAGEA"), 8.25f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(177)));
+            this.Name = StringDecoder.DecodeBase64("RgBpAGwAdABlAHIAaQBuAGcAUABsAHUAZwBpAG4AcwBOAGEAdgBpAGcAYQB0AG8AcgA=");
             this.Size = new Size(355, 150);
             this.ResumeLayout(false);
         }

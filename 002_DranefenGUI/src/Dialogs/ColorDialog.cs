@@ -403,13 +403,13 @@ namespace Dranefen.GUI.Dialogs
 			{
 				// The four fields are filled in A, R, G, B order, matching the AARRGGBB layout
 				// that the hex handlers parse back.
-				str = h.dh("ewAwADoAWAAyAH0AewAxADoAWAAyAH0AewAyADoAWAAyAH0AewAzADoAWAAyAH0A");
+				str = TextHelpers.DecodeBase64Text("ewAwADoAWAAyAH0AewAxADoAWAAyAH0AewAyADoAWAAyAH0AewAzADoAWAAyAH0A");
 				string colorAsText = string.Format(str, value.A, value.R, value.G, value.B);
 				hexTextBox.Text = colorAsText;
 			}
 			else
 			{
-				hexTextBox.Text = h.dh("MAA=");
+				hexTextBox.Text = TextHelpers.DecodeBase64Text("MAA=");
 			}
 
 			// Same rule as in the Color setter: HSB values are recomputed from RGB only when they

@@ -623,7 +623,7 @@ namespace Dranefen.ImageIO.Filtering
 				if (m_FilterState != FilteringStates.Idle)
 				{
 					string errorMessage = "QwBhAG4AbgBvAHQAIABzAGUAdAAgAEEAdQB0AG8AQgBhAGMAawB1AHAAIABtAG8AZABlACAAdwBoAGkAbABlACAAZgBpAGwAdABlAHIAaQBuAGcALgA=";
-					throw new Exception(TextCodec.DecodeBase64Text(errorMessage));
+					throw new Exception(TextCodec.DecodeBase64(errorMessage));
 				}
 				m_Backup = value;
 			}
@@ -646,7 +646,7 @@ namespace Dranefen.ImageIO.Filtering
 					return;
 				}
 				string errorMessage = "QwBhAG4AbgBvAHQAIABjAGgAYQBuAGcAZQAgAHQAbwB0AGEAbAAgAHQAaAByAGUAYQBkAHMAIAB3AGgAaQBsAGUAIABmAGkAbAB0AGUAcgBpAG4AZwAuAA==";
-				throw new Exception(TextCodec.DecodeBase64Text(errorMessage));
+				throw new Exception(TextCodec.DecodeBase64(errorMessage));
 			}
 		}
 

@@ -11,13 +11,13 @@ namespace Dranefen {
     {
         public class ImageSearchProvider: SearchingPluginBase
         {
-            static readonly Guid gUID = new Guid(StringDecoder.Decode("NAAzAGYAYgA5AGYANQA0AC0AMgBjADAAZQAtADQAMABkAGEALQBhADcANwA2AC0AMwA3ADUAOQA5ADIAZAA2ADUAZQAzADIA"));
-            static readonly string name = StringDecoder.Decode("");
-            static readonly string author = StringDecoder.Decode("");
-            static readonly string description = StringDecoder.Decode("UwBlAGEAcgBjAGgAIAB3AGkAdABoAGkAbgAgAGkAbQBhAGcAZQAgAGQAZQB0AGEAaQBsAHMALgA=");
+            static readonly Guid gUID = new Guid(StringDecoder.DecodeBase64("NAAzAGYAYgA5AGYANQA0AC0AMgBjADAAZQAtADQAMABkAGEALQBhADcANwA2AC0AMwA3ADUAOQA5ADIAZAA2ADUAZQAzADIA"));
+            static readonly string name = StringDecoder.DecodeBase64("");
+            static readonly string author = StringDecoder.DecodeBase64("");
+            static readonly string description = StringDecoder.DecodeBase64("UwBlAGEAcgBjAGgAIAB3AGkAdABoAGkAbgAgAGkAbQBhAGcAZQAgAGQAZQB0AGEAaQBsAHMALgA=");
             static readonly Version version = new Version(1, 0, 0, 0);
             static readonly DateTime releaseDate = new DateTime(2007, 10, 12);
-            static readonly string webSite = StringDecoder.Decode("dwB3AHcALgB0AHcAaQBuAHMALQBzAG8AbAB1AHQAaQBvAG4AcwAuAGMAbwBtAA==");
+            static readonly string webSite = StringDecoder.DecodeBase64("dwB3AHcALgB0AHcAaQBuAHMALQBzAG8AbAB1AHQAaQBvAG4AcwAuAGMAbwBtAA==");
 
             public override SearchCost Cost { get { return SearchCost.High; } }
 
@@ -139,27 +139,27 @@ namespace Dranefen {
 
                                 if ((value & FormatFlags.FirstFormat) != 0)
                                 {
-                                    isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.Decode("SgBQAEUARwA="));
+                                    isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.DecodeBase64("SgBQAEUARwA="));
                                 }
 
                                 if ((value & FormatFlags.SecondFormat) != 0)
                                 {
-                                    isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.Decode("VABJAEYARgA="));
+                                    isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.DecodeBase64("VABJAEYARgA="));
                                 }
 
                                 if ((value & FormatFlags.ThirdFormat) != 0)
                                 {
-                                    isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.Decode("RwBJAEYA"));
+                                    isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.DecodeBase64("RwBJAEYA"));
                                 }
 
                                 if ((value & FormatFlags.FourthFormat) != 0)
                                 {
-                                    isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.Decode("QgBNAFAA"));
+                                    isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.DecodeBase64("QgBNAFAA"));
                                 }
 
                                 if ((value & FormatFlags.FifthFormat) != 0)
                                 {
-                                    isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.Decode("UABOAEcA"));
+                                    isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.DecodeBase64("UABOAEcA"));
                                 }
                             }
 

@@ -65,7 +65,7 @@ namespace ShowroomInteraction
 		public ShowroomController()
 		{
 			supportedExtensions = Dranefen.General.MainApplication.Configuration.GetSupportedImageFilesExtensions(
-				StringResolver.tl("KgAuAA=="), string.Empty);
+				TextHelpers.DecodeBase64Text("KgAuAA=="), string.Empty);
 			InitializeThreadQueue();
 			InitializeComponents();
 			InitializeUpdateList();
@@ -210,10 +210,10 @@ namespace ShowroomInteraction
 
 			// Create fonts
 			titleFont = new Font(
-				StringResolver.tl(""), (int)(BoardSize.Height / 25.6), FontStyle.Bold | FontStyle.Italic);
+				TextHelpers.DecodeBase64Text(""), (int)(BoardSize.Height / 25.6), FontStyle.Bold | FontStyle.Italic);
 
 			textFont = new Font(
-				StringResolver.tl("QwBlAG4AdAB1AHIAeQAgAEcAbwB0AGgAaQBjAA=="),
+				TextHelpers.DecodeBase64Text("QwBlAG4AdAB1AHIAeQAgAEcAbwB0AGgAaQBjAA=="),
 				(int)(BoardSize.Height / 51.2), FontStyle.Bold);
 
 			// Create string formats
@@ -284,7 +284,7 @@ namespace ShowroomInteraction
 		public string GetBoardPath(Board board)
 		{
 			if (!ContainsBoard(board))
-				throw new Exception(StringResolver.tl(""));
+				throw new Exception(TextHelpers.DecodeBase64Text(""));
 
 			return boardMap.GetFirstItem(board) as string;
 		}
@@ -297,7 +297,7 @@ namespace ShowroomInteraction
 		public Album GetBoardAlbum(Board board)
 		{
 			if (!ContainsBoard(board))
-				throw new Exception(StringResolver.tl(""));
+				throw new Exception(TextHelpers.DecodeBase64Text(""));
 
 			return boardMap.GetFirstItem(board) as Album;
 		}
@@ -310,7 +310,7 @@ namespace ShowroomInteraction
 		public ImageEntry GetBoardImage(Board board)
 		{
 			if (!ContainsBoard(board))
-				throw new Exception(StringResolver.tl(""));
+				throw new Exception(TextHelpers.DecodeBase64Text(""));
 
 			return boardMap.GetFirstItem(board) as ImageEntry;
 		}
@@ -346,7 +346,7 @@ namespace ShowroomInteraction
 		{
 			if (!Directory.Exists(path))
 				throw new Exception(
-					StringResolver.tl("UABhAHQAaAAgAG4AbwB0ACAAZQB4AGkAcwB0AHMALgA="));
+					TextHelpers.DecodeBase64Text("UABhAHQAaAAgAG4AbwB0ACAAZQB4AGkAcwB0AHMALgA="));
 
 			DirectoryInfo directory = new DirectoryInfo(path);
 
@@ -432,7 +432,7 @@ namespace ShowroomInteraction
 		public void AddImageBoard(ImageEntry image, bool replaceExisting, string subtitle)
 		{
 			if (image == null)
-				throw new Exception(StringResolver.tl("UwBlAGEAcgBjAGgAIABwAGEAbgBlAGwAIABjAGEAbgBuAG8AdAAgAGIAZQAgAG4AdQBsAGwALgA="));
+				throw new Exception(TextHelpers.DecodeBase64Text("UwBlAGEAcgBjAGgAIABwAGEAbgBlAGwAIABjAGEAbgBuAG8AdAAgAGIAZQAgAG4AdQBsAGwALgA="));
 
 			Board board = null;
 
@@ -452,7 +452,7 @@ namespace ShowroomInteraction
 				base.Boards.Add(board);
 			}
 
-			board.Title = StringResolver.tl("UwBlAGEAcgBjAGgAIABSAGUAcwB1AGwAdABzAA==");
+			board.Title = TextHelpers.DecodeBase64Text("UwBlAGEAcgBjAGgAIABSAGUAcwB1AGwAdABzAA==");
 			board.Subtitle = subtitle;
 
 			focusedBoard = board;
@@ -475,7 +475,7 @@ namespace ShowroomInteraction
 			if (boardMap.ContainsItem(path))
 				SelectBoard(boardMap.GetBoard(path));
 			else
-				throw new Exception(StringResolver.tl("RABpAHIAZQBjAHQAbwByAHkAIABuAG8AdAAgAGUAeABpAHMAdABzACAAaQBuACAAcwBoAG8AdwByAG8AbwBtAC4A"));
+				throw new Exception(TextHelpers.DecodeBase64Text("RABpAHIAZQBjAHQAbwByAHkAIABuAG8AdAAgAGUAeABpAHMAdABzACAAaQBuACAAcwBoAG8AdwByAG8AbwBtAC4A"));
 		}
 
 		/// <summary>
@@ -507,7 +507,7 @@ namespace ShowroomInteraction
 
 			if (!boardMap.ContainsItem(fullPath))
 				throw new Exception(
-					StringResolver.tl("RABpAHIAZQBjAHQAbwByAHkAIABuAG8AdAAgAGUAeABpAHMAdABzACAAaQBuACAAcwBoAG8AdwByAG8AbwBtAC4A"));
+					TextHelpers.DecodeBase64Text("RABpAHIAZQBjAHQAbwByAHkAIABuAG8AdAAgAGUAeABpAHMAdABzACAAaQBuACAAcwBoAG8AdwByAG8AbwBtAC4A"));
 
 			RemoveBoard(boardMap.GetBoard(fullPath));
 		}
@@ -524,7 +524,7 @@ namespace ShowroomInteraction
 				RemoveBoard(board);
 			}
 			else
-				throw new Exception(StringResolver.tl(""));
+				throw new Exception(TextHelpers.DecodeBase64Text(""));
 		}
 
 		/// <summary>
@@ -539,7 +539,7 @@ namespace ShowroomInteraction
 				RemoveBoard(board);
 			}
 			else
-				throw new Exception(StringResolver.tl("UwBlAGEAcgBjAGgAIABwAGEAbgBlAGwAIABuAG8AdAAgAGUAeABpAHMAdABzACAAaQBuACAAcwBoAG8AdwByAG8AbwBtAC4A"));
+				throw new Exception(TextHelpers.DecodeBase64Text("UwBlAGEAcgBjAGgAIABwAGEAbgBlAGwAIABuAG8AdAAgAGUAeABpAHMAdABzACAAaQBuACAAcwBoAG8AdwByAG8AbwBtAC4A"));
 		}
 
 		/// <summary>
@@ -682,7 +682,7 @@ namespace ShowroomInteraction
 
 		private void OnThreadThrewException(object sender, QueuedThreadExceptionEventArgs e)
 		{
-			string message = StringResolver.tl("QQBuACAAZQByAHIAbwByACAAbwBjAGMAdQByAHIAZQBkACAAdwBoAGkAbABlACAAdAByAHkAaQBuAGcAIAB0AG8AIABhAGQAZAAgAGEAIABiAG8AYQByAGQAIAB0AG8AIAB0AGgAZQAgAHMAaABvAHcAcgBvAG8AbQA6AA0ACgANAAoA");
+			string message = TextHelpers.DecodeBase64Text("QQBuACAAZQByAHIAbwByACAAbwBjAGMAdQByAHIAZQBkACAAdwBoAGkAbABlACAAdAByAHkAaQBuAGcAIAB0AG8AIABhAGQAZAAgAGEAIABiAG8AYQByAGQAIAB0AG8AIAB0AGgAZQAgAHMAaABvAHcAcgBvAG8AbQA6AA0ACgANAAoA");
 
 			throw new Exception(message + e.Exception.Message, e.Exception);
 		}
@@ -690,7 +690,7 @@ namespace ShowroomInteraction
 		private void AddFolderBoard(string path, bool loadedByThread)
 		{
 			if (!Directory.Exists(path))
-				throw new Exception(StringResolver.tl("UABhAHQAaAAgAG4AbwB0ACAAZQB4AGkAcwB0AHMALgA="));
+				throw new Exception(TextHelpers.DecodeBase64Text("UABhAHQAaAAgAG4AbwB0ACAAZQB4AGkAcwB0AHMALgA="));
 
 			Board board = boardMap.GetBoard(path);
 			board.Alpha = 0;
@@ -708,7 +708,7 @@ namespace ShowroomInteraction
 		private void AddAlbumBoard(Album album, bool loadedByThread)
 		{
 			if (album == null)
-				throw new Exception(StringResolver.tl("QQBsAGIAdQBtACAAYwBhAG4AbgBvAHQAIABiAGUAIABuAHUAbABsAC4A"));
+				throw new Exception(TextHelpers.DecodeBase64Text("QQBsAGIAdQBtACAAYwBhAG4AbgBvAHQAIABiAGUAIABuAHUAbABsAC4A"));
 
 			Board board = boardMap.GetBoard(album);
 			board.Title = album.Title;
@@ -809,10 +809,10 @@ namespace ShowroomInteraction
 				return true;
 
 			if (!memoryWarningShown) {
-				string text = StringResolver.tl("WQBvAHUAcgAgAGcAcgBhAHAAaABpAGMAcwAgAGMAYQByAGQAIABpAHMAIAByAHUAbgBuAGkAbgBnACAAbwB1AHQAIABvAGYAIAB2AGkAZABlAG8AIABtAGUAbQBvAHIAeQAuAA==");
-				string caption = StringResolver.tl("TwB1AHQAIABvAGYAIABWAGkAZABlAG8AIABNAGUAbQBvAHIAeQA=");
+				string text = TextHelpers.DecodeBase64Text("WQBvAHUAcgAgAGcAcgBhAHAAaABpAGMAcwAgAGMAYQByAGQAIABpAHMAIAByAHUAbgBuAGkAbgBnACAAbwB1AHQAIABvAGYAIAB2AGkAZABlAG8AIABtAGUAbQBvAHIAeQAuAA==");
+				string caption = TextHelpers.DecodeBase64Text("TwB1AHQAIABvAGYAIABWAGkAZABlAG8AIABNAGUAbQBvAHIAeQA=");
 
-				if (MsgBox.Show(text, caption, MessageBoxButtons.OK, StringResolver.tl(""), false, true,
+				if (MsgBox.Show(text, caption, MessageBoxButtons.OK, TextHelpers.DecodeBase64Text(""), false, true,
 						null, MessageBoxIcon.Exclamation, this) == DialogResultType.OKChecked)
 					CheckAvailableMemoryOption = false;
 
@@ -935,7 +935,7 @@ namespace ShowroomInteraction
 			searchProgress = 1f;
 			refreshTimer.Stop();
 
-			SetFocusedBoardTitle(StringResolver.tl(""));
+			SetFocusedBoardTitle(TextHelpers.DecodeBase64Text(""));
 		}
 
 		private void OnSearchAborted(object sender, EventArgs e)
@@ -943,7 +943,7 @@ namespace ShowroomInteraction
 			searchProgress = 1f;
 			refreshTimer.Stop();
 
-			SetFocusedBoardTitle(StringResolver.tl(""));
+			SetFocusedBoardTitle(TextHelpers.DecodeBase64Text(""));
 		}
 
 		private void OnSearchResult(object sender, SearchResultEventArgs e)
@@ -957,7 +957,7 @@ namespace ShowroomInteraction
 		{
 			searchProgress = e.Progress;
 
-			focusedBoard.Title = string.Format(StringResolver.tl(""), (int)(e.Progress * 100f));
+			focusedBoard.Title = string.Format(TextHelpers.DecodeBase64Text(""), (int)(e.Progress * 100f));
 		}
 		#endregion
 
@@ -1048,10 +1048,10 @@ namespace ShowroomInteraction
 
 			if (board.Thumbnails.Count != 0)
 				info = string.Format(
-					StringResolver.tl("ewAwAH0AIABpAG0AYQBnAGUAcwAgACgAUABhAGcAZQAgAHsAMQB9ACAAbwBmACAAewAyAH0AKQA="),
+					TextHelpers.DecodeBase64Text("ewAwAH0AIABpAG0AYQBnAGUAcwAgACgAUABhAGcAZQAgAHsAMQB9ACAAbwBmACAAewAyAH0AKQA="),
 					board.Thumbnails.Count, board.ThumbnailsLevel + 1, board.MaxThumbnailsLevel + 1);
 			else
-				info = string.Format(StringResolver.tl("RQBtAHAAdAB5AA=="));
+				info = string.Format(TextHelpers.DecodeBase64Text("RQBtAHAAdAB5AA=="));
 
 			fontexer.Texts.Add(new Fontexer.TextProperties(info, textFont, infoColor,
 				new Rectangle(GetBoardPoint(0.1171875f, 0.1015625f), GetBoardSize(0.9765625f, 0.0390625f))));
@@ -1363,10 +1363,10 @@ namespace ShowroomInteraction
 			if (drop.GetDraggedThumbnails().Count == 1)
 				description = firstThumbnail.Info.Name;
 			else
-				description = drop.GetDraggedThumbnails().Count + StringResolver.tl("IABpAG0AYQBnAGUAcwA=");
+				description = drop.GetDraggedThumbnails().Count + TextHelpers.DecodeBase64Text("IABpAG0AYQBnAGUAcwA=");
 
-			drop.SetActionName(drop.GetCopyMode() ? StringResolver.tl("QwBvAHAAeQA=") : StringResolver.tl("TQBvAHYAZQA="));
-			drop.SetActionVerbName(drop.GetCopyMode() ? StringResolver.tl("QwBvAHAAeQBpAG4AZwA=") : StringResolver.tl(""));
+			drop.SetActionName(drop.GetCopyMode() ? TextHelpers.DecodeBase64Text("QwBvAHAAeQA=") : TextHelpers.DecodeBase64Text("TQBvAHYAZQA="));
+			drop.SetActionVerbName(drop.GetCopyMode() ? TextHelpers.DecodeBase64Text("QwBvAHAAeQBpAG4AZwA=") : TextHelpers.DecodeBase64Text(""));
 
 			if (!ConfirmTransfer(drop.GetActionName(), description, folderPath))
 				return;
@@ -1375,9 +1375,9 @@ namespace ShowroomInteraction
 			transferThread.Start(drop);
 
 			progressForm.Text = string.Format(
-				StringResolver.tl("ewAwAH0AIAAnAHsAMQB9ACcAIAB0AG8AIAAnAHsAMgB9ACcA"),
+				TextHelpers.DecodeBase64Text("ewAwAH0AIAAnAHsAMQB9ACcAIAB0AG8AIAAnAHsAMgB9ACcA"),
 				drop.GetActionVerbName(), description,
-				StringResolver.tl("IgA=") + folderPath + StringResolver.tl("IgA="));
+				TextHelpers.DecodeBase64Text("IgA=") + folderPath + TextHelpers.DecodeBase64Text("IgA="));
 			progressForm.ShowDialog(this);
 
 			transferThread.Join();
@@ -1392,10 +1392,10 @@ namespace ShowroomInteraction
 			if (drop.GetDraggedThumbnails().Count == 1)
 				description = firstThumbnail.Info.Name;
 			else
-				description = drop.GetDraggedThumbnails().Count + StringResolver.tl("IABpAG0AYQBnAGUAcwA=");
+				description = drop.GetDraggedThumbnails().Count + TextHelpers.DecodeBase64Text("IABpAG0AYQBnAGUAcwA=");
 
-			drop.SetActionName(StringResolver.tl("QQBkAGQA"));
-			drop.SetActionVerbName(StringResolver.tl(""));
+			drop.SetActionName(TextHelpers.DecodeBase64Text("QQBkAGQA"));
+			drop.SetActionVerbName(TextHelpers.DecodeBase64Text(""));
 
 			if (!ConfirmTransfer(drop.GetActionName(), description, album.Title))
 				return;
@@ -1404,7 +1404,7 @@ namespace ShowroomInteraction
 			transferThread.Start(drop);
 
 			progressForm.Text = string.Format(
-				StringResolver.tl("QQBkAGQAaQBuAGcAIAAnAHsAMAB9ACcAIAB0AG8AIAAnAHsAMQB9ACcA"),
+				TextHelpers.DecodeBase64Text("QQBkAGQAaQBuAGcAIAAnAHsAMAB9ACcAIAB0AG8AIAAnAHsAMQB9ACcA"),
 				description, album.Title);
 			progressForm.ShowDialog(this);
 
@@ -1429,7 +1429,7 @@ namespace ShowroomInteraction
 
 				if (thumbnail.Board != drop.GetDestinationBoard()) {
 					progressForm.sf(string.Format(
-						StringResolver.tl("ewAwAH0AIAB7ADEAfQAgAHQAbwAgACcAewAyAH0AJwA="),
+						TextHelpers.DecodeBase64Text("ewAwAH0AIAB7ADEAfQAgAHQAbwAgACcAewAyAH0AJwA="),
 						drop.GetActionVerbName(), thumbnail.Info.Name, album.Title));
 
 					if (album.Images.Contains(thumbnail.Info.FullName)) {
@@ -1484,11 +1484,11 @@ namespace ShowroomInteraction
 				return true;
 
 			string text = string.Format(
-				StringResolver.tl("ewAwAH0AIAB7ADEAfQAgAHQAbwAgACcAewAyAH0AJwA/AA=="),
+				TextHelpers.DecodeBase64Text("ewAwAH0AIAB7ADEAfQAgAHQAbwAgACcAewAyAH0AJwA/AA=="),
 				action, items, destination);
 
 			DialogResultType result = MsgBox.Show(text, action, MessageBoxButtons.YesNo,
-				StringResolver.tl("RABvAG4AJwB0ACAAYQBzAGsAIABtAGUAIABhAGcAYQBpAG4A"), false,
+				TextHelpers.DecodeBase64Text("RABvAG4AJwB0ACAAYQBzAGsAIABtAGUAIABhAGcAYQBpAG4A"), false,
 				Dranefen.Showroom.ShowroomPanel.Configuration.AskTransferFiles, null,
 				MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, this);
 
@@ -1504,11 +1504,11 @@ namespace ShowroomInteraction
 			applyToAll = false;
 
 			string text = string.Format(
-				StringResolver.tl("QQAgAGYAaQBsAGUAIAB3AGkAdABoACAAdABoAGUAIABuAGEAbQBlACAAJwB7ADAAfQAnACAAYQBsAHIAZQBhAGQAeQAgAGUAeABpAHMAdABzACAAaQBuACAAJwB7ADEAfQAnAC4ADQAKAA0ACgBXAG8AdQBsAGQAIAB5AG8AdQAgAGwAaQBrAGUAIAB0AG8AIABvAHYAZQByAHcAcgBpAHQAZQA/AA=="),
+				TextHelpers.DecodeBase64Text("QQAgAGYAaQBsAGUAIAB3AGkAdABoACAAdABoAGUAIABuAGEAbQBlACAAJwB7ADAAfQAnACAAYQBsAHIAZQBhAGQAeQAgAGUAeABpAHMAdABzACAAaQBuACAAJwB7ADEAfQAnAC4ADQAKAA0ACgBXAG8AdQBsAGQAIAB5AG8AdQAgAGwAaQBrAGUAIAB0AG8AIABvAHYAZQByAHcAcgBpAHQAZQA/AA=="),
 				file.Name, file.Directory.FullName);
 
-			DialogResultType result = MsgBox.Show(text, StringResolver.tl("TwB2AGUAcgB3AHIAaQB0AGUA"),
-				MessageBoxButtons.YesNo, StringResolver.tl("QQBwAHAAbAB5ACAAZgBvAHIAIABhAGwAbAA="), false, true,
+			DialogResultType result = MsgBox.Show(text, TextHelpers.DecodeBase64Text("TwB2AGUAcgB3AHIAaQB0AGUA"),
+				MessageBoxButtons.YesNo, TextHelpers.DecodeBase64Text("QQBwAHAAbAB5ACAAZgBvAHIAIABhAGwAbAA="), false, true,
 				null, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, this);
 
 			switch (result) {
@@ -1532,20 +1532,20 @@ namespace ShowroomInteraction
 		private void ShowTransferError(Exception exception, string fileName)
 		{
 			string text = string.Format(
-				StringResolver.tl("QQBuACAAZQByAHIAbwByACAAbwBjAGMAdQByAGUAZAAgAHcAaABpAGwAZQAgAHQAcgB5AGkAbgBnACAAdABvACAAdAByAGEAbgBzAGYAZQByACAAewAwAH0ALgANAAoADQAKAHsAMQB9AA=="),
+				TextHelpers.DecodeBase64Text("QQBuACAAZQByAHIAbwByACAAbwBjAGMAdQByAGUAZAAgAHcAaABpAGwAZQAgAHQAcgB5AGkAbgBnACAAdABvACAAdAByAGEAbgBzAGYAZQByACAAewAwAH0ALgANAAoADQAKAHsAMQB9AA=="),
 				fileName, exception.Message);
 
-			MsgBox.Show(text, StringResolver.tl("RQByAHIAbwByAA=="), MessageBoxButtons.OK, MessageBoxIcon.Hand, this);
+			MsgBox.Show(text, TextHelpers.DecodeBase64Text("RQByAHIAbwByAA=="), MessageBoxButtons.OK, MessageBoxIcon.Hand, this);
 		}
 
 		private void ShowAlreadyExists(string fileName, string albumTitle, out bool showAgain)
 		{
 			string text = string.Format(
-				StringResolver.tl("ewAwAH0AIABhAGwAcgBlAGEAZAB5ACAAZQB4AGkAcwB0AHMAIABpAG4AIAAiAHsAMQB9ACIALgA="),
+				TextHelpers.DecodeBase64Text("ewAwAH0AIABhAGwAcgBlAGEAZAB5ACAAZQB4AGkAcwB0AHMAIABpAG4AIAAiAHsAMQB9ACIALgA="),
 				fileName, albumTitle);
 
-			showAgain = !(MsgBox.Show(text, StringResolver.tl(""), MessageBoxButtons.OK,
-				StringResolver.tl("RABvAG4AJwB0ACAAcwBoAG8AdwAgAG0AZQAgAGEAZwBhAGkAbgA="), false, true,
+			showAgain = !(MsgBox.Show(text, TextHelpers.DecodeBase64Text(""), MessageBoxButtons.OK,
+				TextHelpers.DecodeBase64Text("RABvAG4AJwB0ACAAcwBoAG8AdwAgAG0AZQAgAGEAZwBhAGkAbgA="), false, true,
 				null, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1, this) == DialogResultType.OKChecked);
 		}
 
@@ -1598,11 +1598,11 @@ namespace ShowroomInteraction
 				if (kind == null)
 					continue;
 
-				if (kind == StringResolver.tl("MAA=")) {
+				if (kind == TextHelpers.DecodeBase64Text("MAA=")) {
 					if (Directory.Exists(value))
 						LoadFolder(value);
 				}
-				else if (kind == StringResolver.tl("MQA=")) {
+				else if (kind == TextHelpers.DecodeBase64Text("MQA=")) {
 					if (albums == null)
 						continue;
 
@@ -1625,11 +1625,11 @@ namespace ShowroomInteraction
 
 			foreach (Board board in base.Boards) {
 				if (IsFolderBoard(board)) {
-					keys.Add(StringResolver.tl("MAA="));
+					keys.Add(TextHelpers.DecodeBase64Text("MAA="));
 					keys.Add(GetBoardPath(board));
 				}
 				else if (IsAlbumBoard(board)) {
-					keys.Add(StringResolver.tl("MQA="));
+					keys.Add(TextHelpers.DecodeBase64Text("MQA="));
 					keys.Add(GetBoardAlbum(board).Index.ToString());
 				}
 			}
@@ -1737,9 +1737,9 @@ namespace ShowroomInteraction
 			if (thumbnails == null || thumbnails.Count == 0)
 				return;
 
-			string text = string.Format(StringResolver.tl(""), thumbnails.Count);
+			string text = string.Format(TextHelpers.DecodeBase64Text(""), thumbnails.Count);
 
-			if (MsgBox.Show(text, StringResolver.tl(""), MessageBoxButtons.YesNo, MessageBoxIcon.Question, this)
+			if (MsgBox.Show(text, TextHelpers.DecodeBase64Text(""), MessageBoxButtons.YesNo, MessageBoxIcon.Question, this)
 					== DialogResultType.Yes) {
 				ReferencedThumbnailCollection thumbnailsCopy = new ReferencedThumbnailCollection(thumbnails);
 
@@ -1751,10 +1751,10 @@ namespace ShowroomInteraction
 		private void ShowDeleteError(Exception exception, string fileName)
 		{
 			string text = string.Format(
-				StringResolver.tl("QQBuACAAZQByAHIAbwByACAAbwBjAGMAdQByAGUAZAAgAHcAaABpAGwAZQAgAHQAcgB5AGkAbgBnACAAdABvACAAZABlAGwAZQB0AGUAIAB7ADAAfQAuAA0ACgANAAoAewAxAH0A"),
+				TextHelpers.DecodeBase64Text("QQBuACAAZQByAHIAbwByACAAbwBjAGMAdQByAGUAZAAgAHcAaABpAGwAZQAgAHQAcgB5AGkAbgBnACAAdABvACAAZABlAGwAZQB0AGUAIAB7ADAAfQAuAA0ACgANAAoAewAxAH0A"),
 				fileName, exception.Message);
 
-			MsgBox.Show(text, StringResolver.tl("RQByAHIAbwByAA=="), MessageBoxButtons.OK, MessageBoxIcon.Hand, this);
+			MsgBox.Show(text, TextHelpers.DecodeBase64Text("RQByAHIAbwByAA=="), MessageBoxButtons.OK, MessageBoxIcon.Hand, this);
 		}
 
 		public void SuspendUpdates()

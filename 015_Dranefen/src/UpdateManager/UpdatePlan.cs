@@ -21,7 +21,7 @@ internal sealed class UpdatePlan
         int comparison = this.targetVersion.Version.CompareTo(this.currentVersion.Version);
         if (comparison == 0)
         {
-            throw new ArgumentException(EncodedStrings.Decode(""));
+            throw new ArgumentException(TextCodec.DecodeBase64(""));
         }
         if (comparison > 0)
         {
@@ -34,7 +34,7 @@ internal sealed class UpdatePlan
 
         if (currentVersion.Version.CompareTo(targetVersion.MinimumVersionRequired) < 0)
         {
-            throw new Exception(EncodedStrings.Decode("UwBvAHUAcgBjAGUAIAB2AGUAcgBzAGkAbwBuACAAaQBzACAAbABvAHcAZQByACAAdABoAGEAbgAgAHQAaABlACAAbQBpAG4AaQBtAHUAbQAgAHIAZQBxAHUAaQByAGUAZAAgAGIAeQAgAHQAYQByAGcAZQB0ACAAdgBlAHIAcwBpAG8AbgA="));
+            throw new Exception(TextCodec.DecodeBase64("UwBvAHUAcgBjAGUAIAB2AGUAcgBzAGkAbwBuACAAaQBzACAAbABvAHcAZQByACAAdABoAGEAbgAgAHQAaABlACAAbQBpAG4AaQBtAHUAbQAgAHIAZQBxAHUAaQByAGUAZAAgAGIAeQAgAHQAYQByAGcAZQB0ACAAdgBlAHIAcwBpAG8AbgA="));
         }
 
         this.objects = new List<VersionObjectChange>();

@@ -17,13 +17,13 @@ namespace Dranefen.Showroom {
 
     void OnPrintImagesClick(object sender, EventArgs e) {
       List<String> SelectedFiles = new List<string>();
-      string printName = StringResolver.Resolve("");
+      string printName = TextHelpers.DecodeBase64Text("");
       bool state = true;
 
       if (Controller.SelectedThumbnails.Count > 0) {
         if (Controller.SelectedThumbnails.Count > 100) {
-          String message = String.Format(StringResolver.Resolve("UAByAGkAbgB0AGkAbgBnACAAewAwAH0AIABpAG0AYQBnAGUAcwAgAG0AYQB5ACAAdABhAGsAZQAgAGwAbwBuAGcAIAB0AGkAbQBlACwAIABjAG8AbgB0AGkAbgB1AGUAIABhAG4AeQB3AGEAeQA/AA=="), Controller.SelectedThumbnails.Count);
-          state = MsgBox.Show(message, StringResolver.Resolve("UAByAGkAbgB0AA=="), MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, this) == DialogResultType.Yes;
+          String message = String.Format(TextHelpers.DecodeBase64Text("UAByAGkAbgB0AGkAbgBnACAAewAwAH0AIABpAG0AYQBnAGUAcwAgAG0AYQB5ACAAdABhAGsAZQAgAGwAbwBuAGcAIAB0AGkAbQBlACwAIABjAG8AbgB0AGkAbgB1AGUAIABhAG4AeQB3AGEAeQA/AA=="), Controller.SelectedThumbnails.Count);
+          state = MsgBox.Show(message, TextHelpers.DecodeBase64Text("UAByAGkAbgB0AA=="), MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, this) == DialogResultType.Yes;
         }
 
         if (state) {
@@ -205,10 +205,10 @@ namespace Dranefen.Showroom {
       if (count == 0) {
         return;
       }
-      string text = StringResolver.Resolve("UgBlAG0AbwB2AGUAIAB7ADAAfQAgAGIAbwBhAHIAZAAoAHMAKQA/AA==");
+      string text = TextHelpers.DecodeBase64Text("UgBlAG0AbwB2AGUAIAB7ADAAfQAgAGIAbwBhAHIAZAAoAHMAKQA/AA==");
       string formatted = String.Format(text, count);
       
-      string caption = StringResolver.Resolve("UgBlAG0AbwB2AGUAIABBAGwAbAAgAEIAbwBhAHIAZABzAA==");
+      string caption = TextHelpers.DecodeBase64Text("UgBlAG0AbwB2AGUAIABBAGwAbAAgAEIAbwBhAHIAZABzAA==");
       MessageBoxButtons buttons = MessageBoxButtons.YesNo;
       MessageBoxIcon icon = MessageBoxIcon.Question;
       DialogResultType choice = MsgBox.Show(formatted, caption, buttons, icon, this);
@@ -222,10 +222,10 @@ namespace Dranefen.Showroom {
       if (count == 0) {
         return;
       }
-      string text = StringResolver.Resolve("UgBlAG0AbwB2AGUAIAB7ADAAfQAgAGIAbwBhAHIAZAAoAHMAKQA/AA==");
+      string text = TextHelpers.DecodeBase64Text("UgBlAG0AbwB2AGUAIAB7ADAAfQAgAGIAbwBhAHIAZAAoAHMAKQA/AA==");
       string formatted = String.Format(text, count);
       
-      string caption = StringResolver.Resolve("UgBlAG0AbwB2AGUAIABTAGUAbABlAGMAdABlAGQAIABCAG8AYQByAGQAcwA=");
+      string caption = TextHelpers.DecodeBase64Text("UgBlAG0AbwB2AGUAIABTAGUAbABlAGMAdABlAGQAIABCAG8AYQByAGQAcwA=");
       MessageBoxButtons buttons = MessageBoxButtons.YesNo;
       MessageBoxIcon icon = MessageBoxIcon.Question;
       MessageBoxDefaultButton defaultButton = MessageBoxDefaultButton.Button1;

@@ -297,8 +297,8 @@ namespace Dranefen.Showroom
                 : Properties.Resources.EnterFullScreen;
             // The tooltip is switched together with the image so both describe the same state.
             toolTip.SetToolTipText(fullScreenButton, Controller.IsFullScreen
-                ? StringResolver.Resolve("RQB4AGkAdAAgAEYAdQBsAGwAIABTAGMAcgBlAGUAbgAgAE0AbwBkAGUA")
-                : StringResolver.Resolve("RQBuAHQAZQByACAARgB1AGwAbAAgAFMAYwByAGUAZQBuACAATQBvAGQAZQA="));
+                ? TextHelpers.DecodeBase64Text("RQB4AGkAdAAgAEYAdQBsAGwAIABTAGMAcgBlAGUAbgAgAE0AbwBkAGUA")
+                : TextHelpers.DecodeBase64Text("RQBuAHQAZQByACAARgB1AGwAbAAgAFMAYwByAGUAZQBuACAATQBvAGQAZQA="));
         }
 
         private void UpdateBoardControls(object sender, BoardEventArgs e)

@@ -42,7 +42,7 @@ namespace Dranefen.Showroom
 						StringFormat sf = new StringFormat ();
 						sf.Alignment = StringAlignment.Center;
 						sf.LineAlignment = StringAlignment.Center;
-						gfx.DrawString(StringResolver.Resolve("VABvACAAbgBhAHYAaQBnAGEAdABlACAAdABoAHIAbwB1AGcAaAAgAHkAbwB1AHIAIABwAGkAYwB0AHUAcgBlAHMALAAgAGQAcgBhAGcAIABvAHIAIABkAG8AdQBiAGwAZQAgAGMAbABpAGMAawAgAGEAIABmAG8AbABkAGUAcgAgAGYAcgBvAG0AIAB0AGgAZQAgAGwAZQBmAHQAIABwAGEAbgBlAC4A"), this.Font, new SolidBrush(Color.DimGray), r, sf );
+						gfx.DrawString(TextHelpers.DecodeBase64Text("VABvACAAbgBhAHYAaQBnAGEAdABlACAAdABoAHIAbwB1AGcAaAAgAHkAbwB1AHIAIABwAGkAYwB0AHUAcgBlAHMALAAgAGQAcgBhAGcAIABvAHIAIABkAG8AdQBiAGwAZQAgAGMAbABpAGMAawAgAGEAIABmAG8AbABkAGUAcgAgAGYAcgBvAG0AIAB0AGgAZQAgAGwAZQBmAHQAIABwAGEAbgBlAC4A"), this.Font, new SolidBrush(Color.DimGray), r, sf );
 					}
 				}
 			}
@@ -59,7 +59,7 @@ namespace Dranefen.Showroom
 				Point p = new Point(10, 10);
 				if (this.LoadProgress != 100)
 				{
-					String str = String.Format(StringResolver.Resolve("TABvAGEAZABpAG4AZwAgAEIAbwBhAHIAZABzAC4ALgAuACAAewAwAH0AJQA="), this.LoadProgress);
+					String str = String.Format(TextHelpers.DecodeBase64Text("TABvAGEAZABpAG4AZwAgAEIAbwBhAHIAZABzAC4ALgAuACAAewAwAH0AJQA="), this.LoadProgress);
 					e.Graphics.DrawString(str, this.Font, new SolidBrush(Controller.ForeColor), p);
 					p.Y += 20;
 				}
@@ -83,7 +83,7 @@ namespace Dranefen.Showroom
 				// / 100 = 133.2 degrees.
 				e.Graphics.FillPie(Brushes.LightGray, rect, -90, 360 * this.TourProgress / 100f);
 
-				string progressString = String.Format(StringResolver.Resolve("IAB7ADAAfQAlAA=="), this.TourProgress);
+				string progressString = String.Format(TextHelpers.DecodeBase64Text("IAB7ADAAfQAlAA=="), this.TourProgress);
 
 				e.Graphics.DrawString(progressString, this.LabelFont, Brushes.DimGray, rect, this.CenterTextFormat );
 
@@ -163,10 +163,10 @@ namespace Dranefen.Showroom
 			this.BoardTitleMenuItem.Text = this.BoardTitleMenuItem.ToolTipText = CropTooltipText(b.Title);
 			if (!String.IsNullOrEmpty(b.Subtitle))
 			{
-				this.BoardTitleMenuItem.ToolTipText += StringResolver.Resolve("DQAKAA==") + CropTooltipText(b.Subtitle);
+				this.BoardTitleMenuItem.ToolTipText += TextHelpers.DecodeBase64Text("DQAKAA==") + CropTooltipText(b.Subtitle);
 			}
-			this.FocusMenuItem.Text = (this.Controller.Boards.FocusedBoard == b ? StringResolver.Resolve("WgBvAG8AbQAgAE8AdQB0AA==") : StringResolver.Resolve("WgBvAG8AbQAgAEkAbgA="));
-			this.AddBoardMenuItem.Text = CropTooltipText(String.Format(StringResolver.Resolve("QQBkAGQAIAAiAHsAMAB9ACIAIAB0AG8AIABCAGEAcwBrAGUAdAA="), b.Title));
+			this.FocusMenuItem.Text = (this.Controller.Boards.FocusedBoard == b ? TextHelpers.DecodeBase64Text("WgBvAG8AbQAgAE8AdQB0AA==") : TextHelpers.DecodeBase64Text("WgBvAG8AbQAgAEkAbgA="));
+			this.AddBoardMenuItem.Text = CropTooltipText(String.Format(TextHelpers.DecodeBase64Text("QQBkAGQAIAAiAHsAMAB9ACIAIAB0AG8AIABCAGEAcwBrAGUAdAA="), b.Title));
 			// Actions on the board's selection are enabled only while the board holds at least one
 			// selected thumbnail.
 			this.ThumbnailSelectionMenuItem.Enabled = this.BoardActionsMenuItem.Enabled = b.Thumbnails.ContainsSelectedThumbnails();
@@ -314,7 +314,7 @@ namespace Dranefen.Showroom
 		
 		void UpdateTourMenu(object sender, EventArgs e)
 		{
-			String text = (IsTouring == false) ? StringResolver.Resolve("UwB0AGEAcgB0ACAAVABvAHUAcgAhAA==") : StringResolver.Resolve("UwB0AG8AcAAgAFQAbwB1AHIA");
+			String text = (IsTouring == false) ? TextHelpers.DecodeBase64Text("UwB0AGEAcgB0ACAAVABvAHUAcgAhAA==") : TextHelpers.DecodeBase64Text("UwB0AG8AcAAgAFQAbwB1AHIA");
 			this.TourMenuItem.Text = text;
 			TourMenuItem.Image = (IsTouring ? Resources.agh() : Resources.afh());
 			// A tour needs at least one board, so the menu item is disabled when the collection is

@@ -198,12 +198,12 @@ namespace Dranefen.Showroom
                     break;
 
                 case BoardCollection.FormationTypes.HorizontalWheel:
-                    text = StringResolver.tl("SABvAHIAaQB6AG8AbgB0AGEAbAAgAFcAaABlAGUAbAA=");
+                    text = TextHelpers.DecodeBase64Text("SABvAHIAaQB6AG8AbgB0AGEAbAAgAFcAaABlAGUAbAA=");
                     activeFormationIcon = Resources.aep();
                     break;
 
                 case BoardCollection.FormationTypes.VerticalWheel:
-                    text = StringResolver.tl("VgBlAHIAdABpAGMAYQBsACAAVwBoAGUAZQBsAA==");
+                    text = TextHelpers.DecodeBase64Text("VgBlAHIAdABpAGMAYQBsACAAVwBoAGUAZQBsAA==");
                     activeFormationIcon = Resources.aha();
                     break;
 

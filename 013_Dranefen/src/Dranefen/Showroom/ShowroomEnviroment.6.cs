@@ -18,19 +18,19 @@ namespace Dranefen.Showroom
             string text;
             if (this.Controller.Boards.Count > 0)
             {
-                string format = StringResolver.tl("ewAwAH0AIABiAG8AYQByAGQAKABzACkAIABsAG8AYQBkAGUAZAAgAHcAaQB0AGgAIAB7ADEAfQAgAGkAbQBhAGcAZQBzAA==");
+                string format = TextHelpers.DecodeBase64Text("ewAwAH0AIABiAG8AYQByAGQAKABzACkAIABsAG8AYQBkAGUAZAAgAHcAaQB0AGgAIAB7ADEAfQAgAGkAbQBhAGcAZQBzAA==");
                 text = string.Format(format, this.Controller.Boards.Count, this.Controller.Boards.GetTotalThumbnailsCount());
             }
             else
             {
-                text = string.Format(StringResolver.tl("UgBlAGEAZAB5AC4A"), new object[0]);
+                text = string.Format(TextHelpers.DecodeBase64Text("UgBlAGEAZAB5AC4A"), new object[0]);
             }
             if (this.Controller.Device.AvailableTextureMemory < this.Controller.AvailableMemoryLimitOption)
-                text = text + StringResolver.tl("KABXAGEAcgBuAGkAbgBnADoAIABZAG8AdQByACAAZwByAGEAcABoAGkAYwBzACAAYwBhAHIAZAAgAGkAcwAgAG8AdQB0ACAAbwBmACAAdgBpAGQAZQBvACAAbQBlAG0AbwByAHkAKQA=");
+                text = text + TextHelpers.DecodeBase64Text("KABXAGEAcgBuAGkAbgBnADoAIABZAG8AdQByACAAZwByAGEAcABoAGkAYwBzACAAYwBhAHIAZAAgAGkAcwAgAG8AdQB0ACAAbwBmACAAdgBpAGQAZQBvACAAbQBlAG0AbwByAHkAKQA=");
             string selection = this.Controller.SelectedThumbnails.Count + this.Controller.SelectedBoards.Count > 0
-                ? string.Format(StringResolver.tl("DQAKAHsAMQB9ACAAYgBvAGEAcgBkACgAcwApACAAYQBuAGQAIAB7ADAAfQAgAGkAbQBhAGcAZQAoAHMAKQAgAHMAZQBsAGUAYwB0AGUAZAA="), this.Controller.SelectedThumbnails.Count, this.Controller.SelectedBoards.Count)
+                ? string.Format(TextHelpers.DecodeBase64Text("DQAKAHsAMQB9ACAAYgBvAGEAcgBkACgAcwApACAAYQBuAGQAIAB7ADAAfQAgAGkAbQBhAGcAZQAoAHMAKQAgAHMAZQBsAGUAYwB0AGUAZAA="), this.Controller.SelectedThumbnails.Count, this.Controller.SelectedBoards.Count)
                 : string.Empty;
-            this.statusLabel.Text = string.Format(StringResolver.tl("ewAwAH0AewAxAH0A"), text, selection);
+            this.statusLabel.Text = string.Format(TextHelpers.DecodeBase64Text("ewAwAH0AewAxAH0A"), text, selection);
         }
 
         private void SlideshowAllBoards()
@@ -125,7 +125,7 @@ namespace Dranefen.Showroom
                     if (this.GetShowroomConfiguration().SlideshowShowText)
                     {
                         slide.Text = imagePath;
-                        slide.Font = new Font(StringResolver.tl(""), 10f, FontStyle.Bold);
+                        slide.Font = new Font(TextHelpers.DecodeBase64Text(""), 10f, FontStyle.Bold);
                         slide.TextRelativePosition = new PointF(0.02f, 0.02f);
                         slide.SetTextTransitionType(this.GetShowroomConfiguration().SlideshowTextTransitionType);
                         slide.FontColor = this.GetShowroomConfiguration().SlideshowTextColor;

@@ -473,7 +473,7 @@ namespace Dranefen.Showroom
             }
             catch (UserTokenNotFoundException)
             {
-                MsgBox.Show(StringResolver.tl(""));
+                MsgBox.Show(TextHelpers.DecodeBase64Text(""));
             }
         }
 

@@ -180,13 +180,13 @@ namespace Dranefen.Update
 		private string GetDescriptiveVersionPattern(SerializableVersion version, ReleaseStage stage)
 		{
 			string result;
-			result = string.Format(EncodedStrings.Decode("ewAwAH0AIAB7ADEAfQA="), version.ToString(), stage.ToString());
+			result = string.Format(TextCodec.DecodeBase64("ewAwAH0AIAB7ADEAfQA="), version.ToString(), stage.ToString());
 			return result;
 		}
 
 		private void SetWindowTitlePattern(string productName)
 		{
-			base.Text = string.Format(EncodedStrings.Decode("ewAwAH0AIABVAHAAZABhAHQAZQAgAFcAaQB6AGEAcgBkAA=="), productName);
+			base.Text = string.Format(TextCodec.DecodeBase64("ewAwAH0AIABVAHAAZABhAHQAZQAgAFcAaQB6AGEAcgBkAA=="), productName);
 		}
 
 		private void StartUpdate()
@@ -217,8 +217,8 @@ namespace Dranefen.Update
 					if (this.targetVersion == null ||
 						this.targetVersion.Equals(this.currentVersion))
 					{
-						string message = EncodedStrings.Decode("TgBvACAAVQBwAGQAYQB0AGUAcwAgAEYAbwB1AG4AZAA=");
-						string details = EncodedStrings.Decode("WQBvAHUAIABhAGwAcgBlAGEAZAB5ACAAaABhAHYAZQAgAHQAaABlACAAbABhAHQAZQBzAHQAIAB2AGUAcgBzAGkAbwBuAC4A");
+						string message = TextCodec.DecodeBase64("TgBvACAAVQBwAGQAYQB0AGUAcwAgAEYAbwB1AG4AZAA=");
+						string details = TextCodec.DecodeBase64("WQBvAHUAIABhAGwAcgBlAGEAZAB5ACAAaABhAHYAZQAgAHQAaABlACAAbABhAHQAZQBzAHQAIAB2AGUAcgBzAGkAbwBuAC4A");
 						this.ShowErrorPage(message, details);
 					}
 					else
@@ -235,8 +235,8 @@ namespace Dranefen.Update
 				}
 				catch (Exception ex)
 				{
-					string details = string.Format(EncodedStrings.Decode("QwBhAG4AbgBvAHQAIAByAGUAdAByAGkAZQB2AGUAIAB1AHAAZABhAHQAZQAgAGQAZQB0AGEAaQBsAHMALgAKAAoARQByAHIAbwByADoAIAB7ADAAfQA="), ex.Message);
-					this.ShowErrorPage(EncodedStrings.Decode("QwBhAG4AbgBvAHQAIABSAGUAdAByAGkAZQB2AGUAIABVAHAAZABhAHQAZQA="), details);
+					string details = string.Format(TextCodec.DecodeBase64("QwBhAG4AbgBvAHQAIAByAGUAdAByAGkAZQB2AGUAIAB1AHAAZABhAHQAZQAgAGQAZQB0AGEAaQBsAHMALgAKAAoARQByAHIAbwByADoAIAB7ADAAfQA="), ex.Message);
+					this.ShowErrorPage(TextCodec.DecodeBase64("QwBhAG4AbgBvAHQAIABSAGUAdAByAGkAZQB2AGUAIABVAHAAZABhAHQAZQA="), details);
 				}
 			}
 			finally
@@ -286,14 +286,14 @@ namespace Dranefen.Update
 		private void ShowUpdateFailedPage()
 		{
 			this.linkLabel.Text = this.targetVersion.DownloadPageUrl;
-			string details = EncodedStrings.Decode("VQBwAGQAYQB0AGUAIABmAGEAaQBsAGUAZAAgAGEAbgBkACAAcwBlAHQAdQBwACAAdwBhAHMAIAB1AG4AYQBiAGwAZQAgAHQAbwAgAHIAbwBsAGwAYgBhAGMAawAgAGMAaABhAG4AZwBlAHMAIABzAHUAYwBjAGUAcwBzAGYAdQBsAGwAeQAuAAoACgBJAHQAIABpAHMAIABoAGkAZwBoAGwAeQAgAHIAZQBjAG8AbQBtAGUAbgBkAGUAZAAgAHQAaABhAHQAIAB5AG8AdQAgAG0AYQBuAHUAYQBsAGwAeQAgAHIAZQBpAG4AcwB0AGEAbABsACAAdABoAGUAIABhAHAAcABsAGkAYwBhAHQAaQBvAG4ALgA=");
-			string message = EncodedStrings.Decode("VQBwAGQAYQB0AGUAIABGAGEAaQBsAGUAZAA=");
+			string details = TextCodec.DecodeBase64("VQBwAGQAYQB0AGUAIABmAGEAaQBsAGUAZAAgAGEAbgBkACAAcwBlAHQAdQBwACAAdwBhAHMAIAB1AG4AYQBiAGwAZQAgAHQAbwAgAHIAbwBsAGwAYgBhAGMAawAgAGMAaABhAG4AZwBlAHMAIABzAHUAYwBjAGUAcwBzAGYAdQBsAGwAeQAuAAoACgBJAHQAIABpAHMAIABoAGkAZwBoAGwAeQAgAHIAZQBjAG8AbQBtAGUAbgBkAGUAZAAgAHQAaABhAHQAIAB5AG8AdQAgAG0AYQBuAHUAYQBsAGwAeQAgAHIAZQBpAG4AcwB0AGEAbABsACAAdABoAGUAIABhAHAAcABsAGkAYwBhAHQAaQBvAG4ALgA=");
+			string message = TextCodec.DecodeBase64("VQBwAGQAYQB0AGUAIABGAGEAaQBsAGUAZAA=");
 			this.ShowErrorPage(message, details);
 		}
 
 		private void ShowHideChangesPanel(bool show)
 		{
-			this.showChangesLinkLabel.Text = show ? EncodedStrings.Decode("SABpAGQAZQAgAHYAZQByAHMAaQBvAG4AIABjAGgAYQBuAGcAZQBzAC4ALgAuAA==") : EncodedStrings.Decode("");
+			this.showChangesLinkLabel.Text = show ? TextCodec.DecodeBase64("SABpAGQAZQAgAHYAZQByAHMAaQBvAG4AIABjAGgAYQBuAGcAZQBzAC4ALgAuAA==") : TextCodec.DecodeBase64("");
 			this.panel1.Visible = show;
 		}
 
@@ -333,10 +333,10 @@ namespace Dranefen.Update
 			}
 			if (this.launchApplicationOnUpdate)
 			{
-				string restartNote = this.launchApplicationOnUpdate ? EncodedStrings.Decode("") : null;
-				string message = EncodedStrings.Decode("VQBwAGQAYQB0AGUAIAB3AGkAegBhAHIAZAAgAGkAcwAgAGEAYgBvAHUAdAAgAHQAbwAgAGMAbABvAHMAZQAgAHQAaABpAHMAIABhAHAAcABsAGkAYwBhAHQAaQBvAG4AIABpAG4AIABvAHIAZABlAHIAIAB0AG8AIABmAGkAbgBpAHMAaAAgAHQAaABlACAAdQBwAGQAYQB0AGUAIABwAHIAbwBjAGUAcwBzAC4A") + restartNote;
+				string restartNote = this.launchApplicationOnUpdate ? TextCodec.DecodeBase64("") : null;
+				string message = TextCodec.DecodeBase64("VQBwAGQAYQB0AGUAIAB3AGkAegBhAHIAZAAgAGkAcwAgAGEAYgBvAHUAdAAgAHQAbwAgAGMAbABvAHMAZQAgAHQAaABpAHMAIABhAHAAcABsAGkAYwBhAHQAaQBvAG4AIABpAG4AIABvAHIAZABlAHIAIAB0AG8AIABmAGkAbgBpAHMAaAAgAHQAaABlACAAdQBwAGQAYQB0AGUAIABwAHIAbwBjAGUAcwBzAC4A") + restartNote;
 				MsgBox.Show(
-					message, EncodedStrings.Decode("VQBwAGQAYQB0AGUAIABGAGkAbgBpAHMAaABlAGQA"),
+					message, TextCodec.DecodeBase64("VQBwAGQAYQB0AGUAIABGAGkAbgBpAHMAaABlAGQA"),
 					MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 		}
@@ -362,9 +362,9 @@ namespace Dranefen.Update
 
 			if (!UpdateThreadManager.IsUpdaterAvailable())
 			{
-				string message = EncodedStrings.Decode("UwBvAG0AZQAgAGYAaQBsAGUAcwAgAHQAaABhAHQAIABhAHIAZQAgAHIAZQBxAHUAaQByAGUAZAAgAGYAbwByACAAdABoAGUAIAB1AHAAZABhAHQAZQAgAHAAcgBvAGMAZQBzAHMAIABjAG8AdQBsAGQAIABuAG8AdAAgAGIAZQAgAGYAbwB1AG4AZAAuACAAVQBwAGQAYQB0AGUAIABjAGEAbgBuAG8AdAAgAG4AbwB0ACAAYgBlACAAcwB0AGEAcgB0AGUAZAAuAAoACgBQAGwAZQBhAHMAZQAgAHIAZQBpAG4AcwB0AGEAbABsACAAYwB1AHIAcgBlAG4AdAAgAHYAZQByAHMAaQBvAG4AIABhAG4AZAAgAHQAaABlAG4AIAB0AHIAeQAgAGEAZwBhAGkAbgAuAA==");
+				string message = TextCodec.DecodeBase64("UwBvAG0AZQAgAGYAaQBsAGUAcwAgAHQAaABhAHQAIABhAHIAZQAgAHIAZQBxAHUAaQByAGUAZAAgAGYAbwByACAAdABoAGUAIAB1AHAAZABhAHQAZQAgAHAAcgBvAGMAZQBzAHMAIABjAG8AdQBsAGQAIABuAG8AdAAgAGIAZQAgAGYAbwB1AG4AZAAuACAAVQBwAGQAYQB0AGUAIABjAGEAbgBuAG8AdAAgAG4AbwB0ACAAYgBlACAAcwB0AGEAcgB0AGUAZAAuAAoACgBQAGwAZQBhAHMAZQAgAHIAZQBpAG4AcwB0AGEAbABsACAAYwB1AHIAcgBlAG4AdAAgAHYAZQByAHMAaQBvAG4AIABhAG4AZAAgAHQAaABlAG4AIAB0AHIAeQAgAGEAZwBhAGkAbgAuAA==");
 				MsgBox.Show(
-					message, EncodedStrings.Decode("UABlAG4AZABpAG4AZwAgAEEAYwB0AGkAbwBuAHMAIABQAHIAbwBjAGUAcwBzAG8AcgAgAE0AaQBzAHMAaQBuAGcA"),
+					message, TextCodec.DecodeBase64("UABlAG4AZABpAG4AZwAgAEEAYwB0AGkAbwBuAHMAIABQAHIAbwBjAGUAcwBzAG8AcgAgAE0AaQBzAHMAaQBuAGcA"),
 					MessageBoxButtons.OK, MessageBoxIcon.Hand, this);
 				base.Close();
 				return;
@@ -373,9 +373,9 @@ namespace Dranefen.Update
 			if (!Directory.Exists(this.managerLocations.StartupPath))
 			{
 				string format = string.Format(
-					EncodedStrings.Decode("VQBuAGEAYgBsAGUAIAB0AG8AIABzAHQAYQByAHQAIAB0AGgAZQAgAHUAcABkAGEAdABlACAAcAByAG8AYwBlAHMAcwA6ACAAJwB7ADAAfQAnACAAaQBzACAAbgBvAHQAIABhACAAdgBhAGwAaQBkACAAZgBvAGwAZABlAHIA"), this.managerLocations.StartupPath);
+					TextCodec.DecodeBase64("VQBuAGEAYgBsAGUAIAB0AG8AIABzAHQAYQByAHQAIAB0AGgAZQAgAHUAcABkAGEAdABlACAAcAByAG8AYwBlAHMAcwA6ACAAJwB7ADAAfQAnACAAaQBzACAAbgBvAHQAIABhACAAdgBhAGwAaQBkACAAZgBvAGwAZABlAHIA"), this.managerLocations.StartupPath);
 				MsgBox.Show(
-					format, EncodedStrings.Decode("RgBvAGwAZABlAHIAIABOAG8AdAAgAEYAbwB1AG4AZAA="),
+					format, TextCodec.DecodeBase64("RgBvAGwAZABlAHIAIABOAG8AdAAgAEYAbwB1AG4AZAA="),
 					MessageBoxButtons.OK, MessageBoxIcon.Hand, this);
 				base.Close();
 				return;
@@ -383,7 +383,7 @@ namespace Dranefen.Update
 			if (!File.Exists(this.managerLocations.MainModule))
 			{
 				string message = string.Format(
-					EncodedStrings.Decode("VQBuAGEAYgBsAGUAIAB0AG8AIABzAHQAYQByAHQAIAB0AGgAZQAgAHUAcABkAGEAdABlACAAcAByAG8AYwBlAHMAcwA6ACAAJwB7ADAAfQAnACAAaQBzACAAbgBvAHQAIABhACAAdgBhAGwAaQBkACAAZgBpAGwAZQA="), this.managerLocations.MainModule);
+					TextCodec.DecodeBase64("VQBuAGEAYgBsAGUAIAB0AG8AIABzAHQAYQByAHQAIAB0AGgAZQAgAHUAcABkAGEAdABlACAAcAByAG8AYwBlAHMAcwA6ACAAJwB7ADAAfQAnACAAaQBzACAAbgBvAHQAIABhACAAdgBhAGwAaQBkACAAZgBpAGwAZQA="), this.managerLocations.MainModule);
 				MsgBox.Show(
 					message, "Not Found",
 					MessageBoxButtons.OK, MessageBoxIcon.Hand, this);
@@ -520,7 +520,7 @@ namespace Dranefen.Update
 			if (e.Exception != null)
 			{
 				string str = string.Format(
-					EncodedStrings.Decode("RQB4AGUAYwB1AHQAaQBvAG4AIABvAGYAIABjAG8AbQBtAGEAbgBkACAAJwB7ADAAfQAnACAAZgBhAGkAbABlAGQALgAgAFIAZQB0AHIAeQA/AAoACgBFAHgAYwBlAHAAdABpAG8AbgA6ACAAewAxAH0A"), e.Command.Title, e.Exception.Message);
+					TextCodec.DecodeBase64("RQB4AGUAYwB1AHQAaQBvAG4AIABvAGYAIABjAG8AbQBtAGEAbgBkACAAJwB7ADAAfQAnACAAZgBhAGkAbABlAGQALgAgAFIAZQB0AHIAeQA/AAoACgBFAHgAYwBlAHAAdABpAG8AbgA6ACAAewAxAH0A"), e.Command.Title, e.Exception.Message);
 				DialogResult situationLogResult =
 					MessageBox.Show(
 						this, str, "", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Hand,
@@ -554,10 +554,10 @@ namespace Dranefen.Update
 				return;
 			}
 			string str = string.Format(
-				EncodedStrings.Decode("VQBwAGQAYQB0AGUAIABvAGYAIAAnAHsAMAB9ACcAIABmAGEAaQBsAGUAZAAuAAoACgBFAHgAYwBlAHAAdABpAG8AbgA6ACAAewAxAH0A"), e.Item.Id, e.Exception.Message);
+				TextCodec.DecodeBase64("VQBwAGQAYQB0AGUAIABvAGYAIAAnAHsAMAB9ACcAIABmAGEAaQBsAGUAZAAuAAoACgBFAHgAYwBlAHAAdABpAG8AbgA6ACAAewAxAH0A"), e.Item.Id, e.Exception.Message);
 			DialogResult itemResult =
 				MessageBox.Show(
-					this, str, EncodedStrings.Decode("SQB0AGUAbQAgAHUAcABkAGEAdABlACAAZgBhAGkAbABlAGQA"), MessageBoxButtons.AbortRetryIgnore,
+					this, str, TextCodec.DecodeBase64("SQB0AGUAbQAgAHUAcABkAGEAdABlACAAZgBhAGkAbABlAGQA"), MessageBoxButtons.AbortRetryIgnore,
 					MessageBoxIcon.Hand, MessageBoxDefaultButton.Button2);
 			switch (itemResult)
 			{

@@ -9,13 +9,13 @@ namespace Dranefen.Plugins.Searching
 	{
 		#region Plugin Information Methods
 
-		private static readonly Guid plugin_id = new Guid(StringDecoder.Decode("NgA3ADgAZQA3AGMANQAxAC0AZgAzAGYAYgAtADQAZAA0ADUALQA5ADAAYwAzAC0AMwAzAGQANgAzAGQAOQBiADIAYQA5AGMA"));
-		private static readonly string plugin_name = StringDecoder.Decode("");
-		private static readonly string plugin_author = StringDecoder.Decode("");
-		private static readonly string plugin_description = StringDecoder.Decode("UwBlAGEAcgBjAGgAIAB3AGkAdABoAGkAbgAgAGkAbQBhAGcAZQAgAG0AZQB0AGEAIABkAGEAdABhAC4A");
+		private static readonly Guid plugin_id = new Guid(StringDecoder.DecodeBase64("NgA3ADgAZQA3AGMANQAxAC0AZgAzAGYAYgAtADQAZAA0ADUALQA5ADAAYwAzAC0AMwAzAGQANgAzAGQAOQBiADIAYQA5AGMA"));
+		private static readonly string plugin_name = StringDecoder.DecodeBase64("");
+		private static readonly string plugin_author = StringDecoder.DecodeBase64("");
+		private static readonly string plugin_description = StringDecoder.DecodeBase64("UwBlAGEAcgBjAGgAIAB3AGkAdABoAGkAbgAgAGkAbQBhAGcAZQAgAG0AZQB0AGEAIABkAGEAdABhAC4A");
 		private static readonly Version plugin_version = new Version(1, 0, 0, 0);
 		private static readonly DateTime plugin_releaseDate = new DateTime(2007, 10, 12);
-		private static readonly string plugin_website = StringDecoder.Decode("dwB3AHcALgB0AHcAaQBuAHMALQBzAG8AbAB1AHQAaQBvAG4AcwAuAGMAbwBtAA==");
+		private static readonly string plugin_website = StringDecoder.DecodeBase64("dwB3AHcALgB0AHcAaQBuAHMALQBzAG8AbAB1AHQAaQBvAG4AcwAuAGMAbwBtAA==");
 
 		public override Guid GUID
 		{

@@ -13,13 +13,13 @@ namespace Dranefen.Plugins.Searching {
 
         #region private static fields
 
-        private static readonly Guid guid = new Guid(StringDecoder.Decode("NQBkAGQAMgBlADEAYgA2AC0ANgAyADYAMAAtADQANwA5ADEALQA5ADAAZABkAC0AMwAyAGUAMAAxADcANgBjADUAZQBjADUA"));
-        private static readonly string name = StringDecoder.Decode("");
-        private static readonly string author = StringDecoder.Decode("");
-        private static readonly string description = StringDecoder.Decode("UwBlAGEAcgBjAGgAIAB3AGkAdABoAGkAbgAgAGYAaQBsAGUAIABwAHIAbwBwAGUAcgB0AGkAZQBzAC4A");
+        private static readonly Guid guid = new Guid(StringDecoder.DecodeBase64("NQBkAGQAMgBlADEAYgA2AC0ANgAyADYAMAAtADQANwA5ADEALQA5ADAAZABkAC0AMwAyAGUAMAAxADcANgBjADUAZQBjADUA"));
+        private static readonly string name = StringDecoder.DecodeBase64("");
+        private static readonly string author = StringDecoder.DecodeBase64("");
+        private static readonly string description = StringDecoder.DecodeBase64("UwBlAGEAcgBjAGgAIAB3AGkAdABoAGkAbgAgAGYAaQBsAGUAIABwAHIAbwBwAGUAcgB0AGkAZQBzAC4A");
         private static readonly Version version = new Version(1, 0, 0, 0);
         private static readonly DateTime releaseDate = new DateTime(2007, 10, 12);
-        private static readonly string webSite = StringDecoder.Decode("dwB3AHcALgB0AHcAaQBuAHMALQBzAG8AbAB1AHQAaQBvAG4AcwAuAGMAbwBtAA==");
+        private static readonly string webSite = StringDecoder.DecodeBase64("dwB3AHcALgB0AHcAaQBuAHMALQBzAG8AbAB1AHQAaQBvAG4AcwAuAGMAbwBtAA==");
 
         #endregion
 
