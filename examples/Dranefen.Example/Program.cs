@@ -1,0 +1,27 @@
+using System;
+using System.Windows.Forms;
+
+namespace Dranefen.Example
+{
+	/// <summary>
+	/// Runs one library part that no program of the project opens: the first argument picks the part,
+	/// the rest are the files it works on; what the part returned is printed.
+	/// </summary>
+	static class Program
+	{
+		[STAThread]
+		static int Main(string[] args)
+		{
+			Application.EnableVisualStyles();
+			string part = args.Length > 0 ? args[0] : "";
+			string[] files = args.Length > 1 ? new string[args.Length - 1] : new string[0];
+			Array.Copy(args, 1, files, 0, files.Length);
+			switch (part)
+			{
+				default:
+					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
+					return 1;
+			}
+		}
+	}
+}
