@@ -14,8 +14,7 @@ namespace Dranefen.Showroom
 			// Returns an empty pick instead of testing the scene.
 			if (this.le) return new ItemEventArgs(null, e);
 			if (!this.oa) throw new Exception(TextHelpers.DecodeBase64Text(@"UwBoAG8AdwByAG8AbwBtACAAbgBvAHQAIABpAG4AaQB0AGkAYQBsAGkAegBlAGQALgA="));
-			c.k k = this.ta;
-			Camera w = k.aq().x.CurrentCamera;
+			Camera w = this.CurrentCamera;
 			float y = 10000000f;
 			Item i = null;
 			ShowroomMenuStrip s = this.BoardContextMenu;
@@ -307,8 +306,7 @@ namespace Dranefen.Showroom
 		private void DragThumbnails(object O, EventArgs dsc)
 		{
 			if (DraggedItems.Count <= 0) return;
-			c.k k = this.ta;
-			Camera w = k.aq().x.CurrentCamera;
+			Camera w = this.CurrentCamera;
 			int raysCount = 10;
 			if (raysCount > DraggedItems.Count) raysCount = DraggedItems.Count;
 			// Right after StartDrag every dragged item is visited once, so items past the first
@@ -318,7 +316,7 @@ namespace Dranefen.Showroom
 			// The full circle is split among the fanned items, e.g. 4 items gives PI/2 between
 			// neighbours.
 			float baseAngle = (float)Math.PI * 2 / raysCount;
-			Matrix view = w.gu();
+			Matrix view = w.ViewMatrix;
 			for (int i = 0; i < raysReverseCount; i++)
 			{
 				if (i >= DraggedItems.Count) continue;
