@@ -19,6 +19,7 @@ namespace Dranefen.Example
 			switch (part)
 			{
 				case "showroom": return Showroom(files);
+				case "rule": return AutomationRule(files);
 				default:
 					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
 					return 1;
