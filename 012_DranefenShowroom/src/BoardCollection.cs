@@ -13,7 +13,7 @@ namespace Dranefen.Showroom
 	public class BoardCollection : IEnumerable<Board>
 	{
 		/// <summary>
-		/// The formations. Those without a layout engine keep the boards where they stand.
+		/// The formations. Setting one without a layout engine keeps the last engine's layout.
 		/// </summary>
 		public enum FormationTypes
 		{

@@ -30,6 +30,7 @@ namespace Dranefen.Tests
 				MouseEventArgs e = new MouseEventArgs(button, 1, p.X, p.Y, 0);
 				if (what == "down") OnMouseDown(e);
 				else if (what == "move") OnMouseMove(e);
+				else if (what == "escape") OnKeyDown(new KeyEventArgs(Keys.Escape));
 				else OnMouseUp(e);
 			}
 
@@ -233,6 +234,39 @@ namespace Dranefen.Tests
 				Assert.Same(destination, drop.DestinationBoard);
 				Assert.Same(source.Thumbnails[1], drop.DraggedItems[0]);
 				Assert.False(source.Thumbnails[1].Dragged);
+			}
+		}
+
+		[Fact]
+		public void LassoSelectsTheThumbnailsItEncloses()
+		{
+			using (Room room = new Room())
+			{
+				Board board = AddBoard(room, 8);
+				board.Focus();
+				Point third = room.ScreenOf(board.Thumbnails[2]);
+				room.Mouse("down", MouseButtons.Left, new Point(5, 5));
+				room.Mouse("move", MouseButtons.Left, new Point(third.X + 5, third.Y + 5));
+				Assert.True(room.IsLassoing);
+				Assert.Equal(new[] { true, true, true, false }, board.Thumbnails.Take(4).Select(t => t.Selected));
+				room.Mouse("up", MouseButtons.Left, new Point(third.X + 5, third.Y + 5));
+				Assert.False(room.IsLassoing);
+			}
+		}
+
+		[Fact]
+		public void FullScreenTakesTheControlAwayAndEscapeBringsItBack()
+		{
+			using (Form form = new Form())
+			using (Room room = new Room())
+			{
+				form.Controls.Add(room);
+				room.EnterFullScreen();
+				Assert.True(room.IsFullScreen);
+				Assert.NotSame(form, room.Parent);
+				room.Mouse("escape", MouseButtons.None, Point.Empty);
+				Assert.False(room.IsFullScreen);
+				Assert.Same(form, room.Parent);
 			}
 		}
 
