@@ -8,7 +8,7 @@ namespace Dranefen.Showroom
 	/// <summary>
 	/// A board of the showroom: a title area on top and its thumbnails below, shown one level
 	/// (page) of Columns x Rows at a time. Board-local space has its centre at the origin, x to the
-	/// right, y up and the front facing -z.
+	/// right, y up and the front facing +z.
 	/// </summary>
 	public class Board : Item, IDisposable
 	{
@@ -166,7 +166,7 @@ namespace Dranefen.Showroom
 			float cellHeight = Height * ThumbsArea.Height / Rows;
 			float left = -Width / 2 + Width * ThumbsArea.Left;
 			float top = Height / 2 - Height * ThumbsArea.Top;
-			return new Vector3(left + (cell % columns + 0.5f) * cellWidth, top - (cell / columns + 0.5f) * cellHeight, -(ShowroomBase.BoardDepth + ThumbnailDepth) / 2);
+			return new Vector3(left + (cell % columns + 0.5f) * cellWidth, top - (cell / columns + 0.5f) * cellHeight, (ShowroomBase.BoardDepth + ThumbnailDepth) / 2);
 		}
 
 		public void Focus()

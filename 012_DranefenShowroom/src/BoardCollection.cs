@@ -234,14 +234,14 @@ namespace Dranefen.Showroom
 			if (moved != null)
 			{
 				Vector3 forward = Vector3.Normalize(target - eye);
-				Vector3 rotation = new Vector3((float)Math.Asin(-forward.Y), (float)Math.Atan2(forward.X, forward.Z), 0);
+				Vector3 rotation = new Vector3((float)Math.Asin(forward.Y), (float)Math.Atan2(-forward.X, -forward.Z), 0);
 				moved.AnimateTo(eye + forward * GetFocusDistance(), rotation, new Vector3(1, 1, 1), 255, duration);
 			}
 			else if (focusedBoard != null && FocusType == FocusTypes.MoveCamera)
 			{
 				Vector3 position, place;
 				currentLayoutEngine.GetBoardPlace(boards.IndexOf(focusedBoard), out position, out place);
-				Vector3 front = Vector3.TransformNormal(new Vector3(0, 0, -1), Matrix.RotationYawPitchRoll(place.Y, place.X, place.Z));
+				Vector3 front = Vector3.TransformNormal(new Vector3(0, 0, 1), Matrix.RotationYawPitchRoll(place.Y, place.X, place.Z));
 				eye = position + front * GetFocusDistance();
 				target = position;
 			}

@@ -4,8 +4,9 @@ using SlimDX;
 namespace Dranefen.Showroom
 {
 	/// <summary>
-	/// The showroom's eye: PositionItem holds where it stands, TargetItem what it looks at; both
-	/// animate. With SwingEnabled the eye sways gently around its place.
+	/// The showroom's eye, in right-handed space (x right, y up, looking along -z by default):
+	/// PositionItem holds where it stands, TargetItem what it looks at; both animate. With
+	/// SwingEnabled the eye sways gently around its place.
 	/// </summary>
 	public class Camera
 	{
@@ -16,7 +17,7 @@ namespace Dranefen.Showroom
 		{
 			FieldOfView = (float)Math.PI / 4;
 			AspectRatio = 1;
-			targetItem.Position = new Vector3(0, 0, 1);
+			targetItem.Position = new Vector3(0, 0, -1);
 		}
 
 		public Item PositionItem
@@ -48,7 +49,7 @@ namespace Dranefen.Showroom
 
 		public Matrix ProjectionMatrix
 		{
-			get { return Matrix.PerspectiveFovLH(FieldOfView, AspectRatio, 0.1f, 1000f); }
+			get { return Matrix.PerspectiveFovRH(FieldOfView, AspectRatio, 0.1f, 1000f); }
 		}
 
 		public Matrix ViewMatrix
@@ -61,7 +62,7 @@ namespace Dranefen.Showroom
 					double t = Environment.TickCount / 1000.0;
 					eye += new Vector3((float)Math.Sin(t * 0.5) * 0.3f, (float)Math.Sin(t * 0.7) * 0.15f, 0);
 				}
-				return Matrix.LookAtLH(eye, targetItem.Position, new Vector3(0, 1, 0));
+				return Matrix.LookAtRH(eye, targetItem.Position, new Vector3(0, 1, 0));
 			}
 		}
 

@@ -28,14 +28,14 @@ namespace Dranefen.Showroom
 		{
 			float radius = RingRadius(count, width, 5f);
 			float angle = index * 2 * (float)Math.PI / count;
-			position = new Vector3(radius * (float)Math.Sin(angle), 0, radius + 3 * height - radius * (float)Math.Cos(angle));
-			rotation = new Vector3(0, -angle, 0);
+			position = new Vector3(radius * (float)Math.Sin(angle), 0, radius * (float)Math.Cos(angle) - radius - 3 * height);
+			rotation = new Vector3(0, angle, 0);
 		}
 
 		protected override void PlaceCamera(int count, float width, float height, out Vector3 eye, out Vector3 target)
 		{
 			eye = new Vector3(0, height * 1.5f, 0);
-			target = new Vector3(0, 0, 3 * height);
+			target = new Vector3(0, 0, -3 * height);
 		}
 	}
 }

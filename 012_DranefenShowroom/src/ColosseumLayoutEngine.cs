@@ -28,15 +28,15 @@ namespace Dranefen.Showroom
 		{
 			float radius = RingRadius(count, width, 10f);
 			float angle = index * 2 * (float)Math.PI / count;
-			position = new Vector3(radius * (float)Math.Sin(angle), 0, radius * (float)Math.Cos(angle));
-			rotation = new Vector3(0, angle, 0);
+			position = new Vector3(radius * (float)Math.Sin(angle), 0, -radius * (float)Math.Cos(angle));
+			rotation = new Vector3(0, -angle, 0);
 		}
 
 		protected override void PlaceCamera(int count, float width, float height, out Vector3 eye, out Vector3 target)
 		{
 			float radius = RingRadius(count, width, 10f);
-			eye = new Vector3(0, height / 2, -radius * 0.3f);
-			target = new Vector3(0, 0, radius);
+			eye = new Vector3(0, height / 2, radius * 0.3f);
+			target = new Vector3(0, 0, -radius);
 		}
 	}
 }

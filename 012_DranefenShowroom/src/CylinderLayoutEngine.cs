@@ -43,16 +43,16 @@ namespace Dranefen.Showroom
 			float step = width * (1 + Gap) / radius;
 			float angle = (index / rows - (columns - 1) / 2f) * step;
 			float y = ((rows - 1) / 2f - index % rows) * height * (1 + Gap);
-			position = new Vector3(radius * (float)Math.Sin(angle), y, radius * (float)Math.Cos(angle));
-			rotation = new Vector3(0, angle, 0);
+			position = new Vector3(radius * (float)Math.Sin(angle), y, -radius * (float)Math.Cos(angle));
+			rotation = new Vector3(0, -angle, 0);
 		}
 
 		protected override void PlaceCamera(int count, float width, float height, out Vector3 eye, out Vector3 target)
 		{
 			int rows = GetRows(Math.Max(1, count));
 			float radius = GetRadius((Math.Max(1, count) + rows - 1) / rows, width);
-			eye = new Vector3(0, 0, -radius * 0.4f);
-			target = new Vector3(0, 0, radius);
+			eye = new Vector3(0, 0, radius * 0.4f);
+			target = new Vector3(0, 0, -radius);
 		}
 	}
 }

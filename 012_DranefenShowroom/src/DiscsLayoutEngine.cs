@@ -25,14 +25,14 @@ namespace Dranefen.Showroom
 
 		protected override void Place(int index, int count, float width, float height, out Vector3 position, out Vector3 rotation)
 		{
-			position = new Vector3(index * width * 0.3f, -index * height * 0.1f, index * height * 0.9f);
-			rotation = new Vector3(0, 0.4f, 0);
+			position = new Vector3(index * width * 0.3f, -index * height * 0.1f, -index * height * 0.9f);
+			rotation = new Vector3(0, -0.4f, 0);
 		}
 
 		protected override void PlaceCamera(int count, float width, float height, out Vector3 eye, out Vector3 target)
 		{
-			eye = new Vector3(-width * 0.6f, height * 0.4f, -2.6f * height);
-			target = new Vector3(0, 0, height * 0.5f);
+			eye = new Vector3(-width * 0.6f, height * 0.4f, 2.6f * height);
+			target = new Vector3(0, 0, -height * 0.5f);
 		}
 	}
 }

@@ -28,14 +28,14 @@ namespace Dranefen.Showroom
 		{
 			float radius = RingRadius(count, width, 6f);
 			float angle = index * 2 * (float)Math.PI / count;
-			position = new Vector3(radius * (float)Math.Sin(angle), 0, radius + 2.5f * height - radius * (float)Math.Cos(angle));
+			position = new Vector3(radius * (float)Math.Sin(angle), 0, radius * (float)Math.Cos(angle) - radius - 2.5f * height);
 			rotation = new Vector3();
 		}
 
 		protected override void PlaceCamera(int count, float width, float height, out Vector3 eye, out Vector3 target)
 		{
 			eye = new Vector3(0, height * 0.8f, 0);
-			target = new Vector3(0, 0, 2.5f * height);
+			target = new Vector3(0, 0, -2.5f * height);
 		}
 	}
 }

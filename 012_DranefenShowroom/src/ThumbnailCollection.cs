@@ -164,9 +164,9 @@ namespace Dranefen.Showroom
 		}
 
 		/// <summary>
-		/// Places each thumbnail that is not dragged in its cell: index i stands in level
-		/// i / (Columns x Rows), row-major within it. Thumbnails of the current level come into the
-		/// scene; the others leave it.
+		/// Places each thumbnail that is not dragged in its cell (animated only for a board in the
+		/// scene): index i stands in level i / (Columns x Rows), row-major within it. Thumbnails of
+		/// the current level come into the scene; the others leave it.
 		/// </summary>
 		internal void Reposition(bool animate)
 		{
@@ -178,7 +178,8 @@ namespace Dranefen.Showroom
 				board.Showroom.RaiseThumbnailsInLevelCountChanged(board);
 			}
 			board.ClampThumbnailsLevel();
-			int duration = animate && board.Showroom.Boards.Contains(board) ? board.Showroom.Boards.AnimationDuration : 0;
+			bool inScene = board.Showroom.Boards.Contains(board);
+			int duration = animate && inScene ? board.Showroom.Boards.AnimationDuration : 0;
 			for (int i = 0; i < items.Count; i++)
 			{
 				Thumbnail thumbnail = items[i];
@@ -189,7 +190,7 @@ namespace Dranefen.Showroom
 				Vector3 scale = new Vector3(board.ThumbnailWidth * aspect.Width, board.ThumbnailHeight * aspect.Height, board.ThumbnailDepth);
 				thumbnail.AnimateTo(board.GetCellPosition(i % perLevel), new Vector3(), scale, (short)(shown ? 255 : 0), duration);
 			}
-			board.Showroom.UpdateScene();
+			if (inScene) board.Showroom.UpdateScene();
 		}
 
 		public void SelectAll()

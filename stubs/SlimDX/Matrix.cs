@@ -1,5 +1,5 @@
 // Stand-in for SlimDX.Matrix of the SlimDX Direct3D 9 renderer; computes for real in Direct3D's
-// conventions (row vectors, left-handed builders).
+// conventions (row vectors, left- and right-handed builders).
 using System;
 
 namespace SlimDX
@@ -187,6 +187,19 @@ namespace SlimDX
 			m.M41 = -Vector3.Dot(x, eye);
 			m.M42 = -Vector3.Dot(y, eye);
 			m.M43 = -Vector3.Dot(z, eye);
+			return m;
+		}
+
+		public static Matrix LookAtRH(Vector3 eye, Vector3 target, Vector3 up)
+		{
+			return LookAtLH(eye, eye - (target - eye), up);
+		}
+
+		public static Matrix PerspectiveFovRH(float fov, float aspect, float znear, float zfar)
+		{
+			Matrix m = PerspectiveFovLH(fov, aspect, znear, zfar);
+			m.M33 = -m.M33;
+			m.M34 = -1f;
 			return m;
 		}
 

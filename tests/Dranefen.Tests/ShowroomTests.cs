@@ -293,8 +293,8 @@ namespace Dranefen.Tests
 		public void UnprojectInvertsProjectAndInvertInvertsMultiply()
 		{
 			Viewport viewport = new Viewport(0, 0, 640, 480);
-			Matrix projection = Matrix.PerspectiveFovLH(0.8f, 4f / 3, 0.1f, 100f);
-			Matrix view = Matrix.LookAtLH(new Vector3(1, 2, -10), new Vector3(0, 0, 5), new Vector3(0, 1, 0));
+			Matrix projection = Matrix.PerspectiveFovRH(0.8f, 4f / 3, 0.1f, 100f);
+			Matrix view = Matrix.LookAtRH(new Vector3(1, 2, 10), new Vector3(0, 0, -5), new Vector3(0, 1, 0));
 			Matrix world = Matrix.Scaling(2, 3, 1) * Matrix.RotationYawPitchRoll(0.3f, 0.2f, 0.1f) * Matrix.Translation(1, -1, 4);
 			Vector3 point = new Vector3(0.3f, -0.2f, 0.1f);
 			Vector3 screen = Vector3.Project(point, viewport, projection, view, world);
