@@ -47,9 +47,14 @@ namespace Dranefen.Showroom
 			get { return positionItem.IsAnimating || targetItem.IsAnimating; }
 		}
 
+		/// <summary>
+		/// The perspective from 1 to 1000 units ahead; screen depth 0.9 (where DragThumbnails
+		/// fans the thumbnails over a focused board) is then about 10 units ahead, as far as it
+		/// puts them without a focused board.
+		/// </summary>
 		public Matrix ProjectionMatrix
 		{
-			get { return Matrix.PerspectiveFovRH(FieldOfView, AspectRatio, 0.1f, 1000f); }
+			get { return Matrix.PerspectiveFovRH(FieldOfView, AspectRatio, 1f, 1000f); }
 		}
 
 		public Matrix ViewMatrix
