@@ -20,6 +20,7 @@ namespace Dranefen.Example
 			{
 				case "filter": return FilterCase(files);
 				case "exif": return ExifCase(files);
+				case "rule": return AutomationRule(files);
 				default:
 					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
 					return 1;
