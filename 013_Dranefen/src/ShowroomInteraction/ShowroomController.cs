@@ -813,7 +813,7 @@ namespace ShowroomInteraction
 				string caption = TextHelpers.DecodeBase64Text("TwB1AHQAIABvAGYAIABWAGkAZABlAG8AIABNAGUAbQBvAHIAeQA=");
 
 				if (MsgBox.Show(text, caption, MessageBoxButtons.OK, TextHelpers.DecodeBase64Text(""), false, true,
-						null, MessageBoxIcon.Exclamation, this) == DialogResultType.OKChecked)
+						null, MessageBoxIcon.Exclamation, this) == DialogResultType.OKAll)
 					CheckAvailableMemoryOption = false;
 
 				memoryWarningShown = true;
@@ -1492,10 +1492,10 @@ namespace ShowroomInteraction
 				Dranefen.Showroom.ShowroomPanel.Configuration.AskTransferFiles, null,
 				MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, this);
 
-			if (result == DialogResultType.YesChecked || result == DialogResultType.NoChecked)
+			if (result == DialogResultType.YesToAll || result == DialogResultType.NoToAll)
 				Dranefen.Showroom.ShowroomPanel.Configuration.AskTransferFiles = false;
 
-			return result == DialogResultType.Yes || result == DialogResultType.YesChecked;
+			return result == DialogResultType.Yes || result == DialogResultType.YesToAll;
 		}
 
 		private void AskOverwrite(FileInfo file, out bool overwrite, out bool applyToAll)
@@ -1515,14 +1515,14 @@ namespace ShowroomInteraction
 				case DialogResultType.Yes:
 					overwrite = true;
 					break;
-				case DialogResultType.YesChecked:
+				case DialogResultType.YesToAll:
 					overwrite = true;
 					applyToAll = true;
 					break;
 				case DialogResultType.No:
 					overwrite = false;
 					break;
-				case DialogResultType.NoChecked:
+				case DialogResultType.NoToAll:
 					overwrite = false;
 					applyToAll = true;
 					break;
@@ -1546,7 +1546,7 @@ namespace ShowroomInteraction
 
 			showAgain = !(MsgBox.Show(text, TextHelpers.DecodeBase64Text(""), MessageBoxButtons.OK,
 				TextHelpers.DecodeBase64Text("RABvAG4AJwB0ACAAcwBoAG8AdwAgAG0AZQAgAGEAZwBhAGkAbgA="), false, true,
-				null, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1, this) == DialogResultType.OKChecked);
+				null, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1, this) == DialogResultType.OKAll);
 		}
 
 		private Board GetSourceBoard(ReferencedThumbnailCollection thumbnails)
