@@ -451,7 +451,7 @@ namespace Dranefen.GUI.Dialogs
 				return;
 			}
 
-			if(updatesEnabled)
+			if(updatesEnabled && systemColorsGrid.SelectedRows.Count > 0)
 			{
 				Type type = typeof(KnownColor);
 				var row = systemColorsGrid.SelectedRows[0];
@@ -476,7 +476,7 @@ namespace Dranefen.GUI.Dialogs
 				return;
 			}
 
-			if(updatesEnabled)
+			if(updatesEnabled && knownColorsGrid.SelectedRows.Count > 0)
 			{
 				Type type = typeof(KnownColor);
 				var row = knownColorsGrid.SelectedRows[0];
