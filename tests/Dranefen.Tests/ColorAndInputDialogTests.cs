@@ -49,6 +49,7 @@ namespace Dranefen.Tests
 				Assert.Equal(Color.FromArgb(255, 0, 255, 0).ToArgb(), dialog.Color.ToArgb());
 
 				tabs.SelectedPanel = Get<HostedPanel>(dialog, "systemColorsPanel");
+				Assert.Equal(Color.FromArgb(255, 0, 255, 0).ToArgb(), dialog.Color.ToArgb());
 				SelectRow(Get<DataGridView>(dialog, "systemColorsGrid"), "Highlight");
 				Assert.Equal(SystemColors.Highlight, dialog.Color);
 

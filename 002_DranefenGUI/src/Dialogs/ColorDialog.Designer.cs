@@ -206,6 +206,13 @@ namespace Dranefen.GUI.Dialogs
 			this.systemColorsGrid.RowHeadersVisible = false;
 			this.systemColorsGrid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
 			this.systemColorsGrid.SelectionChanged += new System.EventHandler(this.systemColorsGrid_SelectionChanged);
+			if(System.Type.GetType("Mono.Runtime") != null)
+			{
+				// Mono selects the first row whenever the grid gets a binding context or a handle, not
+				// only once as the selection handler expects; both are given now, while it has no rows.
+				this.systemColorsGrid.BindingContext = new BindingContext();
+				System.IntPtr handle = this.systemColorsGrid.Handle;
+			}
 			this.systemColorsPanel.Controls.Add(this.systemColorsGrid);
 			this.systemColorsPanel.Text = "System colours";
 
@@ -226,6 +233,13 @@ namespace Dranefen.GUI.Dialogs
 			this.knownColorsGrid.RowHeadersVisible = false;
 			this.knownColorsGrid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
 			this.knownColorsGrid.SelectionChanged += new System.EventHandler(this.knownColorsGrid_SelectionChanged);
+			if(System.Type.GetType("Mono.Runtime") != null)
+			{
+				// Mono selects the first row whenever the grid gets a binding context or a handle, not
+				// only once as the selection handler expects; both are given now, while it has no rows.
+				this.knownColorsGrid.BindingContext = new BindingContext();
+				System.IntPtr handle = this.knownColorsGrid.Handle;
+			}
 			this.knownColorsPanel.Controls.Add(this.knownColorsGrid);
 			this.knownColorsPanel.Text = "Known colours";
 
