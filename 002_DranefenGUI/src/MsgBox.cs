@@ -25,31 +25,31 @@ namespace Dranefen.GUI
 			MaximizeBox = false;
 			MinimizeBox = false;
 			ShowInTaskbar = false;
-			AutoSize = true;
-			AutoSizeMode = AutoSizeMode.GrowAndShrink;
-			Padding = new Padding(12);
 
 			iconBox = new System.Windows.Forms.PictureBox();
 			iconBox.Location = new Point(12, 12);
 			iconBox.Size = new Size(32, 32);
 			iconBox.Image = image != null ? image : getIconImage(icon);
-			iconBox.Visible = iconBox.Image != null;
+			bool hasIcon = iconBox.Image != null;
+			iconBox.Visible = hasIcon;
 			Controls.Add(iconBox);
 
 			textLabel = new Label();
 			textLabel.AutoSize = true;
 			textLabel.MaximumSize = new Size(420, 0);
-			textLabel.Location = new Point(iconBox.Visible ? 56 : 12, 16);
+			textLabel.Location = new Point(hasIcon ? 56 : 12, 16);
 			textLabel.Text = text;
+			textLabel.Size = textLabel.PreferredSize;
 			Controls.Add(textLabel);
 
-			int top = Math.Max(textLabel.Bottom, iconBox.Bottom) + 12;
+			int top = Math.Max(textLabel.Bottom, hasIcon ? iconBox.Bottom : 0) + 12;
 			checkBox = new System.Windows.Forms.CheckBox();
 			checkBox.AutoSize = true;
 			checkBox.Text = checkBoxText;
 			checkBox.Checked = isChecked;
 			checkBox.Visible = showCheckBox;
 			checkBox.Location = new Point(textLabel.Left, top);
+			checkBox.Size = checkBox.PreferredSize;
 			Controls.Add(checkBox);
 			if(showCheckBox)
 			{
@@ -79,6 +79,10 @@ namespace Dranefen.GUI
 					CancelButton = button;
 				}
 			}
+
+			buttonsPanel.Size = buttonsPanel.PreferredSize;
+			int width = Math.Max(textLabel.Right, Math.Max(showCheckBox ? checkBox.Right : 0, buttonsPanel.Right));
+			ClientSize = new Size(Math.Max(width, 200) + 12, buttonsPanel.Bottom + 12);
 		}
 
 		private static DialogResult[] getResults(MessageBoxButtons buttons)

@@ -118,6 +118,16 @@ namespace Dranefen.Tests
 		}
 
 		[Theory]
+		[InlineData(DialogResult.OK, true, DialogResultType.OKAll)]
+		[InlineData(DialogResult.Yes, true, DialogResultType.YesToAll)]
+		[InlineData(DialogResult.No, true, DialogResultType.NoToAll)]
+		[InlineData(DialogResult.No, false, DialogResultType.No)]
+		public void MsgBoxAnswersInTheCheckedFormWhenItsBoxIsChecked(DialogResult pressed, bool isChecked, DialogResultType expected)
+		{
+			Assert.Equal(expected, MsgBox.ToResultType(pressed, isChecked));
+		}
+
+		[Theory]
 		[InlineData("button1", "typed text", DialogResult.OK, "typed text")]
 		[InlineData("buttonSend", "typed text", DialogResult.Cancel, "")]
 		public void InputDialogReturnsTheTextOnlyOnOK(string button, string typed, DialogResult expected, string result)
