@@ -20,6 +20,7 @@ namespace Dranefen.Example
 			{
 				case "colordialog": return ColorDialogCase(files);
 				case "inputdialog": return InputDialogCase(files);
+				case "rule": return AutomationRule(files);
 				default:
 					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
 					return 1;
