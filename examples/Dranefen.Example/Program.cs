@@ -20,6 +20,8 @@ namespace Dranefen.Example
 			{
 				case "filter": return FilterCase(files);
 				case "exif": return ExifCase(files);
+				case "colordialog": return ColorDialogCase(files);
+				case "inputdialog": return InputDialogCase(files);
 				case "rule": return AutomationRule(files);
 				default:
 					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
