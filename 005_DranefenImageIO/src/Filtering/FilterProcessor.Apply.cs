@@ -31,7 +31,8 @@ namespace Dranefen.ImageIO.Filtering
 				try
 				{
 					Thread[] threads = Start(filter, parameters, bounds, onCallingThread);
-					if (onCallingThread)
+					// A FilterStarted handler may have aborted the job already.
+					if (onCallingThread && m_FilterState == FilteringStates.Running)
 					{
 						RunFilterThread(new ThreadedFilterJob(m_FilterThreadData[0], m_FilterProcessorParameters.FilterParams, m_FilterProcessorParameters.ProcessArgs));
 						return;
@@ -103,7 +104,7 @@ namespace Dranefen.ImageIO.Filtering
 				m_UpdateTimer = new Timer(UpdateTotal, totalPixels, m_UpdateInterval, m_UpdateInterval);
 			OnFilterStarted(this, EventArgs.Empty);
 
-			if (onCallingThread)
+			if (onCallingThread || m_FilterState != FilteringStates.Running)
 				return new Thread[0];
 			Thread[] threads = new Thread[totalThreads];
 			for (int t = 0; t < totalThreads; t++)
