@@ -19,6 +19,10 @@ namespace Dranefen.Example
 			switch (part)
 			{
 				case "showroom": return Showroom(files);
+				case "filter": return FilterCase(files);
+				case "exif": return ExifCase(files);
+				case "colordialog": return ColorDialogCase(files);
+				case "inputdialog": return InputDialogCase(files);
 				case "rule": return AutomationRule(files);
 				default:
 					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
