@@ -34,7 +34,9 @@ namespace Dranefen.General
             if (null != owner)
                 if (owner.InvokeRequired)
                 {
-                    owner.Invoke(new ExceptionDialogHandler(MainApplication.ShowExceptionDialog), e, owner, requestedAbort);
+                    object[] args = new object[] { e, owner, requestedAbort };
+                    owner.Invoke(new ExceptionDialogHandler(MainApplication.ShowExceptionDialog), args);
+                    requestedAbort = (bool)args[2];
                     return;
                 }
 
