@@ -7,6 +7,7 @@ using Dranefen.General;
 using Dranefen.General.Forms;
 using Dranefen.General.Threading;
 using Dranefen.GUI;
+using UpdateManager;
 
 namespace Dranefen.Update
 {
@@ -144,7 +145,7 @@ namespace Dranefen.Update
 			this.updateProductName = this.currentVersion.ProductName;
 			this.updateProductVersion = this.currentVersion.Version;
 			this.updateProductStage = this.currentVersion.Stage;
-			this.updateProductRetrievalNeeded = true;
+			this.updateProductRetrievalNeeded = false;
 			this.SetWindowTitlePattern(currentVersion.ProductName);
 			this.updateRequiredLabel.Text = this.GetDescriptiveVersionPattern(this.updateProductVersion, this.updateProductStage);
 		}
@@ -159,7 +160,7 @@ namespace Dranefen.Update
 			this.serverDetails = serverDetails;
 			this.updateProductName = productName;
 			this.updateProductStage = currentStage;
-			this.updateProductRetrievalNeeded = false;
+			this.updateProductRetrievalNeeded = true;
 			this.SetWindowTitlePattern(productName);
 			this.updateRequiredLabel.Text = this.GetDescriptiveVersionPattern(currentVersion, currentStage);
 		}
@@ -573,5 +574,107 @@ namespace Dranefen.Update
 			}
 		}
 
+
+		private void UpdateProcess_Started(object sender, EventArgs e)
+		{
+			if (base.InvokeRequired)
+			{
+				base.Invoke(new EventHandler(this.UpdateProcess_Started), new object[] { sender, e });
+				return;
+			}
+			this.progressBarTotal.Value = 0;
+			this.progressBarFile.Value = 0;
+		}
+
+		private void UpdateProcess_ProgressChanged(object sender, ProgressEventArgs e)
+		{
+			if (base.InvokeRequired)
+			{
+				base.Invoke(new EventHandler<ProgressEventArgs>(this.UpdateProcess_ProgressChanged), new object[] { sender, e });
+				return;
+			}
+			this.progressBarTotal.Value = e.Percentage;
+		}
+
+		private void UpdateProcess_Canceled(object sender, EventArgs e)
+		{
+			if (base.InvokeRequired)
+			{
+				base.Invoke(new EventHandler(this.UpdateProcess_Canceled), new object[] { sender, e });
+				return;
+			}
+			base.Close();
+		}
+
+		private void UpdateProcess_SnapshotStarted(object sender, EventArgs e)
+		{
+			if (base.InvokeRequired)
+			{
+				base.Invoke(new EventHandler(this.UpdateProcess_SnapshotStarted), new object[] { sender, e });
+				return;
+			}
+			this.labelFileProgress.Text = "Downloading the files of the new version...";
+		}
+
+		private void UpdateProcess_SnapshotProgressChanged(object sender, ProgressEventArgs e)
+		{
+			if (base.InvokeRequired)
+			{
+				base.Invoke(new EventHandler<ProgressEventArgs>(this.UpdateProcess_SnapshotProgressChanged), new object[] { sender, e });
+				return;
+			}
+			this.label9.Text = string.Format("Downloaded: {0}%", e.Percentage);
+		}
+
+		private void UpdateProcess_SnapshotCompleted(object sender, EventArgs e)
+		{
+			if (base.InvokeRequired)
+			{
+				base.Invoke(new EventHandler(this.UpdateProcess_SnapshotCompleted), new object[] { sender, e });
+				return;
+			}
+			this.labelFileProgress.Text = "All files downloaded.";
+		}
+
+		private void UpdateProcess_ItemStarted(object sender, ItemUpdateEventArgs e)
+		{
+			if (base.InvokeRequired)
+			{
+				base.Invoke(new EventHandler<ItemUpdateEventArgs>(this.UpdateProcess_ItemStarted), new object[] { sender, e });
+				return;
+			}
+			this.labelFileProgress.Text = e.Item.Id;
+			this.progressBarFile.Value = 0;
+		}
+
+		private void UpdateProcess_ItemProgressChanged(object sender, ItemUpdateProgressEventArgs e)
+		{
+			if (base.InvokeRequired)
+			{
+				base.Invoke(new EventHandler<ItemUpdateProgressEventArgs>(this.UpdateProcess_ItemProgressChanged), new object[] { sender, e });
+				return;
+			}
+			this.progressBarFile.Value = e.Percentage;
+		}
+
+		private void UpdateProcess_ItemCompleted(object sender, ItemUpdateEventArgs e)
+		{
+			if (base.InvokeRequired)
+			{
+				base.Invoke(new EventHandler<ItemUpdateEventArgs>(this.UpdateProcess_ItemCompleted), new object[] { sender, e });
+				return;
+			}
+			this.progressBarFile.Value = 100;
+		}
+
+		private void UpdateProcess_CommandStarting(object sender, CommandEventArgs e)
+		{
+			if (base.InvokeRequired)
+			{
+				base.Invoke(new EventHandler<CommandEventArgs>(this.UpdateProcess_CommandStarting), new object[] { sender, e });
+				return;
+			}
+			this.labelFileProgress.Text = e.Command.Title;
+		}
 	}
 }
