@@ -23,6 +23,7 @@ namespace Dranefen.Example
 				case "exif": return ExifCase(files);
 				case "colordialog": return ColorDialogCase(files);
 				case "inputdialog": return InputDialogCase(files);
+				case "update": return Update(files);
 				case "rule": return AutomationRule(files);
 				default:
 					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
