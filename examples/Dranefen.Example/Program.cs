@@ -25,6 +25,9 @@ namespace Dranefen.Example
 				case "inputdialog": return InputDialogCase(files);
 				case "update": return Update(files);
 				case "rule": return AutomationRule(files);
+				case "slideshow": return SlideshowCase(files);
+				case "quickedit": return QuickEditCase(files);
+				case "exifedit": return ExifEditCase(files);
 				default:
 					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
 					return 1;
