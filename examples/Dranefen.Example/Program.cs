@@ -23,6 +23,8 @@ namespace Dranefen.Example
 				case "colordialog": return ColorDialogCase(files);
 				case "inputdialog": return InputDialogCase(files);
 				case "rule": return AutomationRule(files);
+				case "search": return SearchCase(files);
+				case "searchdialog": return SearchDialogCase(files);
 				default:
 					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
 					return 1;

@@ -6,6 +6,7 @@ namespace Dranefen {
     using Dranefen.ImageIO;
     using AspectModes;
     using Formats;
+    using ImageCriteria;
 
     namespace Plugins.Searching
     {
@@ -34,35 +35,35 @@ namespace Dranefen {
                     if (imageSearchParams != null)
                     {
                         // Check side size
-                        if (imageSearchParams.Size != null)
+                        if (imageSearchParams.ImageSize != null)
                         {
                             bool isSize = searchParams.MatchAll;
 
-                            switch (imageSearchParams.Size.WidthMode)
+                            switch (imageSearchParams.ImageSize.WidthCompareMode)
                             {
                                 case CompareModes.Equal:
-                                    isSize = imageEditor.Bitmap.Width == imageSearchParams.Size.Width;
+                                    isSize = imageEditor.Bitmap.Width == imageSearchParams.ImageSize.Width;
                                     break;
                                 case CompareModes.Bigger:
-                                    isSize = imageEditor.Bitmap.Width >= imageSearchParams.Size.Width;
+                                    isSize = imageEditor.Bitmap.Width >= imageSearchParams.ImageSize.Width;
                                     break;
                                 case CompareModes.Smaller:
-                                    isSize = imageEditor.Bitmap.Width <= imageSearchParams.Size.Width;
+                                    isSize = imageEditor.Bitmap.Width <= imageSearchParams.ImageSize.Width;
                                     break;
                             }
 
                             if (isSize)
                             {
-                                switch (imageSearchParams.Size.HeightMode)
+                                switch (imageSearchParams.ImageSize.HeightCompareMode)
                                 {
                                     case CompareModes.Equal:
-                                        isSize = imageEditor.Bitmap.Height == imageSearchParams.Size.Height;
+                                        isSize = imageEditor.Bitmap.Height == imageSearchParams.ImageSize.Height;
                                         break;
                                     case CompareModes.Bigger:
-                                        isSize = imageEditor.Bitmap.Height >= imageSearchParams.Size.Height;
+                                        isSize = imageEditor.Bitmap.Height >= imageSearchParams.ImageSize.Height;
                                         break;
                                     case CompareModes.Smaller:
-                                        isSize = imageEditor.Bitmap.Height <= imageSearchParams.Size.Height;
+                                        isSize = imageEditor.Bitmap.Height <= imageSearchParams.ImageSize.Height;
                                         break;
                                 }
                             }
@@ -81,7 +82,7 @@ namespace Dranefen {
                             bool isAspect = searchParams.MatchAll;
                             float aspectRatio = (float)imageEditor.Bitmap.Width / imageEditor.Bitmap.Height;
 
-                            if (((int)(aspectRatio * 10f)) != ((int)(imageSearchParams.AspectRatio.Value * 10f)))
+                            if (((int)(aspectRatio * 10f)) != ((int)(imageSearchParams.AspectRatio.Ratio * 10f)))
                             {
                                 isAspect = false;
                             }
@@ -95,12 +96,12 @@ namespace Dranefen {
                         }
 
                         // Check vertical/horisontal/square
-                        if (imageSearchParams.ProportionOrientation != null)
+                        if (imageSearchParams.Orientation != null)
                         {
                             bool isOrientation = searchParams.MatchAll;
                             float side = (float)imageEditor.Bitmap.Width / imageEditor.Bitmap.Height;
 
-                            switch (imageSearchParams.ProportionOrientation.Value)
+                            switch (imageSearchParams.Orientation.Orientation)
                             {
                                 case AspectMode.Wider:
                                     isOrientation = side > 1f;
@@ -131,7 +132,7 @@ namespace Dranefen {
                                 imageCodecInfo = Imaging.GetCodecFromFilename(file.Filename.ShortName);
                             }
 
-                            FormatFlags value = imageSearchParams.ImageTypes.Value;
+                            FormatFlags value = imageSearchParams.ImageTypes.ImageTypes;
 
                             if (imageCodecInfo != null && imageCodecInfo.FilenameExtension != null)
                             {

@@ -779,7 +779,7 @@ namespace ShowroomInteraction
 				DetachAlbumHandlers(GetBoardAlbum(board));
 			else if (IsImageBoard(board)) {
 				ImageEntry image = GetBoardImage(board);
-				image.rk();
+				image.Abort();
 				DetachImageHandlers(image);
 			}
 

@@ -124,7 +124,7 @@ namespace Dranefen.Plugins.Searching {
             state.AddControlState(StringDecoder.DecodeBase64("dAB4AHQATQBvAGQAZQBsAA=="), cameraModelTextBox.Text);
             state.AddControlState(StringDecoder.DecodeBase64("dAB4AHQAQQByAHQAaQBzAHQA"), artistNameTextBox.Text);
             state.AddControlState(StringDecoder.DecodeBase64("dAB4AHQAQwBvAG0AbQBlAG4AdAA="), artistCommentTextBox.Text);
-            state.AddControlState("rangeIsNotKnownRadioButton", rangeIsNotKnownRadioButton.Checked.ToString());
+            state.AddControlState(StringDecoder.DecodeBase64("cgBiAEQAYQB0AGUAVQBuAGsAbgBvAHcAbgA="), rangeIsNotKnownRadioButton.Checked.ToString());
             state.AddControlState(StringDecoder.DecodeBase64("cgBiAEQAYQB0AGUASwBuAG8AdwBuAA=="), rangeIsKnownRadioButton.Checked.ToString());
             state.AddControlState(StringDecoder.DecodeBase64("ZABhAHQAZQBGAHIAbwBtAA=="), dateFromPicker.Value.ToLongDateString());
             state.AddControlState(StringDecoder.DecodeBase64("ZABhAHQAZQBUAG8A"), dateToPicker.Value.ToLongDateString());

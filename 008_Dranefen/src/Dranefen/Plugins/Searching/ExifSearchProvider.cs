@@ -2,6 +2,7 @@ using System;
 using Dranefen.ImageIO.Exif;
 using Dranefen.PluginsInterface.Searching;
 using System.Drawing;
+using Queries;
 
 namespace Dranefen.Plugins.Searching
 {
@@ -77,11 +78,11 @@ namespace Dranefen.Plugins.Searching
 					bool result = searchParams.MatchAll;
 
 					// Make
-					if (options.Make != null)
+					if (options.Camera != null)
 					{
-						if (!String.IsNullOrEmpty(options.Make.MakeFilter))
+						if (!String.IsNullOrEmpty(options.Camera.Manufacturer))
 						{
-							bool f1 = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.EquipMake), options.Make.MakeFilter);
+							bool f1 = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.EquipMake), options.Camera.Manufacturer);
 							result = (searchParams.MatchAll ? result && f1 : result || f1);
 
 							if (result != searchParams.MatchAll)
@@ -90,13 +91,13 @@ namespace Dranefen.Plugins.Searching
 					}
 
 					// Model
-					if (options.Make != null)
+					if (options.Camera != null)
 					{
-						if (!String.IsNullOrEmpty(options.Make.ModelFilter))
+						if (!String.IsNullOrEmpty(options.Camera.Model))
 						{
 							bool f2 = searchParams.MatchAll;
 
-							f2 = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.EquipModel), options.Make.ModelFilter);
+							f2 = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.EquipModel), options.Camera.Model);
 							result = (searchParams.MatchAll ? result && f2 : result || f2);
 
 							if (result != searchParams.MatchAll)
@@ -104,14 +105,14 @@ namespace Dranefen.Plugins.Searching
 						}
 					}
 
-					if (options.Text != null)
+					if (options.Artist != null)
 					{
 						// Artist
-						if (!String.IsNullOrEmpty(options.Text.ArtistFilter))
+						if (!String.IsNullOrEmpty(options.Artist.Name))
 						{
 							bool f3 = searchParams.MatchAll;
 
-							f3 = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.Artist), options.Text.ArtistFilter);
+							f3 = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.Artist), options.Artist.Name);
 							result = (searchParams.MatchAll ? result && f3 : result || f3);
 
 							if (result != searchParams.MatchAll)
@@ -119,11 +120,11 @@ namespace Dranefen.Plugins.Searching
 						}
 
 						// Comment
-						if (!String.IsNullOrEmpty(options.Text.UserCommentFilter))
+						if (!String.IsNullOrEmpty(options.Artist.Comments))
 						{
 							bool f4 = searchParams.MatchAll;
 
-							f4 = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.UserComment), options.Text.UserCommentFilter);
+							f4 = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.UserComment), options.Artist.Comments);
 							result = (searchParams.MatchAll ? result && f4 : result || f4);
 
 							if (result != searchParams.MatchAll)
@@ -132,7 +133,7 @@ namespace Dranefen.Plugins.Searching
 					}
 					
 					// Photo Taken
-					if (options.PhotoTaken != null)
+					if (options.Date != null)
 					{
 						bool photoTakenRes = searchParams.MatchAll;
 
@@ -156,7 +157,7 @@ namespace Dranefen.Plugins.Searching
 						if (photoTaken == DateTime.MinValue)
 							photoTakenRes = false;
 						else
-							photoTakenRes = photoTaken.Date >= options.PhotoTaken.StartDate.Date && photoTaken.Date <= options.PhotoTaken.EndDate;
+							photoTakenRes = photoTaken.Date >= options.Date.Start.Date && photoTaken.Date <= options.Date.End;
 
 						result = (searchParams.MatchAll ? result && photoTakenRes : result || photoTakenRes);
 

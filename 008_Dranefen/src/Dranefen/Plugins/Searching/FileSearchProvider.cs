@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Levels;
+using Filters;
 using Dranefen.General;
 using Dranefen.PluginsInterface.Searching;
 
@@ -47,8 +48,8 @@ namespace Dranefen.Plugins.Searching {
 
             if (fParams != null) {
                 // name and extension
-                if (!string.IsNullOrEmpty(fParams.Name)) {
-                    bool matchName = searchParams.StringsMatch(file.Filename.ShortName, fParams.Name);
+                if (!string.IsNullOrEmpty(fParams.Keyword)) {
+                    bool matchName = searchParams.StringsMatch(file.Filename.ShortName, fParams.Keyword);
                     result = searchParams.MatchAll ? result & matchName : result | matchName;
                     if (result != searchParams.MatchAll)
                         return !searchParams.MatchAll;
@@ -59,15 +60,15 @@ namespace Dranefen.Plugins.Searching {
                     if (fi == null) fi = new System.IO.FileInfo(file.Filename.FullName);
                     bool matchSize = true;
 
-                    switch (fParams.Size.CompMode) {
-                        case CompareModes.Exact:
-                            matchSize = fi.Length == fParams.Size.Value;
+                    switch (fParams.Size.CompareMode) {
+                        case CompareModes.Equal:
+                            matchSize = fi.Length == fParams.Size.Size;
                             break;
-                        case CompareModes.NoLess:
-                            matchSize = fi.Length >= fParams.Size.Value;
+                        case CompareModes.Bigger:
+                            matchSize = fi.Length >= fParams.Size.Size;
                             break;
-                        case CompareModes.NoGreater:
-                            matchSize = fi.Length <= fParams.Size.Value;
+                        case CompareModes.Smaller:
+                            matchSize = fi.Length <= fParams.Size.Size;
                             break;
                     }
                     result = searchParams.MatchAll ? result & matchSize : result | matchSize;
@@ -80,15 +81,15 @@ namespace Dranefen.Plugins.Searching {
                     if (fi == null) fi = new System.IO.FileInfo(file.Filename.FullName);
                     bool matchDate = true;
 
-                    switch (fParams.Date.EType) {
-                        case Priority.Created:
-                            matchDate = fi.CreationTime >= fParams.Date.MinDate && fi.CreationTime <= fParams.Date.MaxDate;
+                    switch (fParams.Date.LookAt) {
+                        case Priority.Low:
+                            matchDate = fi.CreationTime >= fParams.Date.Start && fi.CreationTime <= fParams.Date.End;
                             break;
-                        case Priority.Edited:
-                            matchDate = fi.LastWriteTime >= fParams.Date.MinDate && fi.LastWriteTime <= fParams.Date.MaxDate;
+                        case Priority.Medium:
+                            matchDate = fi.LastWriteTime >= fParams.Date.Start && fi.LastWriteTime <= fParams.Date.End;
                             break;
-                        case Priority.Modified:
-                            matchDate = fi.LastAccessTime >= fParams.Date.MinDate && fi.LastAccessTime <= fParams.Date.MaxDate;
+                        case Priority.High:
+                            matchDate = fi.LastAccessTime >= fParams.Date.Start && fi.LastAccessTime <= fParams.Date.End;
                             break;
                     }
                     result = searchParams.MatchAll ? result & matchDate : result | matchDate;

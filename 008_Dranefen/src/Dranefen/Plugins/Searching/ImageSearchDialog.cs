@@ -259,11 +259,11 @@ namespace Dranefen.Plugins.Searching
 			{
 				if (radioLandscape.Checked)
 				{
-					orientationParameters = new OrientationParameters(AspectMode.Landscape);
+					orientationParameters = new OrientationParameters(AspectMode.Wider);
 				}
 				else
 				{
-					orientationParameters = new OrientationParameters(AspectMode.Portrait);
+					orientationParameters = new OrientationParameters(AspectMode.Narrower);
 				}
 			}
 			if (radioFormatKnown.Checked)
@@ -271,23 +271,23 @@ namespace Dranefen.Plugins.Searching
 				FormatFlags flags = FormatFlags.None;
 				if (checkJpeg.Checked)
 				{
-					flags |= FormatFlags.Jpeg;
+					flags |= FormatFlags.FirstFormat;
 				}
 				if (checkTiff.Checked)
 				{
-					flags |= FormatFlags.Tiff;
+					flags |= FormatFlags.SecondFormat;
 				}
 				if (checkBmp.Checked)
 				{
-					flags |= FormatFlags.Bmp;
+					flags |= FormatFlags.FourthFormat;
 				}
 				if (checkGif.Checked)
 				{
-					flags |= FormatFlags.Gif;
+					flags |= FormatFlags.ThirdFormat;
 				}
 				if (checkPng.Checked)
 				{
-					flags |= FormatFlags.Png;
+					flags |= FormatFlags.FifthFormat;
 				}
 				formatCriterion = new FormatCriterion(flags);
 			}
@@ -326,7 +326,7 @@ namespace Dranefen.Plugins.Searching
 			this.radioSizeKnown.Checked = bool.Parse(state.GetControlState(StringDecoder.DecodeBase64("cgBiAFMAaQB6AGUASwBuAG8AdwBuAA=="), bool.FalseString));
 			this.numericWidth.Value = (decimal)int.Parse(state.GetControlState(StringDecoder.DecodeBase64("bgB1AHAAVwBpAGQAdABoAA=="), StringDecoder.DecodeBase64("NQAwAA==")));
 			this.numericHeight.Value = (decimal)int.Parse(state.GetControlState(StringDecoder.DecodeBase64(""), StringDecoder.DecodeBase64("NQAwAA==")));
-			this.comboWidthCompare.SelectedIndex = int.Parse(state.GetControlState(StringDecoder.DecodeBase64(""), StringDecoder.DecodeBase64("MAA=")));
+			this.comboWidthCompare.SelectedIndex = int.Parse(state.GetControlState(StringDecoder.DecodeBase64("YwBtAGIAVwBpAGQAdABoAEMAbwBtAHAAYQByAGkAcwBvAG4A"), StringDecoder.DecodeBase64("MAA=")));
 			this.comboHeightCompare.SelectedIndex = int.Parse(state.GetControlState(StringDecoder.DecodeBase64(""), StringDecoder.DecodeBase64("MAA=")));
 			this.radioRatioUnknown.Checked = bool.Parse(state.GetControlState(StringDecoder.DecodeBase64("cgBiAFIAYQB0AGkAbwBVAG4AawBuAG8AdwBuAA=="), bool.TrueString));
 			this.radioOrientation.Checked = bool.Parse(state.GetControlState(StringDecoder.DecodeBase64("cgBiAE8AcgBpAGUAbgB0AGEAdABpAG8AbgA="), bool.FalseString));
@@ -353,7 +353,7 @@ namespace Dranefen.Plugins.Searching
 			global::Dranefen.PluginsInterface.DialogState dialogState = new global::Dranefen.PluginsInterface.DialogState();
 			dialogState.AddControlState(StringDecoder.DecodeBase64(""), this.radioSizeUnknown.Checked.ToString());
 			dialogState.AddControlState(StringDecoder.DecodeBase64("cgBiAFMAaQB6AGUASwBuAG8AdwBuAA=="), this.radioSizeKnown.Checked.ToString());
-			dialogState.AddControlState(StringDecoder.DecodeBase64(""), this.numericWidth.Value.ToString());
+			dialogState.AddControlState(StringDecoder.DecodeBase64("bgB1AHAAVwBpAGQAdABoAA=="), this.numericWidth.Value.ToString());
 			dialogState.AddControlState(StringDecoder.DecodeBase64(""), this.numericHeight.Value.ToString());
 			dialogState.AddControlState(StringDecoder.DecodeBase64("YwBtAGIAVwBpAGQAdABoAEMAbwBtAHAAYQByAGkAcwBvAG4A"), this.comboWidthCompare.SelectedIndex.ToString());
 			dialogState.AddControlState(StringDecoder.DecodeBase64(""), this.comboHeightCompare.SelectedIndex.ToString());
@@ -363,7 +363,7 @@ namespace Dranefen.Plugins.Searching
 			dialogState.AddControlState(StringDecoder.DecodeBase64("cgBiAEwAYQBuAGQAcwBjAGEAcABlAA=="), this.radioLandscape.Checked.ToString());
 			dialogState.AddControlState(StringDecoder.DecodeBase64("cgBiAEEAcwBwAGUAYwB0AFIAYQB0AGkAbwA="), this.radioAspectRatio.Checked.ToString());
 			dialogState.AddControlState(StringDecoder.DecodeBase64("aAB0AGIAQQBzAHAAZQBjAHQAUgBhAHQAaQBvAA=="), this.trackBarAspectRatio.Value.ToString());
-			dialogState.AddControlState(StringDecoder.DecodeBase64(""), this.textCustomRatio.Text);
+			dialogState.AddControlState(StringDecoder.DecodeBase64("dAB4AHQAQwB1AHMAdABvAG0AUgBhAHQAaQBvAA=="), this.textCustomRatio.Text);
 			dialogState.AddControlState(StringDecoder.DecodeBase64("cgBiAEYAbwByAG0AYQB0AEsAbgBvAHcAbgA="), this.radioFormatKnown.Checked.ToString());
 			dialogState.AddControlState(StringDecoder.DecodeBase64("cgBiAEYAbwByAG0AYQB0AFUAbgBrAG4AbwB3AG4A"), this.radioFormatUnknown.Checked.ToString());
 			dialogState.AddControlState(StringDecoder.DecodeBase64("YwBoAGIARwBJAEYA"), this.checkGif.Checked.ToString());
