@@ -25,6 +25,8 @@ namespace Dranefen.Example
 				case "inputdialog": return InputDialogCase(files);
 				case "update": return Update(files);
 				case "rule": return AutomationRule(files);
+				case "search": return SearchCase(files);
+				case "searchdialog": return SearchDialogCase(files);
 				default:
 					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
 					return 1;
