@@ -9,7 +9,6 @@ using Dranefen.GUI;
 namespace Dranefen.Showroom {
   public partial class ShowroomEnviroment : UserControl {
 
-    public BaseApplicationPanel ApplicationPanel { get; set; }
 
     #region Contextmenu events
 
@@ -176,7 +175,7 @@ namespace Dranefen.Showroom {
     }
 
     void SelectThumbnails(ReferencedThumbnailCollection Thumbnails) {
-      Controller.SelectThumbnails(Thumbnails);
+      Controller.DeleteReferencedThumbnails(Thumbnails);
     }
     
     void AddBoardImagesToBasket(Board Board) {
@@ -340,27 +339,27 @@ namespace Dranefen.Showroom {
       if (e.Modifiers == Keys.Control) {
         switch (e.KeyCode) {
           case Keys.D1: {
-            ApplyFormation(BoardCollection.FormationTypes.Autoscale);
+            ApplyFormation(BoardCollection.FormationTypes.CylindricGrid);
             break;
           }
           case Keys.D2: {
-            ApplyFormation(BoardCollection.FormationTypes.Grid);
+            ApplyFormation(BoardCollection.FormationTypes.Colosseum);
             break;
           }
           case Keys.D3: {
-            ApplyFormation(BoardCollection.FormationTypes.Vertical);
+            ApplyFormation(BoardCollection.FormationTypes.HorizontalWheel);
             break;
           }
           case Keys.D4: {
-            ApplyFormation(BoardCollection.FormationTypes.Horizontal);
+            ApplyFormation(BoardCollection.FormationTypes.VerticalWheel);
             break;
           }
           case Keys.D5: {
-            ApplyFormation(BoardCollection.FormationTypes.Triangular);
+            ApplyFormation(BoardCollection.FormationTypes.Discs);
             break;
           }
           case Keys.D6: {
-            ApplyFormation(BoardCollection.FormationTypes.Link);
+            ApplyFormation(BoardCollection.FormationTypes.Carousel);
             break;
           }
           case Keys.T: {

@@ -426,22 +426,22 @@ namespace Dranefen.Showroom
 		
 		void ApplyFormationType0 (object sender, System.EventArgs e)
 		{
-			ApplyFormation (BoardCollection.FormationTypes.Row);
+			ApplyFormation (BoardCollection.FormationTypes.CylindricGrid);
 		}
 		
 		void ApplyFormationType1 (object sender, System.EventArgs e)
 		{
-			ApplyFormation (BoardCollection.FormationTypes.HighColumn);
+			ApplyFormation (BoardCollection.FormationTypes.Colosseum);
 		}
 		
 		void ApplyFormationType3 (object sender, System.EventArgs e)
 		{
-			ApplyFormation (BoardCollection.FormationTypes.FourBoard);
+			ApplyFormation (BoardCollection.FormationTypes.HorizontalWheel);
 		}
 		
 		void ApplyFormationType4 (object sender, System.EventArgs e)
 		{
-			ApplyFormation (BoardCollection.FormationTypes.SixBoard);
+			ApplyFormation (BoardCollection.FormationTypes.VerticalWheel);
 		}
 		#endregion
 		

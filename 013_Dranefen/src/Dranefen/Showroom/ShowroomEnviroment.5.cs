@@ -47,7 +47,7 @@ namespace Dranefen.Showroom
         }
 
         private void HandleAyeClick(object sender, EventArgs e) {
-            this.aye();
+            this.OpenRootInWindowsExplorer();
         }
 
         private void HandleAuhClick(object sender, EventArgs e) {
@@ -63,27 +63,27 @@ namespace Dranefen.Showroom
         }
 
         /// <summary>
-        /// Each quick edit item passes null and a fixed action to ayo.
+        /// Each quick edit item passes null and a fixed action to ApplyQuickEdit.
         /// </summary>
         private void OnQuickEdit0Click(object sender, EventArgs e) {
-            this.ayo(null, QuickEditActions.BringToFront);
+            this.ApplyQuickEdit(null, QuickEditActions.BringToFront);
         }
 
         private void OnQuickEdit1Click(object sender, EventArgs e) {
-            this.ayo(null, QuickEditActions.SendToBack);
+            this.ApplyQuickEdit(null, QuickEditActions.SendToBack);
         }
 
         private void OnQuickEdit2Click(object sender, EventArgs e) {
-            this.ayo(null, QuickEditActions.Remove);
+            this.ApplyQuickEdit(null, QuickEditActions.Remove);
         }
 
         private void OnQuickEdit3Click(object sender, EventArgs e) {
-            this.ayo(null, QuickEditActions.EditInTimeline);
+            this.ApplyQuickEdit(null, QuickEditActions.EditInTimeline);
         }
 
         private void UpdateLayoutState() {
-            this.axy();
-            this.axx();
+            this.UpdateThumbnailScrollBar();
+            this.UpdateNavigationButtons();
         }
 
         /// <summary>
@@ -123,11 +123,11 @@ namespace Dranefen.Showroom
             if ((this.Controller.Boards.Count == 0) && this.IsTouring) {
                 this.StopTour();
             }
-            this.axv();
-            this.axw();
-            this.axx();
-            this.ayb();
-            this.axu();
+            this.UpdateLayoutMenuItems();
+            this.UpdateBoardMenuItem();
+            this.UpdateNavigationButtons();
+            this.UpdateLockMenuItem();
+            this.UpdateFormationButton();
             // Touching the idle timer after every formation update counts board changes as
             // activity.
             this.IdleTimer.Touch();

@@ -296,7 +296,7 @@ namespace Dranefen.Showroom
         private void OnDisposed(object sender, EventArgs e)
         {
             if (!this.Disposing)
-                this.ayd();
+                this.StopIdleCommand();
         }
     }
 }

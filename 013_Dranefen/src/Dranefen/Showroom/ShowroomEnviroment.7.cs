@@ -70,7 +70,7 @@ namespace Dranefen.Showroom
       LabelFont = new Font(Font.Name, 7F, FontStyle.Bold);
     }
 
-    string TruncateLabel(string caption)
+    string CropTooltipText(string caption)
     {
       if (caption == null) return null;
       return TruncateText(caption, MaxTextWidth, UseEllipsis);

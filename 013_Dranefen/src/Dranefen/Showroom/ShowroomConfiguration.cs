@@ -1,0 +1,107 @@
+using SlimDX;
+using SlimDX.Direct3D9;
+
+namespace Dranefen.Showroom
+{
+	/// <summary>
+	/// The showroom's settings: its boards and their state, formation, camera and thumbnails, the
+	/// tour, the checks before loading and transferring, and the slideshow. Saved with the
+	/// application's GlobalConfiguration.
+	/// </summary>
+	public partial class ShowroomConfiguration
+	{
+		public ShowroomConfiguration()
+		{
+			BoardsFormationTypes = BoardCollection.FormationTypes.CylindricGrid;
+			ShowSkyBox = true;
+			AnimationDuration = 500;
+			ShowroomMultiSampling = MultisampleType.None;
+			FitBoardsWidthToScreen = true;
+			MaximalBoardRatio = 1.5f;
+			ThumbnailSizeTrackbarValue = 120;
+			ShowImagePreview = true;
+			ImagePreviewSize = 256;
+			ShowQuickEdit = true;
+			AnimateThumbnailsSizeChange = true;
+			TourChangeThumbnailsSize = false;
+			TourThumbnailsSize = 0.45f;
+			TourBoardInterval = 3000;
+			TourThumbnailsInterval = 2000;
+			AskTransferFiles = true;
+			CheckAvailableMemory = true;
+			AvailableMemoryLimit = 16 * 1024 * 1024;
+			CheckBoardsCount = true;
+			BoardsCountLimit = 50;
+		}
+
+		/// <summary>The saved states of the boards (BoardCollection.SaveBoardsState).</summary>
+		public string[] BoardsState { get; set; }
+
+		/// <summary>The boards shown, as pairs of kind ("0" folder, "1" album) and folder path or album index.</summary>
+		public string[] LoadedBoards { get; set; }
+
+		public BoardCollection.FormationTypes BoardsFormationTypes { get; set; }
+
+		public bool ShowSkyBox { get; set; }
+
+		/// <summary>How long board animations last, in milliseconds.</summary>
+		public int AnimationDuration { get; set; }
+
+		public MultisampleType ShowroomMultiSampling { get; set; }
+
+		public bool FitBoardsWidthToScreen { get; set; }
+
+		public float MaximalBoardRatio { get; set; }
+
+		public bool CameraSwing { get; set; }
+
+		public Vector3 CylinderCameraPositionOffest { get; set; }
+
+		public Vector3 ColosseumCameraPositionOffest { get; set; }
+
+		public Vector3 HorizontalWheelCameraPositionOffest { get; set; }
+
+		public Vector3 VerticalWheelCameraPositionOffest { get; set; }
+
+		public Vector3 DiscsCameraPositionOffest { get; set; }
+
+		public Vector3 CarouselWheelCameraPositionOffest { get; set; }
+
+		/// <summary>The thumbnail size track bar's value (thumbnail width is the value / 200).</summary>
+		public int ThumbnailSizeTrackbarValue { get; set; }
+
+		public bool ShowImagePreview { get; set; }
+
+		public int ImagePreviewSize { get; set; }
+
+		/// <summary>Focusing brings the board to the camera (else the camera moves to it).</summary>
+		public bool BringBoardsToCamera { get; set; }
+
+		public bool ShowQuickEdit { get; set; }
+
+		public bool AnimateThumbnailsSizeChange { get; set; }
+
+		/// <summary>The tour sets the thumbnail size to TourThumbnailsSize of the track bar's maximum.</summary>
+		public bool TourChangeThumbnailsSize { get; set; }
+
+		public float TourThumbnailsSize { get; set; }
+
+		/// <summary>Milliseconds the tour stays before going to the next board.</summary>
+		public int TourBoardInterval { get; set; }
+
+		/// <summary>Milliseconds the tour stays on a page of thumbnails.</summary>
+		public int TourThumbnailsInterval { get; set; }
+
+		/// <summary>Copying or moving thumbnails onto a board asks first.</summary>
+		public bool AskTransferFiles { get; set; }
+
+		/// <summary>Boards are loaded only while the graphics card has AvailableMemoryLimit bytes of texture memory free.</summary>
+		public bool CheckAvailableMemory { get; set; }
+
+		public int AvailableMemoryLimit { get; set; }
+
+		public bool CheckBoardsCount { get; set; }
+
+		public int BoardsCountLimit { get; set; }
+	}
+}

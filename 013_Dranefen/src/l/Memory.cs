@@ -1,0 +1,20 @@
+using System;
+
+namespace l
+{
+	/// <summary>
+	/// Frees what objects hold.
+	/// </summary>
+	internal static class Memory
+	{
+		/// <summary>
+		/// Disposes the object when it is disposable; null is ignored.
+		/// </summary>
+		public static void DisposeObject(object value)
+		{
+			IDisposable disposable = value as IDisposable;
+			if (disposable != null)
+				disposable.Dispose();
+		}
+	}
+}
