@@ -153,7 +153,7 @@ namespace Dranefen.ShellExtensions
 				case GCS.HELPTEXTA:
 				case GCS.HELPTEXTW:
 					// Entry for idcmd selected 
-					bool unicode = (flags & GCS.HELPTEXTW) != 0;
+					bool unicode = flags == GCS.HELPTEXTW;
 					switch (_selection)
 					{
 						case Selection.none:
@@ -805,7 +805,7 @@ namespace Dranefen.ShellExtensions
 			}
 			else
 			{
-				Encoding.ASCII.GetBytes("").CopyTo(array, 0);
+				Encoding.ASCII.GetBytes(info).CopyTo(array, 0);
 			}
 			Marshal.Copy(array, 0, commandstring, array.Length);
 		}
