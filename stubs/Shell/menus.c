@@ -181,14 +181,17 @@ unsigned DragQueryFile(uint32_t hDrop, unsigned iFile, char *file, int cch)
 					c = 0x10000 + ((c - 0xD800) << 10) + (*++w - 0xDC00);
 				n += utf8(c, name + n);
 			}
+			while (*w)
+				w++;
 			p = (unsigned char *)(w + 1);
 		}
 		else
 		{
 			if (*p == 0)
 				break;
-			for (; *p && n < (int)sizeof(name) - 1; p++)
-				name[n++] = (char)*p;
+			for (; *p; p++)
+				if (n < (int)sizeof(name) - 1)
+					name[n++] = (char)*p;
 			p++;
 		}
 		if (index == iFile)
