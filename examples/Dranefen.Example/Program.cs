@@ -7,7 +7,7 @@ namespace Dranefen.Example
 	/// Runs one library part that no program of the project opens: the first argument picks the part,
 	/// the rest are the files it works on; what the part returned is printed.
 	/// </summary>
-	static class Program
+	static partial class Program
 	{
 		[STAThread]
 		static int Main(string[] args)
@@ -18,6 +18,11 @@ namespace Dranefen.Example
 			Array.Copy(args, 1, files, 0, files.Length);
 			switch (part)
 			{
+				case "exception-dialog": return ExceptionDialogCase(files);
+				case "temp-file": return TempFileCase(files);
+				case "file-associations": return FileAssociationsCase(files);
+				case "choose-folders": return ChooseFoldersCase(files);
+				case "print-preview": return PrintPreviewCase(files);
 				default:
 					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
 					return 1;

@@ -88,7 +88,7 @@ namespace Dranefen.GlobalConfiguration
 		private void LoadDefaultIconData()
 		{
 			RegistryKey MachkeyCU =
-				Registry.LocalMachine.OpenSubKey("");
+				Registry.LocalMachine.OpenSubKey(TextHelpers.DecodeBase64Text("UwBvAGYAdAB3AGEAcgBlAFwAQwBsAGEAcwBzAGUAcwBcAFQAdwBpAG4AcwAuAFYAaQBzAGkAbwBuAHMAXABEAGUAZgBhAHUAbAB0AEkAYwBvAG4A"));
 
 			string DefaultIcon = null;
 			if (MachkeyCU != null)
@@ -101,7 +101,7 @@ namespace Dranefen.GlobalConfiguration
 					try
 					{
 						// Icon index is the last character
-						string filename = Path.GetFileNameWithoutExtension(DefaultIcon);
+						string filename = Path.GetFileName(DefaultIcon);
 						string index = filename.Substring(filename.Length - 1, 1);
 						bool success = int.TryParse(index, out iconindex);
 					}
@@ -267,7 +267,7 @@ namespace Dranefen.GlobalConfiguration
 				}
 
 				RegistryKey CMHkey =
-					Registry.ClassesRoot.OpenSubKey("");
+					Registry.ClassesRoot.OpenSubKey(TextHelpers.DecodeBase64Text("VAB3AGkAbgBzAC4AVgBpAHMAaQBvAG4AcwBcAEQAZQBmAGEAdQBsAHQASQBjAG8AbgA="));
 
 				if (CMHkey != null)
 				{
