@@ -19,6 +19,11 @@ namespace Dranefen.Example
 			switch (part)
 			{
 				case "contextmenu": return ContextMenu(files);
+				case "exception-dialog": return ExceptionDialogCase(files);
+				case "temp-file": return TempFileCase(files);
+				case "file-associations": return FileAssociationsCase(files);
+				case "choose-folders": return ChooseFoldersCase(files);
+				case "print-preview": return PrintPreviewCase(files);
 				default:
 					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
 					return 1;
