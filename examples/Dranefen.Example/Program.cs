@@ -24,6 +24,13 @@ namespace Dranefen.Example
 				case "file-associations": return FileAssociationsCase(files);
 				case "choose-folders": return ChooseFoldersCase(files);
 				case "print-preview": return PrintPreviewCase(files);
+				case "showroom": return Showroom(files);
+				case "filter": return FilterCase(files);
+				case "exif": return ExifCase(files);
+				case "colordialog": return ColorDialogCase(files);
+				case "inputdialog": return InputDialogCase(files);
+				case "update": return Update(files);
+				case "rule": return AutomationRule(files);
 				default:
 					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
 					return 1;
