@@ -18,6 +18,12 @@ namespace Dranefen.Example
 			Array.Copy(args, 1, files, 0, files.Length);
 			switch (part)
 			{
+				case "contextmenu": return ContextMenu(files);
+				case "exception-dialog": return ExceptionDialogCase(files);
+				case "temp-file": return TempFileCase(files);
+				case "file-associations": return FileAssociationsCase(files);
+				case "choose-folders": return ChooseFoldersCase(files);
+				case "print-preview": return PrintPreviewCase(files);
 				case "showroom": return Showroom(files);
 				case "filter": return FilterCase(files);
 				case "exif": return ExifCase(files);
