@@ -25,6 +25,7 @@ namespace Dranefen.Example
 				case "inputdialog": return InputDialogCase(files);
 				case "update": return Update(files);
 				case "rule": return AutomationRule(files);
+				case "album": return AlbumCase(files);
 				default:
 					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
 					return 1;
