@@ -107,6 +107,22 @@ namespace Dranefen.Tests
 			Assert.Empty(loaded[0].Images);
 		}
 
+		[Fact]
+		public void AlbumsPanelListsTheSavedAlbumsAndFollowsTheirTitles()
+		{
+			string file = Path.Combine(folder, "Albums.xml");
+			new AlbumsManager(file).CreateAlbum("One");
+			new AlbumsManager(file).CreateAlbum("Two");
+
+			using (AlbumShowroomControl panel = new AlbumShowroomControl(file))
+			{
+				ListBox list = Get<ListBox>(panel, "albumsListBox");
+				Assert.Equal(new[] { "One", "Two" }, list.Items.Cast<string>());
+				panel.Manager.Albums[1].Title = "Second";
+				Assert.Equal(new[] { "One", "Second" }, list.Items.Cast<string>());
+			}
+		}
+
 		[Theory]
 		[InlineData(true)]
 		[InlineData(false)]

@@ -28,7 +28,8 @@ namespace AlbumShowroom
 		{
 			InitializeComponent();
 			manager = new AlbumsManager(albumsFile);
-			RefreshList();
+			foreach (Album album in manager.Albums)
+				AddToList(album);
 		}
 
 		/// <summary>
@@ -69,23 +70,34 @@ namespace AlbumShowroom
 			this.ResumeLayout(false);
 		}
 
-		private void RefreshList()
+		private void AddToList(Album album)
 		{
-			albumsListBox.Items.Clear();
-			foreach (Album album in manager.Albums)
-				albumsListBox.Items.Add(album.Title);
+			albumsListBox.Items.Add(album.Title);
+			album.AlbumChanged += OnAlbumChanged;
 		}
 
 		private void EditAlbum(Album album)
 		{
 			using (AlbumForm form = new AlbumForm(album))
 				form.ShowDialog(this);
-			RefreshList();
 		}
 
 		private void OnNewAlbumClick(object sender, EventArgs e)
 		{
-			EditAlbum(manager.CreateAlbum("Album " + (manager.Albums.Count + 1)));
+			Album album = manager.CreateAlbum("Album " + (manager.Albums.Count + 1));
+			AddToList(album);
+			EditAlbum(album);
+		}
+
+		/// <summary>
+		/// A title changed in an album form opened from the showroom shows here too.
+		/// </summary>
+		private void OnAlbumChanged(object sender, EventArgs e)
+		{
+			if (InvokeRequired)
+				BeginInvoke(new EventHandler(OnAlbumChanged), sender, e);
+			else
+				albumsListBox.Items[((Album)sender).Index] = ((Album)sender).Title;
 		}
 
 		private void OnAlbumDoubleClick(object sender, EventArgs e)
