@@ -33,6 +33,7 @@ namespace Dranefen.Example
 				case "rule": return AutomationRule(files);
 				case "search": return SearchCase(files);
 				case "searchdialog": return SearchDialogCase(files);
+				case "album": return AlbumCase(files);
 				default:
 					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
 					return 1;
