@@ -24,6 +24,12 @@ namespace Dranefen.Example
 				case "colordialog": return ColorDialogCase(files);
 				case "inputdialog": return InputDialogCase(files);
 				case "rule": return AutomationRule(files);
+				case "plugins": return PluginsCase(files);
+				case "filterpanel": return FilterPanelCase(files);
+				case "histogram": return HistogramCase(files);
+				case "signature": return SignatureCase(files);
+				case "crop": return CropCase(files);
+				case "codec": return CodecCase(files);
 				default:
 					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
 					return 1;

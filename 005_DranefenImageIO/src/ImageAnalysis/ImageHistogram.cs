@@ -198,6 +198,64 @@ namespace Dranefen.ImageIO.ImageAnalysis
 		}
 
 		/// <summary>
+		/// Counts the pixels of each value for the combined channel 0 (the pixel intensity) and
+		/// red, green, blue 1 to 3, and finds each channel's probabilities, the lowest and highest
+		/// value that occurs and the lowest and highest count of an occurring value.
+		/// </summary>
+		/// <param name="sourceImage">Source image for analysis.</param>
+		private unsafe void Analyse(Bitmap sourceImage)
+		{
+			this.countHistogram = new long[4, 256];
+			this.probabilityHistogram = new double[4, 256];
+			this.maxValue = new long[4];
+			this.maxCount = new long[4];
+			this.minValue = new long[4];
+			this.minCount = new long[4];
+			this.pixelCounter = 0;
+
+			System.Drawing.Imaging.BitmapData data = sourceImage.LockBits(
+				new Rectangle(0, 0, sourceImage.Width, sourceImage.Height),
+				System.Drawing.Imaging.ImageLockMode.ReadOnly,
+				System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+			for (int y = 0; y < data.Height; y++)
+			{
+				byte* pixel = (byte*)data.Scan0 + y * data.Stride;
+				for (int x = 0; x < data.Width; x++, pixel += 4)
+				{
+					// Memory order of a 32bpp ARGB pixel is blue, green, red, alpha.
+					this.countHistogram[0, Dranefen.General.Imaging.GetPixelIntensity(pixel[2], pixel[1], pixel[0])]++;
+					this.countHistogram[1, pixel[2]]++;
+					this.countHistogram[2, pixel[1]]++;
+					this.countHistogram[3, pixel[0]]++;
+					this.pixelCounter++;
+				}
+			}
+			sourceImage.UnlockBits(data);
+
+			for (int channel = 0; channel < 4; channel++)
+			{
+				this.minValue[channel] = -1;
+				this.minCount[channel] = long.MaxValue;
+				for (int i = 0; i < 256; i++)
+				{
+					long count = this.countHistogram[channel, i];
+					this.probabilityHistogram[channel, i] = (double)count / this.pixelCounter;
+					if (count == 0)
+					{
+						continue;
+					}
+					if (this.minValue[channel] < 0)
+					{
+						this.minValue[channel] = i;
+					}
+					this.maxValue[channel] = i;
+					this.maxCount[channel] = Math.Max(this.maxCount[channel], count);
+					this.minCount[channel] = Math.Min(this.minCount[channel], count);
+				}
+			}
+		}
+
+		/// <summary>
 		/// Called on painting.
 		/// </summary>
 		/// <param name="e">Paint arguments.</param>
@@ -361,6 +419,7 @@ namespace Dranefen.ImageIO.ImageAnalysis
 		private void OnOtherCheckBoxChanged(object sender, EventArgs e)
 		{
 			// Redraw the control.
+			this.Draw();
 			this.Invalidate();
 		}
 	}

@@ -21,13 +21,13 @@ namespace Dranefen.PluginsInterface.Filtering
 		EffectFilters,
 
 		/// <summary>
-		/// Blurring and convolution filters.
+		/// Blurring and convolution filters: the name the filters of 007 give the effect filters.
 		/// </summary>
-		Blur,
+		Blur = EffectFilters,
 
 		/// <summary>
-		/// Colour correction filters.
+		/// Colour correction filters: the name the filters of 007 give the adjustment filters.
 		/// </summary>
-		ColorCorrection
+		ColorCorrection = AdjustmentFilters
 	}
 }

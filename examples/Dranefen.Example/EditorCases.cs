@@ -1,0 +1,158 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Globalization;
+using System.Text;
+using System.Windows.Forms;
+using Controls;
+using Cropping;
+using Dranefen.ImageIO;
+using Dranefen.ImageIO.Exif;
+using Dranefen.ImageIO.ImageAnalysis;
+using Dranefen.ImageIO.ImageSearch;
+using Dranefen.PluginServices;
+using Dranefen.PluginsInterface.Filtering;
+
+namespace Dranefen.Example
+{
+	static partial class Program
+	{
+		/// <summary>
+		/// plugins: prints the filtering plug-ins in the order of their controllers and the
+		/// categories of each kind of filter.
+		/// </summary>
+		static int PluginsCase(string[] args)
+		{
+			foreach (BasePluginController controller in PluginsManager.FilteringPlugins.Controllers)
+			{
+				FilteringPluginBase filter = (FilteringPluginBase)controller.BaseInstance;
+				Console.WriteLine("{0} ({1}, {2})", filter.Name, filter.Type, filter.Category);
+			}
+			Console.WriteLine("fix: " + string.Join(", ", PluginsManager.FilteringPlugins.FixCategories));
+			Console.WriteLine("adjustment: " + string.Join(", ", PluginsManager.FilteringPlugins.AdjustmentCategories));
+			Console.WriteLine("effect: " + string.Join(", ", PluginsManager.FilteringPlugins.EffectCategories));
+			return 0;
+		}
+
+		/// <summary>
+		/// filterpanel fix|adjustment|effect IMAGE: shows the filter panel with previews of IMAGE for
+		/// the kind of filter; prints each category, its filters and the filters picked.
+		/// </summary>
+		static int FilterPanelCase(string[] args)
+		{
+			FilterTypes type = args[0] == "fix" ? FilterTypes.FixFilters : args[0] == "adjustment" ? FilterTypes.AdjustmentFilters : FilterTypes.EffectFilters;
+			using (Bitmap image = new Bitmap(args[1]))
+			using (Form form = new Form { Text = "Filters: " + type, ClientSize = new Size(360, 400) })
+			{
+				FilterPanel panel = new FilterPanel { Dock = DockStyle.Fill };
+				form.Controls.Add(panel);
+				panel.FilterSelected += delegate(object sender, g.FilterEventArgs e) { Console.WriteLine("picked {0} / {1}", e.Category, e.Filter.Name); };
+				panel.CategoryChanged += delegate(object sender, g.FilterEventArgs e) { Console.WriteLine("opened " + e.Category); };
+				panel.PreviewFilter(type, image);
+				foreach (Control list in panel.Controls)
+					foreach (Control category in list.Controls)
+						foreach (Control item in category.Controls)
+							Console.WriteLine(item is ButtonBase ? "  preview " + item.Text + " " + ((ButtonBase)item).Image.Size : "category " + item.Text);
+				AutoClose(form);
+				Application.Run(form);
+			}
+			return 0;
+		}
+
+		/// <summary>
+		/// histogram IMAGE: shows the histogram of IMAGE and prints each channel's lowest and
+		/// highest value, its largest count and the number of pixels.
+		/// </summary>
+		static int HistogramCase(string[] args)
+		{
+			using (Bitmap image = new Bitmap(args[0]))
+			using (Form form = new Form { Text = "Histogram", ClientSize = new Size(256, 256) })
+			{
+				ImageHistogram histogram = new ImageHistogram(image) { Dock = DockStyle.Fill };
+				form.Controls.Add(histogram);
+				string[] names = { "all", "red", "green", "blue" };
+				for (int channel = 0; channel < 4; channel++)
+					Console.WriteLine("{0}: values {1}-{2}, most pixels of one value {3}", names[channel], histogram.MinValue[channel], histogram.MaxValue[channel], histogram.MaxCount[channel]);
+				Console.WriteLine("pixels: " + histogram.TotalPixels);
+				AutoClose(form);
+				Application.Run(form);
+			}
+			return 0;
+		}
+
+		/// <summary>
+		/// signature A B: prints the four signature scores of A against itself and against B.
+		/// </summary>
+		static int SignatureCase(string[] args)
+		{
+			Signature a = new Signature(args[0]);
+			Signature b = new Signature(args[1]);
+			foreach (Signature other in new[] { a, b })
+				Console.WriteLine("{0} vs {1}: hues {2:0.###}, areas {3:0.###}, hue bins {4:0.###} / {5:0.###}",
+					args[0], other == a ? args[0] : args[1],
+					Signature.CompareSignatures(a, other, new SignatureSettings()),
+					Signature.CompareSignatures1(a, other, new SignatureSettings()),
+					Signature.CompareSignatures2(a, other, new SignatureSettings()),
+					Signature.CompareSignatures3(a, other, new SignatureSettings()));
+			return 0;
+		}
+
+		/// <summary>
+		/// crop IMAGE X,Y,W,H...: stores the regions of IMAGE, paints the image black, copies the
+		/// stored regions back and prints the first pixel of each region and the one left of it; then
+		/// stores the image's Exif tags and properties and prints how many the holder keeps.
+		/// </summary>
+		static int CropCase(string[] args)
+		{
+			using (Bitmap image = new Bitmap(args[0]))
+			{
+				Rectangle[] regions = new Rectangle[args.Length - 1];
+				for (int i = 0; i < regions.Length; i++)
+				{
+					int[] v = Array.ConvertAll(args[i + 1].Split(','), int.Parse);
+					regions[i] = new Rectangle(v[0], v[1], v[2], v[3]);
+				}
+				CroppedImage stored = CroppedImage.FromRegions(image, regions, args[0]);
+				Console.WriteLine("{0}: bounding box {1}, stored {2}", stored.Kind, stored.BoundingBox, stored.Image.Size);
+				using (Bitmap edited = new Bitmap(image.Width, image.Height, PixelFormat.Format32bppArgb))
+				{
+					using (Graphics graphics = Graphics.FromImage(edited))
+						graphics.Clear(Color.Black);
+					CroppedImage.CopyRegionsAlt(stored.Image, edited, stored.Regions, stored.BoundingBox);
+					foreach (Rectangle r in regions)
+						Console.WriteLine("{0}: original {1} restored {2}, outside {3}", r, image.GetPixel(r.X, r.Y), edited.GetPixel(r.X, r.Y), r.X > 0 ? edited.GetPixel(r.X - 1, r.Y).ToString() : "-");
+				}
+				stored.Dispose();
+				ExifTag[] tags = Array.ConvertAll(image.PropertyItems, p => new ExifTag(p.Id, Encoding.ASCII.GetString(p.Value).TrimEnd('\0')));
+				try
+				{
+					CroppedImage exif = CroppedImage.FromExif(tags, image.PropertyItems, default(k.EditTarget), args[0]);
+					Console.WriteLine("{0}: {1} tags, {2} properties kept", exif.Kind, exif.Tags.Length, exif.Image.PropertyIdList.Length);
+					exif.Dispose();
+				}
+				catch (NotSupportedException e)
+				{
+					// libgdiplus keeps properties only on images read from JPEG, PNG or TIFF data.
+					Console.WriteLine("{0} tags; properties not kept: {1}", tags.Length, e.Message);
+				}
+			}
+			return 0;
+		}
+
+		/// <summary>
+		/// codec [MIME]: makes the codec parameters control for each image encoder (or the one of
+		/// MIME) and prints its codec, whether it has settings and its encoder parameters.
+		/// </summary>
+		static int CodecCase(string[] args)
+		{
+			foreach (ImageCodecInfo codec in ImageCodecInfo.GetImageEncoders())
+			{
+				if (args.Length > 0 && codec.MimeType != args[0])
+					continue;
+				using (ImageTypeParameters parameters = new ImageTypeParameters(codec))
+					Console.WriteLine("{0} ({1}): settings {2}, parameters {3}", parameters.Codec.CodecName, parameters.Codec.MimeType, parameters.HasSettings, parameters.Parameters == null ? "none" : parameters.Parameters.Param.Length.ToString(CultureInfo.InvariantCulture));
+			}
+			return 0;
+		}
+	}
+}
