@@ -49,6 +49,7 @@ namespace Dranefen.Example
 				panel.FilterSelected += delegate(object sender, g.FilterEventArgs e) { Console.WriteLine("picked {0} / {1}", e.Category, e.Filter.Name); };
 				panel.CategoryChanged += delegate(object sender, g.FilterEventArgs e) { Console.WriteLine("opened " + e.Category); };
 				panel.PreviewFilter(type, image);
+				Console.WriteLine("{0} categories", panel.Controls[0].Controls.Count);
 				foreach (Control list in panel.Controls)
 					foreach (Control category in list.Controls)
 						foreach (Control item in category.Controls)
