@@ -1,0 +1,121 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Dranefen.Flickr;
+using Xunit;
+
+namespace Dranefen.Tests
+{
+	[Collection("Windows Forms")]
+	public class FlickrTests
+	{
+		/// <summary>
+		/// A stand-in service in a temp folder and a Flickr configuration pointing at it, saved in the
+		/// same folder.
+		/// </summary>
+		internal static Stubs.Flickr.FlickrService StartService(out string root)
+		{
+			root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			int port = UpdateTests.FreePort();
+			var service = new Stubs.Flickr.FlickrService(root, port);
+			service.Start();
+			FlickrConfiguration.SettingsFile = Path.Combine(root, "FlickrConfiguration.xml");
+			FlickrPanel.Configuration = new FlickrConfiguration { ServiceAddress = "http://127.0.0.1:" + port + "/" };
+			return service;
+		}
+
+		static void Call(object owner, string method)
+		{
+			owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)
+				.Invoke(owner, new object[] { owner, EventArgs.Empty });
+		}
+
+		/// <summary>
+		/// Signs USER in through the account dialog and confirms it, as the user would.
+		/// </summary>
+		internal static void SignIn(string user)
+		{
+			using (var dialog = new AccountChooseDialog())
+			{
+				var box = (TextBox)typeof(AccountChooseDialog).GetField("userNameBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+				box.Text = user;
+				Call(dialog, "signInButton_Click");
+				Call(dialog, "okButton_Click");
+				Assert.Equal(DialogResult.OK, dialog.DialogResult);
+			}
+		}
+
+		internal static string Picture(string folder, string name)
+		{
+			string path = Path.Combine(folder, name);
+			using (var bitmap = new System.Drawing.Bitmap(8, 8))
+				bitmap.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+			return path;
+		}
+
+		[Fact]
+		public void SignedInAccountUploadsThePhotosWithTheirTitlesAndTheDialogClosesWithOk()
+		{
+			string root;
+			using (StartService(out root))
+			{
+				SignIn("anna");
+				Assert.Equal("anna", FlickrConfiguration.Load().CurrentUser);
+				Assert.False(string.IsNullOrEmpty(FlickrPanel.Configuration.CurrentUserToken));
+				string folder = Directory.CreateDirectory(Path.Combine(root, "pictures")).FullName;
+				var photos = new[]
+				{
+					new PhotoUploadDetails(Picture(folder, "lake.png"), "lake", "a lake"),
+					new PhotoUploadDetails(Picture(folder, "hill.png"), "hill", ""),
+				};
+				using (var dialog = new UploadPhotosDialog(photos, 3))
+				{
+					dialog.Show();
+					DateTime end = DateTime.Now.AddSeconds(20);
+					while (dialog.DialogResult == DialogResult.None && DateTime.Now < end)
+						Application.DoEvents();
+					Assert.Equal(DialogResult.OK, dialog.DialogResult);
+				}
+				Assert.Equal(new[] { "1\tanna\tlake\ta lake\tlake.png", "2\tanna\thill\t\thill.png" },
+					File.ReadAllLines(Path.Combine(root, "photos.txt")));
+				Assert.Equal(File.ReadAllBytes(photos[1].FileName), File.ReadAllBytes(Path.Combine(root, "2.png")));
+			}
+		}
+
+		[Fact]
+		public void WithoutASignedInAccountNothingIsUploaded()
+		{
+			string root;
+			using (StartService(out root))
+			{
+				string picture = Picture(root, "lake.png");
+				Assert.False(FlickrPanel.Configuration.AreUsersExist(true));
+				Assert.Throws<UserTokenNotFoundException>(() =>
+					new UploadPhotosDialog(new[] { new PhotoUploadDetails(picture, "lake", "") }, 3));
+				Assert.False(File.Exists(Path.Combine(root, "photos.txt")));
+			}
+		}
+
+		[Fact]
+		public void ARejectedTokenLeavesTheDialogOpenListingThePhoto()
+		{
+			string root;
+			using (StartService(out root))
+			{
+				FlickrPanel.Configuration.Accounts.Add(new FlickrConfiguration.Account { UserName = "bob", Token = "forged" });
+				FlickrPanel.Configuration.CurrentUser = "bob";
+				using (var dialog = new UploadPhotosDialog(new[] { new PhotoUploadDetails(Picture(root, "lake.png"), "lake", "") }, 2))
+				{
+					dialog.Show();
+					DateTime end = DateTime.Now.AddSeconds(20);
+					while (!dialog.Controls[0].Text.Contains("not uploaded") && DateTime.Now < end)
+						Application.DoEvents();
+					Assert.Equal(DialogResult.None, dialog.DialogResult);
+					Assert.StartsWith("1 of 1 photos were not uploaded", dialog.Controls[0].Text);
+				}
+				Assert.False(File.Exists(Path.Combine(root, "photos.txt")));
+			}
+		}
+	}
+}
