@@ -18,6 +18,12 @@ namespace Dranefen.Example
 			Array.Copy(args, 1, files, 0, files.Length);
 			switch (part)
 			{
+				case "contextmenu": return ContextMenu(files);
+				case "exception-dialog": return ExceptionDialogCase(files);
+				case "temp-file": return TempFileCase(files);
+				case "file-associations": return FileAssociationsCase(files);
+				case "choose-folders": return ChooseFoldersCase(files);
+				case "print-preview": return PrintPreviewCase(files);
 				case "showroom": return Showroom(files);
 				case "filter": return FilterCase(files);
 				case "exif": return ExifCase(files);
@@ -28,6 +34,15 @@ namespace Dranefen.Example
 				case "slideshow": return SlideshowCase(files);
 				case "quickedit": return QuickEditCase(files);
 				case "exifedit": return ExifEditCase(files);
+				case "search": return SearchCase(files);
+				case "searchdialog": return SearchDialogCase(files);
+				case "album": return AlbumCase(files);
+				case "plugins": return PluginsCase(files);
+				case "filterpanel": return FilterPanelCase(files);
+				case "histogram": return HistogramCase(files);
+				case "signature": return SignatureCase(files);
+				case "crop": return CropCase(files);
+				case "codec": return CodecCase(files);
 				default:
 					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
 					return 1;
