@@ -21,7 +21,6 @@ namespace Dranefen.BatchProcessor
 		public Bitmap Apply(Bitmap image)
 		{
 			Bitmap result = new Bitmap(image.Width, image.Height, PixelFormat.Format32bppArgb);
-			result.SetResolution(image.HorizontalResolution, image.VerticalResolution);
 			using (Graphics graphics = Graphics.FromImage(result))
 				graphics.DrawImage(image, new Rectangle(0, 0, image.Width, image.Height));
 			image.Dispose();

@@ -74,7 +74,6 @@ namespace Dranefen.BatchProcessor
 				format = source.RawFormat;
 				properties = source.PropertyItems;
 				image = new Bitmap(source);
-				image.SetResolution(source.HorizontalResolution, source.VerticalResolution);
 			}
 			try
 			{

@@ -32,7 +32,6 @@ namespace Dranefen.BatchProcessor
 		{
 			float scale = size.IsEmpty ? factor : Math.Min(size.Width / (float)image.Width, size.Height / (float)image.Height);
 			Bitmap result = new Bitmap(Math.Max(1, (int)Math.Round(image.Width * scale)), Math.Max(1, (int)Math.Round(image.Height * scale)));
-			result.SetResolution(image.HorizontalResolution, image.VerticalResolution);
 			using (Graphics graphics = Graphics.FromImage(result))
 			{
 				graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;

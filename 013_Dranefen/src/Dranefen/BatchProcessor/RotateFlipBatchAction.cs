@@ -16,8 +16,11 @@ namespace Dranefen.BatchProcessor
 
 		public Bitmap Apply(Bitmap image)
 		{
-			image.RotateFlip(type);
-			return image;
+			// libgdiplus leaves a bitmap that has been drawn on unflipped; its clone flips.
+			Bitmap result = (Bitmap)image.Clone();
+			image.Dispose();
+			result.RotateFlip(type);
+			return result;
 		}
 	}
 }
