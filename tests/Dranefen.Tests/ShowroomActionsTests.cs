@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using Dranefen.BatchProcessor;
+using Dranefen.Editor;
 using Dranefen.Showroom;
 using Dranefen.Slideshow;
 using Xunit;
@@ -265,6 +268,35 @@ namespace Dranefen.Tests
 				Assert.Equal(2, viewer.FilesList.Count);
 				Assert.Equal(new[] { "FixLevels b.png", "delete b.png" }, requests);
 			}
+		}
+
+		[Fact]
+		public void ExifEditorWritesTextAndDatesIntoTheJpeg()
+		{
+			string jpg = File(Folder(), "e.jpg", 40, 30, ImageFormat.Jpeg);
+			DateTime taken = new DateTime(2020, 5, 6, 7, 8, 9);
+			using (ExifEditorDialog dialog = new ExifEditorDialog(jpg))
+			{
+				Field<TextBox>(dialog, "txtArtist").Text = "Ann";
+				Field<TextBox>(dialog, "txtComment").Text = "At sea";
+				Field<DateTimePicker>(dialog, "dtpTaken").Checked = true;
+				Field<DateTimePicker>(dialog, "dtpTaken").Value = taken;
+				dialog.SaveProperties();
+			}
+			using (ExifEditorDialog dialog = new ExifEditorDialog(jpg))
+			{
+				Assert.Equal("Ann", Field<TextBox>(dialog, "txtArtist").Text);
+				Assert.Equal("At sea", Field<TextBox>(dialog, "txtComment").Text);
+				Assert.Equal(taken, Field<DateTimePicker>(dialog, "dtpTaken").Value);
+				Assert.False(Field<DateTimePicker>(dialog, "dtpChanged").Checked);
+			}
+			using (Image image = Image.FromFile(jpg))
+				Assert.Equal(new Size(40, 30), image.Size);
+		}
+
+		static T Field<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 		}
 	}
 }
