@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using Dranefen.BatchProcessor;
 using Dranefen.Editor;
+using Dranefen.Showroom;
 using Dranefen.Slideshow;
 
 namespace Dranefen.Example
@@ -83,6 +85,27 @@ namespace Dranefen.Example
 				Console.WriteLine(dialog.ShowDialog());
 			}
 			return ExifCase(args);
+		}
+
+		/// <summary>
+		/// viewer FILES...: shows the first file in the image viewer, stepping through all; prints
+		/// each request of its commands (delete, edit, quick edit, slideshow) and the file shown last.
+		/// </summary>
+		static int ViewerCase(string[] args)
+		{
+			using (ImageViewer viewer = new ImageViewer())
+			{
+				viewer.ImageDeleteRequest += (s, e) => Console.WriteLine("delete " + e.FileInfo.FullName);
+				viewer.ImageEditRequest += (s, e) => Console.WriteLine("edit " + e.FileInfo.FullName);
+				viewer.ImageQuickEditRequest += (s, e) => Console.WriteLine(e.Action + " " + e.FileInfo.FullName);
+				viewer.StartSlideshowRequest += (s, e) => Console.WriteLine("slideshow from " + e.FileInfo.FullName);
+				viewer.FilesList = new List<string>(args);
+				viewer.LoadImage(args[0]);
+				AutoClose(viewer);
+				viewer.ShowDialog();
+				Console.WriteLine("shown last: " + viewer.CurrentFile);
+			}
+			return 0;
 		}
 	}
 }

@@ -34,6 +34,7 @@ namespace Dranefen.Example
 				case "slideshow": return SlideshowCase(files);
 				case "quickedit": return QuickEditCase(files);
 				case "exifedit": return ExifEditCase(files);
+				case "viewer": return ViewerCase(files);
 				case "search": return SearchCase(files);
 				case "searchdialog": return SearchDialogCase(files);
 				case "album": return AlbumCase(files);
