@@ -51,27 +51,26 @@ namespace Dranefen.Example
 		}
 
 		/// <summary>
-		/// searchdialog file|image|exif: shows a provider's search dialog; when it is closed (or after
-		/// two seconds with DRANEFEN_EXAMPLE_AUTOCLOSE set) prints whether its settings are neutral and
-		/// the kind of settings it gives.
+		/// searchdialog file|image|exif: shows a provider's search dialog in a window with an OK
+		/// button; when it is closed prints the answer, whether the settings are neutral and the kind
+		/// of settings it gives.
 		/// </summary>
 		static int SearchDialogCase(string[] args)
 		{
 			SearchingPluginBase provider = args[0] == "file" ? new FileSearchProvider() : args[0] == "image" ? (SearchingPluginBase)new ImageSearchProvider() : new ExifSearchProvider();
 			BaseSearchDialog dialog = provider.CreateSearchDialog();
-			Form form = new Form();
-			form.Text = provider.GetType().Name;
-			form.ClientSize = dialog.Size;
-			form.Controls.Add(dialog);
-			if (Environment.GetEnvironmentVariable("DRANEFEN_EXAMPLE_AUTOCLOSE") != null)
+			using (Form form = new Form())
 			{
-				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-				timer.Interval = 2000;
-				timer.Tick += delegate { timer.Stop(); form.Close(); };
-				timer.Start();
+				System.Windows.Forms.Button ok = new System.Windows.Forms.Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+				form.Text = provider.GetType().Name;
+				form.ClientSize = new System.Drawing.Size(dialog.Width, dialog.Height + ok.Height);
+				form.Controls.Add(dialog);
+				form.Controls.Add(ok);
+				form.AcceptButton = ok;
+				AutoClose(form);
+				DialogResult result = form.ShowDialog();
+				Console.WriteLine("{0}, neutral: {1}, settings: {2}", result, dialog.IsSettingsNeutral, dialog.Settings.GetType().Name);
 			}
-			Application.Run(form);
-			Console.WriteLine("neutral: {0}, settings: {1}", dialog.IsSettingsNeutral, dialog.Settings.GetType().Name);
 			return 0;
 		}
 
