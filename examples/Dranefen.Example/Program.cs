@@ -18,10 +18,18 @@ namespace Dranefen.Example
 			Array.Copy(args, 1, files, 0, files.Length);
 			switch (part)
 			{
+				case "contextmenu": return ContextMenu(files);
+				case "exception-dialog": return ExceptionDialogCase(files);
+				case "temp-file": return TempFileCase(files);
+				case "file-associations": return FileAssociationsCase(files);
+				case "choose-folders": return ChooseFoldersCase(files);
+				case "print-preview": return PrintPreviewCase(files);
+				case "showroom": return Showroom(files);
 				case "filter": return FilterCase(files);
 				case "exif": return ExifCase(files);
 				case "colordialog": return ColorDialogCase(files);
 				case "inputdialog": return InputDialogCase(files);
+				case "update": return Update(files);
 				case "rule": return AutomationRule(files);
 				case "search": return SearchCase(files);
 				case "searchdialog": return SearchDialogCase(files);
