@@ -37,6 +37,8 @@ namespace Dranefen.Example
 				case "signature": return SignatureCase(files);
 				case "crop": return CropCase(files);
 				case "codec": return CodecCase(files);
+				case "search": return SearchCase(files);
+				case "searchdialog": return SearchDialogCase(files);
 				default:
 					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
 					return 1;
