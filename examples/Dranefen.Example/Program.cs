@@ -18,11 +18,27 @@ namespace Dranefen.Example
 			Array.Copy(args, 1, files, 0, files.Length);
 			switch (part)
 			{
+				case "contextmenu": return ContextMenu(files);
 				case "exception-dialog": return ExceptionDialogCase(files);
 				case "temp-file": return TempFileCase(files);
 				case "file-associations": return FileAssociationsCase(files);
 				case "choose-folders": return ChooseFoldersCase(files);
 				case "print-preview": return PrintPreviewCase(files);
+				case "showroom": return Showroom(files);
+				case "filter": return FilterCase(files);
+				case "exif": return ExifCase(files);
+				case "colordialog": return ColorDialogCase(files);
+				case "inputdialog": return InputDialogCase(files);
+				case "update": return Update(files);
+				case "rule": return AutomationRule(files);
+				case "plugins": return PluginsCase(files);
+				case "filterpanel": return FilterPanelCase(files);
+				case "histogram": return HistogramCase(files);
+				case "signature": return SignatureCase(files);
+				case "crop": return CropCase(files);
+				case "codec": return CodecCase(files);
+				case "search": return SearchCase(files);
+				case "searchdialog": return SearchDialogCase(files);
 				default:
 					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
 					return 1;

@@ -49,6 +49,7 @@ namespace Dranefen.Tests
 				Assert.Equal(Color.FromArgb(255, 0, 255, 0).ToArgb(), dialog.Color.ToArgb());
 
 				tabs.SelectedPanel = Get<HostedPanel>(dialog, "systemColorsPanel");
+				Assert.Equal(Color.FromArgb(255, 0, 255, 0).ToArgb(), dialog.Color.ToArgb());
 				SelectRow(Get<DataGridView>(dialog, "systemColorsGrid"), "Highlight");
 				Assert.Equal(SystemColors.Highlight, dialog.Color);
 
@@ -114,6 +115,16 @@ namespace Dranefen.Tests
 			byte red = 1, green = 1, blue = 1;
 			Imaging.HSVtoRGB(hue, saturation, brightness, ref red, ref green, ref blue);
 			Assert.Equal(new byte[] { (byte)r, (byte)g, (byte)b }, new byte[] { red, green, blue });
+		}
+
+		[Theory]
+		[InlineData(DialogResult.OK, true, DialogResultType.OKAll)]
+		[InlineData(DialogResult.Yes, true, DialogResultType.YesToAll)]
+		[InlineData(DialogResult.No, true, DialogResultType.NoToAll)]
+		[InlineData(DialogResult.No, false, DialogResultType.No)]
+		public void MsgBoxAnswersInTheCheckedFormWhenItsBoxIsChecked(DialogResult pressed, bool isChecked, DialogResultType expected)
+		{
+			Assert.Equal(expected, MsgBox.ToResultType(pressed, isChecked));
 		}
 
 		[Theory]
