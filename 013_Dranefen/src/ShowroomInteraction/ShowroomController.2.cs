@@ -67,7 +67,7 @@ namespace ShowroomInteraction
 			album.ImageAdded += OnImageAdded;
 			album.ImageRemoved += OnImageRemoved;
 			album.ImagesCleared += OnImagesCleared;
-			album.Changed += OnAlbumChanged;
+			album.AlbumChanged += OnAlbumChanged;
 		}
 
 		private void DetachAlbumHandlers(Album album)
@@ -75,7 +75,7 @@ namespace ShowroomInteraction
 			album.ImageAdded -= OnImageAdded;
 			album.ImageRemoved -= OnImageRemoved;
 			album.ImagesCleared -= OnImagesCleared;
-			album.Changed -= OnAlbumChanged;
+			album.AlbumChanged -= OnAlbumChanged;
 		}
 
 		private void AttachImageHandlers(ImageEntry image)

@@ -550,7 +550,7 @@ namespace ShowroomInteraction
 		public void RemoveBoard(Board board)
 		{
 			if (IsImageBoard(board)) {
-				ImageEntry image = GetBoardImage(focusedBoard);
+				ImageEntry image = GetBoardImage(board);
 				image.rn(false);
 				image.rp(false);
 			}

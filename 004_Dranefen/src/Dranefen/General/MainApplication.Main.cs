@@ -12,7 +12,7 @@ namespace Dranefen.General
 
 		/// <summary>
 		/// Starts the application: loads the configuration and runs the host window, which saves the
-		/// configuration when it closes. Unhandled exceptions are shown in the exception dialog.
+		/// configuration when it closes; the showroom panel fills it. Unhandled exceptions are shown in the exception dialog.
 		/// </summary>
 		[STAThread]
 		public static void Main()
@@ -28,7 +28,9 @@ namespace Dranefen.General
 			Configuration = GlobalConfiguration.Load();
 
 			Application.ThreadException += new ThreadExceptionEventHandler(Application_ThreadException);
-			Application.Run(new HostWindow());
+			HostWindow window = new HostWindow();
+			window.ApplicationPanel = new Dranefen.Showroom.ShowroomPanel(window);
+			Application.Run(window);
 		}
 
 		/// <summary>

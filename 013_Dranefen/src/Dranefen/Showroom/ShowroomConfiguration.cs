@@ -1,3 +1,6 @@
+using System.Drawing;
+using System.Xml.Serialization;
+using Dranefen.Slideshow;
 using SlimDX;
 using SlimDX.Direct3D9;
 
@@ -8,7 +11,7 @@ namespace Dranefen.Showroom
 	/// tour, the checks before loading and transferring, and the slideshow. Saved with the
 	/// application's GlobalConfiguration.
 	/// </summary>
-	public partial class ShowroomConfiguration
+	public class ShowroomConfiguration
 	{
 		public ShowroomConfiguration()
 		{
@@ -32,6 +35,17 @@ namespace Dranefen.Showroom
 			AvailableMemoryLimit = 16 * 1024 * 1024;
 			CheckBoardsCount = true;
 			BoardsCountLimit = 50;
+			SlideshowEngineType = EngineType.Software;
+			SlideshowBackgroundColor = Color.Black;
+			SlideshowImageFitType = ImageFitType.FitLarger;
+			SlideshowWindowWidth = 800;
+			SlideshowWindowHeight = 600;
+			SlideshowFullScreen = true;
+			SlideshowSlideTime = 4000;
+			SlideshowSlideTransitionTime = 1000;
+			SlideshowImageTransitionType = TransitionType.Fade;
+			SlideshowTextTransitionType = TransitionType.Fade;
+			SlideshowTextColor = Color.White;
 		}
 
 		/// <summary>The saved states of the boards (BoardCollection.SaveBoardsState).</summary>
@@ -103,5 +117,35 @@ namespace Dranefen.Showroom
 		public bool CheckBoardsCount { get; set; }
 
 		public int BoardsCountLimit { get; set; }
+
+		public EngineType SlideshowEngineType { get; set; }
+
+		/// <summary>The slideshow's background (not kept in the saved XML: colours do not serialize).</summary>
+		[XmlIgnore]
+		public Color SlideshowBackgroundColor { get; set; }
+
+		public ImageFitType SlideshowImageFitType { get; set; }
+
+		public int SlideshowWindowWidth { get; set; }
+
+		public int SlideshowWindowHeight { get; set; }
+
+		public bool SlideshowFullScreen { get; set; }
+
+		/// <summary>Milliseconds each slide shows.</summary>
+		public int SlideshowSlideTime { get; set; }
+
+		/// <summary>Milliseconds each slide's transition lasts.</summary>
+		public int SlideshowSlideTransitionTime { get; set; }
+
+		public TransitionType SlideshowImageTransitionType { get; set; }
+
+		/// <summary>Each slide shows its image's path.</summary>
+		public bool SlideshowShowText { get; set; }
+
+		public TransitionType SlideshowTextTransitionType { get; set; }
+
+		[XmlIgnore]
+		public Color SlideshowTextColor { get; set; }
 	}
 }

@@ -7,7 +7,6 @@ using Dranefen.BatchProcessor;
 using Dranefen.General;
 using Dranefen.Showroom;
 using Dranefen.Slideshow;
-using Dranefen.Thumbnails;
 
 namespace Dranefen.Showroom
 {

@@ -8,7 +8,8 @@ using Dranefen.GUI;
 namespace Dranefen.Showroom
 {
 	/// <summary>
-	/// The application panel of the showroom: the ShowroomEnviroment filling the host window. It
+	/// The application panel of the showroom: the ShowroomEnviroment filling the host window beside
+	/// the albums, whose albums are dropped on it. It
 	/// restores the showroom's saved state when it is first shown and saves it when the window
 	/// closes.
 	/// </summary>
@@ -28,8 +29,12 @@ namespace Dranefen.Showroom
 			enviroment = new ShowroomEnviroment();
 			enviroment.ApplicationPanel = this;
 			enviroment.Dock = DockStyle.Fill;
-			enviroment.SetLayout(new AlbumShowroomControl());
+			AlbumShowroomControl albums = new AlbumShowroomControl();
+			albums.Dock = DockStyle.Left;
+			albums.Width = 180;
+			enviroment.SetLayout(albums);
 			Controls.Add(enviroment);
+			Controls.Add(albums);
 			host.FormClosing += new FormClosingEventHandler(OnHostClosing);
 		}
 

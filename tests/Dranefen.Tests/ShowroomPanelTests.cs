@@ -1,0 +1,216 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using AlbumShowroom;
+using Dranefen.General;
+using Dranefen.PluginsInterface.Searching;
+using Dranefen.Showroom;
+using Dranefen.Showroom.Albums;
+using ShowroomInteraction;
+using Xunit;
+
+namespace Dranefen.Tests
+{
+	[Collection("Windows Forms")]
+	public class ShowroomPanelTests
+	{
+		readonly string root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+
+		public ShowroomPanelTests()
+		{
+			MainApplication.Configuration = new MainApplication.GlobalConfiguration();
+			ShowroomPanel.Configuration.AskTransferFiles = false;
+			ShowroomPanel.Configuration.AnimationDuration = 0;
+		}
+
+		string Folder(string name, int images)
+		{
+			string dir = Directory.CreateDirectory(Path.Combine(root, name)).FullName;
+			using (Bitmap bitmap = new Bitmap(32, 24))
+				for (int i = 0; i < images; i++) bitmap.Save(Path.Combine(dir, name + i + ".png"), ImageFormat.Png);
+			return dir;
+		}
+
+		static ShowroomEnviroment Enviroment(AlbumShowroomControl layout = null)
+		{
+			ShowroomEnviroment env = new ShowroomEnviroment();
+			env.Size = new Size(800, 600);
+			env.SetLayout(layout);
+			IntPtr handle = env.Handle;
+			handle = env.Controller.Handle;
+			env.Controller.Boards.AnimationDuration = 0;
+			return env;
+		}
+
+		static object Call(object target, string method, params object[] args)
+		{
+			return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+		}
+
+		static object Field(object target, string name)
+		{
+			return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+		}
+
+		static void WaitForBoards(ShowroomController controller, int count)
+		{
+			for (int i = 0; i < 500 && controller.Boards.Count < count; i++) { Application.DoEvents(); Thread.Sleep(10); }
+			Thread.Sleep(50);
+			Assert.Equal(count, controller.Boards.Count);
+		}
+
+		[Fact]
+		public void DroppedFoldersBecomeBoardsCountedInTheStatusLineAndComeBackAtTheNextStart()
+		{
+			string a = Folder("a", 2), b = Folder("b", 3);
+			using (ShowroomEnviroment env = Enviroment(new AlbumShowroomControl(Path.Combine(root, "albums.xml"))))
+			{
+				DataObject data = new DataObject(DataFormats.FileDrop, new[] { a, b });
+				Call(env, "HandleDrop", env, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+				WaitForBoards(env.Controller, 2);
+				Assert.Contains("5", ((Label)Field(env, "statusLabel")).Text);
+				env.SaveShowroomEnviroment();
+			}
+			Assert.Equal(new[] { "0", a, "0", b }, ShowroomPanel.Configuration.LoadedBoards);
+			using (ShowroomEnviroment env = Enviroment(new AlbumShowroomControl(Path.Combine(root, "albums.xml"))))
+			{
+				env.LoadShowroomEnviroment();
+				WaitForBoards(env.Controller, 2);
+				Assert.Equal(new[] { "0", a, "0", b }, env.Controller.GetBoardKeys());
+			}
+		}
+
+		[Fact]
+		public void FolderAndAlbumBoardsAreToldApartAndKeyedByPathAndIndex()
+		{
+			string a = Folder("a", 1);
+			AlbumsList albums = new AlbumsList();
+			albums.Add(new Album("first", ""));
+			Album second = new Album("second", "two");
+			second.Images.Add(Path.Combine(a, "a0.png"));
+			albums.Add(second);
+			using (ShowroomEnviroment env = Enviroment())
+			{
+				ShowroomController c = env.Controller;
+				c.LoadFolderBoard(a, false);
+				c.LoadAlbumBoard(second, false);
+				Board folder = c.Boards[0], album = c.Boards[1];
+				Assert.True(c.IsFolderBoard(folder) && !c.IsAlbumBoard(folder));
+				Assert.True(c.IsAlbumBoard(album) && !c.IsFolderBoard(album));
+				Assert.Same(second, c.GetBoardAlbum(album));
+				Assert.Equal(new[] { "0", a, "1", "1" }, c.GetBoardKeys());
+				second.Images.Add(Path.Combine(a, "b.png"));
+				Assert.Equal(2, album.Thumbnails.Count);
+				c.ResetShowroom();
+				c.LoadItemsFromPairs(new[] { "1", "1", "1", "7", "0", Path.Combine(root, "gone") }, albums);
+				WaitForBoards(c, 1);
+				Assert.Equal(new[] { "1", "1" }, c.GetBoardKeys());
+			}
+		}
+
+		[Theory]
+		[InlineData(true)]
+		[InlineData(false)]
+		public void PastedThumbnailsAreCopiedOrMovedIntoTheOtherBoardsFolder(bool copy)
+		{
+			string a = Folder("a", 2), b = Folder("b", 1);
+			using (ShowroomEnviroment env = Enviroment())
+			{
+				ShowroomController c = env.Controller;
+				c.LoadFolderBoard(a, false);
+				c.LoadFolderBoard(b, false);
+				Board source = c.Boards[0], destination = c.Boards[1];
+				source.Thumbnails.SelectAll();
+				c.SetCopyMode(copy);
+				Assert.False(c.nn());
+				c.StartBoardDrag(destination);
+				Assert.True(File.Exists(Path.Combine(b, "a0.png")) && File.Exists(Path.Combine(b, "a1.png")));
+				Assert.Equal(copy, File.Exists(Path.Combine(a, "a0.png")));
+				Assert.Equal(3, destination.Thumbnails.Count);
+				Assert.Equal(copy ? 2 : 0, source.Thumbnails.Count);
+				Assert.True(c.nn());
+			}
+		}
+
+		[Fact]
+		public void CtrlDigitsPickTheFormations()
+		{
+			using (ShowroomEnviroment env = Enviroment())
+			{
+				env.Controller.LoadFolderBoard(Folder("a", 1), false);
+				env.Controller.LoadFolderBoard(Folder("b", 1), false);
+				env.Controller.LoadFolderBoard(Folder("c", 1), false);
+				env.PerformKeyDown(new KeyEventArgs(Keys.Control | Keys.D2));
+				Assert.Equal(BoardCollection.FormationTypes.Colosseum, env.Controller.Boards.Formation);
+				env.PerformKeyDown(new KeyEventArgs(Keys.Control | Keys.D1));
+				Assert.Equal(BoardCollection.FormationTypes.CylindricGrid, env.Controller.Boards.Formation);
+			}
+		}
+
+		[Fact]
+		public void SearchResultsShowOnTheirBoardUntilRemoved()
+		{
+			using (ShowroomEnviroment env = Enviroment())
+			{
+				ShowroomController c = env.Controller;
+				c.LoadFolderBoard(Folder("a", 1), false);
+				ImageEntry entry = new ImageEntry(root, null, new Dictionary<SearchingPluginBase, ProviderParameters>());
+				c.AddImageBoard(entry, false, "in " + root);
+				Board board = c.GetBoardFromItem(entry);
+				Assert.True(c.IsImageBoard(board) && c.ContainsImage(entry));
+				Assert.Equal("in " + root, board.Subtitle);
+				Assert.Same(board, c.Boards.FocusedBoard);
+				Assert.Equal(2, c.Boards.Count);
+				c.RemoveImage(entry);
+				Assert.False(c.ContainsImage(entry));
+				Assert.Equal(1, c.Boards.Count);
+			}
+		}
+
+		[Fact]
+		public void LastPageRangeEndsAtTheLastThumbnail()
+		{
+			using (ShowroomEnviroment env = Enviroment())
+			{
+				env.Controller.LoadFolderBoard(Folder("a", 23), false);
+				Board board = env.Controller.Boards[0];
+				int perPage = board.Columns * board.Rows;
+				board.SetThumbnailsLevel(board.MaxThumbnailsLevel);
+				object[] args = { board, 0, 0, 0 };
+				Call(env.Controller, "GetThumbnailRange", args);
+				Assert.Equal(new object[] { board, board.MaxThumbnailsLevel * perPage + 1, 23, 23 - board.MaxThumbnailsLevel * perPage }, args);
+			}
+		}
+
+		[Fact]
+		public void TourPagesTheFocusedBoardThenMovesToTheNext()
+		{
+			ShowroomPanel.Configuration.TourBoardInterval = -1;
+			ShowroomPanel.Configuration.TourThumbnailsInterval = -1;
+			using (ShowroomEnviroment env = Enviroment())
+			{
+				env.Controller.LoadFolderBoard(Folder("a", 23), false);
+				env.Controller.LoadFolderBoard(Folder("b", 1), false);
+				env.Controller.Boards.Formation = BoardCollection.FormationTypes.Colosseum;
+				Board first = env.Controller.Boards[0], second = env.Controller.Boards[1];
+				env.ToggleTour();
+				Assert.True(env.IsTouring);
+				Assert.Same(first, env.Controller.Boards.FocusedBoard);
+				Call(env, "OnTourTick", env, EventArgs.Empty);
+				Assert.Equal(1, first.ThumbnailsLevel);
+				Call(env, "OnTourTick", env, EventArgs.Empty);
+				Call(env, "OnTourTick", env, EventArgs.Empty);
+				Assert.Null(env.Controller.Boards.FocusedBoard);
+				Call(env, "OnTourTick", env, EventArgs.Empty);
+				Assert.Same(second, env.Controller.Boards.FocusedBoard);
+				env.ToggleTour();
+				Assert.False(env.IsTouring);
+			}
+		}
+	}
+}
