@@ -86,6 +86,29 @@ namespace Dranefen.Tests
 		}
 
 		[Fact]
+		public void ClosingTheHostWindowSavesTheShowroomsBoards()
+		{
+			string a = Folder("a", 1), saved = MainApplication.GlobalConfiguration.SettingsFile;
+			MainApplication.GlobalConfiguration.SettingsFile = Path.Combine(root, "config.xml");
+			try
+			{
+				using (HostWindow host = new HostWindow())
+				{
+					ShowroomPanel panel = new ShowroomPanel(host);
+					host.ApplicationPanel = panel;
+					host.Show();
+					panel.Enviroment.Controller.LoadFolderBoard(a, false);
+					host.Close();
+				}
+				Assert.Equal(new[] { "0", a }, MainApplication.GlobalConfiguration.Load().Showroom.LoadedBoards);
+			}
+			finally
+			{
+				MainApplication.GlobalConfiguration.SettingsFile = saved;
+			}
+		}
+
+		[Fact]
 		public void FolderAndAlbumBoardsAreToldApartAndKeyedByPathAndIndex()
 		{
 			string a = Folder("a", 1);

@@ -54,7 +54,19 @@ namespace Dranefen.Showroom
 		/// <summary>The boards shown, as pairs of kind ("0" folder, "1" album) and folder path or album index.</summary>
 		public string[] LoadedBoards { get; set; }
 
+		[XmlIgnore]
 		public BoardCollection.FormationTypes BoardsFormationTypes { get; set; }
+
+		/// <summary>
+		/// BoardsFormationTypes by name in the saved XML (Mono's serializer cannot reflect an enum
+		/// nested in BoardCollection).
+		/// </summary>
+		[XmlElement("BoardsFormationTypes")]
+		public string BoardsFormationTypesName
+		{
+			get { return BoardsFormationTypes.ToString(); }
+			set { BoardsFormationTypes = (BoardCollection.FormationTypes)System.Enum.Parse(typeof(BoardCollection.FormationTypes), value); }
+		}
 
 		public bool ShowSkyBox { get; set; }
 
