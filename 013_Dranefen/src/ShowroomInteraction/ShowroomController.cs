@@ -676,8 +676,10 @@ namespace ShowroomInteraction
 
 		private void OnAllThreadsCompleted(object sender, EventArgs e)
 		{
+			BeginInvoke(new MethodInvoker(delegate {
 			AddLoadedBoards();
 			RaiseWorkCompleted(this, EventArgs.Empty);
+			}));
 		}
 
 		private void OnThreadThrewException(object sender, QueuedThreadExceptionEventArgs e)

@@ -136,6 +136,7 @@ namespace Dranefen.Showroom
 			this.exportMenuItem.Click += new EventHandler(this.HandleAyeClick);
 			this.boardMenuStrip.Items.Add(this.exportMenuItem);
 			this.focusModeMenuItem.Checked = true;
+			this.saveBoardMenuItem.Enabled = false;
 			//
 			// albumMenuStrip: a board's menu
 			//
@@ -542,7 +543,7 @@ namespace Dranefen.Showroom
 			this.ThumbnailSizeTrackBar.ValueChanged += new EventHandler(this.OnThumbnailSizeChanged);
 			this.thumbnailStrip.Dock = DockStyle.Right;
 			this.thumbnailStrip.Name = "thumbnailStrip";
-			this.thumbnailStrip.Width = 200;
+			this.thumbnailStrip.Width = 130;
 			//
 			// bottomPanel: formation, boards, full screen, thumbnail size and the status line
 			//
@@ -619,32 +620,42 @@ namespace Dranefen.Showroom
 			this.toolTip.SetToolTipText(this.nextPageButton, "Last Page");
 			this.ToolbarButton = new IconButton();
 			this.ToolbarButton.Name = "ToolbarButton";
+			this.ToolbarButton.Text = "Tour";
+			this.ToolbarButton.Width = 50;
 			this.ToolbarButton.Dock = DockStyle.Left;
 			this.ToolbarButton.Click += new EventHandler(this.UpdateTourMenu);
 			this.toolTip.SetToolTipText(this.ToolbarButton, "Tour and Camera");
 			this.NavigationButton = new IconButton();
 			this.NavigationButton.Name = "NavigationButton";
-			this.NavigationButton.Width = 140;
+			this.NavigationButton.Width = 110;
 			this.NavigationButton.Dock = DockStyle.Left;
 			this.NavigationButton.Click += new EventHandler(this.ShowNavigationMenu);
 			this.toolTip.SetToolTipText(this.NavigationButton, "Formation");
 			this.previousBoardButton = new IconButton();
 			this.previousBoardButton.Name = "previousBoardButton";
+			this.previousBoardButton.Text = "<";
+			this.previousBoardButton.Width = 28;
 			this.previousBoardButton.Dock = DockStyle.Left;
 			this.previousBoardButton.Click += new EventHandler(this.RotateFormationBackward);
 			this.toolTip.SetToolTipText(this.previousBoardButton, "Previous Board");
 			this.nextBoardButton = new IconButton();
 			this.nextBoardButton.Name = "nextBoardButton";
+			this.nextBoardButton.Text = ">";
+			this.nextBoardButton.Width = 28;
 			this.nextBoardButton.Dock = DockStyle.Left;
 			this.nextBoardButton.Click += new EventHandler(this.RotateFormationForward);
 			this.toolTip.SetToolTipText(this.nextBoardButton, "Next Board");
 			this.focusButton = new IconButton();
 			this.focusButton.Name = "focusButton";
+			this.focusButton.Text = "Zoom Out";
+			this.focusButton.Width = 70;
 			this.focusButton.Dock = DockStyle.Left;
 			this.focusButton.Click += new EventHandler(this.StopTourAndUnfocus);
 			this.toolTip.SetToolTipText(this.focusButton, "Zoom Out");
 			this.fullScreenButton = new IconButton();
 			this.fullScreenButton.Name = "fullScreenButton";
+			this.fullScreenButton.Text = "Full Screen";
+			this.fullScreenButton.Width = 96;
 			this.fullScreenButton.Dock = DockStyle.Left;
 			this.fullScreenButton.Click += new EventHandler(this.ToggleFullScreen);
 			this.toolTip.SetToolTipText(this.fullScreenButton, "Enter Full Screen Mode");
@@ -655,17 +666,23 @@ namespace Dranefen.Showroom
 			this.toolTip.SetToolTipText(this.ShowButton, "Hide Loading Progress");
 			this.gridViewButton = new IconButton();
 			this.gridViewButton.Name = "gridViewButton";
+			this.gridViewButton.Text = "-";
+			this.gridViewButton.Width = 28;
 			this.gridViewButton.Dock = DockStyle.Left;
 			this.gridViewButton.Click += new EventHandler(this.DecreaseThumbnailSize);
 			this.toolTip.SetToolTipText(this.gridViewButton, "Smaller Images");
 			this.listViewButton = new IconButton();
 			this.listViewButton.Name = "listViewButton";
+			this.listViewButton.Text = "+";
+			this.listViewButton.Width = 28;
 			this.listViewButton.Dock = DockStyle.Right;
 			this.listViewButton.Click += new EventHandler(this.IncreaseThumbnailSize);
 			this.toolTip.SetToolTipText(this.listViewButton, "Larger Images");
 			this.ShowButton.Text = "Loading";
 			this.ShowButton.Width = 80;
 			this.ShowButton.Visible = false;
+			this.boardActionButton.Enabled = false;
+			this.focusButton.Enabled = false;
 			this.fullScreenButton.Image = Properties.Resources.EnterFullScreen;
 			this.quickEditPanel.Controls.AddRange(new Control[] { this.pasteButton, this.cutButton, this.selectAllButton, this.clearButton, this.moveDownButton, this.moveUpButton });
 			this.leftPanel.Controls.AddRange(new Control[] { this.boardActionButton, this.resetButton, this.loadButton, this.saveButton, this.toolbarSeparator, this.quickEditPanel });
