@@ -44,6 +44,7 @@ namespace Dranefen.Example
 				case "signature": return SignatureCase(files);
 				case "crop": return CropCase(files);
 				case "codec": return CodecCase(files);
+				case "showroomconfig": return ShowroomConfigurationCase(files);
 				default:
 					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
 					return 1;

@@ -1,8 +1,12 @@
 using System;
+using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Dranefen.Flickr;
+using Dranefen.General;
+using Dranefen.Showroom;
 using Xunit;
 
 namespace Dranefen.Tests
@@ -115,6 +119,33 @@ namespace Dranefen.Tests
 					Assert.StartsWith("1 of 1 photos were not uploaded", dialog.Controls[0].Text);
 				}
 				Assert.False(File.Exists(Path.Combine(root, "photos.txt")));
+			}
+		}
+
+		[Fact]
+		public void ThumbnailMenuUploadsTheSelectedImagesOrElseTheClickedOneUnderTheirNames()
+		{
+			string root;
+			MainApplication.Configuration = new MainApplication.GlobalConfiguration();
+			using (StartService(out root))
+			using (var showroom = new ShowroomEnviroment { Size = new Size(800, 600) })
+			{
+				SignIn("anna");
+				IntPtr handle = showroom.Controller.Handle;
+				string folder = Directory.CreateDirectory(Path.Combine(root, "pictures")).FullName;
+				foreach (string name in new[] { "a.png", "b.png", "c.png" })
+					Picture(folder, name);
+				Board board = new Board(showroom.Controller);
+				board.Thumbnails.LoadFromFileList(folder, new[] { "*.png" });
+				showroom.Controller.Boards.Add(board);
+				var menu = (ShowroomMenuStrip)typeof(ShowroomEnviroment).GetField("boardsMenuStrip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(showroom);
+				object item = typeof(ShowroomEnviroment).GetField("boardsRenameMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(showroom);
+				MethodInfo upload = typeof(ShowroomEnviroment).GetMethod("OnFlickrUploadClick", BindingFlags.Instance | BindingFlags.NonPublic);
+				menu.ClickedItem = board.Thumbnails[1];
+				upload.Invoke(showroom, new[] { item, EventArgs.Empty });
+				board.Thumbnails[0].Selected = board.Thumbnails[2].Selected = true;
+				upload.Invoke(showroom, new[] { item, EventArgs.Empty });
+				Assert.Equal(new[] { "b", "a", "c" }, File.ReadAllLines(Path.Combine(root, "photos.txt")).Select(l => l.Split('\t')[2]));
 			}
 		}
 	}

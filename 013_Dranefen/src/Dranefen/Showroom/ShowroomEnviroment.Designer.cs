@@ -30,6 +30,9 @@ namespace Dranefen.Showroom
 			InitializeLabelStyles();
 			IdleTimer = new OnIdleCommand(new MethodInvoker(StartTour), 120000);
 			Disposed += new EventHandler(OnDisposed);
+			// Settings saved on a configuration page reach the showroom while it exists
+			ConfigurationPanel.SettingsSaved += new EventHandler(ApplyShowroomSettings);
+			Disposed += delegate { ConfigurationPanel.SettingsSaved -= new EventHandler(ApplyShowroomSettings); };
 		}
 
 		private void InitializeComponent()
