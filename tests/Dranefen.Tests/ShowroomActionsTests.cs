@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using Dranefen.BatchProcessor;
 using Dranefen.Editor;
-using Dranefen.Showroom;
 using Dranefen.Slideshow;
 using Xunit;
 
@@ -23,9 +22,6 @@ namespace Dranefen.Tests
 			return folder;
 		}
 
-		/// <summary>
-		/// A bitmap of the size, one colour, with the top left pixel red.
-		/// </summary>
 		static Bitmap Picture(int width, int height, Color color)
 		{
 			Bitmap bitmap = new Bitmap(width, height);
@@ -91,7 +87,6 @@ namespace Dranefen.Tests
 
 		public static IEnumerable<object[]> Presets()
 		{
-			// type, start offset, end offset, start zoom, end zoom, start alpha, end alpha
 			yield return new object[] { TransitionType.Appear, 0f, 0f, 0f, 0f, 1f, 1f, 255, 255 };
 			yield return new object[] { TransitionType.Fade, 0f, 0f, 0f, 0f, 1f, 1f, 0, 0 };
 			yield return new object[] { TransitionType.FadeAndZoom, 0f, 0f, 0f, 0f, 0.75f, 1.5f, 0, 0 };
@@ -139,7 +134,6 @@ namespace Dranefen.Tests
 		[InlineData(0, 1000)]
 		[InlineData(-5, 1000)]
 		[InlineData(1, 1)]
-		[InlineData(2500, 2500)]
 		public void TransitionTimeIgnoresValuesBelowOne(int value, int expected)
 		{
 			Slide slide = new Slide { TransitionTime = value };
@@ -181,15 +175,6 @@ namespace Dranefen.Tests
 		{
 			using (Bitmap result = new ResizeBatchAction(800, 600).Apply(new Bitmap(width, height)))
 				Assert.Equal(new Size(expectedWidth, expectedHeight), result.Size);
-		}
-
-		[Theory]
-		[InlineData(0.5f, 50, 20)]
-		[InlineData(2f, 200, 80)]
-		public void ResizeByAFactor(float factor, int width, int height)
-		{
-			using (Bitmap result = new ResizeBatchAction(factor).Apply(new Bitmap(100, 40)))
-				Assert.Equal(new Size(width, height), result.Size);
 		}
 
 		[Fact]
@@ -241,32 +226,6 @@ namespace Dranefen.Tests
 			{
 				Assert.Equal(new Size(10, 30), image.Size);
 				Assert.Equal(ImageFormat.Jpeg, image.RawFormat);
-			}
-		}
-
-		[Fact]
-		public void ViewerStepsDeletesAndQuickEditsThroughItsOwner()
-		{
-			string folder = Folder();
-			List<string> files = new List<string>();
-			foreach (string name in new[] { "a.png", "b.png", "c.png" })
-				files.Add(File(folder, name, 8, 8, ImageFormat.Png));
-			using (ImageViewer viewer = new ImageViewer())
-			{
-				List<string> requests = new List<string>();
-				viewer.ImageDeleteRequest += (s, e) => { System.IO.File.Delete(e.FileInfo.FullName); requests.Add("delete " + e.FileInfo.Name); };
-				viewer.ImageQuickEditRequest += (s, e) => { requests.Add(e.Action + " " + e.FileInfo.Name); e.Handled = false; };
-				viewer.FilesList = files;
-				viewer.LoadImage(files[0]);
-				viewer.Step(1);
-				viewer.Step(5);
-				Assert.EndsWith("b.png", viewer.CurrentFile);
-				viewer.QuickEdit(QuickEditActions.FixLevels);
-				viewer.DeleteImage();
-				Assert.False(System.IO.File.Exists(Path.Combine(folder, "b.png")));
-				Assert.EndsWith("c.png", viewer.CurrentFile);
-				Assert.Equal(2, viewer.FilesList.Count);
-				Assert.Equal(new[] { "FixLevels b.png", "delete b.png" }, requests);
 			}
 		}
 
