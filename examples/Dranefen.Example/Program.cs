@@ -31,7 +31,19 @@ namespace Dranefen.Example
 				case "inputdialog": return InputDialogCase(files);
 				case "update": return Update(files);
 				case "rule": return AutomationRule(files);
+				case "slideshow": return SlideshowCase(files);
+				case "quickedit": return QuickEditCase(files);
+				case "exifedit": return ExifEditCase(files);
+				case "viewer": return ViewerCase(files);
+				case "search": return SearchCase(files);
+				case "searchdialog": return SearchDialogCase(files);
 				case "album": return AlbumCase(files);
+				case "plugins": return PluginsCase(files);
+				case "filterpanel": return FilterPanelCase(files);
+				case "histogram": return HistogramCase(files);
+				case "signature": return SignatureCase(files);
+				case "crop": return CropCase(files);
+				case "codec": return CodecCase(files);
 				default:
 					Console.WriteLine("usage: Dranefen.Example.exe PART [FILES...]");
 					return 1;

@@ -550,7 +550,7 @@ namespace ShowroomInteraction
 		public void RemoveBoard(Board board)
 		{
 			if (IsImageBoard(board)) {
-				ImageEntry image = GetBoardImage(focusedBoard);
+				ImageEntry image = GetBoardImage(board);
 				image.rn(false);
 				image.rp(false);
 			}
@@ -779,7 +779,7 @@ namespace ShowroomInteraction
 				DetachAlbumHandlers(GetBoardAlbum(board));
 			else if (IsImageBoard(board)) {
 				ImageEntry image = GetBoardImage(board);
-				image.rk();
+				image.Abort();
 				DetachImageHandlers(image);
 			}
 

@@ -7,7 +7,6 @@ using Dranefen.BatchProcessor;
 using Dranefen.General;
 using Dranefen.Showroom;
 using Dranefen.Slideshow;
-using Dranefen.Thumbnails;
 
 namespace Dranefen.Showroom
 {
@@ -296,7 +295,7 @@ namespace Dranefen.Showroom
         private void OnDisposed(object sender, EventArgs e)
         {
             if (!this.Disposing)
-                this.ayd();
+                this.StopIdleCommand();
         }
     }
 }
