@@ -701,7 +701,6 @@ namespace Dranefen.Showroom
 			this.Controls.Add(this.leftPanel);
 			this.Controls.Add(this.bottomPanel);
 			this.Load += new EventHandler(this.OnShowroomRefreshed);
-			this.VisibleChanged += new EventHandler(this.ApplyShowroomSettings);
 			this.Name = "ShowroomEnviroment";
 			this.Size = new Size(800, 600);
 			this.FullScreenPanel.ResumeLayout(false);
