@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -105,6 +106,22 @@ namespace Dranefen.Tests
 			finally
 			{
 				MainApplication.GlobalConfiguration.SettingsFile = saved;
+			}
+		}
+
+		[Fact]
+		public void CtrlBPutsEveryImageOfTheShowroomIntoTheHostsBasket()
+		{
+			string a = Folder("a", 2), b = Folder("b", 1);
+			using (HostWindow host = new HostWindow())
+			using (ShowroomPanel panel = new ShowroomPanel(host))
+			{
+				IntPtr handle = panel.Enviroment.Controller.Handle;
+				panel.Enviroment.Controller.LoadFolderBoard(a, false);
+				panel.Enviroment.Controller.LoadFolderBoard(b, false);
+				panel.Enviroment.PerformKeyDown(new KeyEventArgs(Keys.Control | Keys.B));
+				ListBox basket = (ListBox)Field(host, "lstBasket");
+				Assert.Equal(new[] { "a0.png", "a1.png", "b0.png" }, basket.Items.Cast<string>().Select(Path.GetFileName).OrderBy(n => n));
 			}
 		}
 
