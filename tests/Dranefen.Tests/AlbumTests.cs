@@ -2,12 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using AlbumShowroom;
 using App.Showroom.AlbumForms;
+using Dranefen.General;
 using Dranefen.GUI;
+using Dranefen.Showroom;
 using Dranefen.Showroom.Albums;
+using ShowroomInteraction;
 using Xunit;
 
 namespace Dranefen.Tests
@@ -20,6 +26,9 @@ namespace Dranefen.Tests
 		public AlbumTests()
 		{
 			Directory.CreateDirectory(folder);
+			MainApplication.Configuration = new MainApplication.GlobalConfiguration();
+			ShowroomPanel.Configuration.AskTransferFiles = false;
+			ShowroomPanel.Configuration.AnimationDuration = 0;
 		}
 
 		public void Dispose()
@@ -173,6 +182,114 @@ namespace Dranefen.Tests
 			Assert.Equal(Path.Combine(folder, "b"), b.LogicalNode.Path);
 			Assert.Empty(a.Nodes);
 			Assert.Equal(Path.Combine(folder, "b", "deep"), ((FolderTreeNode)b.Nodes[0]).LogicalNode.Path);
+		}
+
+		private string Images(string name, int count)
+		{
+			string dir = Directory.CreateDirectory(Path.Combine(folder, name)).FullName;
+			using (Bitmap bitmap = new Bitmap(32, 24))
+				for (int i = 0; i < count; i++)
+					bitmap.Save(Path.Combine(dir, name + i + ".png"), ImageFormat.Png);
+			return dir;
+		}
+
+		private static ShowroomEnviroment Enviroment(string albumsFile)
+		{
+			ShowroomEnviroment env = new ShowroomEnviroment();
+			env.Size = new Size(800, 600);
+			env.SetLayout(new AlbumShowroomControl(albumsFile));
+			IntPtr handle = env.Handle;
+			handle = env.Controller.Handle;
+			env.Controller.Boards.AnimationDuration = 0;
+			return env;
+		}
+
+		private static void Drop(ShowroomEnviroment env, object data)
+		{
+			typeof(ShowroomEnviroment).GetMethod("HandleDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(env,
+				new object[] { env, new DragEventArgs(new DataObject(data), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+		}
+
+		/// <summary>
+		/// Runs a step that loads boards on the controller's thread and pumps messages until that
+		/// thread has ended (it waits on this thread to hide the progress), then counts the boards.
+		/// </summary>
+		private static void Load(ShowroomEnviroment env, Action step, int boards)
+		{
+			Thread worker = null;
+			EventHandler completed = (s, e) => worker = Thread.CurrentThread;
+			env.Controller.WorkCompleted += completed;
+			step();
+			for (int i = 0; i < 1000 && (worker == null || worker.IsAlive); i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(10);
+			}
+			env.Controller.WorkCompleted -= completed;
+			Assert.Equal(boards, env.Controller.Boards.Count);
+		}
+
+		[Fact]
+		public void DroppedAlbumsAndFolderNodesBecomeBoardsRestoredAtTheNextStart()
+		{
+			string a = Images("a", 1), b = Images("b", 1);
+			string file = Path.Combine(folder, "Albums.xml");
+			AlbumsManager manager = new AlbumsManager(file);
+			manager.CreateAlbum("Empty");
+			manager.CreateAlbum("Trip").Images.Add(Path.Combine(a, "a0.png"));
+
+			using (ShowroomEnviroment env = Enviroment(file))
+			{
+				Load(env, () => Drop(env, new GraphicImagesList { new GraphicImage(env.GetLayout().Manager.Albums[1]) }), 1);
+				GraphicTreeNodeSelectionCollection nodes = new GraphicTreeNodeSelectionCollection { new FolderTreeNode(b) };
+				MouseEventArgs left = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
+				Load(env, () => Drop(env, new GraphicTreeDragNodeEventArgs(nodes[0], nodes, left)), 2);
+				Assert.Equal("Trip", env.Controller.Boards[0].Title);
+				Assert.Equal(1, env.Controller.Boards[0].Thumbnails.Count);
+				env.SaveShowroomEnviroment();
+			}
+			Assert.Equal(new[] { "1", "1", "0", b }, ShowroomPanel.Configuration.LoadedBoards);
+
+			using (ShowroomEnviroment env = Enviroment(file))
+			{
+				Load(env, env.LoadShowroomEnviroment, 2);
+				Assert.Equal("Trip", env.Controller.GetBoardAlbum(env.Controller.Boards[0]).Title);
+				Assert.Equal(new[] { "1", "1", "0", b }, env.Controller.GetBoardKeys());
+			}
+		}
+
+		[Fact]
+		public void PastedThumbnailsJoinTheAlbumAndLeaveTheAlbumTheyAreMovedFrom()
+		{
+			string a = Images("a", 2);
+			string file = Path.Combine(folder, "Albums.xml");
+			using (ShowroomEnviroment env = Enviroment(file))
+			{
+				ShowroomController c = env.Controller;
+				Album first = env.GetLayout().Manager.CreateAlbum("First"), second = env.GetLayout().Manager.CreateAlbum("Second");
+				c.LoadFolderBoard(a, false);
+				c.LoadAlbumBoard(first, false);
+				c.LoadAlbumBoard(second, false);
+				Board folderBoard = c.Boards[0], firstBoard = c.Boards[1], secondBoard = c.Boards[2];
+
+				folderBoard.Thumbnails.SelectAll();
+				c.SetCopyMode(true);
+				c.StartBoardDrag(firstBoard);
+				string[] images = { Path.Combine(a, "a0.png"), Path.Combine(a, "a1.png") };
+				Assert.Equal(images, first.Images);
+				Assert.Equal(2, firstBoard.Thumbnails.Count);
+				Assert.Equal(2, folderBoard.Thumbnails.Count);
+				Assert.True(File.Exists(images[0]) && File.Exists(images[1]));
+
+				folderBoard.Thumbnails.ClearSelection();
+				firstBoard.Thumbnails.SelectAll();
+				c.SetCopyMode(false);
+				c.StartBoardDrag(secondBoard);
+				Assert.Empty(first.Images);
+				Assert.Equal(images, second.Images);
+				Assert.Equal(new[] { 0, 2 }, new[] { firstBoard.Thumbnails.Count, secondBoard.Thumbnails.Count });
+			}
+			Assert.Equal(new[] { Path.Combine(a, "a0.png"), Path.Combine(a, "a1.png") }, AlbumsList.Load(file)[1].Images);
 		}
 
 		private static T Get<T>(object owner, string name)
