@@ -21,6 +21,8 @@ namespace Dranefen.Tests
 		internal static Stubs.Flickr.FlickrService StartService(out string root)
 		{
 			root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			// The upload dialog's worker reports back through the window thread's context
+			System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 			int port = UpdateTests.FreePort();
 			var service = new Stubs.Flickr.FlickrService(root, port);
 			service.Start();
@@ -113,10 +115,11 @@ namespace Dranefen.Tests
 				{
 					dialog.Show();
 					DateTime end = DateTime.Now.AddSeconds(20);
-					while (!dialog.Controls[0].Text.Contains("not uploaded") && DateTime.Now < end)
+					var status = (Label)typeof(UploadPhotosDialog).GetField("statusLabel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+					while (!status.Text.Contains("not uploaded") && DateTime.Now < end)
 						Application.DoEvents();
 					Assert.Equal(DialogResult.None, dialog.DialogResult);
-					Assert.StartsWith("1 of 1 photos were not uploaded", dialog.Controls[0].Text);
+					Assert.StartsWith("1 of 1 photos were not uploaded", status.Text);
 				}
 				Assert.False(File.Exists(Path.Combine(root, "photos.txt")));
 			}

@@ -9,7 +9,7 @@ using Dranefen.GUI;
 namespace Dranefen.Flickr
 {
 	/// <summary>
-	/// Uploads photos to the current Flickr account once shown, one after the other, showing the
+	/// Uploads photos to the current Flickr account once loaded, one after the other, showing the
 	/// progress. Closes itself with OK when every photo was uploaded; otherwise it lists the photos
 	/// that failed.
 	/// </summary>
@@ -37,9 +37,9 @@ namespace Dranefen.Flickr
 			progressBar.Maximum = photos.Length;
 		}
 
-		protected override void OnShown(EventArgs e)
+		protected override void OnLoad(EventArgs e)
 		{
-			base.OnShown(e);
+			base.OnLoad(e);
 			uploadWorker.RunWorkerAsync();
 		}
 
