@@ -77,11 +77,8 @@ namespace Dranefen.Tests
 				};
 				using (var dialog = new UploadPhotosDialog(photos, 3))
 				{
-					dialog.Show();
-					DateTime end = DateTime.Now.AddSeconds(20);
-					while (dialog.DialogResult == DialogResult.None && DateTime.Now < end)
-						Application.DoEvents();
-					Assert.Equal(DialogResult.OK, dialog.DialogResult);
+					// Modal as in the program: it closes itself once every photo is uploaded
+					Assert.Equal(DialogResult.OK, dialog.ShowDialog());
 				}
 				Assert.Equal(new[] { "1\tanna\tlake\ta lake\tlake.png", "2\tanna\thill\t\thill.png" },
 					File.ReadAllLines(Path.Combine(root, "photos.txt")));
@@ -113,13 +110,25 @@ namespace Dranefen.Tests
 				FlickrPanel.Configuration.CurrentUser = "bob";
 				using (var dialog = new UploadPhotosDialog(new[] { new PhotoUploadDetails(Picture(root, "lake.png"), "lake", "") }, 2))
 				{
-					dialog.Show();
-					DateTime end = DateTime.Now.AddSeconds(20);
 					var status = (Label)typeof(UploadPhotosDialog).GetField("statusLabel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
-					while (!status.Text.Contains("not uploaded") && DateTime.Now < end)
-						Application.DoEvents();
-					Assert.Equal(DialogResult.None, dialog.DialogResult);
-					Assert.StartsWith("1 of 1 photos were not uploaded", status.Text);
+					string shown = null;
+					DateTime end = DateTime.Now.AddSeconds(20);
+					using (var timer = new Timer { Interval = 100 })
+					{
+						// The dialog stays open after a failure: the timer reads it and closes it
+						timer.Tick += delegate
+						{
+							if (status.Text.Contains("not uploaded") || DateTime.Now > end)
+							{
+								timer.Stop();
+								shown = status.Text;
+								dialog.Close();
+							}
+						};
+						timer.Start();
+						dialog.ShowDialog();
+					}
+					Assert.StartsWith("1 of 1 photos were not uploaded", shown);
 				}
 				Assert.False(File.Exists(Path.Combine(root, "photos.txt")));
 			}
