@@ -252,5 +252,23 @@ namespace Dranefen.Tests
 				Assert.False(env.IsTouring);
 			}
 		}
+			[Fact]
+		public void CtrlSOpensTheFocusedBoardsFolderInExplorer()
+		{
+			DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+			while (!Directory.Exists(Path.Combine(dir.FullName, "stubs/Shell/Programs")))
+				dir = dir.Parent;
+			string log = Path.Combine(dir.FullName, "stubs/Shell/bin/programs/commandlines.txt");
+			Environment.SetEnvironmentVariable("PATH", Path.Combine(dir.FullName, "stubs/Shell/Programs") + ":" + Environment.GetEnvironmentVariable("PATH"));
+			string folder = Folder("explored", 1);
+			using (ShowroomEnviroment env = Enviroment())
+			{
+				env.Controller.LoadFolderBoard(folder, false);
+				env.Controller.Boards.Focus(env.Controller.Boards[0]);
+				env.PerformKeyDown(new KeyEventArgs(Keys.Control | Keys.S));
+			}
+			for (int i = 0; i < 100 && !(File.Exists(log) && File.ReadAllText(log).Contains(folder)); i++) Thread.Sleep(50);
+			Assert.Contains("explorer.exe " + folder, File.ReadAllLines(log));
+		}
 	}
 }
