@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Dranefen.General;
@@ -46,6 +47,11 @@ namespace Dranefen.Tests
 			ShowroomConfiguration saved = ShowroomPanel.Configuration;
 			Assert.Equal(new object[] { 2.5f, 250, MultisampleType.FourSamples, Color.Red.ToArgb() },
 				new object[] { saved.MaximalBoardRatio, saved.AnimationDuration, saved.ShowroomMultiSampling, saved.SlideshowBackgroundColor.ToArgb() });
+			var xml = new System.Xml.Serialization.XmlSerializer(typeof(MainApplication.GlobalConfiguration));
+			var stream = new MemoryStream();
+			xml.Serialize(stream, MainApplication.Configuration);
+			stream.Position = 0;
+			Assert.Equal(Color.Red.ToArgb(), ((MainApplication.GlobalConfiguration)xml.Deserialize(stream)).Showroom.SlideshowBackgroundColor.ToArgb());
 			using (var panel = new ShowroomConfigurationPanel())
 			{
 				Assert.Equal(saved.ShowSkyBox, Field<CheckBox>(panel, "showSkyBoxCheckBox").Checked);

@@ -51,7 +51,7 @@ namespace Dranefen.Showroom
 		/// <summary>The saved states of the boards (BoardCollection.SaveBoardsState).</summary>
 		public string[] BoardsState { get; set; }
 
-		/// <summary>The boards shown, as pairs of kind ("0" folder, "1" album) and folder path or album index.</summary>
+		/// <summary>The boards shown, as pairs of kind (folder or album) and folder path or album index.</summary>
 		public string[] LoadedBoards { get; set; }
 
 		[XmlIgnore]
@@ -132,9 +132,17 @@ namespace Dranefen.Showroom
 
 		public EngineType SlideshowEngineType { get; set; }
 
-		/// <summary>The slideshow's background (not kept in the saved XML: colours do not serialize).</summary>
+		/// <summary>The slideshow's background.</summary>
 		[XmlIgnore]
 		public Color SlideshowBackgroundColor { get; set; }
+
+		/// <summary>SlideshowBackgroundColor as ARGB in the saved XML (colours do not serialize).</summary>
+		[XmlElement("SlideshowBackgroundColor")]
+		public int SlideshowBackgroundColorArgb
+		{
+			get { return SlideshowBackgroundColor.ToArgb(); }
+			set { SlideshowBackgroundColor = Color.FromArgb(value); }
+		}
 
 		public ImageFitType SlideshowImageFitType { get; set; }
 
@@ -159,5 +167,13 @@ namespace Dranefen.Showroom
 
 		[XmlIgnore]
 		public Color SlideshowTextColor { get; set; }
+
+		/// <summary>SlideshowTextColor as ARGB in the saved XML.</summary>
+		[XmlElement("SlideshowTextColor")]
+		public int SlideshowTextColorArgb
+		{
+			get { return SlideshowTextColor.ToArgb(); }
+			set { SlideshowTextColor = Color.FromArgb(value); }
+		}
 	}
 }
