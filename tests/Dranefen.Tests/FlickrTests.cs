@@ -21,8 +21,6 @@ namespace Dranefen.Tests
 		internal static Stubs.Flickr.FlickrService StartService(out string root)
 		{
 			root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-			// The upload dialog's worker reports back through the window thread's context
-			System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 			int port = UpdateTests.FreePort();
 			var service = new Stubs.Flickr.FlickrService(root, port);
 			service.Start();
