@@ -112,7 +112,7 @@ namespace Dranefen.BatchProcessor
 		{
 			base.OnShown(e);
 			lblFile.Text = paths.Length > 0 ? paths[0] : string.Empty;
-			worker.RunWorkerAsync();
+			ControlSynchronizationContext.RunWorkerAsync(this, worker);
 		}
 
 		private void worker_DoWork(object sender, DoWorkEventArgs e)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Net;
-using System.Threading;
 using System.Windows.Forms;
 using Dranefen.GUI;
 
@@ -41,30 +40,7 @@ namespace Dranefen.Flickr
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);
-			// The worker reports to this window's thread: Mono's WindowsFormsSynchronizationContext
-			// posts to the thread that made the first one, which need not be this one.
-			SynchronizationContext previous = SynchronizationContext.Current;
-			SynchronizationContext.SetSynchronizationContext(new WindowContext(this));
-			uploadWorker.RunWorkerAsync();
-			SynchronizationContext.SetSynchronizationContext(previous);
-		}
-
-		/// <summary>
-		/// Posts to a window's thread through its message queue.
-		/// </summary>
-		private sealed class WindowContext : SynchronizationContext
-		{
-			private readonly Control window;
-
-			public WindowContext(Control window)
-			{
-				this.window = window;
-			}
-
-			public override void Post(SendOrPostCallback d, object state)
-			{
-				window.BeginInvoke(d, state);
-			}
+			ControlSynchronizationContext.RunWorkerAsync(this, uploadWorker);
 		}
 
 		private void uploadWorker_DoWork(object sender, DoWorkEventArgs e)
