@@ -9,6 +9,7 @@ using System.Threading;
 using System.Windows.Forms;
 using AlbumShowroom;
 using Dranefen.General;
+using Dranefen.GUI;
 using Dranefen.PluginsInterface.Searching;
 using Dranefen.Showroom;
 using Dranefen.Showroom.Albums;
@@ -33,7 +34,7 @@ namespace Dranefen.Tests
 		{
 			string dir = Directory.CreateDirectory(Path.Combine(root, name)).FullName;
 			using (Bitmap bitmap = new Bitmap(32, 24))
-				for (int i = 0; i < images; i++) bitmap.Save(Path.Combine(dir, name + i + ".png"), ImageFormat.Png);
+				for (int i = 0; i < images; i++) bitmap.Save(Path.Combine(dir, Path.GetFileName(name) + i + ".png"), ImageFormat.Png);
 			return dir;
 		}
 
@@ -252,6 +253,57 @@ namespace Dranefen.Tests
 				Assert.False(env.IsTouring);
 			}
 		}
+		// The node of a folder in the panel's own tree, reached from the drive root by expanding each folder on the way
+		static TreeNode TreeNodeOf(ShowroomPanel panel, string path)
+		{
+			GraphicTreeView tree = panel.Controls.OfType<GraphicTreeView>().Single();
+			TreeNode node = ((TreeView)Field(tree, "tvDirectories")).Nodes[0];
+			foreach (string name in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				node.Expand();
+				node = node.Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+			}
+			return node;
+		}
+
+		[Fact]
+		public void DoubleClickingAFolderOfTheLeftPanesTreeMakesItsBoard()
+		{
+			string a = Folder("a", 2);
+			using (HostWindow host = new HostWindow())
+			using (ShowroomPanel panel = new ShowroomPanel(host))
+			{
+				IntPtr handle = panel.Enviroment.Controller.Handle;
+				GraphicTreeView tree = panel.Controls.OfType<GraphicTreeView>().Single();
+				TreeNode node = TreeNodeOf(panel, a);
+				Call(tree, "OnNodeMouseDoubleClick", tree, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 2, 0, 0));
+				WaitForBoards(panel.Enviroment.Controller, 1);
+				Assert.Equal(new[] { "0", a }, panel.Enviroment.Controller.GetBoardKeys());
+				Assert.Equal(2, panel.Enviroment.Controller.Boards[0].Thumbnails.Count);
+			}
+		}
+
+		[Fact]
+		public void AFolderDroppedWithTheRightButtonOffersTheTreeMenuWhichAddsItAndItsSubfolders()
+		{
+			string a = Folder("a", 1), b = Folder("a/b", 1), c = Folder("a/b/c", 1);
+			using (HostWindow host = new HostWindow())
+			using (ShowroomPanel panel = new ShowroomPanel(host))
+			{
+				ShowroomEnviroment env = panel.Enviroment;
+				IntPtr handle = env.Controller.Handle;
+				GraphicTreeView tree = panel.Controls.OfType<GraphicTreeView>().Single();
+				object data = Call(tree, "GetNodeEventArgs", TreeNodeOf(panel, a), MouseButtons.Right);
+				Call(env, "HandleDrop", env, new DragEventArgs(new DataObject(data), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+				ContextMenuStrip menu = (ContextMenuStrip)Field(env, "treeContextMenu");
+				Assert.True(menu.Visible);
+				menu.Items["treeAddSubfoldersMenuItem"].PerformClick();
+				menu.Close();
+				WaitForBoards(env.Controller, 3);
+				Assert.Equal(new[] { "0", a, "0", b, "0", c }, env.Controller.GetBoardKeys());
+			}
+		}
+
 			[Fact]
 		public void CtrlSOpensTheFocusedBoardsFolderInExplorer()
 		{

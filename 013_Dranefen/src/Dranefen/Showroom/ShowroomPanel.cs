@@ -9,7 +9,7 @@ namespace Dranefen.Showroom
 {
 	/// <summary>
 	/// The application panel of the showroom: the ShowroomEnviroment filling the host window beside
-	/// the albums, whose albums are dropped on it. It
+	/// the folder tree and the albums, whose folders and albums are dropped on it. It
 	/// restores the showroom's saved state when it is first shown and saves it when the window
 	/// closes.
 	/// </summary>
@@ -33,8 +33,14 @@ namespace Dranefen.Showroom
 			albums.Dock = DockStyle.Left;
 			albums.Width = 180;
 			enviroment.SetLayout(albums);
+			GraphicTreeView folders = new GraphicTreeView();
+			folders.Dock = DockStyle.Left;
+			folders.Width = 180;
+			folders.InitalDirectories = Directory.GetLogicalDrives();
+			folders.NodeDoubleClick += new EventHandler<GraphicTreeDragNodeEventArgs>(OnFolderDoubleClick);
 			Controls.Add(enviroment);
 			Controls.Add(albums);
+			Controls.Add(folders);
 			host.FormClosing += new FormClosingEventHandler(OnHostClosing);
 		}
 
@@ -79,6 +85,11 @@ namespace Dranefen.Showroom
 		{
 			base.OnLoad(e);
 			enviroment.LoadShowroomEnviroment();
+		}
+
+		private void OnFolderDoubleClick(object sender, GraphicTreeDragNodeEventArgs e)
+		{
+			enviroment.AddFolders(e.Collection, true, false);
 		}
 
 		private void OnHostClosing(object sender, FormClosingEventArgs e)
