@@ -153,6 +153,13 @@ namespace Dranefen.Tests
 			Assert.Equal("a.jpg c.gif f.jpg", Search(false, new FileSearchProvider(), Files("*.jpg"), new ImageSearchProvider(), Images(formats: FormatFlags.ThirdFormat)));
 		}
 
+		[Fact]
+		public void AnyMatchesARatioOrAHeightAlone()
+		{
+			Assert.Equal("c.gif", Search(false, new ImageSearchProvider(), Images(null, AspectRatios.RatioCriterion.Widescreen)));
+			Assert.Equal("b.png f.jpg", Search(false, new ImageSearchProvider(), Images(new ImageSizes.SizeCriterion(CompareModes.None, 0, CompareModes.Bigger, 400))));
+		}
+
 		/// <summary>Counts its calls and answers as told.</summary>
 		class CountingProvider : ImageSearchProvider
 		{

@@ -37,7 +37,7 @@ namespace Dranefen {
                         // Check side size
                         if (imageSearchParams.ImageSize != null)
                         {
-                            bool isSize = searchParams.MatchAll;
+                            bool isSize = true;
 
                             switch (imageSearchParams.ImageSize.WidthCompareMode)
                             {
@@ -79,7 +79,7 @@ namespace Dranefen {
                         // Check aspect ratio
                         if (imageSearchParams.AspectRatio != null)
                         {
-                            bool isAspect = searchParams.MatchAll;
+                            bool isAspect = true;
                             float aspectRatio = (float)imageEditor.Bitmap.Width / imageEditor.Bitmap.Height;
 
                             if (((int)(aspectRatio * 10f)) != ((int)(imageSearchParams.AspectRatio.Ratio * 10f)))
