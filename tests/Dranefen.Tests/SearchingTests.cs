@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -12,6 +13,7 @@ using Formats;
 using Dranefen.Plugins.Searching;
 using Dranefen.PluginsInterface;
 using Dranefen.PluginsInterface.Searching;
+using Dranefen.Showroom;
 using Xunit;
 
 namespace Dranefen.Tests
@@ -250,6 +252,37 @@ namespace Dranefen.Tests
 		public void StringsMatchBySubstringOrWildcardIgnoringCase(string value, string pattern, bool expected)
 		{
 			Assert.Equal(expected, new SearchParameters(true).StringsMatch(value, pattern));
+		}
+
+		[Fact]
+		public void SearchFromTheShowroomMenuFillsABoardWithTheMatchingImages()
+		{
+			using (Dranefen.General.HostWindow host = new Dranefen.General.HostWindow())
+			{
+				ShowroomEnviroment env = new ShowroomPanel(host).Enviroment;
+				IntPtr handle = env.Controller.Handle;
+				env.Controller.LoadFolderBoard(dir, false);
+				env.Controller.Boards.Focus(env.Controller.Boards[0]);
+				ShowroomActionsMenuTests.WhenShown<SearchForm>(form =>
+				{
+					BaseSearchDialog[] dialogs = Field<BaseSearchDialog[]>(form, "dialogs");
+					Field<TextBox>(dialogs[0], "nameTextBox").Text = "*.png";
+					Field<Dranefen.GUI.RadioButton>(dialogs[1], "radioSizeKnown").Checked = true;
+					Field<ComboBox>(dialogs[1], "comboWidthCompare").SelectedIndex = 2;
+					Field<NumericUpDown>(dialogs[1], "numericWidth").Value = 600;
+					Field<TextBox>(dialogs[2], "artistNameTextBox").Text = "alice";
+					Field<Dranefen.GUI.RadioButton>(form, "anyRadioButton").Checked = true;
+					form.AcceptButton.PerformClick();
+				});
+				ShowroomActionsMenuTests.Click(env.Controller.GeneralContextMenu, null, "Search...");
+				Board board = env.Controller.Boards.FocusedBoard;
+				int completedOn = 0;
+				env.Controller.GetBoardImage(board).SearchCompleted += delegate { completedOn = Thread.CurrentThread.ManagedThreadId; };
+				for (int i = 0; i < 2000 && completedOn == 0; i++) { Application.DoEvents(); Thread.Sleep(10); }
+				Assert.Equal(Thread.CurrentThread.ManagedThreadId, completedOn);
+				Assert.Equal(dir, board.Subtitle);
+				Assert.Equal(new[] { "a.jpg", "b.png", "f.jpg" }, board.Thumbnails.Select(t => t.Info.Name));
+			}
 		}
 
 		static T Field<T>(object owner, string name)

@@ -52,7 +52,7 @@ namespace Dranefen.Tests
 			host.Dispose();
 		}
 
-		static void Click(ShowroomMenuStrip menu, Item on, string text)
+		internal static void Click(ShowroomMenuStrip menu, Item on, string text)
 		{
 			menu.ClickedItem = on;
 			foreach (ToolStripItem item in menu.Items)
@@ -69,7 +69,7 @@ namespace Dranefen.Tests
 		/// <summary>
 		/// Runs the action on the first open form of the type once it shows, then closes it.
 		/// </summary>
-		static void WhenShown<T>(Action<T> action) where T : Form
+		internal static void WhenShown<T>(Action<T> action) where T : Form
 		{
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
 			timer.Tick += delegate

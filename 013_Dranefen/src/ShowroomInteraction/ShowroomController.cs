@@ -970,6 +970,7 @@ namespace ShowroomInteraction
 			refreshTimer = new System.Timers.Timer();
 			refreshTimer.Interval = updateInterval;
 			refreshTimer.Elapsed += OnRefreshTimerElapsed;
+			refreshTimer.SynchronizingObject = this;
 		}
 
 		private void OnRefreshTimerElapsed(object sender, ElapsedEventArgs e)

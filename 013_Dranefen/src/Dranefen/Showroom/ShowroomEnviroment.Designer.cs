@@ -66,6 +66,8 @@ namespace Dranefen.Showroom
 			//
 			// boardMenuStrip: the showroom's menu on empty space
 			//
+			this.boardMenuStrip.Items.Add("Search...", null, new EventHandler(this.OnSearchClick));
+			this.boardMenuStrip.Items.Add(new ToolStripSeparator());
 			this.newBoardMenuItem = new ToolStripMenuItem();
 			this.newBoardMenuItem.Name = "newBoardMenuItem";
 			this.newBoardMenuItem.Text = "Add All Images to Basket";

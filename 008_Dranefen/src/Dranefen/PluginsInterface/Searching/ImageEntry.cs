@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Threading;
 using Dranefen.General;
@@ -46,6 +47,12 @@ namespace Dranefen.PluginsInterface.Searching
 		/// Whether SearchProgress is raised.
 		/// </summary>
 		private volatile bool m_ReportProgress = true;
+
+		/// <summary>
+		/// Gets or sets the object on whose thread the events are raised (the window showing the
+		/// results); null raises them on the search's thread.
+		/// </summary>
+		public ISynchronizeInvoke SynchronizingObject { get; set; }
 
 		/// <summary>
 		/// Raised for each file that matches the search.
@@ -143,20 +150,30 @@ namespace Dranefen.PluginsInterface.Searching
 			{
 				if (m_Aborted)
 				{
-					if (SearchAborted != null)
-						SearchAborted(this, EventArgs.Empty);
+					Report(delegate { if (SearchAborted != null) SearchAborted(this, EventArgs.Empty); });
 					return;
 				}
 				using (ExaminedFile file = new ExaminedFile(files[i]))
 				{
-					if (Matches(file) && m_ReportResults && SearchResult != null)
-						SearchResult(this, new SearchResultEventArgs(file));
+					if (Matches(file))
+						Report(delegate { if (m_ReportResults && SearchResult != null) SearchResult(this, new SearchResultEventArgs(file)); });
 				}
-				if (m_ReportProgress && SearchProgress != null)
-					SearchProgress(this, new SearchProgressEventArgs((i + 1) / (float)files.Count));
+				Report(delegate { if (m_ReportProgress && SearchProgress != null) SearchProgress(this, new SearchProgressEventArgs((i + 1) / (float)files.Count)); });
 			}
-			if (SearchCompleted != null)
-				SearchCompleted(this, EventArgs.Empty);
+			Report(delegate { if (SearchCompleted != null) SearchCompleted(this, EventArgs.Empty); });
+		}
+
+		/// <summary>
+		/// Raises an event on the thread of SynchronizingObject, waiting for its handlers, or here
+		/// when there is none.
+		/// </summary>
+		/// <param name="raise">Raises the event.</param>
+		private void Report(Action raise)
+		{
+			if (SynchronizingObject != null && SynchronizingObject.InvokeRequired)
+				SynchronizingObject.Invoke(raise, null);
+			else
+				raise();
 		}
 
 		/// <summary>
