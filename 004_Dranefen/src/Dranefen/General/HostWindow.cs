@@ -7,8 +7,8 @@ namespace Dranefen.General
 {
 	/// <summary>
 	/// The application's main window: one application panel fills it, the basket beside it lists the
-	/// images the user collected, and the status line shows details of what the panel points at.
-	/// Closing it saves the configuration.
+	/// images the user collected, and the status line shows details of what the panel points at; its
+	/// menu opens the settings. Closing it saves the configuration.
 	/// </summary>
 	public class HostWindow : SkinnedForm
 	{
@@ -17,6 +17,9 @@ namespace Dranefen.General
 		private ListBox lstBasket;
 		private StatusStrip statusStrip;
 		private ToolStripStatusLabel lblDetails;
+		private MenuStrip menuStrip;
+		private ToolStripMenuItem toolsMenuItem;
+		private ToolStripMenuItem settingsMenuItem;
 
 		public HostWindow()
 		{
@@ -77,6 +80,12 @@ namespace Dranefen.General
 			lblDetails.Text = details;
 		}
 
+		private void settingsMenuItem_Click(object sender, EventArgs e)
+		{
+			using (SettingsWindow settings = new SettingsWindow())
+				settings.ShowDialog(this);
+		}
+
 		protected override void OnFormClosed(FormClosedEventArgs e)
 		{
 			MainApplication.Configuration.Save();
@@ -89,6 +98,9 @@ namespace Dranefen.General
 			this.lstBasket = new ListBox();
 			this.statusStrip = new StatusStrip();
 			this.lblDetails = new ToolStripStatusLabel();
+			this.menuStrip = new MenuStrip();
+			this.toolsMenuItem = new ToolStripMenuItem();
+			this.settingsMenuItem = new ToolStripMenuItem();
 			this.statusStrip.SuspendLayout();
 			this.SuspendLayout();
 			//
@@ -113,12 +125,25 @@ namespace Dranefen.General
 			this.lblDetails.Spring = true;
 			this.lblDetails.TextAlign = ContentAlignment.MiddleLeft;
 			//
+			// menuStrip: Tools with the settings
+			//
+			this.menuStrip.Items.Add(this.toolsMenuItem);
+			this.menuStrip.Name = "menuStrip";
+			this.toolsMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.settingsMenuItem });
+			this.toolsMenuItem.Name = "toolsMenuItem";
+			this.toolsMenuItem.Text = "&Tools";
+			this.settingsMenuItem.Name = "settingsMenuItem";
+			this.settingsMenuItem.Text = "&Settings...";
+			this.settingsMenuItem.Click += new EventHandler(this.settingsMenuItem_Click);
+			//
 			// HostWindow
 			//
 			this.ClientSize = new Size(1024, 700);
 			this.Controls.Add(this.pnlApplication);
 			this.Controls.Add(this.lstBasket);
 			this.Controls.Add(this.statusStrip);
+			this.Controls.Add(this.menuStrip);
+			this.MainMenuStrip = this.menuStrip;
 			this.Name = "HostWindow";
 			this.StartPosition = FormStartPosition.CenterScreen;
 			this.Text = "Dranefen";

@@ -16,6 +16,7 @@ namespace Dranefen.Showroom
 		public ShowroomConfiguration()
 		{
 			BoardsFormationTypes = BoardCollection.FormationTypes.CylindricGrid;
+			ShowroomBackgroundColor = Color.Black;
 			ShowSkyBox = true;
 			AnimationDuration = 500;
 			ShowroomMultiSampling = MultisampleType.None;
@@ -24,6 +25,7 @@ namespace Dranefen.Showroom
 			ThumbnailSizeTrackbarValue = 120;
 			ShowImagePreview = true;
 			ImagePreviewSize = 256;
+			TwinStatusIconsCorner = ContentAlignment.BottomRight;
 			ShowQuickEdit = true;
 			AnimateThumbnailsSizeChange = true;
 			TourChangeThumbnailsSize = false;
@@ -68,6 +70,18 @@ namespace Dranefen.Showroom
 			set { BoardsFormationTypes = (BoardCollection.FormationTypes)System.Enum.Parse(typeof(BoardCollection.FormationTypes), value); }
 		}
 
+		/// <summary>The colour the showroom is cleared with.</summary>
+		[XmlIgnore]
+		public Color ShowroomBackgroundColor { get; set; }
+
+		/// <summary>ShowroomBackgroundColor as ARGB in the saved XML.</summary>
+		[XmlElement("ShowroomBackgroundColor")]
+		public int ShowroomBackgroundColorArgb
+		{
+			get { return ShowroomBackgroundColor.ToArgb(); }
+			set { ShowroomBackgroundColor = Color.FromArgb(value); }
+		}
+
 		public bool ShowSkyBox { get; set; }
 
 		/// <summary>How long board animations last, in milliseconds.</summary>
@@ -99,6 +113,12 @@ namespace Dranefen.Showroom
 		public bool ShowImagePreview { get; set; }
 
 		public int ImagePreviewSize { get; set; }
+
+		/// <summary>The user's choice of twin status icons on the thumbnails (nothing draws them).</summary>
+		public bool DrawTwinStatusIcons { get; set; }
+
+		/// <summary>The thumbnail corner chosen for the twin status icons.</summary>
+		public ContentAlignment TwinStatusIconsCorner { get; set; }
 
 		/// <summary>Focusing brings the board to the camera (else the camera moves to it).</summary>
 		public bool BringBoardsToCamera { get; set; }

@@ -53,6 +53,7 @@ namespace Dranefen.Showroom
 		public override void LoadSettings()
 		{
 			ShowroomConfiguration configuration = ShowroomPanel.Configuration;
+			ajy.BackColor = configuration.ShowroomBackgroundColor;
 			showSkyBoxCheckBox.Checked = configuration.ShowSkyBox;
 			fitBoardsWidthCheckBox.Checked = configuration.FitBoardsWidthToScreen;
 			maximalBoardRatioNumeric.Value = (decimal)configuration.MaximalBoardRatio;
@@ -61,6 +62,11 @@ namespace Dranefen.Showroom
 			showImagePreviewCheckBox.Checked = configuration.ShowImagePreview;
 			imagePreviewSizeNumeric.Value = configuration.ImagePreviewSize;
 			aki.BackColor = configuration.SlideshowBackgroundColor;
+			akz.Checked = configuration.DrawTwinStatusIcons;
+			ala.Checked = configuration.TwinStatusIconsCorner == ContentAlignment.TopLeft;
+			alb.Checked = configuration.TwinStatusIconsCorner == ContentAlignment.TopRight;
+			alc.Checked = configuration.TwinStatusIconsCorner == ContentAlignment.BottomLeft;
+			ald.Checked = configuration.TwinStatusIconsCorner == ContentAlignment.BottomRight;
 			checkBox_drawTwinStatusIcons_ValueChanged(akz, EventArgs.Empty);
 		}
 
@@ -70,6 +76,7 @@ namespace Dranefen.Showroom
 		public override void SaveSettings()
 		{
 			ShowroomConfiguration configuration = ShowroomPanel.Configuration;
+			configuration.ShowroomBackgroundColor = ajy.BackColor;
 			configuration.ShowSkyBox = showSkyBoxCheckBox.Checked;
 			configuration.FitBoardsWidthToScreen = fitBoardsWidthCheckBox.Checked;
 			configuration.MaximalBoardRatio = (float)maximalBoardRatioNumeric.Value;
@@ -78,6 +85,9 @@ namespace Dranefen.Showroom
 			configuration.ShowImagePreview = showImagePreviewCheckBox.Checked;
 			configuration.ImagePreviewSize = (int)imagePreviewSizeNumeric.Value;
 			configuration.SlideshowBackgroundColor = aki.BackColor;
+			configuration.DrawTwinStatusIcons = akz.Checked;
+			configuration.TwinStatusIconsCorner = ala.Checked ? ContentAlignment.TopLeft : alb.Checked ? ContentAlignment.TopRight
+				: alc.Checked ? ContentAlignment.BottomLeft : ContentAlignment.BottomRight;
 		}
 
 		#region Windows Form Designer generated code

@@ -24,6 +24,7 @@ namespace Dranefen.Showroom
             SuspendLayout();
             Controller.Boards.LoadBoardsState(GetShowroomConfiguration().BoardsState);
             Controller.Formation = GetShowroomConfiguration().BoardsFormationTypes;
+            Controller.BackColor = GetShowroomConfiguration().ShowroomBackgroundColor;
             Controller.ShowSkyBox = GetShowroomConfiguration().ShowSkyBox;
             Controller.Boards.AnimationDuration = GetShowroomConfiguration().AnimationDuration;
             Controller.MultiSample = GetShowroomConfiguration().ShowroomMultiSampling;
@@ -268,6 +269,7 @@ namespace Dranefen.Showroom
             Controller.ShowSkyBox = GetShowroomConfiguration().ShowSkyBox;
             Controller.Boards.AnimationDuration = GetShowroomConfiguration().AnimationDuration;
             Controller.MultiSample = GetShowroomConfiguration().ShowroomMultiSampling;
+            Controller.BackColor = GetShowroomConfiguration().ShowroomBackgroundColor;
         }
 
         private void OnLoadCompleted(object sender, EventArgs e)
