@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Dranefen.General;
 using Dranefen.Showroom;
+using Dranefen.Update;
 using Xunit;
 
 namespace Dranefen.Tests
@@ -74,6 +75,29 @@ namespace Dranefen.Tests
 			{
 				MainApplication.GlobalConfiguration.SettingsFile = saved;
 			}
+		}
+
+		[Fact]
+		public void CheckForUpdatesOffersTheNewerVersionOfTheProgram()
+		{
+			string current = typeof(MainApplication).Assembly.GetName().Version.ToString();
+			UpdateTests.Publish(root, UpdateTests.Version(current), ReleaseStage.Final);
+			UpdateTests.Publish(root, UpdateTests.Version("9.1"), ReleaseStage.Final);
+			int port = UpdateTests.FreePort();
+			MainApplication.Configuration = new MainApplication.GlobalConfiguration { UpdateServerAddress = "http://127.0.0.1:" + port };
+			string versions = null;
+			using (var server = new Stubs.UpdateServer.UpdateServer(root, port))
+			using (HostWindow host = new HostWindow())
+			{
+				server.Start();
+				host.Show();
+				ClickAndAnswer<UpdateWizard>(host, "checkForUpdatesMenuItem", wizard =>
+				{
+					versions = wizard.Controls.Find("updateRequiredLabel", true)[0].Text + " > " + wizard.Controls.Find("updateInstalledLabel", true)[0].Text;
+					return !versions.EndsWith("> ");
+				});
+			}
+			Assert.Equal(current + " Final > 9.1 Final", versions);
 		}
 	}
 }

@@ -1,14 +1,17 @@
 using System;
 using System.Drawing;
+using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Dranefen.GUI;
+using Dranefen.Update;
 
 namespace Dranefen.General
 {
 	/// <summary>
 	/// The application's main window: one application panel fills it, the basket beside it lists the
 	/// images the user collected, and the status line shows details of what the panel points at; its
-	/// menu opens the settings. Closing it saves the configuration.
+	/// menu opens the settings and the update wizard. Closing it saves the configuration.
 	/// </summary>
 	public class HostWindow : SkinnedForm
 	{
@@ -20,6 +23,7 @@ namespace Dranefen.General
 		private MenuStrip menuStrip;
 		private ToolStripMenuItem toolsMenuItem;
 		private ToolStripMenuItem settingsMenuItem;
+		private ToolStripMenuItem checkForUpdatesMenuItem;
 
 		public HostWindow()
 		{
@@ -86,6 +90,16 @@ namespace Dranefen.General
 				settings.ShowDialog(this);
 		}
 
+		// The update wizard for this program: its folder, main module, name and version
+		private void checkForUpdatesMenuItem_Click(object sender, EventArgs e)
+		{
+			Assembly program = typeof(MainApplication).Assembly;
+			using (UpdateWizard wizard = new UpdateWizard(new ApplicationLocations(Path.GetDirectoryName(program.Location), program.Location),
+				new UpdateServerDetails(MainApplication.Configuration.UpdateServerAddress), program.GetName().Name,
+				new SerializableVersion(program.GetName().Version.ToString()), ReleaseStage.Final, true))
+				wizard.ShowDialog(this);
+		}
+
 		protected override void OnFormClosed(FormClosedEventArgs e)
 		{
 			MainApplication.Configuration.Save();
@@ -101,6 +115,7 @@ namespace Dranefen.General
 			this.menuStrip = new MenuStrip();
 			this.toolsMenuItem = new ToolStripMenuItem();
 			this.settingsMenuItem = new ToolStripMenuItem();
+			this.checkForUpdatesMenuItem = new ToolStripMenuItem();
 			this.statusStrip.SuspendLayout();
 			this.SuspendLayout();
 			//
@@ -125,16 +140,19 @@ namespace Dranefen.General
 			this.lblDetails.Spring = true;
 			this.lblDetails.TextAlign = ContentAlignment.MiddleLeft;
 			//
-			// menuStrip: Tools with the settings
+			// menuStrip: Tools with the settings and the update check
 			//
 			this.menuStrip.Items.Add(this.toolsMenuItem);
 			this.menuStrip.Name = "menuStrip";
-			this.toolsMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.settingsMenuItem });
+			this.toolsMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.settingsMenuItem, this.checkForUpdatesMenuItem });
 			this.toolsMenuItem.Name = "toolsMenuItem";
 			this.toolsMenuItem.Text = "&Tools";
 			this.settingsMenuItem.Name = "settingsMenuItem";
 			this.settingsMenuItem.Text = "&Settings...";
 			this.settingsMenuItem.Click += new EventHandler(this.settingsMenuItem_Click);
+			this.checkForUpdatesMenuItem.Name = "checkForUpdatesMenuItem";
+			this.checkForUpdatesMenuItem.Text = "Check for &Updates...";
+			this.checkForUpdatesMenuItem.Click += new EventHandler(this.checkForUpdatesMenuItem_Click);
 			//
 			// HostWindow
 			//

@@ -18,6 +18,7 @@ namespace Dranefen.General
 
 			private bool useSameFolderForTempFiles;
 			private bool checkForNonFinalVersions;
+			private string updateServerAddress = "http://127.0.0.1:8765/";
 
 			/// <summary>
 			/// The file the configuration is saved to and loaded from.
@@ -42,6 +43,15 @@ namespace Dranefen.General
 			{
 				get { return checkForNonFinalVersions; }
 				set { checkForNonFinalVersions = value; }
+			}
+
+			/// <summary>
+			/// The address of the update server "Check for Updates..." asks.
+			/// </summary>
+			public string UpdateServerAddress
+			{
+				get { return updateServerAddress; }
+				set { updateServerAddress = value; }
 			}
 
 			/// <summary>

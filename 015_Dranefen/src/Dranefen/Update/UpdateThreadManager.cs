@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Reflection;
 using System.Xml;
 using Microsoft.Win32;
 using UpdateManager;
@@ -288,6 +289,9 @@ namespace Dranefen.Update
 				writer.WriteElementString("CommandToExecute", mainModule);
 				writer.WriteElementString("ExecuteWhenDone", restartAfterUpdate.ToString());
 				writer.WriteStartElement("MainModuleProcessIDs");
+				// Under Mono every program's main module is the runtime: a program updating itself is known by its entry assembly
+				if (string.Equals(Assembly.GetEntryAssembly()?.Location, mainModule, StringComparison.OrdinalIgnoreCase))
+					writer.WriteElementString("ProcessID", Process.GetCurrentProcess().Id.ToString());
 				foreach (Process process in Process.GetProcesses())
 				{
 					try
