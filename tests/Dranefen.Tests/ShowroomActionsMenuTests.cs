@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Controls;
 using Dranefen.Editor;
 using Dranefen.General;
 using Dranefen.Showroom;
@@ -141,6 +142,63 @@ namespace Dranefen.Tests
 			WhenShown<Dranefen.GUI.Dialogs.PrintPreviewDialog>(dialog => pages = dialog.PageCount);
 			Click(env.Controller.ThumbnailContextMenu, thumbnail, "Print");
 			Assert.Equal(1, pages);
+		}
+
+		/// <summary>
+		/// Edit on the thumbnail (the host window joined to the showroom as the program does) picks
+		/// Gamma in the editor's adjustment filters, sets 2.0 for each channel, applies it and saves when asked.
+		/// </summary>
+		byte[] EditWithGamma(bool save)
+		{
+			using (Bitmap grey = new Bitmap(32, 24))
+			{
+				using (Graphics graphics = Graphics.FromImage(grey))
+					graphics.Clear(Color.FromArgb(64, 64, 64));
+				grey.Save(thumbnail.Info.FullName, ImageFormat.Jpeg);
+			}
+			byte[] before = File.ReadAllBytes(thumbnail.Info.FullName);
+			host.ApplicationPanel = env.ApplicationPanel;
+			WhenShown<ImageEditorWindow>(editor =>
+			{
+				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+				timer.Tick += delegate
+				{
+					foreach (Form form in Application.OpenForms)
+						if (form.Visible && form.Controls[0] is Dranefen.Plugins.Filtering.GammaSettings)
+						{
+							timer.Stop();
+							foreach (Control bar in form.Controls[0].Controls)
+								if (bar is TrackBar) ((TrackBar)bar).Value = 20;
+							((IButtonControl)form.AcceptButton).PerformClick();
+							return;
+						}
+				};
+				timer.Start();
+				TabControl kinds = (TabControl)editor.Controls[2];
+				kinds.SelectedIndex = 1;
+				FilterPanel adjustments = (FilterPanel)kinds.SelectedTab.Controls[0];
+				foreach (Control item in adjustments.Controls[0].Controls[0].Controls)
+					if (item.Text == new Dranefen.Plugins.Filtering.GammaFilter().Name)
+						((System.Windows.Forms.Button)item).PerformClick();
+				if (save)
+					((ToolStrip)editor.Controls[3]).Items[0].PerformClick();
+			});
+			Click(env.Controller.ThumbnailContextMenu, thumbnail, "Edit");
+			return before;
+		}
+
+		[Fact]
+		public void EditAppliesGammaAndSavesTheFile()
+		{
+			EditWithGamma(true);
+			using (Bitmap image = new Bitmap(thumbnail.Info.FullName))
+				Assert.InRange(image.GetPixel(10, 10).G, 126, 130);
+		}
+
+		[Fact]
+		public void EditClosedWithoutSavingLeavesTheFile()
+		{
+			Assert.Equal(EditWithGamma(false), File.ReadAllBytes(thumbnail.Info.FullName));
 		}
 	}
 }

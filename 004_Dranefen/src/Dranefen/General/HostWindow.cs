@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Dranefen.Editor;
 using Dranefen.GUI;
 
 namespace Dranefen.General
@@ -24,7 +25,7 @@ namespace Dranefen.General
 		}
 
 		/// <summary>
-		/// The panel that fills the window.
+		/// The panel that fills the window; its requests to edit an image open the image editor.
 		/// </summary>
 		public Control ApplicationPanel
 		{
@@ -38,7 +39,18 @@ namespace Dranefen.General
 					value.Dock = DockStyle.Fill;
 					pnlApplication.Controls.Add(value);
 				}
+				if (value is BaseApplicationPanel)
+					((BaseApplicationPanel)value).EditRequest += new EventHandler<BitmapEventArgs>(OnEditRequest);
 			}
+		}
+
+		/// <summary>
+		/// Edits the image in the image editor; it returns once the editor is closed.
+		/// </summary>
+		private void OnEditRequest(object sender, BitmapEventArgs e)
+		{
+			using (ImageEditorWindow editor = new ImageEditorWindow(e.Path))
+				editor.ShowDialog(this);
 		}
 
 		/// <summary>

@@ -254,6 +254,8 @@ namespace Dranefen.Showroom {
       }
       BitmapEventArgs e = new BitmapEventArgs(path);
       ApplicationPanel.OnEditRequest(this, e);
+      // The editor may have saved the file.
+      RefreshImageFile(path);
     }
     
     void ViewThumbnailImage(Thumbnail Thumb) {

@@ -283,13 +283,19 @@ namespace Dranefen.Showroom
             BatchProcessDialog batchProcessDialog = new BatchProcessDialog(imagePaths, actions);
             DialogResult result = batchProcessDialog.ShowDialog(this);
             for (int index = 0; index < imagePaths.Length; ++index)
-            {
-                this.ApplicationPanel.Host.UpdateBasketFile(imagePaths[index]);
-                List<Thumbnail> thumbnails = Thumbnail.AllThumbnails.GetThumbnail(imagePaths[index]);
-                foreach (Thumbnail thumbnail in thumbnails)
-                    thumbnail.RemoveTexture();
-            }
+                this.RefreshImageFile(imagePaths[index]);
             return result == DialogResult.OK;
+        }
+
+        /// <summary>
+        /// The image file changed: its basket entry and its thumbnails show it again.
+        /// </summary>
+        private void RefreshImageFile(string imagePath)
+        {
+            this.ApplicationPanel.Host.UpdateBasketFile(imagePath);
+            List<Thumbnail> thumbnails = Thumbnail.AllThumbnails.GetThumbnail(imagePath);
+            foreach (Thumbnail thumbnail in thumbnails)
+                thumbnail.RemoveTexture();
         }
 
         private void OnDisposed(object sender, EventArgs e)
