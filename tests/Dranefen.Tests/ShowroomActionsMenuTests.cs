@@ -89,11 +89,24 @@ namespace Dranefen.Tests
 		}
 
 		[Fact]
-		public void QuickEditFromTheThumbnailMenuChangesTheFile()
+		public void QuickEditFromTheThumbnailMenuChangesTheFileAndKeepsItsExif()
 		{
+			using (ExifEditorDialog dialog = new ExifEditorDialog(thumbnail.Info.FullName))
+			{
+				Artist(dialog).Text = "Ann";
+				dialog.SaveProperties();
+			}
 			Click(env.Controller.ThumbnailContextMenu, thumbnail, "Rotate Clockwise");
 			using (Image image = Image.FromFile(thumbnail.Info.FullName))
+			{
 				Assert.Equal(new Size(24, 32), image.Size);
+				Assert.Equal("Ann", new Dranefen.ImageIO.Exif.ExifEditor(image).GetPropertyString(Dranefen.ImageIO.Exif.EXIFIDCodes.Artist));
+			}
+		}
+
+		static TextBox Artist(ExifEditorDialog dialog)
+		{
+			return (TextBox)typeof(ExifEditorDialog).GetField("txtArtist", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
 		}
 
 		[Fact]
@@ -130,7 +143,7 @@ namespace Dranefen.Tests
 		{
 			WhenShown<ExifEditorDialog>(dialog =>
 			{
-				((TextBox)typeof(ExifEditorDialog).GetField("txtArtist", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).Text = "Ann";
+				Artist(dialog).Text = "Ann";
 				dialog.AcceptButton.PerformClick();
 			});
 			Click(env.Controller.ThumbnailContextMenu, thumbnail, "Edit Exif");

@@ -8,6 +8,7 @@ namespace Dranefen.BatchProcessor
 	using System.IO;
 	using System.Windows.Forms;
 	using Dranefen.GUI;
+	using Dranefen.ImageIO.Exif;
 
 	/// <summary>
 	/// Applies actions to image files one after the other, showing the progress, and saves each
@@ -101,6 +102,8 @@ namespace Dranefen.BatchProcessor
 					parameters.Param[0] = new EncoderParameter(Encoder.Quality, 95L);
 					image.Save(path, encoder, parameters);
 				}
+				if (format.Equals(ImageFormat.Jpeg))
+					ExifEditor.WriteJpegExif(path, properties);
 			}
 			finally
 			{

@@ -1,12 +1,10 @@
 namespace Dranefen.Editor
 {
 	using System;
-	using System.Collections.Generic;
 	using System.Drawing;
 	using System.Drawing.Imaging;
 	using System.Globalization;
 	using System.IO;
-	using System.Runtime.Serialization;
 	using System.Text;
 	using System.Windows.Forms;
 	using Dranefen.GUI;
@@ -84,128 +82,9 @@ namespace Dranefen.Editor
 				if (dtpChanged.Checked)
 					SetText(editor, EXIFIDCodes.DateTime, dtpChanged.Value.ToString("yyyy:MM:dd HH:mm:ss", CultureInfo.InvariantCulture));
 				if (image.RawFormat.Equals(ImageFormat.Jpeg))
-					WriteJpegExif(path, image.PropertyItems);
+					ExifEditor.WriteJpegExif(path, image.PropertyItems);
 				else
 					image.Save(path, image.RawFormat);
-			}
-		}
-
-		/// <summary>
-		/// Writes the properties as the Exif segment of the JPEG file, in place of the one it had;
-		/// the picture is kept byte for byte (and libgdiplus writes no Exif when it saves a JPEG).
-		/// </summary>
-		private static void WriteJpegExif(string path, PropertyItem[] items)
-		{
-			List<PropertyItem> main = new List<PropertyItem>(), exif = new List<PropertyItem>(), gps = new List<PropertyItem>();
-			foreach (PropertyItem item in items)
-			{
-				// Pointers are made anew; GDI+'s own thumbnail items (0x5000 on) and the JPEG
-				// thumbnail place are left out.
-				if (item.Value == null || item.Id == 0x8769 || item.Id == 0x8825 || item.Id == 0xA005 || (item.Id >= 0x5000 && item.Id < 0x6000) || item.Id == 0x0201 || item.Id == 0x0202)
-					continue;
-				(item.Id < 0x0100 ? gps : item.Id >= 0x829A ? exif : main).Add(item);
-			}
-			int exifOffset = 8 + GetIfdSize(main, main.Count + (exif.Count > 0 ? 1 : 0) + (gps.Count > 0 ? 1 : 0));
-			int gpsOffset = exifOffset + (exif.Count > 0 ? GetIfdSize(exif, exif.Count) : 0);
-			if (exif.Count > 0)
-				main.Add(CreatePointer(0x8769, exifOffset));
-			if (gps.Count > 0)
-				main.Add(CreatePointer(0x8825, gpsOffset));
-
-			MemoryStream tiff = new MemoryStream();
-			BinaryWriter writer = new BinaryWriter(tiff);
-			writer.Write((ushort)0x4949);
-			writer.Write((ushort)42);
-			writer.Write(8);
-			WriteIfd(writer, main);
-			WriteIfd(writer, exif);
-			WriteIfd(writer, gps);
-			if (tiff.Length + 8 > 0xFFFF)
-				throw new InvalidOperationException("The Exif data is too large for a JPEG file.");
-
-			byte[] file = File.ReadAllBytes(path);
-			MemoryStream result = new MemoryStream();
-			result.Write(file, 0, 2);
-			result.Write(new byte[] { 0xFF, 0xE1, (byte)((tiff.Length + 8) >> 8), (byte)(tiff.Length + 8) }, 0, 4);
-			result.Write(Encoding.ASCII.GetBytes("Exif\0\0"), 0, 6);
-			tiff.WriteTo(result);
-			int position = 2;
-			// Segments up to the scan are copied, all but the old Exif one; the scan and the rest as
-			// they are.
-			while (position + 4 <= file.Length && file[position] == 0xFF && file[position + 1] != 0xDA)
-			{
-				int length = (file[position + 2] << 8) + file[position + 3] + 2;
-				bool oldExif = file[position + 1] == 0xE1 && position + 10 <= file.Length && Encoding.ASCII.GetString(file, position + 4, 6) == "Exif\0\0";
-				if (!oldExif)
-					result.Write(file, position, Math.Min(length, file.Length - position));
-				position += length;
-			}
-			if (position < file.Length)
-				result.Write(file, position, file.Length - position);
-			File.WriteAllBytes(path, result.ToArray());
-		}
-
-		private static PropertyItem CreatePointer(int id, int offset)
-		{
-			// PropertyItem has no public constructor.
-			PropertyItem item = (PropertyItem)FormatterServices.GetUninitializedObject(typeof(PropertyItem));
-			item.Id = id;
-			item.Type = 4;
-			item.Len = 4;
-			item.Value = BitConverter.GetBytes(offset);
-			return item;
-		}
-
-		/// <summary>
-		/// The bytes of a TIFF directory of the items with so many entries, with its values.
-		/// </summary>
-		private static int GetIfdSize(List<PropertyItem> items, int entries)
-		{
-			int size = 2 + 12 * entries + 4;
-			foreach (PropertyItem item in items)
-			{
-				if (item.Value.Length > 4)
-					size += item.Value.Length + (item.Value.Length & 1);
-			}
-			return size;
-		}
-
-		/// <summary>
-		/// Writes a TIFF directory at the writer's place: the entries in order of their number,
-		/// then the values longer than four bytes.
-		/// </summary>
-		private static void WriteIfd(BinaryWriter writer, List<PropertyItem> items)
-		{
-			if (items.Count == 0)
-				return;
-			items.Sort(delegate(PropertyItem a, PropertyItem b) { return a.Id.CompareTo(b.Id); });
-			int data = (int)writer.BaseStream.Position + 2 + 12 * items.Count + 4;
-			writer.Write((ushort)items.Count);
-			foreach (PropertyItem item in items)
-			{
-				int unit = item.Type == 3 || item.Type == 8 ? 2 : item.Type == 4 || item.Type == 9 ? 4 : item.Type == 5 || item.Type == 10 ? 8 : 1;
-				writer.Write((ushort)item.Id);
-				writer.Write((ushort)item.Type);
-				writer.Write(item.Value.Length / unit);
-				if (item.Value.Length > 4)
-				{
-					writer.Write(data);
-					data += item.Value.Length + (item.Value.Length & 1);
-				}
-				else
-				{
-					writer.Write(item.Value);
-					writer.Write(new byte[4 - item.Value.Length]);
-				}
-			}
-			writer.Write(0);
-			foreach (PropertyItem item in items)
-			{
-				if (item.Value.Length <= 4)
-					continue;
-				writer.Write(item.Value);
-				if ((item.Value.Length & 1) == 1)
-					writer.Write((byte)0);
 			}
 		}
 
