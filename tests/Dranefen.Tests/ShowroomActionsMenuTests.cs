@@ -159,7 +159,8 @@ namespace Dranefen.Tests
 
 		/// <summary>
 		/// Edit on the thumbnail (the host window joined to the showroom as the program does) picks
-		/// Gamma in the editor's adjustment filters, sets 2.0 for each channel, applies it and saves when asked.
+		/// Gamma in the editor's adjustment filters, sets 2.0 for each channel, applies it and saves
+		/// when asked; the file is a grey JPEG with an Exif artist.
 		/// </summary>
 		byte[] EditWithGamma(bool save)
 		{
@@ -168,6 +169,11 @@ namespace Dranefen.Tests
 				using (Graphics graphics = Graphics.FromImage(grey))
 					graphics.Clear(Color.FromArgb(64, 64, 64));
 				grey.Save(thumbnail.Info.FullName, ImageFormat.Jpeg);
+			}
+			using (ExifEditorDialog dialog = new ExifEditorDialog(thumbnail.Info.FullName))
+			{
+				Artist(dialog).Text = "Ann";
+				dialog.SaveProperties();
 			}
 			byte[] before = File.ReadAllBytes(thumbnail.Info.FullName);
 			host.ApplicationPanel = env.ApplicationPanel;
@@ -201,11 +207,14 @@ namespace Dranefen.Tests
 		}
 
 		[Fact]
-		public void EditAppliesGammaAndSavesTheFile()
+		public void EditAppliesGammaAndSavesTheFileWithItsExif()
 		{
 			EditWithGamma(true);
 			using (Bitmap image = new Bitmap(thumbnail.Info.FullName))
+			{
 				Assert.InRange(image.GetPixel(10, 10).G, 126, 130);
+				Assert.Equal("Ann", new Dranefen.ImageIO.Exif.ExifEditor(image).GetPropertyString(Dranefen.ImageIO.Exif.EXIFIDCodes.Artist));
+			}
 		}
 
 		[Fact]

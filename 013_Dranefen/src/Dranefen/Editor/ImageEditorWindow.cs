@@ -2,10 +2,12 @@ namespace Dranefen.Editor
 {
 	using System;
 	using System.Drawing;
+	using System.Drawing.Imaging;
 	using System.IO;
 	using System.Windows.Forms;
 	using Controls;
 	using Dranefen.GUI;
+	using Dranefen.ImageIO.Exif;
 	using Dranefen.ImageIO.Filtering;
 	using Dranefen.ImageIO.ImageAnalysis;
 	using Dranefen.PluginsInterface.Filtering;
@@ -15,7 +17,8 @@ namespace Dranefen.Editor
 	/// <summary>
 	/// Edits an image file with the filtering plug-ins: the picture, the fix, adjustment and effect
 	/// filters with previews of it, and its histogram. A filter picked is set in its settings editor
-	/// and applied through a FilterProcessor; Save writes the file, closing without saving leaves it.
+	/// and applied through a FilterProcessor; Save writes the file (a JPEG keeps its Exif), closing
+	/// without saving leaves it.
 	/// </summary>
 	public class ImageEditorWindow : SkinnedForm
 	{
@@ -103,7 +106,14 @@ namespace Dranefen.Editor
 
 		private void btnSave_Click(object sender, EventArgs e)
 		{
+			// libgdiplus keeps no properties of an image read from a stream, and writes no Exif when
+			// it saves a JPEG: the file's are put back.
+			PropertyItem[] properties;
+			using (Image original = Image.FromFile(processor.Filename))
+				properties = original.PropertyItems;
 			processor.ApplyChanges();
+			if (processor.Bitmap.RawFormat.Equals(ImageFormat.Jpeg))
+				ExifEditor.WriteJpegExif(processor.Filename, properties);
 		}
 
 		private void btnClose_Click(object sender, EventArgs e)
