@@ -3,84 +3,15 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Globalization;
 using System.Text;
-using System.Windows.Forms;
-using Controls;
 using Cropping;
 using Dranefen.ImageIO;
 using Dranefen.ImageIO.Exif;
-using Dranefen.ImageIO.ImageAnalysis;
 using Dranefen.ImageIO.ImageSearch;
-using Dranefen.PluginServices;
-using Dranefen.PluginsInterface.Filtering;
 
 namespace Dranefen.Example
 {
 	static partial class Program
 	{
-		/// <summary>
-		/// plugins: prints the filtering plug-ins in the order of their controllers and the
-		/// categories of each kind of filter.
-		/// </summary>
-		static int PluginsCase(string[] args)
-		{
-			foreach (BasePluginController controller in PluginsManager.FilteringPlugins.Controllers)
-			{
-				FilteringPluginBase filter = (FilteringPluginBase)controller.BaseInstance;
-				Console.WriteLine("{0} ({1}, {2})", filter.Name, filter.Type, filter.Category);
-			}
-			Console.WriteLine("fix: " + string.Join(", ", PluginsManager.FilteringPlugins.FixCategories));
-			Console.WriteLine("adjustment: " + string.Join(", ", PluginsManager.FilteringPlugins.AdjustmentCategories));
-			Console.WriteLine("effect: " + string.Join(", ", PluginsManager.FilteringPlugins.EffectCategories));
-			return 0;
-		}
-
-		/// <summary>
-		/// filterpanel fix|adjustment|effect IMAGE: shows the filter panel with previews of IMAGE for
-		/// the kind of filter; prints each category, its filters and the filters picked.
-		/// </summary>
-		static int FilterPanelCase(string[] args)
-		{
-			FilterTypes type = args[0] == "fix" ? FilterTypes.FixFilters : args[0] == "adjustment" ? FilterTypes.AdjustmentFilters : FilterTypes.EffectFilters;
-			using (Bitmap image = new Bitmap(args[1]))
-			using (Form form = new Form { Text = "Filters: " + type, ClientSize = new Size(360, 400) })
-			{
-				FilterPanel panel = new FilterPanel { Dock = DockStyle.Fill };
-				form.Controls.Add(panel);
-				panel.FilterSelected += delegate(object sender, g.FilterEventArgs e) { Console.WriteLine("picked {0} / {1}", e.Category, e.Filter.Name); };
-				panel.CategoryChanged += delegate(object sender, g.FilterEventArgs e) { Console.WriteLine("opened " + e.Category); };
-				panel.PreviewFilter(type, image);
-				Console.WriteLine("{0} categories", panel.Controls[0].Controls.Count);
-				foreach (Control list in panel.Controls)
-					foreach (Control category in list.Controls)
-						foreach (Control item in category.Controls)
-							Console.WriteLine(item is ButtonBase ? "  preview " + item.Text + " " + ((ButtonBase)item).Image.Size : "category " + item.Text);
-				AutoClose(form);
-				Application.Run(form);
-			}
-			return 0;
-		}
-
-		/// <summary>
-		/// histogram IMAGE: shows the histogram of IMAGE and prints each channel's lowest and
-		/// highest value, its largest count and the number of pixels.
-		/// </summary>
-		static int HistogramCase(string[] args)
-		{
-			using (Bitmap image = new Bitmap(args[0]))
-			using (Form form = new Form { Text = "Histogram", ClientSize = new Size(256, 256) })
-			{
-				ImageHistogram histogram = new ImageHistogram(image) { Dock = DockStyle.Fill };
-				form.Controls.Add(histogram);
-				string[] names = { "all", "red", "green", "blue" };
-				for (int channel = 0; channel < 4; channel++)
-					Console.WriteLine("{0}: values {1}-{2}, most pixels of one value {3}", names[channel], histogram.MinValue[channel], histogram.MaxValue[channel], histogram.MaxCount[channel]);
-				Console.WriteLine("pixels: " + histogram.TotalPixels);
-				AutoClose(form);
-				Application.Run(form);
-			}
-			return 0;
-		}
-
 		/// <summary>
 		/// signature A B: prints the four signature scores of A against itself and against B.
 		/// </summary>

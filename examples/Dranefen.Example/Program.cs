@@ -38,9 +38,6 @@ namespace Dranefen.Example
 				case "search": return SearchCase(files);
 				case "searchdialog": return SearchDialogCase(files);
 				case "album": return AlbumCase(files);
-				case "plugins": return PluginsCase(files);
-				case "filterpanel": return FilterPanelCase(files);
-				case "histogram": return HistogramCase(files);
 				case "signature": return SignatureCase(files);
 				case "crop": return CropCase(files);
 				case "codec": return CodecCase(files);

@@ -23,6 +23,7 @@ namespace Dranefen.Editor
 	public class ImageEditorWindow : SkinnedForm
 	{
 		private static readonly FilterTypes[] FilterKinds = { FilterTypes.FixFilters, FilterTypes.AdjustmentFilters, FilterTypes.EffectFilters };
+		private static readonly string[] FilterKindNames = { "Fix", "Adjustment", "Effect" };
 
 		private readonly FilterProcessor processor;
 		private ProgressForm progress;
@@ -163,7 +164,7 @@ namespace Dranefen.Editor
 				this.filterPanels[i].Dock = DockStyle.Fill;
 				this.filterPanels[i].PreviewFilter(FilterKinds[i], processor.Bitmap);
 				this.filterPanels[i].FilterSelected += new EventHandler<FilterEventArgs>(this.OnFilterSelected);
-				TabPage page = new TabPage(FilterKinds[i].ToString().Replace("Filters", ""));
+				TabPage page = new TabPage(FilterKindNames[i]);
 				page.Controls.Add(this.filterPanels[i]);
 				this.tabFilters.TabPages.Add(page);
 			}
