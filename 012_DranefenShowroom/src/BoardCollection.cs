@@ -37,13 +37,11 @@ namespace Dranefen.Showroom
 		}
 
 		/// <summary>
-		/// What focusing a board does: Automatic and BringToCamera bring the board before the
-		/// camera, MoveCamera moves the camera before the board, SelectionOnly moves nothing.
+		/// What focusing a board does: BringToCamera brings the board before the camera,
+		/// MoveCamera moves the camera before the board.
 		/// </summary>
 		public enum FocusTypes
 		{
-			Automatic,
-			SelectionOnly,
 			BringToCamera,
 			MoveCamera
 		}
@@ -229,7 +227,7 @@ namespace Dranefen.Showroom
 			int duration = animate ? AnimationDuration : 0;
 			Vector3 eye, target;
 			currentLayoutEngine.GetCameraPlace(out eye, out target);
-			Board moved = focusedBoard != null && FocusType != FocusTypes.SelectionOnly && FocusType != FocusTypes.MoveCamera ? focusedBoard : null;
+			Board moved = focusedBoard != null && FocusType == FocusTypes.BringToCamera ? focusedBoard : null;
 			currentLayoutEngine.Layout(duration, moved);
 			if (moved != null)
 			{

@@ -119,9 +119,9 @@ namespace Dranefen.Tests
 		}
 
 		[Fact]
-		public void ViewerStepsThroughTheBoardQuickEditsAndDeletesTheImage()
+		public void ViewerStepsThroughTheBoardQuickEditsAndDeletesTheImageAndItsThumbnail()
 		{
-			string shown = null;
+			string shown = null, second = env.Controller.Boards[0].Thumbnails[1].Info.FullName;
 			WhenShown<ImageViewer>(viewer =>
 			{
 				Assert.Equal(3, viewer.FilesList.Count);
@@ -134,8 +134,31 @@ namespace Dranefen.Tests
 				Assert.Equal(2, viewer.FilesList.Count);
 			});
 			Click(env.Controller.ThumbnailContextMenu, thumbnail, "View");
-			Assert.Equal(env.Controller.Boards[0].Thumbnails[1].Info.FullName, shown);
+			Assert.Equal(second, shown);
 			Assert.False(File.Exists(shown));
+			Assert.Equal(2, env.Controller.Boards[0].Thumbnails.Count);
+		}
+
+		[Fact]
+		public void SelectionItemsFollowTheSelectionAndQuickEditsWithoutActionLeaveTheFiles()
+		{
+			ToolStripMenuItem print = Field<ToolStripMenuItem>("pasteMenuItem");
+			string status = Field<Label>("statusLabel").Text;
+			env.Controller.Boards.Focus(thumbnail.Board);
+			Assert.False(print.Enabled);
+			foreach (string key in new[] { "OnKeyDown", "OnKeyUp" })
+				typeof(Control).GetMethod(key, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(env.Controller, new object[] { new KeyEventArgs(Keys.Control | Keys.A) });
+			Assert.True(print.Enabled);
+			Assert.NotEqual(status, Field<Label>("statusLabel").Text);
+
+			byte[] before = File.ReadAllBytes(thumbnail.Info.FullName);
+			Field<Button>("moveUpButton").PerformClick();
+			Assert.Equal(before, File.ReadAllBytes(thumbnail.Info.FullName));
+		}
+
+		T Field<T>(string name)
+		{
+			return (T)typeof(ShowroomEnviroment).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(env);
 		}
 
 		[Fact]

@@ -178,17 +178,46 @@ namespace Dranefen.Tests
 		}
 
 		[Fact]
-		public void CtrlDigitsPickTheFormations()
+		public void CtrlDigitsPickTheFormationsShownOnTheButtonAndMenu()
 		{
 			using (ShowroomEnviroment env = Enviroment())
 			{
 				env.Controller.LoadFolderBoard(Folder("a", 1), false);
 				env.Controller.LoadFolderBoard(Folder("b", 1), false);
 				env.Controller.LoadFolderBoard(Folder("c", 1), false);
+				ToolStripMenuItem colosseum = (ToolStripMenuItem)Field(env, "colosseumMenuItem");
+				Assert.True(colosseum.Enabled);
 				env.PerformKeyDown(new KeyEventArgs(Keys.Control | Keys.D2));
 				Assert.Equal(BoardCollection.FormationTypes.Colosseum, env.Controller.Boards.Formation);
+				Assert.Equal("Colosseum", ((Control)Field(env, "NavigationButton")).Text);
+				Assert.True(colosseum.Checked);
 				env.PerformKeyDown(new KeyEventArgs(Keys.Control | Keys.D1));
 				Assert.Equal(BoardCollection.FormationTypes.CylindricGrid, env.Controller.Boards.Formation);
+			}
+		}
+
+		[Fact]
+		public void FocusChoiceMovesTheCameraOrTheBoardAndIsRestored()
+		{
+			using (ShowroomEnviroment env = Enviroment())
+			{
+				env.Controller.LoadFolderBoard(Folder("a", 1), false);
+				Board board = env.Controller.Boards[0];
+				SlimDX.Vector3 place = board.Position;
+				((ToolStripMenuItem)Field(env, "focusModeMenuItem")).PerformClick();
+				board.Focus();
+				Assert.Equal(place, board.Position);
+				env.Controller.Boards.UnFocus();
+				((ToolStripMenuItem)Field(env, "bringBoardsMenuItem")).PerformClick();
+				board.Focus();
+				Assert.NotEqual(place, board.Position);
+				env.SaveShowroomEnviroment();
+			}
+			using (ShowroomEnviroment env = Enviroment())
+			{
+				env.LoadShowroomEnviroment();
+				Assert.True(((ToolStripMenuItem)Field(env, "bringBoardsMenuItem")).Checked);
+				Assert.Equal(BoardCollection.FocusTypes.BringToCamera, env.Controller.Boards.FocusType);
 			}
 		}
 

@@ -1253,6 +1253,22 @@ namespace ShowroomInteraction
 
 			base.OnMouseMove(sender, e);
 		}
+
+		/// <summary>
+		/// A click or a lasso (on mouse up), or a key such as Ctrl+A or Ctrl+D (on key up), may have
+		/// changed the selected thumbnails.
+		/// </summary>
+		protected override void OnMouseUp(object sender, ItemEventArgs e)
+		{
+			base.OnMouseUp(sender, e);
+			RaiseSelectionChanged(this, EventArgs.Empty);
+		}
+
+		protected override void OnKeyUp(KeyEventArgs e)
+		{
+			base.OnKeyUp(e);
+			RaiseSelectionChanged(this, EventArgs.Empty);
+		}
 		#endregion
 
 		#region Drag and drop

@@ -63,10 +63,13 @@ namespace Dranefen.BatchProcessor
 		}
 
 		/// <summary>
-		/// Reads the file into memory, applies the actions and writes it back in its format.
+		/// Reads the file into memory, applies the actions and writes it back in its format; without
+		/// an action the file is left as it is.
 		/// </summary>
 		private void ProcessFile(string path)
 		{
+			if (Array.TrueForAll(actions, delegate(IBatchAction action) { return action == null; }))
+				return;
 			Bitmap image;
 			ImageFormat format;
 			PropertyItem[] properties;

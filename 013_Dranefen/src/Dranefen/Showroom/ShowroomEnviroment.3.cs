@@ -273,6 +273,7 @@ namespace Dranefen.Showroom
         private void OnLoadCompleted(object sender, EventArgs e)
         {
             UpdateLayoutState();
+            UpdateFormationState();
         }
 
         private void OnBoardSelectionChanged(object sender, BoardEventArgs e)

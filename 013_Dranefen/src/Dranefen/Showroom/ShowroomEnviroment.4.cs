@@ -114,6 +114,7 @@ namespace Dranefen.Showroom
 		private void OnBoardInserted (object sender, BoardEventArgs e)
 		{
 			UpdateStatusLabel();
+			UpdateFormationState();
 		}
 		
 		private void OnBoardRemoved (object sender, BoardEventArgs e)
@@ -126,6 +127,12 @@ namespace Dranefen.Showroom
 			UpdateStatusLabel();
 			
 			IdleTimer.Touch();
+		}
+		
+		private void OnSelectionChanged (object sender, EventArgs e)
+		{
+			UpdateClipboardButtons();
+			UpdateStatusLabel();
 		}
 		
 		private void OnBoardStateChanged (object sender, BoardStateEventArgs e)

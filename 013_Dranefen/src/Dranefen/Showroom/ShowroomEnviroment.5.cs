@@ -127,15 +127,15 @@ namespace Dranefen.Showroom
             this.UpdateBoardMenuItem();
             this.UpdateNavigationButtons();
             this.UpdateLockMenuItem();
-            this.UpdateFormationButton();
+            this.UpdateFormationMenu();
             // Touching the idle timer after every formation update counts board changes as
             // activity.
             this.IdleTimer.Touch();
         }
 
         /// <summary>
-        /// The formation is only assigned when its layout engine reports CanLayout; otherwise the
-        /// call does nothing, and Custom is never set from here.
+        /// The formation is only assigned when its layout engine reports CanLayout; otherwise it
+        /// stays, and Custom is never set from here. The menu and the button show the one in force.
         /// </summary>
         private void ApplyFormation(BoardCollection.FormationTypes formation) {
             switch (formation) {
@@ -143,41 +143,42 @@ namespace Dranefen.Showroom
                     if (this.Controller.Boards.CylinderLayoutEngine.CanLayout) {
                         this.Controller.Boards.Formation = BoardCollection.FormationTypes.CylindricGrid;
                     }
-                    return;
+                    break;
 
                 case BoardCollection.FormationTypes.Colosseum:
                     if (this.Controller.Boards.ColosseumLayoutEngine.CanLayout) {
                         this.Controller.Boards.Formation = BoardCollection.FormationTypes.Colosseum;
                     }
-                    return;
+                    break;
 
                 case BoardCollection.FormationTypes.Custom:
-                    return;
+                    break;
 
                 case BoardCollection.FormationTypes.HorizontalWheel:
                     if (this.Controller.Boards.HorizontalWheelLayoutEngine.CanLayout) {
                         this.Controller.Boards.Formation = BoardCollection.FormationTypes.HorizontalWheel;
                     }
-                    return;
+                    break;
 
                 case BoardCollection.FormationTypes.VerticalWheel:
                     if (this.Controller.Boards.VerticalWheelLayoutEngine.CanLayout) {
                         this.Controller.Boards.Formation = BoardCollection.FormationTypes.VerticalWheel;
                     }
-                    return;
+                    break;
 
                 case BoardCollection.FormationTypes.Discs:
                     if (this.Controller.Boards.DiscsLayoutEngine.CanLayout) {
                         this.Controller.Boards.Formation = BoardCollection.FormationTypes.Discs;
                     }
-                    return;
+                    break;
 
                 case BoardCollection.FormationTypes.Carousel:
                     if (this.Controller.Boards.CarouselLayoutEngine.CanLayout) {
                         this.Controller.Boards.Formation = BoardCollection.FormationTypes.Carousel;
                     }
-                    return;
+                    break;
             }
+            this.UpdateFormationMenu();
         }
 
         /// <summary>

@@ -177,6 +177,8 @@ namespace Dranefen.Showroom
             try
             {
                 File.Delete(e.FileInfo.FullName);
+                foreach (Thumbnail thumbnail in Thumbnail.AllThumbnails.GetThumbnail(e.FileInfo.FullName))
+                    thumbnail.Board.Thumbnails.Remove(thumbnail);
             }
             catch
             {

@@ -486,6 +486,7 @@ namespace Dranefen.Showroom
 			this.Controller.FocusedBoardChanged += new EventHandler<BoardEventArgs>(this.UpdateBoardControls);
 			this.Controller.BoardStateChanged += new EventHandler<BoardStateEventArgs>(this.OnBoardStateChanged);
 			this.Controller.ThumbnailsCountChanged += new EventHandler<BoardEventArgs>(this.OnBoardTouched);
+			this.Controller.SelectionChanged += new EventHandler(this.OnSelectionChanged);
 			this.Controller.FullScreenChanged += new EventHandler(this.UpdateFullScreenButton);
 			this.Controller.GeneralContextMenuShow += new ContextItemEventHandler(this.UpdateBoardSelectionMenu);
 			this.Controller.BoardContextMenuShow += new ContextItemEventHandler(this.UpdateBoardMenus);

@@ -332,13 +332,13 @@ namespace Dranefen.Showroom
         {
             this.bringBoardsMenuItem.Checked = false;
             this.focusModeMenuItem.Checked = true;
-            Controller.Boards.FocusType = BoardCollection.FocusTypes.Automatic;
+            Controller.Boards.FocusType = BoardCollection.FocusTypes.MoveCamera;
         }
         private void OnFocusModeOnClick(object sender, EventArgs e)
         {
             this.bringBoardsMenuItem.Checked = true;
             this.focusModeMenuItem.Checked = false;
-            Controller.Boards.FocusType = BoardCollection.FocusTypes.SelectionOnly;
+            Controller.Boards.FocusType = BoardCollection.FocusTypes.BringToCamera;
         }
 
         private void OnPlaySlideshowClick(object sender, EventArgs e)
@@ -374,12 +374,14 @@ namespace Dranefen.Showroom
         {
             Board board = GetClickedBoard(sender);
             board.Thumbnails.SelectAll();
+            OnSelectionChanged(sender, e);
         }
         private void OnBoardClearThumbnailSelectionClick(object sender,
             EventArgs e)
         {
             Board board = GetClickedBoard(sender);
             board.Thumbnails.ClearSelection();
+            OnSelectionChanged(sender, e);
         }
         private void OnBoardDeleteClick(object sender,
             EventArgs e)
