@@ -275,6 +275,7 @@ namespace Dranefen.Showroom
         private void OnLoadCompleted(object sender, EventArgs e)
         {
             UpdateLayoutState();
+            UpdateFormationState();
         }
 
         private void OnBoardSelectionChanged(object sender, BoardEventArgs e)
