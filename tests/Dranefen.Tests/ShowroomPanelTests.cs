@@ -100,6 +100,11 @@ namespace Dranefen.Tests
 					host.ApplicationPanel = panel;
 					host.Show();
 					panel.Enviroment.Controller.LoadFolderBoard(a, false);
+					// At the default size the status line shows its text and nothing covers Full Screen
+					Label status = (Label)Field(panel.Enviroment, "statusLabel");
+					Control bottom = (Control)Field(panel.Enviroment, "bottomPanel"), fullScreen = (Control)Field(panel.Enviroment, "fullScreenButton");
+					Assert.Equal(new[] { true, true, false }, new[] { status.Text.Length > 0 && status.Width >= TextRenderer.MeasureText(status.Text, status.Font).Width,
+						bottom.ClientRectangle.Contains(fullScreen.Bounds), bottom.Controls.Cast<Control>().Any(c => c != fullScreen && c.Visible && c.Bounds.IntersectsWith(fullScreen.Bounds)) });
 					host.Close();
 				}
 				Assert.Equal(new[] { "0", a }, MainApplication.GlobalConfiguration.Load().Showroom.LoadedBoards);
@@ -282,10 +287,16 @@ namespace Dranefen.Tests
 				Assert.False(env.IsTouring);
 			}
 		}
+		// The panel's folder tree, in its left column
+		static GraphicTreeView Tree(ShowroomPanel panel)
+		{
+			return panel.Controls.OfType<Panel>().Single().Controls.OfType<GraphicTreeView>().Single();
+		}
+
 		// The node of a folder in the panel's own tree, reached from the drive root by expanding each folder on the way
 		static TreeNode TreeNodeOf(ShowroomPanel panel, string path)
 		{
-			GraphicTreeView tree = panel.Controls.OfType<GraphicTreeView>().Single();
+			GraphicTreeView tree = Tree(panel);
 			TreeNode node = ((TreeView)Field(tree, "tvDirectories")).Nodes[0];
 			foreach (string name in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
 			{
@@ -303,7 +314,7 @@ namespace Dranefen.Tests
 			using (ShowroomPanel panel = new ShowroomPanel(host))
 			{
 				IntPtr handle = panel.Enviroment.Controller.Handle;
-				GraphicTreeView tree = panel.Controls.OfType<GraphicTreeView>().Single();
+				GraphicTreeView tree = Tree(panel);
 				TreeNode node = TreeNodeOf(panel, a);
 				Call(tree, "OnNodeMouseDoubleClick", tree, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 2, 0, 0));
 				WaitForBoards(panel.Enviroment.Controller, 1);
@@ -321,7 +332,7 @@ namespace Dranefen.Tests
 			{
 				ShowroomEnviroment env = panel.Enviroment;
 				IntPtr handle = env.Controller.Handle;
-				GraphicTreeView tree = panel.Controls.OfType<GraphicTreeView>().Single();
+				GraphicTreeView tree = Tree(panel);
 				object data = Call(tree, "GetNodeEventArgs", TreeNodeOf(panel, a), MouseButtons.Right);
 				Call(env, "HandleDrop", env, new DragEventArgs(new DataObject(data), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
 				ContextMenuStrip menu = (ContextMenuStrip)Field(env, "treeContextMenu");

@@ -168,7 +168,7 @@ namespace Dranefen.General
 			//
 			// HostWindow
 			//
-			this.ClientSize = new Size(1024, 700);
+			this.ClientSize = new Size(1200, 700);
 			this.Controls.Add(this.pnlApplication);
 			this.Controls.Add(this.lstBasket);
 			this.Controls.Add(this.statusStrip);

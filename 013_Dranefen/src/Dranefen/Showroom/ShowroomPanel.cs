@@ -9,7 +9,7 @@ namespace Dranefen.Showroom
 {
 	/// <summary>
 	/// The application panel of the showroom: the ShowroomEnviroment filling the host window beside
-	/// the folder tree and the albums, whose folders and albums are dropped on it. It
+	/// the folder tree above the albums, whose folders and albums are dropped on it. It
 	/// restores the showroom's saved state when it is first shown and saves it when the window
 	/// closes.
 	/// </summary>
@@ -30,17 +30,21 @@ namespace Dranefen.Showroom
 			enviroment.ApplicationPanel = this;
 			enviroment.Dock = DockStyle.Fill;
 			AlbumShowroomControl albums = new AlbumShowroomControl();
-			albums.Dock = DockStyle.Left;
-			albums.Width = 180;
+			albums.Dock = DockStyle.Bottom;
+			albums.Height = 300;
 			enviroment.SetLayout(albums);
 			GraphicTreeView folders = new GraphicTreeView();
-			folders.Dock = DockStyle.Left;
-			folders.Width = 180;
+			folders.Dock = DockStyle.Fill;
 			folders.InitalDirectories = Directory.GetLogicalDrives();
 			folders.NodeDoubleClick += new EventHandler<GraphicTreeDragNodeEventArgs>(OnFolderDoubleClick);
+			// The left column: the folder tree above the albums
+			Panel leftColumn = new Panel();
+			leftColumn.Dock = DockStyle.Left;
+			leftColumn.Width = 180;
+			leftColumn.Controls.Add(folders);
+			leftColumn.Controls.Add(albums);
 			Controls.Add(enviroment);
-			Controls.Add(albums);
-			Controls.Add(folders);
+			Controls.Add(leftColumn);
 			host.FormClosing += new FormClosingEventHandler(OnHostClosing);
 		}
 
