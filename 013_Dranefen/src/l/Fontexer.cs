@@ -15,6 +15,11 @@ namespace l
 		/// </summary>
 		public static Color DefaultShadowColor = Color.Black;
 
+		/// <summary>
+		/// Held while any Fontexer draws: libgdiplus cannot draw with one font on two threads at once.
+		/// </summary>
+		private static readonly object drawLock = new object();
+
 		private readonly List<TextProperties> texts = new List<TextProperties>();
 
 		/// <summary>
@@ -31,6 +36,7 @@ namespace l
 		public Bitmap GetTextImage(Size size)
 		{
 			Bitmap image = new Bitmap(size.Width, size.Height);
+			lock (drawLock)
 			using (Graphics graphics = Graphics.FromImage(image))
 			using (Brush shadow = new SolidBrush(DefaultShadowColor))
 			{
