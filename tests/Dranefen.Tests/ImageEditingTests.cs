@@ -141,6 +141,34 @@ namespace Dranefen.Tests
 			}
 		}
 
+		/// <summary>A filter that changes nothing and fails when it finishes.</summary>
+		sealed class FailingFilter : FilteringPluginBase
+		{
+			public override Guid GUID => Guid.Empty;
+			public override string Name => "Failing";
+			public override string Description => Name;
+			public override Version Version => new Version(1, 0);
+			public override DateTime ReleaseDate => DateTime.MinValue;
+			public override FilterTypes Type => FilterTypes.EffectFilters;
+			public override string Category => "Test";
+			public override FilterSettingsEditor CreateSettingsDialog() => null;
+			public override void Process(Surface source, Surface target, FilterParameters parameters, ProcessArguments processArgs, IProcessedPartDetails partData) { }
+			public override void PostProcess(Surface source, Surface target, FilterParameters parameters, ProcessArguments processArgs) => throw new InvalidOperationException("post");
+		}
+
+		[Fact]
+		public void AFilterFailingAtItsEndLeavesTheProcessorIdleAndTheImageFree()
+		{
+			using (FilterProcessor processor = new FilterProcessor(Gradient(16, 12)))
+			{
+				processor.AutoBackup = true;
+				Assert.Throws<InvalidOperationException>(() => processor.Apply(new FailingFilter(), null, true));
+				Assert.Equal(FilteringStates.Idle, processor.FilterState);
+				processor.TotalThreads = 2;
+				Assert.Equal(Color.FromArgb(255, 30, 30, 30), processor.Bitmap.GetPixel(5, 5));
+			}
+		}
+
 		[Fact]
 		public void GammaIsAppliedToEachChannelOfAPixel()
 		{

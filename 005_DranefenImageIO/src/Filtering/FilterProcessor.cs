@@ -760,22 +760,26 @@ namespace Dranefen.ImageIO.Filtering
 				Surface source = filteringData.FilterParams.Source, target = filteringData.FilterParams.Target;
 				ProcessArguments processArgs = filteringData.ProcessArgs;
 
-				filter.PostProcess(source, target, filteringData.FilterParams.Parameters, processArgs);
+				try
+				{
+					filter.PostProcess(source, target, filteringData.FilterParams.Parameters, processArgs);
+				}
+				finally
+				{
+					// The source copy is disposed after PostProcess, because PostProcess may still
+					// read it; a failing PostProcess still releases the surfaces and the waiters.
+					if (filteringData.FilterParams.Source != null)
+						filteringData.FilterParams.Source.Dispose();
+					// The target is released rather than disposed, because it wraps the processor's
+					// own bitmap.
+					if (filteringData.FilterParams.Target != null)
+						filteringData.FilterParams.Target.ReleaseSurface();
 
-				// The source copy is disposed after PostProcess, because PostProcess may still
-				// read it.
-				if (filteringData.FilterParams.Source != null)
-					filteringData.FilterParams.Source.Dispose();
-				// The target is released rather than disposed, because it wraps the processor's
-				// own bitmap.
-				if (filteringData.FilterParams.Target != null)
-					filteringData.FilterParams.Target.ReleaseSurface();
-
-				// Waiters on the handle are released before the state returns to Idle, so a woken
-				// waiter may still briefly read a non-idle state.
-				m_FilterHandle.Set();
-				// Only after this point can AutoBackup and TotalThreads be set again.
-				m_FilterState = FilteringStates.Idle;
+					// The state returns to Idle before waiters on the handle are released, so a woken
+					// waiter can set AutoBackup and TotalThreads at once.
+					m_FilterState = FilteringStates.Idle;
+					m_FilterHandle.Set();
+				}
 			}
 		}
 
@@ -956,16 +960,21 @@ namespace Dranefen.ImageIO.Filtering
 
 			// The three plug-in stages run in a fixed order on the calling thread: set up, process
 			// the rows, then finish.
-			filter.PreProcess(source, target, parameters, processArgs);
-			filter.Process(source, target, parameters, processArgs, threadData);
-			filter.PostProcess(source, target, parameters, processArgs);
-
-			// The copy is owned here and disposed, while the target is only released because its
-			// pixels belong to the caller's bitmap.
-			if (source != null)
-				source.Dispose();
-			if (target != null)
-				target.ReleaseSurface();
+			try
+			{
+				filter.PreProcess(source, target, parameters, processArgs);
+				filter.Process(source, target, parameters, processArgs, threadData);
+				filter.PostProcess(source, target, parameters, processArgs);
+			}
+			finally
+			{
+				// The copy is owned here and disposed, while the target is only released because its
+				// pixels belong to the caller's bitmap; this holds when a stage fails too.
+				if (source != null)
+					source.Dispose();
+				if (target != null)
+					target.ReleaseSurface();
+			}
 		}
 		#endregion
 	}
