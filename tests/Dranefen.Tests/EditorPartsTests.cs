@@ -110,14 +110,27 @@ namespace Dranefen.Tests
 				Assert.Equal(new long[] { 27, 0, 0, 0 }, histogram.MinValue);
 				Assert.Equal(new long[] { 76, 255, 0, 255 }, histogram.MaxValue);
 
-				// Bin 255 is drawn at x 254: red up to the top, blue half as high.
+				// Bin 255 is drawn at x 255: red up to the top, blue half as high.
 				FieldInfo backing = typeof(ImageHistogram).GetField("backingImage", BindingFlags.NonPublic | BindingFlags.Instance);
-				Color top = ((Bitmap)backing.GetValue(histogram)).GetPixel(254, 10);
+				Color top = ((Bitmap)backing.GetValue(histogram)).GetPixel(255, 10);
 				Assert.True(top.R == 255 && top.G < 100 && top.B < 100, top.ToString());
 				((CheckBox)histogram.Controls[1]).Checked = false;
-				Assert.Equal(Color.White.ToArgb(), ((Bitmap)backing.GetValue(histogram)).GetPixel(254, 10).ToArgb());
-				Color bottom = ((Bitmap)backing.GetValue(histogram)).GetPixel(254, 200);
+				Assert.Equal(Color.White.ToArgb(), ((Bitmap)backing.GetValue(histogram)).GetPixel(255, 10).ToArgb());
+				Color bottom = ((Bitmap)backing.GetValue(histogram)).GetPixel(255, 200);
 				Assert.True(bottom.B > 200 && bottom.R < 100, bottom.ToString());
+			}
+		}
+
+		[Fact]
+		public void HistogramBoxesCanBeTickedBeforeAnImageIsLoaded()
+		{
+			using (Bitmap image = TwoColours(6, 4, 4, Color.Red, Color.Blue))
+			using (ImageHistogram histogram = new ImageHistogram())
+			{
+				((CheckBox)histogram.Controls[0]).Checked = false;
+				((CheckBox)histogram.Controls[2]).Checked = false;
+				histogram.LoadFromImage(image);
+				Assert.Equal(24, histogram.TotalPixels);
 			}
 		}
 

@@ -107,12 +107,16 @@ namespace Dranefen.ImageIO.ImageAnalysis
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
-			// backingImage is not released here, only the designer components.
+			// The backing bitmap is released with the designer components.
 			if (disposing)
 			{
 				if (components != null)
 				{
 					components.Dispose();
+				}
+				if (this.backingImage != null)
+				{
+					this.backingImage.Dispose();
 				}
 			}
 
@@ -281,6 +285,12 @@ namespace Dranefen.ImageIO.ImageAnalysis
 		/// </summary>
 		private void Draw()
 		{
+			// Before any image is loaded there is nothing to draw (a box ticked then).
+			if (this.countHistogram == null)
+			{
+				return;
+			}
+
 			// If histogram has been already drawn - destroy it.
 			if (this.backingImage != null)
 			{
@@ -295,42 +305,39 @@ namespace Dranefen.ImageIO.ImageAnalysis
 			// Create a new bitmap for drawing.
 			this.backingImage = new Bitmap(256, 256, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
-			// Create graphics.
-			Graphics graph = Graphics.FromImage(this.backingImage);
-
-			// Fill image with white color.
-			graph.Clear(Color.White);
-
-			// Draw common histogram.
-			if (this.commonHistogramCheckBox.Checked)
+			// Create graphics; it is released also when drawing a channel fails.
+			using (Graphics graph = Graphics.FromImage(this.backingImage))
 			{
-				// Channel index 0 is the combined curve and 1 to 3 are red, green and blue. Later
-				// channels are painted over earlier ones with partial alpha, so this order decides
-				// which colour shows on top.
-				this.DrawSingleChannelHistogram(graph, 0);
-			}
+				// Fill image with white color.
+				graph.Clear(Color.White);
 
-			// Draw red channel histogram.
-			if (this.redChannelCheckBox.Checked)
-			{
-				this.DrawSingleChannelHistogram(graph, 1);
-			}
+				// Draw common histogram.
+				if (this.commonHistogramCheckBox.Checked)
+				{
+					// Channel index 0 is the combined curve and 1 to 3 are red, green and blue. Later
+					// channels are painted over earlier ones with partial alpha, so this order decides
+					// which colour shows on top.
+					this.DrawSingleChannelHistogram(graph, 0);
+				}
 
-			// Draw green channel histogram.
-			if (this.greenChannelCheckBox.Checked)
-			{
-				this.DrawSingleChannelHistogram(graph, 2);
-			}
+				// Draw red channel histogram.
+				if (this.redChannelCheckBox.Checked)
+				{
+					this.DrawSingleChannelHistogram(graph, 1);
+				}
 
-			// Draw blue channel histogram.
-			if (this.blueChannelCheckBox.Checked)
-			{
-				this.DrawSingleChannelHistogram(graph, 3);
-			}
+				// Draw green channel histogram.
+				if (this.greenChannelCheckBox.Checked)
+				{
+					this.DrawSingleChannelHistogram(graph, 2);
+				}
 
-			// The Graphics is released only on the normal path; an exception while drawing a
-			// channel skips this call.
-			graph.Dispose();
+				// Draw blue channel histogram.
+				if (this.blueChannelCheckBox.Checked)
+				{
+					this.DrawSingleChannelHistogram(graph, 3);
+				}
+			}
 		}
 
 		/// <summary>
@@ -370,30 +377,32 @@ namespace Dranefen.ImageIO.ImageAnalysis
 			// Calculate j-coefficient.
 			float j = (float)this.backingImage.Width / 256f;
 
-			// Each bar spans from the previous bar's x to the current one, so bar i covers the bin
-			// before it. With the 256-wide bitmap j is 1, giving bars one pixel wide, and bin 0
-			// gets zero width.
+			// Each bar spans from the previous bar's right border to its own, so bar i covers
+			// bin i. With the 256-wide bitmap j is 1, giving bars one pixel wide.
 			int nextX = 0;
 
-			// Draw all rectangles.
-			for (int i = 0; i < 256; i++)
+			// Draw all rectangles, with one brush.
+			using (SolidBrush brush = new SolidBrush(histogramColor))
 			{
-				// Calculate X coord of the right border.
-				int x = (int)((float)i * j);
+				for (int i = 0; i < 256; i++)
+				{
+					// Calculate X coord of the right border.
+					int x = (int)((float)(i + 1) * j);
 
-				// Calculate Y coord of the top border.
-				int y = (int)((float)this.countHistogram[channel, i] * k);
+					// Calculate Y coord of the top border.
+					int y = (int)((float)this.countHistogram[channel, i] * k);
 
-				// Beginning sample index.
-				int sampleStart = nextX;
+					// Beginning sample index.
+					int sampleStart = nextX;
 
-				// Ending sample coor (which is equal to beginning of next sample).
-				nextX = x;
+					// Ending sample coor (which is equal to beginning of next sample).
+					nextX = x;
 
-				// Draw this data sample.
-				graph.FillRectangle(
-					new SolidBrush(histogramColor),
-					Rectangle.FromLTRB(sampleStart, this.backingImage.Height - y, x, this.backingImage.Height));
+					// Draw this data sample.
+					graph.FillRectangle(
+						brush,
+						Rectangle.FromLTRB(sampleStart, this.backingImage.Height - y, x, this.backingImage.Height));
+				}
 			}
 		}
 
