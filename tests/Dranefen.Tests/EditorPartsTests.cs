@@ -198,6 +198,16 @@ namespace Dranefen.Tests
 				Assert.Equal(Color.SteelBlue.ToArgb(), edited.GetPixel(26, 31).ToArgb());
 				Assert.Equal(Color.Black.ToArgb(), edited.GetPixel(20, 20).ToArgb());
 				Assert.Equal(Color.Black.ToArgb(), edited.GetPixel(10, 24).ToArgb());
+				// A 24-bit image keeps its pixels outside the regions too.
+				using (Bitmap edited24 = new Bitmap(40, 40, PixelFormat.Format24bppRgb))
+				{
+					using (Graphics graphics = Graphics.FromImage(edited24))
+						graphics.Clear(Color.Gold);
+					CroppedImage.CopyRegionsAlt(stored.Image, edited24, stored.Regions, stored.BoundingBox);
+					Assert.Equal(Color.Coral.ToArgb(), edited24.GetPixel(10, 20).ToArgb());
+					Assert.Equal(Color.Gold.ToArgb(), edited24.GetPixel(20, 20).ToArgb());
+					Assert.Equal(Color.Gold.ToArgb(), edited24.GetPixel(0, 0).ToArgb());
+				}
 				stored.Dispose();
 				Assert.Null(stored.Image);
 			}

@@ -177,9 +177,11 @@ namespace Cropping
                  ImageLockMode.ReadOnly,
                  PixelFormat.Format32bppArgb);
 
+            // Read as well as written: the whole locked area is written back on unlock, and for
+            // a destination of another pixel format only a read lock fills it with its pixels.
             BitmapData data2 = image2.LockBits(
                 new Rectangle(Point.Empty, image2.Size),
-                 ImageLockMode.WriteOnly,
+                 ImageLockMode.ReadWrite,
                  PixelFormat.Format32bppArgb);
 
             byte* buffer = (byte*)data.Scan0;
