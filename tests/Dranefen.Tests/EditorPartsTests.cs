@@ -50,8 +50,13 @@ namespace Dranefen.Tests
 			using (FilterPanel panel = new FilterPanel())
 			{
 				panel.PopulateFilters(type, image, new Size(48, 48));
+				List<Control> replaced = Categories(panel);
+				List<Image> previews = replaced.ConvertAll(c => ((ButtonBase)c.Controls[1]).Image);
 				panel.PopulateFilters(type, image, new Size(48, 48));
 				Assert.Equal(expected, string.Join(",", Categories(panel).ConvertAll(c => c.Controls[0].Text)));
+				// The replaced controls are disposed, and the previews they showed with them.
+				Assert.All(replaced, c => Assert.True(c.IsDisposed));
+				Assert.All(previews, p => Assert.Throws<ArgumentException>(() => p.Width));
 			}
 		}
 

@@ -130,9 +130,10 @@ namespace Controls
 
         public void PopulateFilters(FilterTypes type, Bitmap image, Size size)
         {
-            // Old controls are removed before new ones are added, so repeated calls replace the
-            // list rather than appending.
-            this.filtersList.Controls.Clear();
+            // Old controls are disposed (which removes them) before new ones are added, so repeated
+            // calls replace the list rather than appending, and release the old previews.
+            while (this.filtersList.Controls.Count > 0)
+                this.filtersList.Controls[0].Dispose();
 
             List<string> categories = null;
             // Any type other than the three listed leaves categories null, and the loop below then

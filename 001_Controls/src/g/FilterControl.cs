@@ -145,6 +145,16 @@ namespace g
             return preview;
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            // The previews are made here, so they are released with the control.
+            if (disposing)
+                foreach (System.Windows.Forms.Button item in this.items)
+                    if (item.Image != null)
+                        item.Image.Dispose();
+            base.Dispose(disposing);
+        }
+
         protected override void OnLayout(LayoutEventArgs e)
         {
             base.OnLayout(e);
