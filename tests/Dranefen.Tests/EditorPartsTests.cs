@@ -154,6 +154,43 @@ namespace Dranefen.Tests
 				foreach (var score in scores)
 					Assert.True(score(x, same, new SignatureSettings()) > score(x, different, new SignatureSettings()), score.Method.Name);
 				Assert.Equal(1f, Signature.CompareSignatures2(x, same, new SignatureSettings()));
+				Assert.Equal(1f, Signature.CompareSignatures(x, same, new SignatureSettings()));
+				Assert.Equal(1f, Signature.CompareSignatures1(x, same, new SignatureSettings()));
+			}
+		}
+
+		/// <summary>A 10x10 cell of the hue and saturation; a count of 5 is below the 0.1 colour threshold.</summary>
+		static Cell HueCell(short hue, byte saturation, int count = 50)
+		{
+			Cell cell = new Cell { Width = 10, Height = 10, DominatingHueCount = count };
+			cell.Dominators.HSB.Hue = hue;
+			cell.Dominators.HSB.Saturation = saturation;
+			return cell;
+		}
+
+		[Fact]
+		public void AreaComparisonAveragesSaturationOverTheRunAndSkipsNoCell()
+		{
+			// Hue 10: saturation 255 against 120 is too far apart; hue 300 matches (2 of 6 cells).
+			Signature x = new Signature { Cells = new[] { HueCell(10, 255), HueCell(300, 0) } };
+			Signature y = new Signature { Cells = new[] { HueCell(10, 120), HueCell(10, 120), HueCell(10, 120), HueCell(300, 0) } };
+			Assert.Equal(2f / 6, Signature.CompareSignatures1(x, y, new SignatureSettings()), 5);
+			// A run under the threshold is left out; the single cells after it all match.
+			x.Cells = new[] { HueCell(5, 100, 5), HueCell(20, 100), HueCell(200, 100), HueCell(300, 100) };
+			y.Cells = new[] { HueCell(20, 100), HueCell(200, 100), HueCell(300, 100) };
+			Assert.Equal(1f, Signature.CompareSignatures1(x, y, new SignatureSettings()));
+		}
+
+		[Fact]
+		public void SignatureCountsMoreThan32767PixelsOfOneHueInACell()
+		{
+			using (Bitmap image = TwoColours(200, 200, 200, Color.Teal, Color.Teal))
+			{
+				Signature one = new Signature { SingnatureRows = 1, SingnatureColumns = 1 };
+				one.CreateSignature(image);
+				Assert.Equal(40000, one.Cells[0].DominatingHueCount);
+				Assert.Equal(180, one.Cells[0].Dominators.HSB.Hue);
+				Assert.Equal(Color.Teal.G, one.Cells[0].Dominators.RGB.Green);
 			}
 		}
 

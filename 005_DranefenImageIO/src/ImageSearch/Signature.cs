@@ -150,11 +150,11 @@ namespace Dranefen.ImageIO.ImageSearch
 	{
         private Cell[] cells = null;
         /// <summary>
-        /// The grid size is static, so setting SingnatureRows or SingnatureColumns on any instance
-        /// changes cell layout and score divisors for every Signature.
+        /// Each signature keeps its own grid size, set before CreateSignature; comparisons take
+        /// the first signature's.
         /// </summary>
-        private static byte numOfSignatureRow = 32;
-        private static byte numOfSignatureColumn = 32;
+        private byte numOfSignatureRow = 32;
+        private byte numOfSignatureColumn = 32;
         private float pixelCheckingRatio = 1.0f;
 
         /// <summary>
@@ -179,7 +179,8 @@ namespace Dranefen.ImageIO.ImageSearch
 		/// <param name="filename">Image to create signature from</param>
 		public void CreateSignature( string filename )
 		{
-			CreateSignature( new Bitmap( filename ) );
+			using ( Bitmap bitmap = new Bitmap( filename ) )
+				CreateSignature( bitmap );
 		}
 
 		/// <summary>
@@ -257,9 +258,9 @@ namespace Dranefen.ImageIO.ImageSearch
 		private unsafe Cell ComputeExtendedColor( BitmapData bitmapData, Point start, Point end )
 		{
 			int[] r = new int[256], g = new int[256], b = new int[256];
-			short[] intensityProfile = new short[256],
-               hueProfile = new short[360],
-               satProfile = new short[256], briProfile = new short[256];
+			int[] intensityProfile = new int[256],
+               hueProfile = new int[360],
+               satProfile = new int[256], briProfile = new int[256];
 			int finalr = 0, finalg = 0, finalb = 0;
 			int totalr = 0, totalg = 0, totalb = 0;
 			float hue = 0, sat = 0, bri = 0;
@@ -350,9 +351,9 @@ namespace Dranefen.ImageIO.ImageSearch
 		/// <summary>
 		/// endIndex is inclusive, and the strict comparison keeps the lowest index when counts tie.
 		/// </summary>
-		private int GetMaxPosition(short[] profile, int startIndex, int endIndex)
+		private int GetMaxPosition(int[] profile, int startIndex, int endIndex)
 		{
-			short max = profile[startIndex];
+			int max = profile[startIndex];
 			int position = startIndex;
 			
 			for (int i = startIndex + 1; i <= endIndex; i++)
@@ -405,12 +406,12 @@ namespace Dranefen.ImageIO.ImageSearch
 			bool isAreaFoundX = false, isAreaFoundY = false;
 
 			// iterate through all cells in signatures.
-			while ((i < signatureX.Cells.GetLength(0) - 1) || (j < signatureY.Cells.GetLength(0) - 1))
+			while ((i < signatureX.Cells.GetLength(0)) || (j < signatureY.Cells.GetLength(0)))
 			{
 				isAreaFoundX = isAreaFoundY = false;
 
 				// 1 decide an area for a possible match
-				while ((i < signatureX.Cells.GetLength(0) - 1) && !isAreaFoundX)
+				while ((i < signatureX.Cells.GetLength(0)) && !isAreaFoundX)
 				{
 					// to find an area with hue dominancy higher than the minimum.
 					agvX = 0;
@@ -419,8 +420,8 @@ namespace Dranefen.ImageIO.ImageSearch
 					hueFoundX = signatureX.Cells[i].Dominators.HSB.Hue;
 					startColumnX = i;
 					// Collects the run of consecutive cells sharing hueFoundX.
-					while ((signatureX.Cells[i].Dominators.HSB.Hue == hueFoundX) &&
-							(i < signatureX.Cells.GetLength(0) - 1))
+					while ((i < signatureX.Cells.GetLength(0)) &&
+							(signatureX.Cells[i].Dominators.HSB.Hue == hueFoundX))
 					{
 						areaXX += signatureX.Cells[i].Width * signatureX.Cells[i].Height;
 						countCellX += signatureX.Cells[i].DominatingHueCount;
@@ -428,7 +429,7 @@ namespace Dranefen.ImageIO.ImageSearch
 						i++;
 					}
 					
-					satX = (float)agvX / (i - startColumnX + 1);
+					satX = (float)agvX / (i - startColumnX);
 
 					// A run is kept only if the share of its area carrying the dominant hue
 					// exceeds the threshold: a count of 300 over an area of 2000 gives 0.15, which
@@ -440,13 +441,10 @@ namespace Dranefen.ImageIO.ImageSearch
 						areaFound += i-startColumnX;
 						isAreaFoundX = true;
 					}
-					else
-					{
-						i++;
-					}
+					// Else i already stands on the next run.
 				}
 
-				while ((j < signatureY.Cells.GetLength(0) - 1) && !isAreaFoundY)
+				while ((j < signatureY.Cells.GetLength(0)) && !isAreaFoundY)
 				{
 					agvY = 0;
 					countCellY = 0;
@@ -454,8 +452,8 @@ namespace Dranefen.ImageIO.ImageSearch
 					hueFoundY = signatureY.Cells[j].Dominators.HSB.Hue;
 					startColumnY = j;
 
-					while ( ( signatureY.Cells[j].Dominators.HSB.Hue == hueFoundY ) && 
-							( j < signatureY.Cells.GetLength(0) - 1 ) )
+					while ( ( j < signatureY.Cells.GetLength(0) ) && 
+							( signatureY.Cells[j].Dominators.HSB.Hue == hueFoundY ) )
 					{
 						areaYY += signatureY.Cells[j].Width * signatureY.Cells[j].Height;
 						countCellY += signatureY.Cells[j].DominatingHueCount;
@@ -464,17 +462,14 @@ namespace Dranefen.ImageIO.ImageSearch
 						j++;
 					}
 
-					satY = (float)agvY / (j - startColumnY + 1);
+					satY = (float)agvY / (j - startColumnY);
 
 					if ( ( (float)countCellY / (float)areaYY ) > settings.MinimumColorThreshold )
 					{
 						areaFound += j - startColumnY;
 						isAreaFoundY = true;
 					}
-					else
-					{
-						j++;
-					}
+					// Else j already stands on the next run.
 				}
 
 				if ( isAreaFoundX && isAreaFoundY )
@@ -493,11 +488,7 @@ namespace Dranefen.ImageIO.ImageSearch
 					}
 				}
 
-				// to move the index of cell ahead for a new round of search.
-				if ( hueFoundX < hueFoundY )
-					i++;
-				else
-					j++;
+				// Both indexes already stand on the next run for a new round of search.
 			}
 			// If no run passed the threshold, areaFound is 0 and the float division gives NaN
 			// instead of throwing.
@@ -536,7 +527,7 @@ namespace Dranefen.ImageIO.ImageSearch
                     ++j;
             }
             // Normalised by 255 per grid cell, so pairing every cell at equal saturation scores 1.
-            f = (float)count / (float)(255 * numOfSignatureColumn * numOfSignatureRow);
+            f = (float)count / (float)(255 * l);
             return f;
         }
 
@@ -574,7 +565,7 @@ namespace Dranefen.ImageIO.ImageSearch
                 else
                     ++j;
             }
-            f = (float)count / (float)(255 * numOfSignatureColumn * numOfSignatureRow);
+            f = (float)count / (float)(255 * l);
             return f;
         }
 
@@ -584,8 +575,8 @@ namespace Dranefen.ImageIO.ImageSearch
             long[] histoX = new long[360];
             long[] histoY = new long[360];
 
-            // This is the number of cells in the static grid, not the number of pixels.
-            int numOfPixels = numOfSignatureColumn * numOfSignatureRow;
+            // This is the number of cells in the first signature's grid, not the number of pixels.
+            int numOfPixels = signatureX.SingnatureColumns * signatureX.SingnatureRows;
             int i = 0;
             while (i < signatureX.Cells.Length)
             {
@@ -610,8 +601,8 @@ namespace Dranefen.ImageIO.ImageSearch
             int count = 0;
             for (i = 0; i < 360; ++i)
             {
-                // Bins empty in both signatures add 0 but still count, so the mean runs over all
-                // 360 bins; identical signatures using 5 distinct hues score 5/360.
+                // Bins empty in both signatures are left out, so the mean runs over the hues
+                // either uses; identical signatures score 1.
                 if (normedHistoX[i] == 0.0f && normedHistoY[i] == 0.0f)
                     sum += 0.0f;
                 else
@@ -619,8 +610,8 @@ namespace Dranefen.ImageIO.ImageSearch
                     float min = Math.Min(normedHistoX[i], normedHistoY[i]);
                     // Per-bin overlap as min over max: 3 cells against 6 cells gives 0.5.
                     sum += min / (Math.Max(normedHistoX[i], normedHistoY[i]));
+                    ++count;
                 }
-                ++count;
             }
             return (float)(sum / count);
         }
