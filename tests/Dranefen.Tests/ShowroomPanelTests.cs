@@ -203,6 +203,25 @@ namespace Dranefen.Tests
 		}
 
 		[Fact]
+		public void ThumbnailSizeKeysAndButtonsStopAtTheSlidersEnds()
+		{
+			using (ShowroomEnviroment env = Enviroment())
+			{
+				TrackBar slider = (TrackBar)Field(env, "ThumbnailSizeTrackBar");
+				slider.Value = slider.Maximum - 5;
+				Call(env, "HandleShowroomKeyDown", env, new KeyEventArgs(Keys.Control | Keys.Add));
+				Assert.Equal(slider.Maximum, slider.Value);
+				Call(env, "IncreaseThumbnailSize", env, EventArgs.Empty);
+				Assert.Equal(slider.Maximum, slider.Value);
+				slider.Value = slider.Minimum + 5;
+				Call(env, "HandleShowroomKeyDown", env, new KeyEventArgs(Keys.Control | Keys.Subtract));
+				Assert.Equal(slider.Minimum, slider.Value);
+				Call(env, "DecreaseThumbnailSize", env, EventArgs.Empty);
+				Assert.Equal(slider.Minimum, slider.Value);
+			}
+		}
+
+		[Fact]
 		public void FocusChoiceMovesTheCameraOrTheBoardAndIsRestored()
 		{
 			using (ShowroomEnviroment env = Enviroment())

@@ -184,13 +184,13 @@ namespace Dranefen.Showroom
 
                     case Keys.Add:
                     case Keys.Oemplus:
-                        // Each press moves the size by one LargeChange step.
-                        ThumbnailSizeTrackBar.Value = ThumbnailSizeTrackBar.Value + ThumbnailSizeTrackBar.LargeChange;
+                        // Each press moves the size by one LargeChange step, up to the track bar's Maximum.
+                        ThumbnailSizeTrackBar.Value = Math.Min(ThumbnailSizeTrackBar.Value + ThumbnailSizeTrackBar.LargeChange, ThumbnailSizeTrackBar.Maximum);
                         break;
 
                     case Keys.Subtract:
                     case Keys.OemMinus:
-                        ThumbnailSizeTrackBar.Value = ThumbnailSizeTrackBar.Value - ThumbnailSizeTrackBar.LargeChange;
+                        ThumbnailSizeTrackBar.Value = Math.Max(ThumbnailSizeTrackBar.Value - ThumbnailSizeTrackBar.LargeChange, ThumbnailSizeTrackBar.Minimum);
                         break;
                 }
             }

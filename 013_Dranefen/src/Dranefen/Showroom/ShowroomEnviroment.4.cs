@@ -416,14 +416,14 @@ namespace Dranefen.Showroom
 		{
 			StopTour();
 			// Stepping past the track bar's Minimum or Maximum makes the TrackBar throw, so these
-			// steps rely on the value staying within range.
-			this.ThumbnailSizeTrackBar.Value -= this.ThumbnailSizeTrackBar.LargeChange;
+			// steps stop at them.
+			this.ThumbnailSizeTrackBar.Value = Math.Max(this.ThumbnailSizeTrackBar.Value - this.ThumbnailSizeTrackBar.LargeChange, this.ThumbnailSizeTrackBar.Minimum);
 		}
 		
 		void IncreaseThumbnailSize (object sender, System.EventArgs e)
 		{
 			StopTour();
-			this.ThumbnailSizeTrackBar.Value += this.ThumbnailSizeTrackBar.LargeChange;
+			this.ThumbnailSizeTrackBar.Value = Math.Min(this.ThumbnailSizeTrackBar.Value + this.ThumbnailSizeTrackBar.LargeChange, this.ThumbnailSizeTrackBar.Maximum);
 		}
 		
 		void RefreshShowroom (object sender, System.EventArgs e)
