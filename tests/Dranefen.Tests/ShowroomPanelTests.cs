@@ -260,9 +260,14 @@ namespace Dranefen.Tests
 				Assert.Equal("in " + root, board.Subtitle);
 				Assert.Same(board, c.Boards.FocusedBoard);
 				Assert.Equal(2, c.Boards.Count);
+				ImageEntry other = new ImageEntry(root, null, new Dictionary<SearchingPluginBase, ProviderParameters>());
+				c.AddImageBoard(other, false, "again");
 				c.RemoveImage(entry);
 				Assert.False(c.ContainsImage(entry));
-				Assert.Equal(1, c.Boards.Count);
+				Assert.Equal(2, c.Boards.Count);
+				// Removing a board that is not focused stops the reports of its own search only
+				Assert.False((bool)Field(entry, "m_ReportResults"));
+				Assert.True((bool)Field(other, "m_ReportResults"));
 			}
 		}
 
