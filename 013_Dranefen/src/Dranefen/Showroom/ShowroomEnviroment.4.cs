@@ -39,10 +39,10 @@ namespace Dranefen.Showroom
 						// The hint string is centered in the whole controller area, and it is
 						// drawn only when a board collection exists and is empty.
 						Rectangle r = new Rectangle(0, 0, Controller.Width, Controller.Height);
-						StringFormat sf = new StringFormat ();
+						using StringFormat sf = new StringFormat ();
 						sf.Alignment = StringAlignment.Center;
 						sf.LineAlignment = StringAlignment.Center;
-						gfx.DrawString(TextHelpers.DecodeBase64Text("VABvACAAbgBhAHYAaQBnAGEAdABlACAAdABoAHIAbwB1AGcAaAAgAHkAbwB1AHIAIABwAGkAYwB0AHUAcgBlAHMALAAgAGQAcgBhAGcAIABvAHIAIABkAG8AdQBiAGwAZQAgAGMAbABpAGMAawAgAGEAIABmAG8AbABkAGUAcgAgAGYAcgBvAG0AIAB0AGgAZQAgAGwAZQBmAHQAIABwAGEAbgBlAC4A"), this.Font, new SolidBrush(Color.DimGray), r, sf );
+						gfx.DrawString(TextHelpers.DecodeBase64Text("VABvACAAbgBhAHYAaQBnAGEAdABlACAAdABoAHIAbwB1AGcAaAAgAHkAbwB1AHIAIABwAGkAYwB0AHUAcgBlAHMALAAgAGQAcgBhAGcAIABvAHIAIABkAG8AdQBiAGwAZQAgAGMAbABpAGMAawAgAGEAIABmAG8AbABkAGUAcgAgAGYAcgBvAG0AIAB0AGgAZQAgAGwAZQBmAHQAIABwAGEAbgBlAC4A"), this.Font, Brushes.DimGray, r, sf );
 					}
 				}
 			}
@@ -60,7 +60,7 @@ namespace Dranefen.Showroom
 				if (this.LoadProgress != 100)
 				{
 					String str = String.Format(TextHelpers.DecodeBase64Text("TABvAGEAZABpAG4AZwAgAEIAbwBhAHIAZABzAC4ALgAuACAAewAwAH0AJQA="), this.LoadProgress);
-					e.Graphics.DrawString(str, this.Font, new SolidBrush(Controller.ForeColor), p);
+					using (SolidBrush brush = new SolidBrush(Controller.ForeColor)) e.Graphics.DrawString(str, this.Font, brush, p);
 					p.Y += 20;
 				}
 			}

@@ -249,12 +249,11 @@ namespace Dranefen.Showroom
                 if (!this.Controller.Boards.CurrentLayoutEngine.Circular) {
                     Board focusedBoard = this.Controller.Boards.FocusedBoard;
                     int num = this.Controller.Boards.IndexOf(focusedBoard);
-                    // The else-if means a single board at index 0 disables only the previous
-                    // button, leaving next enabled.
+                    // A single board is both the first and the last, so it disables both buttons.
                     if (num == 0) {
                         flag = false;
                     }
-                    else if (num == (this.Controller.Boards.Count - 1)) {
+                    if (num == (this.Controller.Boards.Count - 1)) {
                         flag2 = false;
                     }
                 }

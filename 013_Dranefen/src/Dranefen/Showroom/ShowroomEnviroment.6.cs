@@ -284,6 +284,7 @@ namespace Dranefen.Showroom
             }
             BatchProcessDialog batchProcessDialog = new BatchProcessDialog(imagePaths, actions);
             DialogResult result = batchProcessDialog.ShowDialog(this);
+            batchProcessDialog.Dispose();
             for (int index = 0; index < imagePaths.Length; ++index)
                 this.RefreshImageFile(imagePaths[index]);
             return result == DialogResult.OK;

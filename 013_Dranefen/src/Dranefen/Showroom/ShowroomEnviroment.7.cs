@@ -22,7 +22,7 @@ namespace Dranefen.Showroom
 
       Font font = Font;
 
-      Font titleFont = new Font(font.FontFamily, 11f, FontStyle.Bold);
+      using Font titleFont = new Font(font.FontFamily, 11f, FontStyle.Bold);
 
       ToolStripMenuItem item = sender as ToolStripMenuItem;
 
@@ -35,9 +35,9 @@ namespace Dranefen.Showroom
       --rect.Y;
       --rect.X;
 
-      e.Graphics.FillRectangle(new SolidBrush(Color.White), rect);
+      e.Graphics.FillRectangle(Brushes.White, rect);
 
-      Pen pen = new Pen(Color.LightGray);
+      using Pen pen = new Pen(Color.LightGray);
       e.Graphics.DrawLine(pen, rect.Left, rect.Bottom - 1, rect.Right, rect.Bottom - 1);
 
       const int offset = 5;
@@ -45,7 +45,7 @@ namespace Dranefen.Showroom
       rect.Width -= offset;
       rect.X += offset;
 
-      StringFormat format = new StringFormat();
+      using StringFormat format = new StringFormat();
       format.LineAlignment = StringAlignment.Center;
       format.Trimming = StringTrimming.EllipsisCharacter;
 
@@ -53,7 +53,7 @@ namespace Dranefen.Showroom
       --rect.Y;
 
       // The text is drawn only inside a SkinnedForm, since its color comes from the skin.
-      if (f != null) e.Graphics.DrawString(item.Text, titleFont, new SolidBrush(f.SkinDesign.BasicBaseColor), rect, format);
+      if (f != null) using (SolidBrush brush = new SolidBrush(f.SkinDesign.BasicBaseColor)) e.Graphics.DrawString(item.Text, titleFont, brush, rect, format);
 
       // Restores the hint so later painting on this Graphics is unaffected.
       e.Graphics.TextRenderingHint = old;

@@ -426,6 +426,7 @@ namespace Dranefen.Showroom
             string fileName = thumbnailTarget.Info.FullName;
             ExifEditorDialog exifDialog = new ExifEditorDialog(fileName);
             exifDialog.ShowDialog(this);
+            exifDialog.Dispose();
             ShowroomPanel.azo = false;
         }
         private void OnFlickrUploadClick(object sender, EventArgs e)
@@ -438,6 +439,7 @@ namespace Dranefen.Showroom
                     new AccountChooseDialog();
                 DialogResult result =
                     accountChooser.ShowDialog(this);
+                accountChooser.Dispose();
                 if ((result != DialogResult.OK)
                     || string.IsNullOrEmpty(FlickrPanel.Configuration.CurrentUserToken))
                 {
@@ -472,6 +474,7 @@ namespace Dranefen.Showroom
                 uploadWindow.StartPosition =
                     FormStartPosition.CenterParent;
                 uploadWindow.ShowDialog(this);
+                uploadWindow.Dispose();
             }
             catch (UserTokenNotFoundException)
             {
