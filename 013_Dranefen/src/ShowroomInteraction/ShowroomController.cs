@@ -678,7 +678,6 @@ namespace ShowroomInteraction
 		{
 			BeginInvoke(new MethodInvoker(delegate {
 			AddLoadedBoards();
-			RaiseWorkCompleted(this, EventArgs.Empty);
 			}));
 		}
 
@@ -1063,7 +1062,7 @@ namespace ShowroomInteraction
 			Bitmap textImage = fontexer.GetTextImage(imageSize);
 
 			using (Graphics graphics = Graphics.FromImage(textImage)) {
-				Bitmap icon = GetStateIcon(state);
+				using Bitmap icon = GetStateIcon(state);
 
 				graphics.DrawImage(icon,
 					new Rectangle(GetBoardPoint(0.048828125f, 0.078125f), GetBoardSize(0.0625f, 0.0625f)));
@@ -1103,8 +1102,8 @@ namespace ShowroomInteraction
 			Rectangle bar = new Rectangle(frame.Location,
 				new Size((int)(frame.Width * searchProgress), frame.Height));
 
-			graphics.FillRectangle(new SolidBrush(Color.FromArgb(50, Color.White)), bar);
-			graphics.DrawRectangle(new Pen(Color.FromArgb(100, Color.White), 3f), frame);
+			using (SolidBrush brush = new SolidBrush(Color.FromArgb(50, Color.White))) graphics.FillRectangle(brush, bar);
+			using (Pen pen = new Pen(Color.FromArgb(100, Color.White), 3f)) graphics.DrawRectangle(pen, frame);
 		}
 
 		private void GetBoardTexts(Board board, out string title, out string subtitle)
@@ -1148,6 +1147,7 @@ namespace ShowroomInteraction
 			Memory.DisposeObject(textFont);
 			Memory.DisposeObject(titleFormat);
 			Memory.DisposeObject(textFormat);
+			Memory.DisposeObject(refreshTimer);
 
 			base.Dispose(disposing);
 
@@ -1626,7 +1626,7 @@ namespace ShowroomInteraction
 						continue;
 
 					int index = -1;
-					int.TryParse(value, out index);
+					if (!int.TryParse(value, out index)) continue;
 
 					if (index != -1 && index < albums.Count) {
 						Album album = albums[index];
