@@ -203,6 +203,25 @@ namespace Dranefen.Tests
 		}
 
 		[Fact]
+		public void ThumbnailSizeKeysAndButtonsStopAtTheSlidersEnds()
+		{
+			using (ShowroomEnviroment env = Enviroment())
+			{
+				TrackBar slider = (TrackBar)Field(env, "ThumbnailSizeTrackBar");
+				slider.Value = slider.Maximum - 5;
+				Call(env, "HandleShowroomKeyDown", env, new KeyEventArgs(Keys.Control | Keys.Add));
+				Assert.Equal(slider.Maximum, slider.Value);
+				Call(env, "IncreaseThumbnailSize", env, EventArgs.Empty);
+				Assert.Equal(slider.Maximum, slider.Value);
+				slider.Value = slider.Minimum + 5;
+				Call(env, "HandleShowroomKeyDown", env, new KeyEventArgs(Keys.Control | Keys.Subtract));
+				Assert.Equal(slider.Minimum, slider.Value);
+				Call(env, "DecreaseThumbnailSize", env, EventArgs.Empty);
+				Assert.Equal(slider.Minimum, slider.Value);
+			}
+		}
+
+		[Fact]
 		public void FocusChoiceMovesTheCameraOrTheBoardAndIsRestored()
 		{
 			using (ShowroomEnviroment env = Enviroment())
@@ -241,9 +260,14 @@ namespace Dranefen.Tests
 				Assert.Equal("in " + root, board.Subtitle);
 				Assert.Same(board, c.Boards.FocusedBoard);
 				Assert.Equal(2, c.Boards.Count);
+				ImageEntry other = new ImageEntry(root, null, new Dictionary<SearchingPluginBase, ProviderParameters>());
+				c.AddImageBoard(other, false, "again");
 				c.RemoveImage(entry);
 				Assert.False(c.ContainsImage(entry));
-				Assert.Equal(1, c.Boards.Count);
+				Assert.Equal(2, c.Boards.Count);
+				// Removing a board that is not focused stops the reports of its own search only
+				Assert.False((bool)Field(entry, "m_ReportResults"));
+				Assert.True((bool)Field(other, "m_ReportResults"));
 			}
 		}
 
