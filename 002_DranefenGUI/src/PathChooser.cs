@@ -61,7 +61,8 @@ namespace Dranefen.GUI {
 			this.is_updating_paths = true;
 			UncheckAllNodes();
 
-            foreach (string Path in SelectedPaths)
+            // Over a copy: expanding a checked folder drops its subfolders from SelectedPaths.
+            foreach (string Path in SelectedPaths.ToArray())
             {
 				        foreach (DirectoryNode DirNode in tvDirectories.Nodes)
 				        {

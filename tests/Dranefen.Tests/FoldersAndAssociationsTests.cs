@@ -107,6 +107,11 @@ namespace Dranefen.Tests
 
 				Node(tree.Nodes, b).Checked = false;
 				Assert.Equal(new string[] { a }, chooser.SelectedPaths.ToArray());
+
+				// A folder given with one of its subfolders covers it: the subfolder is dropped
+				chooser.SelectedPaths = new List<string> { a, ax };
+				Assert.True(Node(tree.Nodes, ay).Checked);
+				Assert.Equal(new string[] { a }, chooser.SelectedPaths.ToArray());
 			}
 			Directory.Delete(root, true);
 		}
