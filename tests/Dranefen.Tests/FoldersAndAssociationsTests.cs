@@ -42,6 +42,8 @@ namespace Dranefen.Tests
 					if (classes.OpenSubKey(extension) == null)
 						classes.CreateSubKey(extension).SetValue(string.Empty, extension.Substring(1) + "file");
 			}
+			// One class the machine hive lacks leaves the icon to be set and saved
+			Registry.LocalMachine.DeleteSubKeyTree("Software\\Classes\\.gif", false);
 			Registry.LocalMachine.CreateSubKey(TextHelpers.DecodeBase64Text("UwBvAGYAdAB3AGEAcgBlAFwAQwBsAGEAcwBzAGUAcwBcAFQAdwBpAG4AcwAuAFYAaQBzAGkAbwBuAHMAXABEAGUAZgBhAHUAbAB0AEkAYwBvAG4A")).Close();
 			Registry.ClassesRoot.CreateSubKey(TextHelpers.DecodeBase64Text("KgBcAHMAaABlAGwAbABlAHgAXABDAG8AbgB0AGUAeAB0AE0AZQBuAHUASABhAG4AZABsAGUAcgBzAFwAVAB3AGkAbgBzAC4AVgBpAHMAaQBvAG4AcwA=")).Close();
 

@@ -160,10 +160,7 @@ namespace Dranefen.GlobalConfiguration
 				LMkeyLM.Close();
 
 			}
-			else
-			{
-				grpSetDefaultIcon.Enabled = false;
-			}
+			// A missing class key leaves the extension unchecked (saving writes it) and the other groups as they are.
 			return check;
 		}
 
