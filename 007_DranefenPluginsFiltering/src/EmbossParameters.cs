@@ -34,8 +34,9 @@ namespace Dranefen.Plugins.Filtering
 			float num4 = 0f;
 			int num5 = num / 2;
 			int num6 = num5;
-			// The remainder keeps the sign, so negative angles stay negative.
+			// The remainder keeps the sign, so negative angles are brought into 0..360 for the flip below.
 			angle %= 360f;
+			if (angle < 0f) angle += 360f;
 			float a_4 = MathExtra.DegreesToRadians(-angle);
 			for (int i = radius; i >= 1; i--)
 			{

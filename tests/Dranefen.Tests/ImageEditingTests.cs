@@ -164,6 +164,15 @@ namespace Dranefen.Tests
 		}
 
 		[Theory]
+		[InlineData(-135)]
+		[InlineData(-180)]
+		[InlineData(-225)]
+		public void EmbossKernelOfANegativeAngleIsThatOfTheSameDirection(int angle)
+		{
+			Assert.Equal(new EmbossParameters(2, angle + 360).Matrix.MatrixArray, new EmbossParameters(2, angle).Matrix.MatrixArray);
+		}
+
+		[Theory]
 		[InlineData(new float[] { 1, 2, 1 }, new float[] { 0.25f, 0.5f, 0.25f })]
 		[InlineData(new float[] { -1, 0, 1 }, new float[] { -1, 0, 1 })]
 		public void KernelsAreNormalisedUnlessTheySumToZero(float[] kernel, float[] expected)
