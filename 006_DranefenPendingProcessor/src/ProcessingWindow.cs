@@ -29,7 +29,8 @@ namespace Dranefen.PendingProcessor
 		{
 			base.OnLoad(e);
 
-			ProcessPendingOperations();
+			// The actions run beside the window's thread, so the window is shown and its bar moves meanwhile
+			new Thread(ProcessPendingOperations).Start();
 		}
 
 
@@ -88,7 +89,11 @@ namespace Dranefen.PendingProcessor
 					}
 				}
 
-				Application.Exit();
+				// Ends the message loop of the window's thread, unless the window was closed already
+				if (IsHandleCreated)
+				{
+					BeginInvoke(new MethodInvoker(Application.Exit));
+				}
 			}
 		}
 
@@ -169,6 +174,11 @@ namespace Dranefen.PendingProcessor
 					}
 				}
 			}
+
+			foreach (Process process in processes)
+			{
+				process.Dispose();
+			}
 		}
 
 
@@ -178,7 +188,7 @@ namespace Dranefen.PendingProcessor
 			{
 				try
 				{
-					if (process.MainModule.FileName == processPath)
+					if (string.Equals(process.MainModule.FileName, processPath, StringComparison.OrdinalIgnoreCase))
 					{
 						process.Kill();
 						process.WaitForExit(30000);
@@ -200,7 +210,8 @@ namespace Dranefen.PendingProcessor
 				{
 					if (process != null)
 					{
-						process.WaitForExit(timeout);
+						// Without a timeout (none given, or 0) the command is waited for until it ends
+						process.WaitForExit(timeout > 0 ? timeout : -1);
 					}
 				}
 			}
