@@ -114,6 +114,10 @@ namespace Dranefen.GUI.Dialogs
 				{
 					components.Dispose();
 				}
+				if(borderPen != null)
+				{
+					borderPen.Dispose();
+				}
 			}
 
 			base.Dispose(disposing);
@@ -688,7 +692,7 @@ namespace Dranefen.GUI.Dialogs
 			if(updatesEnabled)
 			{
 				var point = hsbAlphaPicker.PickedLocation;
-				byte a = (byte)((float)point.X / (float)(hsbAlphaPicker.Width - 1) * 255f);
+				byte a = (byte)Math.Round((float)point.X / (float)(hsbAlphaPicker.Width - 1) * 255f);
 				float h = hue;
 				float s = saturation;
 				Color = FromHSV(a, h, s, brightness);
