@@ -720,7 +720,11 @@ namespace Dranefen.ShellExtensions
 		bool IsExtensionValid(string value)
 		{
 			string pattern = _exttml;
-			return pattern.Contains(value.ToLower());
+			// One of the listed extensions, as the folders' files are listed by them, not a part of one
+			foreach (string extension in pattern.Split(';'))
+				if (extension.Trim().TrimStart('*').Equals(value, StringComparison.OrdinalIgnoreCase))
+					return true;
+			return false;
 		}
 
 		void DetermineSelection()
@@ -798,7 +802,8 @@ namespace Dranefen.ShellExtensions
 		}
 		private static void SetDisplayInfo(string info, bool unicode, IntPtr commandstring, int cch)
 		{
-			byte[] array = new byte[cch];
+			// cch counts characters: two bytes each in Unicode
+			byte[] array = new byte[unicode ? cch * 2 : cch];
 			if (unicode)
 			{
 				Encoding.Unicode.GetBytes(info).CopyTo(array, 0);
