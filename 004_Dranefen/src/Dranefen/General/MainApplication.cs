@@ -86,11 +86,18 @@ namespace Dranefen.General
 
                 // Find where the version is stored
                 RegistryKey localMachine = Registry.LocalMachine.OpenSubKey(("SYSTEM\\CurrentControlSet\\Control\\Session Manager\\Environment"));
+                // Without the keys the installer writes there is no location: null
+                if (localMachine == null)
+                    return null;
                 string strSubkey = localMachine.GetValue(TextHelpers.DecodeBase64Text("QQBjAHQAaQB2AGUAVgBlAHIAcwBpAG8AbgA=")) as string;
+                localMachine.Close();
 
                 // Find where the application location is stored
                 RegistryKey activitaitPath = Registry.LocalMachine.OpenSubKey(string.Format("SOFTWARE\\Actannotateor{0}", strSubkey));
+                if (activitaitPath == null)
+                    return null;
                 m_strApplicationLocation = activitaitPath.GetValue(TextHelpers.DecodeBase64Text("QQBwAHAAbABpAGMAYQB0AGkAbwBuAEwAbwBjAGEAdABpAG8AbgA=")) as string;
+                activitaitPath.Close();
 
                 return m_strApplicationLocation;
             }
