@@ -248,10 +248,11 @@ namespace Dranefen.Plugins.Searching
 					if (array != null && array.Length == 2)
 					{
 						float num = 0f;
-						float.TryParse(array[0], out num);
+						bool parsed = float.TryParse(array[0], out num);
 						float num2 = 0f;
-						float.TryParse(array[1], out num2);
-						ratioCriterion = new RatioCriterion(num, num2);
+						// A ratio that is not two numbers gives no criterion, as one without two parts does
+						if (parsed && float.TryParse(array[1], out num2))
+							ratioCriterion = new RatioCriterion(num, num2);
 					}
 				}
 			}
