@@ -42,6 +42,8 @@ namespace Dranefen.Tests
 					if (classes.OpenSubKey(extension) == null)
 						classes.CreateSubKey(extension).SetValue(string.Empty, extension.Substring(1) + "file");
 			}
+			// One class the machine hive lacks leaves the icon to be set and saved
+			Registry.LocalMachine.DeleteSubKeyTree("Software\\Classes\\.gif", false);
 			Registry.LocalMachine.CreateSubKey(TextHelpers.DecodeBase64Text("UwBvAGYAdAB3AGEAcgBlAFwAQwBsAGEAcwBzAGUAcwBcAFQAdwBpAG4AcwAuAFYAaQBzAGkAbwBuAHMAXABEAGUAZgBhAHUAbAB0AEkAYwBvAG4A")).Close();
 			Registry.ClassesRoot.CreateSubKey(TextHelpers.DecodeBase64Text("KgBcAHMAaABlAGwAbABlAHgAXABDAG8AbgB0AGUAeAB0AE0AZQBuAHUASABhAG4AZABsAGUAcgBzAFwAVAB3AGkAbgBzAC4AVgBpAHMAaQBvAG4AcwA=")).Close();
 
@@ -106,6 +108,11 @@ namespace Dranefen.Tests
 				Assert.Equal(new string[] { b, a }, chooser.SelectedPaths.ToArray());
 
 				Node(tree.Nodes, b).Checked = false;
+				Assert.Equal(new string[] { a }, chooser.SelectedPaths.ToArray());
+
+				// A folder given with one of its subfolders covers it: the subfolder is dropped
+				chooser.SelectedPaths = new List<string> { a, ax };
+				Assert.True(Node(tree.Nodes, ay).Checked);
 				Assert.Equal(new string[] { a }, chooser.SelectedPaths.ToArray());
 			}
 			Directory.Delete(root, true);
