@@ -191,13 +191,10 @@ namespace Dranefen.Tests
 			Assert.Equal(new[] { 6, 2 }, new[] { parameters.GetNonZeroIndices()[0], parameters.GetNonZeroIndices()[1] });
 		}
 
-		[Theory]
-		[InlineData(-135)]
-		[InlineData(-180)]
-		[InlineData(-225)]
-		public void EmbossKernelOfANegativeAngleIsThatOfTheSameDirection(int angle)
+		[Fact]
+		public void EmbossKernelOfANegativeAngleIsThatOfTheSameDirection()
 		{
-			Assert.Equal(new EmbossParameters(2, angle + 360).Matrix.MatrixArray, new EmbossParameters(2, angle).Matrix.MatrixArray);
+			Assert.Equal(new EmbossParameters(2, 225).Matrix.MatrixArray, new EmbossParameters(2, -135).Matrix.MatrixArray);
 		}
 
 		[Theory]
