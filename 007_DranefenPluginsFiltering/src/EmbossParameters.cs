@@ -13,7 +13,7 @@ namespace Dranefen.Plugins.Filtering
 
 		private int angle;
 
-		public EmbossParameters(int radius, int angle) : base(EmbossParameters.CreateEmbossMatrix(radius, (float)angle))
+		public EmbossParameters(int radius, int angle) : base(EmbossParameters.CreateEmbossMatrix(radius, angle))
 		{
 			this.radius = radius;
 			this.angle = angle;
@@ -25,87 +25,42 @@ namespace Dranefen.Plugins.Filtering
 		/// </summary>
 		private static ConvolutionMatrix CreateEmbossMatrix(int radius, float angle)
 		{
-			int num = radius * 2 + 1;
-			double a_2 = (double)num;
-			double a_3 = 2.0;
-			int num2 = (int)Math.Pow(a_2, a_3);
-			float[] array = new float[num2];
-			float num3 = 0f;
-			float num4 = 0f;
-			int num5 = num / 2;
-			int num6 = num5;
+			int size = radius * 2 + 1;
+			float[] array = new float[(int)Math.Pow(size, 2.0)];
+			float x = 0f;
+			float y = 0f;
+			int center = size / 2;
 			// The remainder keeps the sign, so negative angles are brought into 0..360 for the flip below.
 			angle %= 360f;
 			if (angle < 0f) angle += 360f;
-			float a_4 = MathExtra.DegreesToRadians(-angle);
+			float radians = MathExtra.DegreesToRadians(-angle);
 			for (int i = radius; i >= 1; i--)
 			{
-				double a_5 = (double)(i * i);
-				double a_6 = 1.0;
-				double num7 = Math.Tan((double)a_4);
-				double a_7 = (double)a_4;
-				double num8 = Math.Tan(a_7);
 				// x = i/sqrt(1+tan²) and y = x·tan, which places the point i cells from the
 				// centre.
-				double num9 = Math.Sqrt(a_5 / (a_6 + num7 * num8));
-				num3 = (float)num9;
-				num4 = (float)(Math.Tan((double)a_4) * (double)num3);
+				x = (float)Math.Sqrt(i * i / (1.0 + Math.Tan(radians) * Math.Tan(radians)));
+				y = (float)(Math.Tan(radians) * x);
 				// The square root yields only x >= 0, so these angles flip both components.
 				if (angle >= 90f && angle < 270f)
 				{
-					num3 = -num3;
-					num4 = -num4;
+					x = -x;
+					y = -y;
 				}
-				int num10;
-				if (num3 < 0f)
-				{
-					num10 = 0;
-				}
-				else
-				{
-					num10 = 1;
-				}
-				int num11;
-				if (num4 < 0f)
-				{
-					num11 = 0;
-				}
-				else
-				{
-					num11 = 1;
-				}
+				int xRoundUp = x < 0f ? 0 : 1;
+				int yRoundUp = y < 0f ? 0 : 1;
 				// Nonnegative offsets get +1 before flooring. For example, radius 1 at 45 degrees
 				// gives x 2 and y 0.
-				double num12 = (double)num5 + (double)num10 + (double)num3;
-				num3 = (float)Math.Floor(num12);
-				num4 = (float)Math.Floor((double)((float)num6 + (float)num11 + num4));
-				float num13;
+				x = (float)Math.Floor((double)center + xRoundUp + x);
+				y = (float)Math.Floor(center + yRoundUp + y);
 				// Clamping keeps steep angles, where tan is huge, inside the grid.
-				if (num3 > (float)(num - 1))
-				{
-					num13 = (float)(num - 1);
-				}
-				else
-				{
-					num13 = ((num3 < 0f) ? 0f : num3);
-				}
-				num3 = num13;
-				float num14;
-				if (num4 > (float)(num - 1))
-				{
-					num14 = (float)(num - 1);
-				}
-				else
-				{
-					num14 = ((num4 < 0f) ? 0f : num4);
-				}
-				num4 = num14;
-				array[(int)num4 * num + (int)num3] = -1f;
-				array[(int)((float)(num - (int)num4) - 1f) * num + (int)((float)(num - (int)num3) - 1f)] = 1f;
+				x = x > size - 1 ? size - 1 : (x < 0f ? 0f : x);
+				y = y > size - 1 ? size - 1 : (y < 0f ? 0f : y);
+				array[(int)y * size + (int)x] = -1f;
+				array[(size - (int)y - 1) * size + (size - (int)x - 1)] = 1f;
 			}
 			// When the pairs cancel, the sum is 0, so normalisation leaves the weights at ±1. Bias
 			// 128 lifts a zero response to mid-range.
-			return ConvolutionMatrix.CreateMatrix(array, num, num, 128f);
+			return ConvolutionMatrix.CreateMatrix(array, size, size, 128f);
 		}
 
 		/// <summary>
@@ -114,10 +69,10 @@ namespace Dranefen.Plugins.Filtering
 		/// </summary>
 		public FilterParameters Resize(double ratio)
 		{
-			double num = Math.Round((double)this.radius * ratio);
-			num = Math.Min(num, 128.0);
-			num = Math.Max(num, 1.0);
-			return new EmbossParameters((int)num, this.angle);
+			double scaledRadius = Math.Round(this.radius * ratio);
+			scaledRadius = Math.Min(scaledRadius, 128.0);
+			scaledRadius = Math.Max(scaledRadius, 1.0);
+			return new EmbossParameters((int)scaledRadius, this.angle);
 		}
 	}
 }
