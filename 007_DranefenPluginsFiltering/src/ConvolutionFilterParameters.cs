@@ -52,23 +52,23 @@ namespace Dranefen.Plugins.Filtering
 		/// </summary>
 		private void BuildNonZeroIndices()
 		{
-			int num = 0;
-			int num2 = 0;
-			int[] array = new int[this.matrix.Width * this.matrix.Height];
+			int count = 0;
+			int cell = 0;
+			int[] indices = new int[this.matrix.Width * this.matrix.Height];
 			for (int i = 0; i < this.matrix.Width; i++)
 			{
 				for (int j = 0; j < this.matrix.Height; j++)
 				{
-					num2 = j * this.matrix.Width + i;
-					if (this.matrix.MatrixArray[num2] != 0f)
+					cell = j * this.matrix.Width + i;
+					if (this.matrix.MatrixArray[cell] != 0f)
 					{
-						array[num] = num2;
-						num++;
+						indices[count] = cell;
+						count++;
 					}
 				}
 			}
-			this.nonZeroCount = num;
-			this.nonZeroIndices = array;
+			this.nonZeroCount = count;
+			this.nonZeroIndices = indices;
 		}
 	}
 }

@@ -30,26 +30,26 @@ namespace Dranefen.Plugins.Filtering
 		/// </summary>
 		private static float GetNormalizationFactor(ConvolutionMatrix matrix)
 		{
-			double num = 0.0;
+			double sum = 0.0;
 			for (int i = 0; i < matrix.MatrixArray.Length; i++)
 			{
-				num += (double)matrix.MatrixArray[i];
+				sum += matrix.MatrixArray[i];
 			}
-			if (num != 0.0)
+			if (sum != 0.0)
 			{
-				return (float)(1.0 / num);
+				return (float)(1.0 / sum);
 			}
 			return 1f;
 		}
 
 		private static void Normalize(ConvolutionMatrix matrix)
 		{
-			float num = ConvolutionMatrix.GetNormalizationFactor(matrix);
+			float factor = ConvolutionMatrix.GetNormalizationFactor(matrix);
 			// The struct is a copy, but MatrixArray is shared, so these writes reach the caller's
 			// array.
 			for (int i = 0; i < matrix.MatrixArray.Length; i++)
 			{
-				matrix.MatrixArray[i] = matrix.MatrixArray[i] * num;
+				matrix.MatrixArray[i] = matrix.MatrixArray[i] * factor;
 			}
 		}
 	}
