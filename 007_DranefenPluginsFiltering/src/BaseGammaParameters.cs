@@ -23,7 +23,7 @@ namespace Dranefen.Plugins.Filtering
 		/// <summary>
 		/// Applies the gamma to one 32 bits per pixel ARGB pixel in place (bytes blue, green, red, alpha).
 		/// </summary>
-		public unsafe void GetGammaValue(byte* pixel)
+		public unsafe void ApplyGamma(byte* pixel)
 		{
 			pixel[0] = this.blue[pixel[0]];
 			pixel[1] = this.green[pixel[1]];

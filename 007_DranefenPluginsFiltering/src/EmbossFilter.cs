@@ -41,9 +41,9 @@ namespace Dranefen.Plugins.Filtering
 		{
 			get
 			{
-				int num = 1;
+				int radius = 1;
 				int angle = 45;
-				return new EmbossParameters(num, angle);
+				return new EmbossParameters(radius, angle);
 			}
 		}
 

@@ -16,7 +16,7 @@ namespace Dranefen.Plugins.Filtering {
 		private readonly DateTime releaseDate = new DateTime(2007, 10, 14);
 		private readonly string webSite = StringDecoder.DecodeBase64("");
 
-		public GammaFilter() : base((StateEnabledPluginConfugration)new v.al()) {
+		public GammaFilter() : base(new v.al()) {
 		}
 
 		static GammaFilter() {
@@ -41,12 +41,12 @@ namespace Dranefen.Plugins.Filtering {
 		}
 
 		public override unsafe void Process(Surface source, Surface target, FilterParameters parameters, ProcessArguments processArgs, IProcessedPartDetails partData) {
-			BaseGammaParameters bgp = (BaseGammaParameters)parameters;
+			BaseGammaParameters gammaParameters = (BaseGammaParameters)parameters;
 			int completedPixels = 0;
 			for (int index = 0; index < processArgs.Bounds.Length; ++index) {
 				for (int x = processArgs.Bounds[index].Left; x < processArgs.Bounds[index].Right; ++x) {
 					for (int y = partData.PartTop[index]; y < partData.PartBottom[index]; ++y) {
-						bgp.GetGammaValue(target.GetPixelPointerAsByte(x, y));
+						gammaParameters.ApplyGamma(target.GetPixelPointerAsByte(x, y));
 						partData.CompletedPixels = ++completedPixels;
 					}
 				}
