@@ -186,7 +186,7 @@ namespace Dranefen.Tests
 		{
 			using (Bitmap image = TwoColours(200, 200, 200, Color.Teal, Color.Teal))
 			{
-				Signature one = new Signature { SingnatureRows = 1, SingnatureColumns = 1 };
+				Signature one = new Signature { SignatureRows = 1, SignatureColumns = 1 };
 				one.CreateSignature(image);
 				Assert.Equal(40000, one.Cells[0].DominatingHueCount);
 				Assert.Equal(180, one.Cells[0].Dominators.HSB.Hue);

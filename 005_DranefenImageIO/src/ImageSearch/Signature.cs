@@ -261,25 +261,25 @@ namespace Dranefen.ImageIO.ImageSearch
 			int[] intensityProfile = new int[256],
                hueProfile = new int[360],
                satProfile = new int[256], briProfile = new int[256];
-			int finalr = 0, finalg = 0, finalb = 0;
-			int totalr = 0, totalg = 0, totalb = 0;
+			int totalRed = 0, totalGreen = 0, totalBlue = 0;
+			int totalHue = 0, totalSaturation = 0, totalBrightness = 0;
 			float hue = 0, sat = 0, bri = 0;
 			
 			int stride = bitmapData.Stride; // Target image Stride
 			
-			byte* scan0 = (byte*)(void*)(System.IntPtr)bitmapData.Scan0;
+			byte* scan0 = (byte*)bitmapData.Scan0;
 			float pixelCheckingStep = 1.0f;
 			// The step is 1 / ratio truncated: a ratio of 0.25 samples every 4th pixel in both
 			// directions. The ratio must stay at most 1 so the step is at least 1.
 			int pixelCheckingInt = (int)(pixelCheckingStep / pixelCheckingRatio);
 
-            for (int yC = start.Y; yC < end.Y; yC += pixelCheckingInt)
+            for (int y = start.Y; y < end.Y; y += pixelCheckingInt)
             {
-                for (int xC = start.X; xC < end.X; xC+=pixelCheckingInt)
+                for (int x = start.X; x < end.X; x+=pixelCheckingInt)
                 {
                     // Pixel address is row times stride plus x times bytes per pixel, which is 4
                     // for the 32bpp lock above.
-                    byte* p = scan0 + (yC * stride) + xC *
+                    byte* p = scan0 + (y * stride) + x *
                         (Image.GetPixelFormatSize(bitmapData.PixelFormat) / 8);
                     // A 32bpp ARGB pixel is stored in memory as blue, green, red, alpha.
                     byte red = *(p + 2);
@@ -304,13 +304,13 @@ namespace Dranefen.ImageIO.ImageSearch
                     satProfile[(int)(sat * 255)]++;
                     briProfile[(int)(bri * 255)]++;
 
-                    totalr += (int)(hue * 360);
-                    totalg += (int)(sat * 255);
-                    totalb += (int)(bri * 255);
+                    totalHue += (int)(hue * 360);
+                    totalSaturation += (int)(sat * 255);
+                    totalBrightness += (int)(bri * 255);
 
-                    finalr += red;
-                    finalg += green;
-                    finalb += blue;
+                    totalRed += red;
+                    totalGreen += green;
+                    totalBlue += blue;
                 }
             }
 
@@ -385,10 +385,8 @@ namespace Dranefen.ImageIO.ImageSearch
         //--------------------------------------------------------------------
         public static float CompareSignatures1(Signature signatureX, Signature signatureY, SignatureSettings settings)
 		{
-			SignatureSettings ss = settings;
-            // ss refers to the same object as settings, so this also sets the caller's threshold
-            // to 0.1 for both the X and the Y checks.
-            ss.MinimumColorThreshold = 0.1f;
+            // This also sets the caller's threshold to 0.1 for both the X and the Y checks.
+            settings.MinimumColorThreshold = 0.1f;
 
             int i = 0, j = 0;
 
@@ -396,11 +394,11 @@ namespace Dranefen.ImageIO.ImageSearch
 
 			int startColumnX = 0, startColumnY = 0;
 			int countCellX = 0, countCellY = 0;
-			int areaFound = 0, areaXX = 0, areaYY = 0;
+			int areaFound = 0, areaX = 0, areaY = 0;
 			int hueFoundX = 0, hueFoundY = 0;
 			int hueDiff = 0;
 
-            int agvX = 0, agvY = 0;
+            int satSumX = 0, satSumY = 0;
 			float satX = 0, satY = 0;
 
 			bool isAreaFoundX = false, isAreaFoundY = false;
@@ -414,27 +412,27 @@ namespace Dranefen.ImageIO.ImageSearch
 				while ((i < signatureX.Cells.GetLength(0)) && !isAreaFoundX)
 				{
 					// to find an area with hue dominancy higher than the minimum.
-					agvX = 0;
+					satSumX = 0;
 					countCellX = 0;
-					areaXX = 0;
+					areaX = 0;
 					hueFoundX = signatureX.Cells[i].Dominators.HSB.Hue;
 					startColumnX = i;
 					// Collects the run of consecutive cells sharing hueFoundX.
 					while ((i < signatureX.Cells.GetLength(0)) &&
 							(signatureX.Cells[i].Dominators.HSB.Hue == hueFoundX))
 					{
-						areaXX += signatureX.Cells[i].Width * signatureX.Cells[i].Height;
+						areaX += signatureX.Cells[i].Width * signatureX.Cells[i].Height;
 						countCellX += signatureX.Cells[i].DominatingHueCount;
-						agvX += signatureX.Cells[i].Dominators.HSB.Saturation;
+						satSumX += signatureX.Cells[i].Dominators.HSB.Saturation;
 						i++;
 					}
 					
-					satX = (float)agvX / (i - startColumnX);
+					satX = (float)satSumX / (i - startColumnX);
 
 					// A run is kept only if the share of its area carrying the dominant hue
 					// exceeds the threshold: a count of 300 over an area of 2000 gives 0.15, which
 					// is kept.
-					if ( ( ( (float)countCellX / (float)areaXX ) > ss.MinimumColorThreshold ) )
+					if ( ( ( (float)countCellX / (float)areaX ) > settings.MinimumColorThreshold ) )
 					{
 						// Accepted cell counts from both signatures form the denominator of the
 						// result.
@@ -446,25 +444,25 @@ namespace Dranefen.ImageIO.ImageSearch
 
 				while ((j < signatureY.Cells.GetLength(0)) && !isAreaFoundY)
 				{
-					agvY = 0;
+					satSumY = 0;
 					countCellY = 0;
-					areaYY = 0;
+					areaY = 0;
 					hueFoundY = signatureY.Cells[j].Dominators.HSB.Hue;
 					startColumnY = j;
 
 					while ( ( j < signatureY.Cells.GetLength(0) ) && 
 							( signatureY.Cells[j].Dominators.HSB.Hue == hueFoundY ) )
 					{
-						areaYY += signatureY.Cells[j].Width * signatureY.Cells[j].Height;
+						areaY += signatureY.Cells[j].Width * signatureY.Cells[j].Height;
 						countCellY += signatureY.Cells[j].DominatingHueCount;
 
-						agvY += signatureY.Cells[j].Dominators.HSB.Saturation;
+						satSumY += signatureY.Cells[j].Dominators.HSB.Saturation;
 						j++;
 					}
 
-					satY = (float)agvY / (j - startColumnY);
+					satY = (float)satSumY / (j - startColumnY);
 
-					if ( ( (float)countCellY / (float)areaYY ) > settings.MinimumColorThreshold )
+					if ( ( (float)countCellY / (float)areaY ) > settings.MinimumColorThreshold )
 					{
 						areaFound += j - startColumnY;
 						isAreaFoundY = true;
@@ -498,13 +496,12 @@ namespace Dranefen.ImageIO.ImageSearch
         public static float CompareSignatures2(Signature signatureX, Signature signatureY, SignatureSettings settings)
         {
             int count = 0;
-            float f = 0.0f;
             short xHue, yHue;
             int xIndex, yIndex;
             // Both cell arrays must hold at least this many entries.
-            int l = signatureX.SingnatureColumns * signatureX.SingnatureRows;
+            int cellCount = signatureX.SignatureColumns * signatureX.SignatureRows;
             int i = 0, j = 0;
-            while (i < l && j < l)
+            while (i < cellCount && j < cellCount)
             {
                 // Rotating by 50 degrees maps hue 330 to 20, which is bin 0, and hue 60 to 110,
                 // which is bin 1.
@@ -527,8 +524,7 @@ namespace Dranefen.ImageIO.ImageSearch
                     ++j;
             }
             // Normalised by 255 per grid cell, so pairing every cell at equal saturation scores 1.
-            f = (float)count / (float)(255 * l);
-            return f;
+            return (float)count / (float)(255 * cellCount);
         }
 
         /// <summary>
@@ -537,13 +533,12 @@ namespace Dranefen.ImageIO.ImageSearch
         public static float CompareSignatures3(Signature signatureX, Signature signatureY, SignatureSettings settings)
         {
             int count = 0;
-            float f = 0.0f;
             short xHue, yHue;
             int xIndex, yIndex;
-            int xDiv, yDiv;
-            int l = signatureX.SingnatureColumns * signatureX.SingnatureRows;
+            int xSat, ySat;
+            int cellCount = signatureX.SignatureColumns * signatureX.SignatureRows;
             int i = 0, j = 0;
-            while (i < l && j < l)
+            while (i < cellCount && j < cellCount)
             {
                 xHue = (short)((signatureX.Cells[i].Dominators.HSB.Hue + 50) % 360);
                 yHue = (short)((signatureY.Cells[j].Dominators.HSB.Hue + 50) % 360);
@@ -551,10 +546,10 @@ namespace Dranefen.ImageIO.ImageSearch
                 yIndex = GetHueIndex(yHue);
                 if (xIndex == yIndex)
                 {
-                    xDiv = (int)(signatureX.Cells[i].Dominators.HSB.Saturation);
-                    yDiv = (int)(signatureY.Cells[j].Dominators.HSB.Saturation);
+                    xSat = signatureX.Cells[i].Dominators.HSB.Saturation;
+                    ySat = signatureY.Cells[j].Dominators.HSB.Saturation;
 
-                    int diffS = Math.Abs(xDiv - yDiv);
+                    int diffS = Math.Abs(xSat - ySat);
                     count += 255 - diffS;
                     ++i;
                     ++j;
@@ -565,8 +560,7 @@ namespace Dranefen.ImageIO.ImageSearch
                 else
                     ++j;
             }
-            f = (float)count / (float)(255 * l);
-            return f;
+            return (float)count / (float)(255 * cellCount);
         }
 
         public static float CompareSignatures(Signature signatureX, Signature signatureY, SignatureSettings settings)
@@ -576,7 +570,7 @@ namespace Dranefen.ImageIO.ImageSearch
             long[] histoY = new long[360];
 
             // This is the number of cells in the first signature's grid, not the number of pixels.
-            int numOfPixels = signatureX.SingnatureColumns * signatureX.SingnatureRows;
+            int numOfCells = signatureX.SignatureColumns * signatureX.SignatureRows;
             int i = 0;
             while (i < signatureX.Cells.Length)
             {
@@ -594,8 +588,8 @@ namespace Dranefen.ImageIO.ImageSearch
             float[] normedHistoY = new float[360];
             for (i = 0; i < 360; ++i)
             {
-                normedHistoX[i] = (float)histoX[i] / (float)numOfPixels;
-                normedHistoY[i] = (float)histoY[i] / (float)numOfPixels;
+                normedHistoX[i] = (float)histoX[i] / (float)numOfCells;
+                normedHistoY[i] = (float)histoY[i] / (float)numOfCells;
             }
             double sum = 0.0f;
             int count = 0;
@@ -637,13 +631,13 @@ namespace Dranefen.ImageIO.ImageSearch
 			set { cells = value; }
 		}
 
-		public byte SingnatureRows
+		public byte SignatureRows
 		{
 			get { return numOfSignatureRow; }
 			set { numOfSignatureRow = value; }
 		}
 
-		public byte SingnatureColumns
+		public byte SignatureColumns
 		{
 			get { return numOfSignatureColumn; }
 			set { numOfSignatureColumn = value; }
