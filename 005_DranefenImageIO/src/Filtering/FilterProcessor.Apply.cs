@@ -25,7 +25,7 @@ namespace Dranefen.ImageIO.Filtering
 			lock (m_FilterProcessingSyncRoot)
 			{
 				// Abort cannot interrupt a job that runs on the calling thread, so it waits for it.
-				bool onCallingThread = wait && !m_MT;
+				bool onCallingThread = wait && !m_MultiThreadingOnWait;
 				if (onCallingThread)
 					Monitor.Enter(m_FilterStateSyncRoot);
 				try
@@ -34,7 +34,7 @@ namespace Dranefen.ImageIO.Filtering
 					// A FilterStarted handler may have aborted the job already.
 					if (onCallingThread && m_FilterState == FilteringStates.Running)
 					{
-						RunFilterThread(new ThreadedFilterJob(m_FilterThreadData[0], m_FilterProcessorParameters.FilterParams, m_FilterProcessorParameters.ProcessArgs));
+						RunFilterThread(new ThreadedFilterJob(m_FilterThreadData[0], m_FilterJob.Context, m_FilterJob.ProcessArgs));
 						return;
 					}
 					if (wait)
@@ -76,7 +76,7 @@ namespace Dranefen.ImageIO.Filtering
 			// AutoBackup keeps an unchanged copy, which Abort draws back over the target.
 			Surface source = filter.RequiresSourceCopy || m_Backup ? target.CloneAsReadOnly() : null;
 			FilterContext context = new FilterContext(source, target, filter, parameters);
-			m_FilterProcessorParameters = new FilterJob(context, processArgs);
+			m_FilterJob = new FilterJob(context, processArgs);
 
 			// Thread t gets rows [h*t/n, h*(t+1)/n) of each rectangle of height h.
 			long totalPixels = 0;
@@ -93,7 +93,7 @@ namespace Dranefen.ImageIO.Filtering
 			for (int x = 0; x < bounds.Length; x++)
 				totalPixels += (long)bounds[x].Width * bounds[x].Height;
 
-			m_Counter = new ThreadCompletionTracker(totalThreads);
+			m_CompletionTracker = new ThreadCompletionTracker(totalThreads);
 			m_TotalThreadsRunning = totalThreads;
 			// Priority walks the array up to TotalThreads, so it is never shorter.
 			m_FilterThreads = new Thread[Math.Max(totalThreads, m_TotalThreads)];
@@ -126,7 +126,7 @@ namespace Dranefen.ImageIO.Filtering
 		private void RunFilterThread(object job)
 		{
 			ThreadedFilterJob threadJob = (ThreadedFilterJob)job;
-			FilterContext context = threadJob.FilterParams;
+			FilterContext context = threadJob.Context;
 			context.FilterPlugin.Process(context.Source, context.Target, context.Parameters, threadJob.ProcessArgs, threadJob.ThreadData);
 
 			// Abort holds the state lock while it joins the threads, so a finished thread gives up
@@ -143,15 +143,15 @@ namespace Dranefen.ImageIO.Filtering
 				bool allDone;
 				lock (m_FilterFinalizingSyncRoot)
 				{
-					m_Counter.MarkThreadDone(threadJob.ThreadData.ID);
+					m_CompletionTracker.MarkThreadDone(threadJob.ThreadData.ID);
 					allDone = true;
-					for (int x = 0; x < m_Counter.TotalThreads; x++)
-						allDone &= m_Counter.IsThreadDone(x);
+					for (int x = 0; x < m_CompletionTracker.TotalThreads; x++)
+						allDone &= m_CompletionTracker.IsThreadDone(x);
 				}
 				if (allDone)
 				{
 					m_FilterThreads = null;
-					FinalizeFiltering(m_FilterProcessorParameters);
+					FinalizeFiltering(m_FilterJob);
 					OnFilterCompleted(this, EventArgs.Empty);
 				}
 			}

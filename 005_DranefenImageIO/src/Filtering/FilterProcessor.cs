@@ -87,10 +87,10 @@ namespace Dranefen.ImageIO.Filtering
 			/// Constructs a new instance of ThreadedFilterJob class.
 			/// </summary>
 			/// <param name="threadData">The part details of the thread.</param>
-			/// <param name="filterParams">The filter context.</param>
+			/// <param name="context">The filter context.</param>
 			/// <param name="processArgs">The process arguments.</param>
-			public ThreadedFilterJob(ThreadPartDetails threadData, FilterContext filterParams, ProcessArguments processArgs)
-				: base(filterParams, processArgs)
+			public ThreadedFilterJob(ThreadPartDetails threadData, FilterContext context, ProcessArguments processArgs)
+				: base(context, processArgs)
 			{
 				m_ThreadData = threadData;
 			}
@@ -113,7 +113,7 @@ namespace Dranefen.ImageIO.Filtering
 			/// <summary>
 			/// The filter context.
 			/// </summary>
-			private FilterContext m_FilterParams;
+			private FilterContext m_Context;
 
 			/// <summary>
 			/// The process arguments.
@@ -123,11 +123,11 @@ namespace Dranefen.ImageIO.Filtering
 			/// <summary>
 			/// Constructs a new instance of FilterJob class.
 			/// </summary>
-			/// <param name="filterParams">The filter context.</param>
+			/// <param name="context">The filter context.</param>
 			/// <param name="processArgs">The process arguments.</param>
-			public FilterJob(FilterContext filterParams, ProcessArguments processArgs)
+			public FilterJob(FilterContext context, ProcessArguments processArgs)
 			{
-				m_FilterParams = filterParams;
+				m_Context = context;
 				m_ProcessArgs = processArgs;
 			}
 
@@ -142,9 +142,9 @@ namespace Dranefen.ImageIO.Filtering
 			/// <summary>
 			/// Gets the filter context.
 			/// </summary>
-			public FilterContext FilterParams
+			public FilterContext Context
 			{
-				get { return m_FilterParams; }
+				get { return m_Context; }
 			}
 		}
 
@@ -313,12 +313,12 @@ namespace Dranefen.ImageIO.Filtering
 
 		#region Class Data
 
-		private EventHandler<FilterProgressEventArgs> m_FilterProgressed;
+		private EventHandler<FilterProgressEventArgs> m_FilterProgress;
 		private EventHandler m_FilterCompleted;
 		private EventHandler m_FilterStarted;
-		private EventHandler m_FilterInitialized;
+		private EventHandler m_FilterInitializing;
 		private EventHandler m_FilterAborted;
-		private EventHandler m_FilterFinalized;
+		private EventHandler m_FilterFinalizing;
 
 		private object m_ParametersSyncRoot = new object();
 		private object m_FilterStateSyncRoot = new object();
@@ -331,7 +331,7 @@ namespace Dranefen.ImageIO.Filtering
 		/// </summary>
 		private ManualResetEvent m_FilterHandle = new ManualResetEvent(false);
 
-		private bool m_MT = false;
+		private bool m_MultiThreadingOnWait = false;
 		private bool m_Backup = false;
 		private int m_TotalThreads = 1;
 		private int m_UpdateInterval = 250;
@@ -342,7 +342,7 @@ namespace Dranefen.ImageIO.Filtering
 		/// without taking a lock.
 		/// </summary>
 		private volatile FilteringStates m_FilterState = FilteringStates.Idle;
-		private ThreadCompletionTracker m_Counter;
+		private ThreadCompletionTracker m_CompletionTracker;
 
 		private bool m_UpdateProgress = true;
 		/// <summary>
@@ -352,7 +352,7 @@ namespace Dranefen.ImageIO.Filtering
 		private int m_TotalThreadsRunning = 1;
 		private ThreadPartDetails[] m_FilterThreadData;
 		private Thread[] m_FilterThreads;
-		private FilterJob m_FilterProcessorParameters;
+		private FilterJob m_FilterJob;
 
 		#endregion
 
@@ -458,9 +458,9 @@ namespace Dranefen.ImageIO.Filtering
 			// The accessors lock on the instance, so adding and removing handlers from several
 			// threads cannot lose a handler.
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { m_FilterProgressed += value; }
+			add { m_FilterProgress += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { m_FilterProgressed -= value; }
+			remove { m_FilterProgress -= value; }
 		}
 
 		/// <summary>
@@ -491,9 +491,9 @@ namespace Dranefen.ImageIO.Filtering
 		public event EventHandler FilterInitializing
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { m_FilterInitialized += value; }
+			add { m_FilterInitializing += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { m_FilterInitialized -= value; }
+			remove { m_FilterInitializing -= value; }
 		}
 
 		/// <summary>
@@ -513,9 +513,9 @@ namespace Dranefen.ImageIO.Filtering
 		public event EventHandler FilterFinalizing
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { m_FilterFinalized += value; }
+			add { m_FilterFinalizing += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { m_FilterFinalized -= value; }
+			remove { m_FilterFinalizing -= value; }
 		}
 
 		#endregion
@@ -531,7 +531,7 @@ namespace Dranefen.ImageIO.Filtering
 		{
 			// The delegate is copied to a local first, so a handler removed on another thread
 			// between the null check and the call cannot cause a null call.
-			EventHandler<FilterProgressEventArgs> evt = m_FilterProgressed;
+			EventHandler<FilterProgressEventArgs> evt = m_FilterProgress;
 			if (evt != null)
 				evt(sender, e);
 		}
@@ -555,7 +555,7 @@ namespace Dranefen.ImageIO.Filtering
 		/// <param name="e">The event arguments.</param>
 		private void OnFilterInitializing(object sender, EventArgs e)
 		{
-			EventHandler evt = m_FilterInitialized;
+			EventHandler evt = m_FilterInitializing;
 			if (evt != null)
 				evt(sender, e);
 		}
@@ -567,7 +567,7 @@ namespace Dranefen.ImageIO.Filtering
 		/// <param name="e">The event arguments.</param>
 		private void OnFilterFinalizing(object sender, EventArgs e)
 		{
-			EventHandler evt = m_FilterFinalized;
+			EventHandler evt = m_FilterFinalizing;
 			if (evt != null)
 				evt(this, e);
 		}
@@ -606,8 +606,8 @@ namespace Dranefen.ImageIO.Filtering
 		/// </summary>
 		public bool EnableMultiThreadingOnWait
 		{
-			get { return m_MT; }
-			set { m_MT = value; }
+			get { return m_MultiThreadingOnWait; }
+			set { m_MultiThreadingOnWait = value; }
 		}
 
 		/// <summary>
@@ -726,8 +726,8 @@ namespace Dranefen.ImageIO.Filtering
 		/// <summary>
 		/// Updates the current progress.
 		/// </summary>
-		/// <param name="pixelRateCount">Count of pixel for each progress.</param>
-		private void UpdateTotal(object pixelRateCount)
+		/// <param name="totalPixels">The total number of pixels to process.</param>
+		private void UpdateTotal(object totalPixels)
 		{
 			// The per-thread counts are summed without locking, so the total is a snapshot that
 			// can lag behind by whatever the threads write at the same moment.
@@ -737,7 +737,7 @@ namespace Dranefen.ImageIO.Filtering
 
 			// The timer state object carries the pixel total as a boxed long, so the timer must be
 			// started with a long and not an int.
-			FilterProgressEventArgs e = new FilterProgressEventArgs(totalProcessed, (long)pixelRateCount);
+			FilterProgressEventArgs e = new FilterProgressEventArgs(totalProcessed, (long)totalPixels);
 			OnFilterProgress(this, e);
 		}
 
@@ -756,24 +756,24 @@ namespace Dranefen.ImageIO.Filtering
 
 				// Handlers see FilterFinalizing before the plug-in's PostProcess runs.
 				OnFilterFinalizing(this, EventArgs.Empty);
-				FilteringPluginBase filter = filteringData.FilterParams.FilterPlugin;
-				Surface source = filteringData.FilterParams.Source, target = filteringData.FilterParams.Target;
+				FilteringPluginBase filter = filteringData.Context.FilterPlugin;
+				Surface source = filteringData.Context.Source, target = filteringData.Context.Target;
 				ProcessArguments processArgs = filteringData.ProcessArgs;
 
 				try
 				{
-					filter.PostProcess(source, target, filteringData.FilterParams.Parameters, processArgs);
+					filter.PostProcess(source, target, filteringData.Context.Parameters, processArgs);
 				}
 				finally
 				{
 					// The source copy is disposed after PostProcess, because PostProcess may still
 					// read it; a failing PostProcess still releases the surfaces and the waiters.
-					if (filteringData.FilterParams.Source != null)
-						filteringData.FilterParams.Source.Dispose();
+					if (filteringData.Context.Source != null)
+						filteringData.Context.Source.Dispose();
 					// The target is released rather than disposed, because it wraps the processor's
 					// own bitmap.
-					if (filteringData.FilterParams.Target != null)
-						filteringData.FilterParams.Target.ReleaseSurface();
+					if (filteringData.Context.Target != null)
+						filteringData.Context.Target.ReleaseSurface();
 
 					// The state returns to Idle before waiters on the handle are released, so a woken
 					// waiter can set AutoBackup and TotalThreads at once.
@@ -832,11 +832,11 @@ namespace Dranefen.ImageIO.Filtering
 					// With AutoBackup on, the untouched source copy is drawn back over the target
 					// to restore the image, and only when both surfaces are ready.
 					if (m_Backup)
-						DrawIfNeeded(m_FilterProcessorParameters.FilterParams.Source, m_FilterProcessorParameters.FilterParams.Target);
+						DrawIfNeeded(m_FilterJob.Context.Source, m_FilterJob.Context.Target);
 
 					// Finalizing runs the plug-in's PostProcess even for an aborted job, and then
 					// releases the surfaces.
-					FinalizeFiltering(m_FilterProcessorParameters);
+					FinalizeFiltering(m_FilterJob);
 					m_FilterHandle.Set();
 					OnFilterAborted(this, EventArgs.Empty);
 					// FinalizeFiltering has already set Idle; it is set again after the
