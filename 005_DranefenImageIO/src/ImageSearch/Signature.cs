@@ -257,7 +257,7 @@ namespace Dranefen.ImageIO.ImageSearch
 		//--------------------------------------------------------- 
 		private unsafe Cell ComputeExtendedColor( BitmapData bitmapData, Point start, Point end )
 		{
-			int[] r = new int[256], g = new int[256], b = new int[256];
+			int[] redByIntensity = new int[256], greenByIntensity = new int[256], blueByIntensity = new int[256];
 			int[] intensityProfile = new int[256],
                hueProfile = new int[360],
                satProfile = new int[256], briProfile = new int[256];
@@ -294,9 +294,9 @@ namespace Dranefen.ImageIO.ImageSearch
 
                     // Colour sums are kept per intensity so the average colour of the dominant
                     // intensity can be recovered later.
-                    r[intensity] += red;
-                    g[intensity] += green;
-                    b[intensity] += blue;
+                    redByIntensity[intensity] += red;
+                    greenByIntensity[intensity] += green;
+                    blueByIntensity[intensity] += blue;
                     intensityProfile[intensity]++;
                     // Hue indexes a 360-entry array and sat and bri are scaled by 255, so hue must
                     // lie in 0 to 359 and sat and bri in 0 to 1.
@@ -323,11 +323,11 @@ namespace Dranefen.ImageIO.ImageSearch
                intensityProfile, 0, 255);
             // Average red of the pixels at the dominant intensity: 4 pixels at that intensity with
             // a red sum of 480 give 120.
-            cell.Dominators.RGB.Red = (byte)((float)r[dominatingIntensity] /
+            cell.Dominators.RGB.Red = (byte)((float)redByIntensity[dominatingIntensity] /
                (float)intensityProfile[dominatingIntensity]);
-            cell.Dominators.RGB.Green = (byte)((float)g[dominatingIntensity] /
+            cell.Dominators.RGB.Green = (byte)((float)greenByIntensity[dominatingIntensity] /
                (float)intensityProfile[dominatingIntensity]);
-            cell.Dominators.RGB.Blue = (byte)((float)b[dominatingIntensity] /
+            cell.Dominators.RGB.Blue = (byte)((float)blueByIntensity[dominatingIntensity] /
                (float)intensityProfile[dominatingIntensity]);
             cell.Dominators.RGB.Intensity = dominatingIntensity;
 
