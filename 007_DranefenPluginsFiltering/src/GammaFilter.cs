@@ -1,7 +1,6 @@
 using System;
 using Dranefen.Helper;
 using Dranefen.PluginsInterface;
-using Dranefen.PluginsInterface.Configuration;
 using Dranefen.PluginsInterface.Filtering;
 using v = Dranefen.GUI.v;
 
