@@ -3,7 +3,6 @@ using Dranefen.Helper;
 using Dranefen.PluginsInterface;
 using Dranefen.PluginsInterface.Configuration;
 using Dranefen.PluginsInterface.Filtering;
-using v = Dranefen.GUI.v;
 
 namespace Dranefen.Plugins.Filtering {
 	public sealed class GammaFilter : CommonFilteringPlugin {
@@ -16,7 +15,7 @@ namespace Dranefen.Plugins.Filtering {
 		private readonly DateTime releaseDate = new DateTime(2007, 10, 14);
 		private readonly string webSite = StringDecoder.DecodeBase64("");
 
-		public GammaFilter() : base((StateEnabledPluginConfugration)new v.al()) {
+		public GammaFilter() : base((StateEnabledPluginConfugration)new GammaFilterConfiguration()) {
 		}
 
 		static GammaFilter() {

@@ -1,11 +1,11 @@
 using Dranefen.PluginsInterface.Configuration;
 
-namespace Dranefen.GUI.v
+namespace Dranefen.Plugins.Filtering
 {
 	/// <summary>
 	/// The configuration a colour-correction filter starts with: enabled.
 	/// </summary>
-	public sealed class al : StateEnabledPluginConfugration
+	public sealed class GammaFilterConfiguration : StateEnabledPluginConfugration
 	{
 	}
 }
