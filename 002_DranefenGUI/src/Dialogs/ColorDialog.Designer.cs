@@ -46,25 +46,25 @@ namespace Dranefen.GUI.Dialogs
 			this.saturationNumeric = new NumericUpDown();
 			this.brightnessNumeric = new NumericUpDown();
 			this.hsbAlphaNumeric = new NumericUpDown();
-			this.panel1 = new Panel();
-			this.panel2 = new Panel();
-			this.panel3 = new Panel();
+			this.redPanel = new Panel();
+			this.greenPanel = new Panel();
+			this.bluePanel = new Panel();
 			this.rgbAlphaPanel = new Panel();
-			this.panel4 = new Panel();
-			this.panel5 = new Panel();
-			this.panel6 = new Panel();
+			this.huePanel = new Panel();
+			this.saturationPanel = new Panel();
+			this.brightnessPanel = new Panel();
 			this.hsbAlphaPanel = new Panel();
 			this.hexTextBox = new TextBox();
 			this.previewPanel = new SimplePanel();
-			this.simplePanel = new SimplePanel();
+			this.hexPanel = new SimplePanel();
 			this.captionLabel = new Label();
 			this.SuspendLayout();
 
-			// panel1: the red strip; redNumeric beside it
-			this.panel1.Location = new System.Drawing.Point(8, 12);
-			this.panel1.Size = new System.Drawing.Size(336, 24);
-			this.panel1.Controls.Add(new Label() { Text = "Red", Location = new System.Drawing.Point(0, 4), Size = new System.Drawing.Size(76, 16) });
-			this.panel1.Controls.Add(this.redPicker);
+			// redPanel: the red strip; redNumeric beside it
+			this.redPanel.Location = new System.Drawing.Point(8, 12);
+			this.redPanel.Size = new System.Drawing.Size(336, 24);
+			this.redPanel.Controls.Add(new Label() { Text = "Red", Location = new System.Drawing.Point(0, 4), Size = new System.Drawing.Size(76, 16) });
+			this.redPanel.Controls.Add(this.redPicker);
 			this.redPicker.Location = new System.Drawing.Point(80, 2);
 			this.redPicker.Size = new System.Drawing.Size(256, 20);
 			this.redPicker.Palette = new Color[] { Color.Black, Color.Red };
@@ -73,14 +73,14 @@ namespace Dranefen.GUI.Dialogs
 			this.redNumeric.Size = new System.Drawing.Size(56, 20);
 			this.redNumeric.Maximum = new decimal(new int[] { 255, 0, 0, 0 });
 			this.redNumeric.ValueChanged += new System.EventHandler(this.redNumeric_ValueChanged);
-			this.rgbPanel.Controls.Add(this.panel1);
+			this.rgbPanel.Controls.Add(this.redPanel);
 			this.rgbPanel.Controls.Add(this.redNumeric);
 
-			// panel2: the green strip; greenNumeric beside it
-			this.panel2.Location = new System.Drawing.Point(8, 48);
-			this.panel2.Size = new System.Drawing.Size(336, 24);
-			this.panel2.Controls.Add(new Label() { Text = "Green", Location = new System.Drawing.Point(0, 4), Size = new System.Drawing.Size(76, 16) });
-			this.panel2.Controls.Add(this.greenPicker);
+			// greenPanel: the green strip; greenNumeric beside it
+			this.greenPanel.Location = new System.Drawing.Point(8, 48);
+			this.greenPanel.Size = new System.Drawing.Size(336, 24);
+			this.greenPanel.Controls.Add(new Label() { Text = "Green", Location = new System.Drawing.Point(0, 4), Size = new System.Drawing.Size(76, 16) });
+			this.greenPanel.Controls.Add(this.greenPicker);
 			this.greenPicker.Location = new System.Drawing.Point(80, 2);
 			this.greenPicker.Size = new System.Drawing.Size(256, 20);
 			this.greenPicker.Palette = new Color[] { Color.Black, Color.Lime };
@@ -89,14 +89,14 @@ namespace Dranefen.GUI.Dialogs
 			this.greenNumeric.Size = new System.Drawing.Size(56, 20);
 			this.greenNumeric.Maximum = new decimal(new int[] { 255, 0, 0, 0 });
 			this.greenNumeric.ValueChanged += new System.EventHandler(this.greenNumeric_ValueChanged);
-			this.rgbPanel.Controls.Add(this.panel2);
+			this.rgbPanel.Controls.Add(this.greenPanel);
 			this.rgbPanel.Controls.Add(this.greenNumeric);
 
-			// panel3: the blue strip; blueNumeric beside it
-			this.panel3.Location = new System.Drawing.Point(8, 84);
-			this.panel3.Size = new System.Drawing.Size(336, 24);
-			this.panel3.Controls.Add(new Label() { Text = "Blue", Location = new System.Drawing.Point(0, 4), Size = new System.Drawing.Size(76, 16) });
-			this.panel3.Controls.Add(this.bluePicker);
+			// bluePanel: the blue strip; blueNumeric beside it
+			this.bluePanel.Location = new System.Drawing.Point(8, 84);
+			this.bluePanel.Size = new System.Drawing.Size(336, 24);
+			this.bluePanel.Controls.Add(new Label() { Text = "Blue", Location = new System.Drawing.Point(0, 4), Size = new System.Drawing.Size(76, 16) });
+			this.bluePanel.Controls.Add(this.bluePicker);
 			this.bluePicker.Location = new System.Drawing.Point(80, 2);
 			this.bluePicker.Size = new System.Drawing.Size(256, 20);
 			this.bluePicker.Palette = new Color[] { Color.Black, Color.Blue };
@@ -105,7 +105,7 @@ namespace Dranefen.GUI.Dialogs
 			this.blueNumeric.Size = new System.Drawing.Size(56, 20);
 			this.blueNumeric.Maximum = new decimal(new int[] { 255, 0, 0, 0 });
 			this.blueNumeric.ValueChanged += new System.EventHandler(this.blueNumeric_ValueChanged);
-			this.rgbPanel.Controls.Add(this.panel3);
+			this.rgbPanel.Controls.Add(this.bluePanel);
 			this.rgbPanel.Controls.Add(this.blueNumeric);
 
 			// rgbAlphaPanel: the alpha strip; alphaNumeric beside it
@@ -124,11 +124,11 @@ namespace Dranefen.GUI.Dialogs
 			this.rgbPanel.Controls.Add(this.rgbAlphaPanel);
 			this.rgbPanel.Controls.Add(this.alphaNumeric);
 
-			// panel4: the hue strip; hueNumeric beside it
-			this.panel4.Location = new System.Drawing.Point(8, 12);
-			this.panel4.Size = new System.Drawing.Size(440, 24);
-			this.panel4.Controls.Add(new Label() { Text = "Hue", Location = new System.Drawing.Point(0, 4), Size = new System.Drawing.Size(76, 16) });
-			this.panel4.Controls.Add(this.huePicker);
+			// huePanel: the hue strip; hueNumeric beside it
+			this.huePanel.Location = new System.Drawing.Point(8, 12);
+			this.huePanel.Size = new System.Drawing.Size(440, 24);
+			this.huePanel.Controls.Add(new Label() { Text = "Hue", Location = new System.Drawing.Point(0, 4), Size = new System.Drawing.Size(76, 16) });
+			this.huePanel.Controls.Add(this.huePicker);
 			this.huePicker.Location = new System.Drawing.Point(80, 2);
 			this.huePicker.Size = new System.Drawing.Size(360, 20);
 			this.huePicker.Palette = new Color[] { Color.Red, Color.Yellow, Color.Lime, Color.Cyan, Color.Blue, Color.Magenta, Color.Red };
@@ -137,14 +137,14 @@ namespace Dranefen.GUI.Dialogs
 			this.hueNumeric.Size = new System.Drawing.Size(56, 20);
 			this.hueNumeric.Maximum = new decimal(new int[] { 359, 0, 0, 0 });
 			this.hueNumeric.ValueChanged += new System.EventHandler(this.hueNumeric_ValueChanged);
-			this.hsbPanel.Controls.Add(this.panel4);
+			this.hsbPanel.Controls.Add(this.huePanel);
 			this.hsbPanel.Controls.Add(this.hueNumeric);
 
-			// panel5: the saturation strip; saturationNumeric beside it
-			this.panel5.Location = new System.Drawing.Point(8, 48);
-			this.panel5.Size = new System.Drawing.Size(336, 24);
-			this.panel5.Controls.Add(new Label() { Text = "Saturation", Location = new System.Drawing.Point(0, 4), Size = new System.Drawing.Size(76, 16) });
-			this.panel5.Controls.Add(this.saturationPicker);
+			// saturationPanel: the saturation strip; saturationNumeric beside it
+			this.saturationPanel.Location = new System.Drawing.Point(8, 48);
+			this.saturationPanel.Size = new System.Drawing.Size(336, 24);
+			this.saturationPanel.Controls.Add(new Label() { Text = "Saturation", Location = new System.Drawing.Point(0, 4), Size = new System.Drawing.Size(76, 16) });
+			this.saturationPanel.Controls.Add(this.saturationPicker);
 			this.saturationPicker.Location = new System.Drawing.Point(80, 2);
 			this.saturationPicker.Size = new System.Drawing.Size(256, 20);
 			this.saturationPicker.ColorPicked += new System.EventHandler(this.saturationPicker_ColorPicked);
@@ -152,14 +152,14 @@ namespace Dranefen.GUI.Dialogs
 			this.saturationNumeric.Size = new System.Drawing.Size(56, 20);
 			this.saturationNumeric.Maximum = new decimal(new int[] { 100, 0, 0, 0 });
 			this.saturationNumeric.ValueChanged += new System.EventHandler(this.saturationNumeric_ValueChanged);
-			this.hsbPanel.Controls.Add(this.panel5);
+			this.hsbPanel.Controls.Add(this.saturationPanel);
 			this.hsbPanel.Controls.Add(this.saturationNumeric);
 
-			// panel6: the brightness strip; brightnessNumeric beside it
-			this.panel6.Location = new System.Drawing.Point(8, 84);
-			this.panel6.Size = new System.Drawing.Size(336, 24);
-			this.panel6.Controls.Add(new Label() { Text = "Brightness", Location = new System.Drawing.Point(0, 4), Size = new System.Drawing.Size(76, 16) });
-			this.panel6.Controls.Add(this.brightnessPicker);
+			// brightnessPanel: the brightness strip; brightnessNumeric beside it
+			this.brightnessPanel.Location = new System.Drawing.Point(8, 84);
+			this.brightnessPanel.Size = new System.Drawing.Size(336, 24);
+			this.brightnessPanel.Controls.Add(new Label() { Text = "Brightness", Location = new System.Drawing.Point(0, 4), Size = new System.Drawing.Size(76, 16) });
+			this.brightnessPanel.Controls.Add(this.brightnessPicker);
 			this.brightnessPicker.Location = new System.Drawing.Point(80, 2);
 			this.brightnessPicker.Size = new System.Drawing.Size(256, 20);
 			this.brightnessPicker.ColorPicked += new System.EventHandler(this.brightnessPicker_ColorPicked);
@@ -167,7 +167,7 @@ namespace Dranefen.GUI.Dialogs
 			this.brightnessNumeric.Size = new System.Drawing.Size(56, 20);
 			this.brightnessNumeric.Maximum = new decimal(new int[] { 100, 0, 0, 0 });
 			this.brightnessNumeric.ValueChanged += new System.EventHandler(this.brightnessNumeric_ValueChanged);
-			this.hsbPanel.Controls.Add(this.panel6);
+			this.hsbPanel.Controls.Add(this.brightnessPanel);
 			this.hsbPanel.Controls.Add(this.brightnessNumeric);
 
 			// hsbAlphaPanel: the alpha strip; hsbAlphaNumeric beside it
@@ -253,9 +253,9 @@ namespace Dranefen.GUI.Dialogs
 			this.contentPanel.Dock = DockStyle.Fill;
 			this.contentPanel.Controls.Add(this.tabsHost);
 
-			// simplePanel: the preview swatch and the hex box (AARRGGBB)
-			this.simplePanel.Dock = DockStyle.Bottom;
-			this.simplePanel.Height = 36;
+			// hexPanel: the preview swatch and the hex box (AARRGGBB)
+			this.hexPanel.Dock = DockStyle.Bottom;
+			this.hexPanel.Height = 36;
 			this.previewPanel.Location = new System.Drawing.Point(8, 6);
 			this.previewPanel.Size = new System.Drawing.Size(48, 24);
 			this.previewPanel.BorderStyle = BorderStyle.FixedSingle;
@@ -266,9 +266,9 @@ namespace Dranefen.GUI.Dialogs
 			this.hexTextBox.Size = new System.Drawing.Size(90, 20);
 			this.hexTextBox.TextChanged += new System.EventHandler(this.hexTextBox_TextChanged);
 			this.hexTextBox.Leave += new System.EventHandler(this.hexTextBox_Leave);
-			this.simplePanel.Controls.Add(this.previewPanel);
-			this.simplePanel.Controls.Add(this.captionLabel);
-			this.simplePanel.Controls.Add(this.hexTextBox);
+			this.hexPanel.Controls.Add(this.previewPanel);
+			this.hexPanel.Controls.Add(this.captionLabel);
+			this.hexPanel.Controls.Add(this.hexTextBox);
 
 			// buttonsPanel: OK and Cancel close the dialog with their result
 			this.buttonsPanel.Dock = DockStyle.Bottom;
@@ -289,7 +289,7 @@ namespace Dranefen.GUI.Dialogs
 			this.CancelButton = this.cancelButton;
 			this.ClientSize = new System.Drawing.Size(524, 290);
 			this.Controls.Add(this.contentPanel);
-			this.Controls.Add(this.simplePanel);
+			this.Controls.Add(this.hexPanel);
 			this.Controls.Add(this.buttonsPanel);
 			this.FormBorderStyle = FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;

@@ -56,17 +56,17 @@ namespace Dranefen.GUI.Dialogs
 		private NumericUpDown brightnessNumeric;
 		private NumericUpDown saturationNumeric;
 		private ColorPicker hsbAlphaPicker;
-		private Panel panel1;
-		private Panel panel2;
+		private Panel redPanel;
+		private Panel greenPanel;
 		private Panel rgbAlphaPanel;
-		private Panel panel3;
+		private Panel bluePanel;
 		private Panel hsbAlphaPanel;
-		private Panel panel4;
-		private Panel panel5;
-		private Panel panel6;
+		private Panel huePanel;
+		private Panel saturationPanel;
+		private Panel brightnessPanel;
 		private TextBox hexTextBox;
 		private SimplePanel previewPanel;
-		private SimplePanel simplePanel;
+		private SimplePanel hexPanel;
 		private Label captionLabel;
 		private Color color;
 		/// <summary>
