@@ -247,10 +247,7 @@ namespace Dranefen.GUI.Dialogs
 
 		private void loadColors()
 		{
-			Type colorType;
-
-			colorType = typeof(KnownColor);
-			string[] names = Enum.GetNames(colorType);
+			string[] names = Enum.GetNames(typeof(KnownColor));
 			List<Color> systemColors = new List<Color>();
 
 			foreach(MemberInfo property in typeof(SystemColors).GetProperties())
@@ -284,7 +281,6 @@ namespace Dranefen.GUI.Dialogs
 			Color color;
 			string name;
 			Bitmap bitmap;
-			Graphics bitmapGraphics;
 
 			foreach(var kvp in colors)
 			{
@@ -295,8 +291,7 @@ namespace Dranefen.GUI.Dialogs
 				name = color.ToKnownColor().ToString();
 
 				bitmap = new Bitmap(swatchSize.Width, swatchSize.Height);
-				bitmapGraphics = Graphics.FromImage(bitmap);
-				using(Graphics graphics = bitmapGraphics)
+				using(Graphics graphics = Graphics.FromImage(bitmap))
 				{
 					using(SolidBrush brush = new SolidBrush(color))
 					{
@@ -311,8 +306,6 @@ namespace Dranefen.GUI.Dialogs
 					// it is released.
 					grid.Rows.Add(name, bitmap);
 				}
-
-				bitmapGraphics.Dispose();
 			}
 		}
 
@@ -325,7 +318,6 @@ namespace Dranefen.GUI.Dialogs
 		{
 			string str;
 			int hueValue, saturationValue, brightnessValue;
-			ColorTab selection;
 
 			// While this is false the value- and selection-changed handlers ignore the events
 			// raised by the programmatic control updates below, so showing a color never feeds
@@ -334,9 +326,7 @@ namespace Dranefen.GUI.Dialogs
 
 			color = value;
 
-			selection = selectedTab;
-
-			switch(selection)
+			switch(selectedTab)
 			{
 				case ColorTab.Rgb:
 					redPicker.PickColor(new Point((int)(value.R / 255f * redPicker.Width), 0));
@@ -408,8 +398,7 @@ namespace Dranefen.GUI.Dialogs
 				// The four fields are filled in A, R, G, B order, matching the AARRGGBB layout
 				// that the hex handlers parse back.
 				str = TextHelpers.DecodeBase64Text("ewAwADoAWAAyAH0AewAxADoAWAAyAH0AewAyADoAWAAyAH0AewAzADoAWAAyAH0A");
-				string colorAsText = string.Format(str, value.A, value.R, value.G, value.B);
-				hexTextBox.Text = colorAsText;
+				hexTextBox.Text = string.Format(str, value.A, value.R, value.G, value.B);
 			}
 			else
 			{
@@ -428,10 +417,7 @@ namespace Dranefen.GUI.Dialogs
 
 		private void updateUI()
 		{
-			Color color;
-
-			color = Color;
-			showColor(color);
+			showColor(Color);
 		}
 
 		private void tabsHost_SelectedPanelChanged(object sender, PanelsHost.HostedPanelEventArgs e)
@@ -457,10 +443,9 @@ namespace Dranefen.GUI.Dialogs
 
 			if(updatesEnabled && systemColorsGrid.SelectedRows.Count > 0)
 			{
-				Type type = typeof(KnownColor);
 				var row = systemColorsGrid.SelectedRows[0];
 				string name = (string)row.Cells[0].Value;
-				KnownColor color = (KnownColor)Enum.Parse(type, name);
+				KnownColor color = (KnownColor)Enum.Parse(typeof(KnownColor), name);
 
 				Color = Color.FromKnownColor(color);
 			}
@@ -482,10 +467,9 @@ namespace Dranefen.GUI.Dialogs
 
 			if(updatesEnabled && knownColorsGrid.SelectedRows.Count > 0)
 			{
-				Type type = typeof(KnownColor);
 				var row = knownColorsGrid.SelectedRows[0];
 				string name = (string)row.Cells[0].Value;
-				KnownColor color = (KnownColor)Enum.Parse(type, name);
+				KnownColor color = (KnownColor)Enum.Parse(typeof(KnownColor), name);
 
 				Color = Color.FromKnownColor(color);
 			}
@@ -597,8 +581,7 @@ namespace Dranefen.GUI.Dialogs
 		{
 			if(updatesEnabled)
 			{
-				float hueValue = (float)hueNumeric.Value;
-				hue = hueValue;
+				hue = (float)hueNumeric.Value;
 				byte a = color.A;
 				float s = saturation;
 				float v = brightness;
@@ -714,8 +697,7 @@ namespace Dranefen.GUI.Dialogs
 						// Eight hex digits with a high alpha give a negative int, which FromArgb
 						// reads as its bit pattern; "80FF0000" becomes alpha 128, red 255.
 						int argb = int.Parse(colorValue, System.Globalization.NumberStyles.HexNumber);
-						Color color = Color.FromArgb(argb);
-						Color = color;
+						Color = Color.FromArgb(argb);
 					}
 					else if(colorValue.Length > 8)
 					{
@@ -737,10 +719,8 @@ namespace Dranefen.GUI.Dialogs
 					string colorValue = hexTextBox.Text;
 					if(colorValue.Length == 8)
 					{
-						string text = colorValue;
-						int argb = int.Parse(text, System.Globalization.NumberStyles.HexNumber);
-						Color color = Color.FromArgb(argb);
-						this.color = color;
+						int argb = int.Parse(colorValue, System.Globalization.NumberStyles.HexNumber);
+						this.color = Color.FromArgb(argb);
 					}
 					else
 					{
@@ -768,7 +748,7 @@ namespace Dranefen.GUI.Dialogs
 			byte b = 0;
 
 			Imaging.HSVtoRGB(hue, saturation, brightness, ref r, ref g, ref b);
-			return Color.FromArgb((int)alpha, (int)r, (int)g, (int)b);
+			return Color.FromArgb(alpha, r, g, b);
 		}
 
 		#endregion
