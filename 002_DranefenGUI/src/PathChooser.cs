@@ -148,8 +148,8 @@ namespace Dranefen.GUI {
 		}
 
 		private bool IsSelected(string path) {
-			foreach (string i in SelectedPaths) {
-				if (i.Equals(path, StringComparison.OrdinalIgnoreCase)) {
+			foreach (string selectedPath in SelectedPaths) {
+				if (selectedPath.Equals(path, StringComparison.OrdinalIgnoreCase)) {
 					return true;
 				}
 			}
@@ -176,31 +176,31 @@ namespace Dranefen.GUI {
 				return;
 			}
 
-			DirectoryNode parent = e.Node as DirectoryNode;
+			DirectoryNode node = e.Node as DirectoryNode;
 			// A folder under a checked folder cannot be unchecked on its own, so it is checked
 			// again. That check re-enters here and stops at this return.
-			if (parent.Parent != null) {
-				TreeNode parent_node = parent.Parent;
+			if (node.Parent != null) {
+				TreeNode parent_node = node.Parent;
 				if (parent_node.Checked) {
-					if (!parent.Checked) {
-						parent.Checked = true;
+					if (!node.Checked) {
+						node.Checked = true;
 					}
 					return;
 				}
 			}
 
-			if (parent.Checked) {
-				string current_path = parent.Info.FullName;
+			if (node.Checked) {
+				string current_path = node.Info.FullName;
 				if (!IsSelected(current_path)) {
-					SelectedPaths.Add(parent.Info.FullName);
+					SelectedPaths.Add(node.Info.FullName);
 				}
-				UpdateChildren(parent);
+				UpdateChildren(node);
 				OnSelectedPathsChanged(this, EventArgs.Empty);
 			} else {
 				// remove saved paths which are not checked
-				string path = parent.Info.FullName;
+				string path = node.Info.FullName;
 				RemoveFromKnownPaths(path);
-				UncheckChildren(parent);
+				UncheckChildren(node);
 			}
 		}
 
@@ -264,10 +264,10 @@ namespace Dranefen.GUI {
 
 			DirectoryNode node = e.Node as DirectoryNode;
 
-			foreach (DirectoryNode i in node.Nodes) {
-				string path = i.Info.FullName;
+			foreach (DirectoryNode child in node.Nodes) {
+				string path = child.Info.FullName;
 				if (IsSelected(path)) {
-					i.Checked = true;
+					child.Checked = true;
 				}
 			}
 
