@@ -2,7 +2,6 @@ using System;
 using Dranefen.Helper;
 using Dranefen.PluginsInterface;
 using Dranefen.PluginsInterface.Filtering;
-using v = Dranefen.GUI.v;
 
 namespace Dranefen.Plugins.Filtering {
 	public sealed class GammaFilter : CommonFilteringPlugin {
@@ -15,7 +14,7 @@ namespace Dranefen.Plugins.Filtering {
 		private readonly DateTime releaseDate = new DateTime(2007, 10, 14);
 		private readonly string webSite = StringDecoder.DecodeBase64("");
 
-		public GammaFilter() : base(new v.al()) {
+		public GammaFilter() : base(new GammaFilterConfiguration()) {
 		}
 
 		static GammaFilter() {
