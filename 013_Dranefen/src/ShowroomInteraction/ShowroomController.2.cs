@@ -154,7 +154,7 @@ namespace ShowroomInteraction
 				if (thumbnail.Board != destination
 					&& !string.Equals(target.FullName, thumbnail.Info.FullName, StringComparison.OrdinalIgnoreCase))
 				{
-					progressForm.sf(string.Format("{0} {1} to '{2}'", drop.GetActionVerbName(), thumbnail.Info.Name, folderPath));
+					progressForm.SetStatus(string.Format("{0} {1} to '{2}'", drop.GetActionVerbName(), thumbnail.Info.Name, folderPath));
 
 					bool overwrite = true;
 					if (target.Exists)
@@ -198,7 +198,7 @@ namespace ShowroomInteraction
 				}
 
 				processed++;
-				progressForm.sh((float)processed / (float)drop.GetDraggedThumbnails().Count);
+				progressForm.SetProgress((float)processed / (float)drop.GetDraggedThumbnails().Count);
 			}
 
 			EndTransfer(drop);

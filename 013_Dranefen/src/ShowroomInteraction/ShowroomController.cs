@@ -1277,7 +1277,7 @@ namespace ShowroomInteraction
 		private void CreateProgressForm()
 		{
 			progressForm = new ProgressForm();
-			progressForm.bhm += OnProgressFormCancelled;
+			progressForm.CancelRequested += OnProgressFormCancelled;
 
 			progressFormCreated = true;
 		}
@@ -1447,7 +1447,7 @@ namespace ShowroomInteraction
 					break;
 
 				if (thumbnail.Board != drop.GetDestinationBoard()) {
-					progressForm.sf(string.Format(
+					progressForm.SetStatus(string.Format(
 						TextHelpers.DecodeBase64Text("ewAwAH0AIAB7ADEAfQAgAHQAbwAgACcAewAyAH0AJwA="),
 						drop.GetActionVerbName(), thumbnail.Info.Name, album.Title));
 
@@ -1473,7 +1473,7 @@ namespace ShowroomInteraction
 				}
 
 				processed++;
-				progressForm.sh((float)processed / (float)drop.GetDraggedThumbnails().Count);
+				progressForm.SetProgress((float)processed / (float)drop.GetDraggedThumbnails().Count);
 			}
 
 			EndTransfer(drop);

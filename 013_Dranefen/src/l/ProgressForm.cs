@@ -18,7 +18,7 @@ namespace l
 		/// <summary>
 		/// Raised when the user asks the work to stop.
 		/// </summary>
-		public event EventHandler bhm;
+		public event EventHandler CancelRequested;
 
 		public ProgressForm()
 		{
@@ -28,7 +28,7 @@ namespace l
 		/// <summary>
 		/// Shows the current step; callable from any thread.
 		/// </summary>
-		public void sf(string status)
+		public void SetStatus(string status)
 		{
 			if (InvokeRequired)
 				Invoke(new MethodInvoker(delegate { lblStatus.Text = status; }));
@@ -39,7 +39,7 @@ namespace l
 		/// <summary>
 		/// Shows the fraction done, from 0 to 1; callable from any thread.
 		/// </summary>
-		public void sh(float progress)
+		public void SetProgress(float progress)
 		{
 			int value = Math.Max(0, Math.Min(progressBar.Maximum, (int)(progress * progressBar.Maximum)));
 			if (InvokeRequired)
@@ -51,8 +51,8 @@ namespace l
 		private void OnCancelClick(object sender, EventArgs e)
 		{
 			btnCancel.Enabled = false;
-			if (bhm != null)
-				bhm(this, EventArgs.Empty);
+			if (CancelRequested != null)
+				CancelRequested(this, EventArgs.Empty);
 		}
 
 		protected override void OnShown(EventArgs e)

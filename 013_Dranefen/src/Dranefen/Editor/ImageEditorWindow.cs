@@ -80,7 +80,7 @@ namespace Dranefen.Editor
 			using (progress = new ProgressForm())
 			{
 				progress.Text = filter.Name;
-				progress.bhm += delegate { processor.Abort(); };
+				progress.CancelRequested += delegate { processor.Abort(); };
 				progress.Shown += delegate { processor.Apply(filter, parameters, false); };
 				progress.ShowDialog(this);
 			}
@@ -89,7 +89,7 @@ namespace Dranefen.Editor
 
 		private void OnFilterProgress(object sender, FilterProgressEventArgs e)
 		{
-			progress.sh(e.ProgressPercents / 100f);
+			progress.SetProgress(e.ProgressPercents / 100f);
 		}
 
 		private void OnFilterEnded(object sender, EventArgs e)
