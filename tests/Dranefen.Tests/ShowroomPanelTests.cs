@@ -173,13 +173,13 @@ namespace Dranefen.Tests
 				Board source = c.Boards[0], destination = c.Boards[1];
 				source.Thumbnails.SelectAll();
 				c.SetCopyMode(copy);
-				Assert.False(c.nn());
+				Assert.False(c.IsNothingToPaste());
 				c.StartBoardDrag(destination);
 				Assert.True(File.Exists(Path.Combine(b, "a0.png")) && File.Exists(Path.Combine(b, "a1.png")));
 				Assert.Equal(copy, File.Exists(Path.Combine(a, "a0.png")));
 				Assert.Equal(3, destination.Thumbnails.Count);
 				Assert.Equal(copy ? 2 : 0, source.Thumbnails.Count);
-				Assert.True(c.nn());
+				Assert.True(c.IsNothingToPaste());
 			}
 		}
 

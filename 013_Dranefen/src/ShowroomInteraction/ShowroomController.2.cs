@@ -36,7 +36,7 @@ namespace ShowroomInteraction
 		/// <summary>
 		/// True while no thumbnails are cut or copied, so there is nothing to paste.
 		/// </summary>
-		public bool nn()
+		public bool IsNothingToPaste()
 		{
 			return IsReferenceSetEmpty();
 		}

@@ -307,7 +307,7 @@ namespace Dranefen.Showroom
         }
 
         private void UpdateLockMenuItem() {
-            this.gridMenuItem.Enabled = this.lockMenuItem.Enabled = !this.Controller.nn();
+            this.gridMenuItem.Enabled = this.lockMenuItem.Enabled = !this.Controller.IsNothingToPaste();
         }
 
         private void UpdateSelectionButtons() {
