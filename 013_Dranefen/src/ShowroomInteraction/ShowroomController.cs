@@ -1080,13 +1080,13 @@ namespace ShowroomInteraction
 		{
 			switch (state) {
 				case BoardImageState.Normal:
-					return Resources.aco();
+					return Resources.FolderBoardIcon();
 				case BoardImageState.Highlighted:
-					return Resources.acd();
+					return Resources.AlbumBoardIcon();
 				case BoardImageState.Pressed:
-					return Resources.acp();
+					return Resources.SearchBoardIcon();
 				default:
-					return Resources.ack();
+					return Resources.UnknownBoardIcon();
 			}
 		}
 

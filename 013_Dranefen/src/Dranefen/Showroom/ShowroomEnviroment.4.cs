@@ -50,8 +50,8 @@ namespace Dranefen.Showroom
 			// Show the tour hint while touring.
 			if (this.ShowsTourHint && this.IsTouring == true)
 			{
-				Bitmap rsrc = Resources.aew();
-				e.Graphics.DrawImageUnscaled(rsrc, Controller.Width - Resources.aew().Width, 0);
+				Bitmap rsrc = Resources.TourHint();
+				e.Graphics.DrawImageUnscaled(rsrc, Controller.Width - Resources.TourHint().Width, 0);
 			}
 
 			//draw load progress
@@ -69,12 +69,12 @@ namespace Dranefen.Showroom
 			if (this.TourProgress != 100)
 			{
 				e.Graphics.TextRenderingHint = TextRenderingHint.AntiAlias;
-				Size size = Resources.agm().Size;
+				Size size = Resources.ProgressRing().Size;
 				int left = (Controller.Width - size.Width) / 2;
 				int top = (Controller.Height - size.Height) / 2;
 				Rectangle rect = new Rectangle(new Point(left, top), size);
 				Graphics g = e.Graphics;
-				g.DrawImageUnscaled(Resources.agm(), rect);
+				g.DrawImageUnscaled(Resources.ProgressRing(), rect);
 				// Shrinking by 12 pixels per side keeps the filled pie and its label inside the
 				// ring image's border.
 				rect.Inflate(-12, -12);
@@ -323,7 +323,7 @@ namespace Dranefen.Showroom
 		{
 			String text = (IsTouring == false) ? TextHelpers.DecodeBase64Text("UwB0AGEAcgB0ACAAVABvAHUAcgAhAA==") : TextHelpers.DecodeBase64Text("UwB0AG8AcAAgAFQAbwB1AHIA");
 			this.TourMenuItem.Text = text;
-			TourMenuItem.Image = (IsTouring ? Resources.agh() : Resources.afh());
+			TourMenuItem.Image = (IsTouring ? Resources.StopTourImage() : Resources.StartTourImage());
 			// A tour needs at least one board, so the menu item is disabled when the collection is
 			// empty.
 			this.TourMenuItem.Enabled = (this.Controller.Boards.Count>0);

@@ -190,32 +190,32 @@ namespace Dranefen.Showroom
             switch (this.Controller.Boards.Formation) {
                 case BoardCollection.FormationTypes.CylindricGrid:
                     text = BoardCollection.FormationTypes.CylindricGrid.ToString();
-                    activeFormationIcon = Resources.adi();
+                    activeFormationIcon = Resources.CylinderFormationIcon();
                     break;
 
                 case BoardCollection.FormationTypes.Colosseum:
                     text = BoardCollection.FormationTypes.Colosseum.ToString();
-                    activeFormationIcon = Resources.adc();
+                    activeFormationIcon = Resources.ColosseumFormationIcon();
                     break;
 
                 case BoardCollection.FormationTypes.HorizontalWheel:
                     text = TextHelpers.DecodeBase64Text("SABvAHIAaQB6AG8AbgB0AGEAbAAgAFcAaABlAGUAbAA=");
-                    activeFormationIcon = Resources.aep();
+                    activeFormationIcon = Resources.HorizontalWheelFormationIcon();
                     break;
 
                 case BoardCollection.FormationTypes.VerticalWheel:
                     text = TextHelpers.DecodeBase64Text("VgBlAHIAdABpAGMAYQBsACAAVwBoAGUAZQBsAA==");
-                    activeFormationIcon = Resources.aha();
+                    activeFormationIcon = Resources.VerticalWheelFormationIcon();
                     break;
 
                 case BoardCollection.FormationTypes.Discs:
                     text = BoardCollection.FormationTypes.Discs.ToString();
-                    activeFormationIcon = Resources.adp();
+                    activeFormationIcon = Resources.DiscsFormationIcon();
                     break;
 
                 case BoardCollection.FormationTypes.Carousel:
                     text = BoardCollection.FormationTypes.Carousel.ToString();
-                    activeFormationIcon = Resources.acu();
+                    activeFormationIcon = Resources.CarouselFormationIcon();
                     break;
             }
             this.NavigationButton.Text = text;

@@ -58,7 +58,7 @@ namespace Dranefen.Showroom
 		private void UpdateTourState()
 		{
 			TourMenuItem.Text = IsTouring ? "Stop Tour" : "Start Tour!";
-			TourMenuItem.Image = IsTouring ? Resources.agh() : Resources.afh();
+			TourMenuItem.Image = IsTouring ? Resources.StopTourImage() : Resources.StartTourImage();
 			TourMenuItem.Enabled = Controller.Boards.Count > 0;
 		}
 

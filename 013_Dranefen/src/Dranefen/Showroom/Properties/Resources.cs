@@ -26,45 +26,45 @@ namespace Dranefen.Showroom.Properties
 		}
 
 		/// <summary>Tour hint drawn in the top right corner while touring.</summary>
-		internal static Bitmap aew() { return Blank(128, 32); }
+		internal static Bitmap TourHint() { return Blank(128, 32); }
 
 		/// <summary>Ring drawn around the progress pie.</summary>
-		internal static Bitmap agm() { return Blank(96, 96); }
+		internal static Bitmap ProgressRing() { return Blank(96, 96); }
 
 		/// <summary>Tour menu image while touring (stop).</summary>
-		internal static Bitmap agh() { return Blank(16, 16); }
+		internal static Bitmap StopTourImage() { return Blank(16, 16); }
 
 		/// <summary>Tour menu image while not touring (start).</summary>
-		internal static Bitmap afh() { return Blank(16, 16); }
+		internal static Bitmap StartTourImage() { return Blank(16, 16); }
 
 		/// <summary>Cylinder formation icon.</summary>
-		internal static Bitmap adi() { return Blank(16, 16); }
+		internal static Bitmap CylinderFormationIcon() { return Blank(16, 16); }
 
 		/// <summary>Colosseum formation icon.</summary>
-		internal static Bitmap adc() { return Blank(16, 16); }
+		internal static Bitmap ColosseumFormationIcon() { return Blank(16, 16); }
 
 		/// <summary>Horizontal wheel formation icon.</summary>
-		internal static Bitmap aep() { return Blank(16, 16); }
+		internal static Bitmap HorizontalWheelFormationIcon() { return Blank(16, 16); }
 
 		/// <summary>Vertical wheel formation icon.</summary>
-		internal static Bitmap aha() { return Blank(16, 16); }
+		internal static Bitmap VerticalWheelFormationIcon() { return Blank(16, 16); }
 
 		/// <summary>Discs formation icon.</summary>
-		internal static Bitmap adp() { return Blank(16, 16); }
+		internal static Bitmap DiscsFormationIcon() { return Blank(16, 16); }
 
 		/// <summary>Carousel formation icon.</summary>
-		internal static Bitmap acu() { return Blank(16, 16); }
+		internal static Bitmap CarouselFormationIcon() { return Blank(16, 16); }
 
 		/// <summary>Folder board icon.</summary>
-		internal static Bitmap aco() { return Blank(32, 32); }
+		internal static Bitmap FolderBoardIcon() { return Blank(32, 32); }
 
 		/// <summary>Album board icon.</summary>
-		internal static Bitmap acd() { return Blank(32, 32); }
+		internal static Bitmap AlbumBoardIcon() { return Blank(32, 32); }
 
 		/// <summary>Search results board icon.</summary>
-		internal static Bitmap acp() { return Blank(32, 32); }
+		internal static Bitmap SearchBoardIcon() { return Blank(32, 32); }
 
 		/// <summary>Icon of a board of no known kind.</summary>
-		internal static Bitmap ack() { return Blank(32, 32); }
+		internal static Bitmap UnknownBoardIcon() { return Blank(32, 32); }
 	}
 }
