@@ -59,9 +59,9 @@ namespace Dranefen.Tests
 					ClickAndAnswer<SettingsWindow>(host, "settingsMenuItem", settings =>
 					{
 						object page = Field(settings, "showroomPage");
-						((Control)Field(page, "ajy")).BackColor = Color.Navy;
-						((CheckBox)Field(page, "akz")).Checked = true;
-						((RadioButton)Field(page, "alb")).Checked = true;
+						((Control)Field(page, "backgroundColorPanel")).BackColor = Color.Navy;
+						((CheckBox)Field(page, "drawTwinStatusIconsCheckBox")).Checked = true;
+						((RadioButton)Field(page, "topRightRadioButton")).Checked = true;
 						((Button)Field(settings, ok ? "btnOK" : "btnCancel")).PerformClick();
 						return true;
 					});

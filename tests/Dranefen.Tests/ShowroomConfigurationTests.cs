@@ -39,7 +39,7 @@ namespace Dranefen.Tests
 				Field<NumericUpDown>(panel, "maximalBoardRatioNumeric").Value = 2.5m;
 				Field<NumericUpDown>(panel, "animationDurationNumeric").Value = 250;
 				Field<ComboBox>(panel, "multiSamplingComboBox").SelectedItem = MultisampleType.FourSamples;
-				Field<Control>(panel, "aki").BackColor = Color.Red;
+				Field<Control>(panel, "slideBackgroundColorPanel").BackColor = Color.Red;
 				panel.Save();
 				Assert.Equal(!new ShowroomConfiguration().ShowSkyBox, showroom.Controller.ShowSkyBox);
 				Assert.Equal(new object[] { 2.5f, 250 }, new object[] { showroom.Controller.MaximalBoardRatio, showroom.Controller.Boards.AnimationDuration });
@@ -56,14 +56,14 @@ namespace Dranefen.Tests
 			{
 				Assert.Equal(saved.ShowSkyBox, Field<CheckBox>(panel, "showSkyBoxCheckBox").Checked);
 				Assert.Equal(250, Field<NumericUpDown>(panel, "animationDurationNumeric").Value);
-				Assert.Equal(Color.Red.ToArgb(), Field<Control>(panel, "aki").BackColor.ToArgb());
+				Assert.Equal(Color.Red.ToArgb(), Field<Control>(panel, "slideBackgroundColorPanel").BackColor.ToArgb());
 			}
 		}
 
 		[Theory]
-		[InlineData("button_backgroundColor_Click", "ajy", DialogResult.OK)]
-		[InlineData("button_slideBackgroundColor_Click", "aki", DialogResult.OK)]
-		[InlineData("button_slideBackgroundColor_Click", "aki", DialogResult.Cancel)]
+		[InlineData("button_backgroundColor_Click", "backgroundColorPanel", DialogResult.OK)]
+		[InlineData("button_slideBackgroundColor_Click", "slideBackgroundColorPanel", DialogResult.OK)]
+		[InlineData("button_slideBackgroundColor_Click", "slideBackgroundColorPanel", DialogResult.Cancel)]
 		public void ColourButtonsKeepTheColourPickedOnlyOnOk(string handler, string swatch, DialogResult answer)
 		{
 			MainApplication.Configuration = new MainApplication.GlobalConfiguration();
@@ -104,10 +104,10 @@ namespace Dranefen.Tests
 			MainApplication.Configuration = new MainApplication.GlobalConfiguration();
 			using (var panel = new ShowroomConfigurationPanel())
 			{
-				CheckBox box = Field<CheckBox>(panel, "akz");
+				CheckBox box = Field<CheckBox>(panel, "drawTwinStatusIconsCheckBox");
 				box.Checked = !draw;
 				box.Checked = draw;
-				foreach (string name in new[] { "ala", "alb", "alc", "ald" })
+				foreach (string name in new[] { "topLeftRadioButton", "topRightRadioButton", "bottomLeftRadioButton", "bottomRightRadioButton" })
 					Assert.Equal(draw, Field<Control>(panel, name).Enabled);
 			}
 		}

@@ -12,10 +12,10 @@ namespace Dranefen.Showroom
 {
 	public partial class ShowroomConfigurationPanel
 	{
-		private System.ComponentModel.IContainer ajj;
+		private System.ComponentModel.IContainer components;
 		private GroupBox showroomGroup;
 		private Label backgroundColorLabel;
-		private SimplePanel ajy;
+		private SimplePanel backgroundColorPanel;
 		private Button backgroundColorButton;
 		private CheckBox showSkyBoxCheckBox;
 		private CheckBox fitBoardsWidthCheckBox;
@@ -28,14 +28,14 @@ namespace Dranefen.Showroom
 		private CheckBox showImagePreviewCheckBox;
 		private NumericUpDown imagePreviewSizeNumeric;
 		private GroupBox thumbnailsGroup;
-		private CheckBox akz;
-		private RadioButton ala;
-		private RadioButton alb;
-		private RadioButton alc;
-		private RadioButton ald;
+		private CheckBox drawTwinStatusIconsCheckBox;
+		private RadioButton topLeftRadioButton;
+		private RadioButton topRightRadioButton;
+		private RadioButton bottomLeftRadioButton;
+		private RadioButton bottomRightRadioButton;
 		private GroupBox slideshowGroup;
 		private Label slideBackgroundColorLabel;
-		private SimplePanel aki;
+		private SimplePanel slideBackgroundColorPanel;
 		private Button slideBackgroundColorButton;
 
 		/// <summary>
@@ -53,7 +53,7 @@ namespace Dranefen.Showroom
 		public override void LoadSettings()
 		{
 			ShowroomConfiguration configuration = ShowroomPanel.Configuration;
-			ajy.BackColor = configuration.ShowroomBackgroundColor;
+			backgroundColorPanel.BackColor = configuration.ShowroomBackgroundColor;
 			showSkyBoxCheckBox.Checked = configuration.ShowSkyBox;
 			fitBoardsWidthCheckBox.Checked = configuration.FitBoardsWidthToScreen;
 			maximalBoardRatioNumeric.Value = (decimal)configuration.MaximalBoardRatio;
@@ -61,13 +61,13 @@ namespace Dranefen.Showroom
 			multiSamplingComboBox.SelectedItem = configuration.ShowroomMultiSampling;
 			showImagePreviewCheckBox.Checked = configuration.ShowImagePreview;
 			imagePreviewSizeNumeric.Value = configuration.ImagePreviewSize;
-			aki.BackColor = configuration.SlideshowBackgroundColor;
-			akz.Checked = configuration.DrawTwinStatusIcons;
-			ala.Checked = configuration.TwinStatusIconsCorner == ContentAlignment.TopLeft;
-			alb.Checked = configuration.TwinStatusIconsCorner == ContentAlignment.TopRight;
-			alc.Checked = configuration.TwinStatusIconsCorner == ContentAlignment.BottomLeft;
-			ald.Checked = configuration.TwinStatusIconsCorner == ContentAlignment.BottomRight;
-			checkBox_drawTwinStatusIcons_ValueChanged(akz, EventArgs.Empty);
+			slideBackgroundColorPanel.BackColor = configuration.SlideshowBackgroundColor;
+			drawTwinStatusIconsCheckBox.Checked = configuration.DrawTwinStatusIcons;
+			topLeftRadioButton.Checked = configuration.TwinStatusIconsCorner == ContentAlignment.TopLeft;
+			topRightRadioButton.Checked = configuration.TwinStatusIconsCorner == ContentAlignment.TopRight;
+			bottomLeftRadioButton.Checked = configuration.TwinStatusIconsCorner == ContentAlignment.BottomLeft;
+			bottomRightRadioButton.Checked = configuration.TwinStatusIconsCorner == ContentAlignment.BottomRight;
+			checkBox_drawTwinStatusIcons_ValueChanged(drawTwinStatusIconsCheckBox, EventArgs.Empty);
 		}
 
 		/// <summary>
@@ -76,7 +76,7 @@ namespace Dranefen.Showroom
 		public override void SaveSettings()
 		{
 			ShowroomConfiguration configuration = ShowroomPanel.Configuration;
-			configuration.ShowroomBackgroundColor = ajy.BackColor;
+			configuration.ShowroomBackgroundColor = backgroundColorPanel.BackColor;
 			configuration.ShowSkyBox = showSkyBoxCheckBox.Checked;
 			configuration.FitBoardsWidthToScreen = fitBoardsWidthCheckBox.Checked;
 			configuration.MaximalBoardRatio = (float)maximalBoardRatioNumeric.Value;
@@ -84,10 +84,10 @@ namespace Dranefen.Showroom
 			configuration.ShowroomMultiSampling = (MultisampleType)multiSamplingComboBox.SelectedItem;
 			configuration.ShowImagePreview = showImagePreviewCheckBox.Checked;
 			configuration.ImagePreviewSize = (int)imagePreviewSizeNumeric.Value;
-			configuration.SlideshowBackgroundColor = aki.BackColor;
-			configuration.DrawTwinStatusIcons = akz.Checked;
-			configuration.TwinStatusIconsCorner = ala.Checked ? ContentAlignment.TopLeft : alb.Checked ? ContentAlignment.TopRight
-				: alc.Checked ? ContentAlignment.BottomLeft : ContentAlignment.BottomRight;
+			configuration.SlideshowBackgroundColor = slideBackgroundColorPanel.BackColor;
+			configuration.DrawTwinStatusIcons = drawTwinStatusIconsCheckBox.Checked;
+			configuration.TwinStatusIconsCorner = topLeftRadioButton.Checked ? ContentAlignment.TopLeft : topRightRadioButton.Checked ? ContentAlignment.TopRight
+				: bottomLeftRadioButton.Checked ? ContentAlignment.BottomLeft : ContentAlignment.BottomRight;
 		}
 
 		#region Windows Form Designer generated code
@@ -99,10 +99,10 @@ namespace Dranefen.Showroom
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.ajj = new System.ComponentModel.Container();
+			this.components = new System.ComponentModel.Container();
 			this.showroomGroup = new GroupBox();
 			this.backgroundColorLabel = new Label();
-			this.ajy = new SimplePanel();
+			this.backgroundColorPanel = new SimplePanel();
 			this.backgroundColorButton = new Button();
 			this.showSkyBoxCheckBox = new CheckBox();
 			this.fitBoardsWidthCheckBox = new CheckBox();
@@ -115,14 +115,14 @@ namespace Dranefen.Showroom
 			this.showImagePreviewCheckBox = new CheckBox();
 			this.imagePreviewSizeNumeric = new NumericUpDown();
 			this.thumbnailsGroup = new GroupBox();
-			this.akz = new CheckBox();
-			this.ala = new RadioButton();
-			this.alb = new RadioButton();
-			this.alc = new RadioButton();
-			this.ald = new RadioButton();
+			this.drawTwinStatusIconsCheckBox = new CheckBox();
+			this.topLeftRadioButton = new RadioButton();
+			this.topRightRadioButton = new RadioButton();
+			this.bottomLeftRadioButton = new RadioButton();
+			this.bottomRightRadioButton = new RadioButton();
 			this.slideshowGroup = new GroupBox();
 			this.slideBackgroundColorLabel = new Label();
-			this.aki = new SimplePanel();
+			this.slideBackgroundColorPanel = new SimplePanel();
 			this.slideBackgroundColorButton = new Button();
 			this.SuspendLayout();
 
@@ -133,10 +133,10 @@ namespace Dranefen.Showroom
 			this.backgroundColorLabel.Location = new Point(12, 24);
 			this.backgroundColorLabel.Size = new Size(200, 16);
 			this.backgroundColorLabel.Text = "Background colour";
-			this.ajy.BorderStyle = BorderStyle.FixedSingle;
-			this.ajy.BackColor = Color.Black;
-			this.ajy.Location = new Point(220, 20);
-			this.ajy.Size = new Size(48, 22);
+			this.backgroundColorPanel.BorderStyle = BorderStyle.FixedSingle;
+			this.backgroundColorPanel.BackColor = Color.Black;
+			this.backgroundColorPanel.Location = new Point(220, 20);
+			this.backgroundColorPanel.Size = new Size(48, 22);
 			this.backgroundColorButton.Location = new Point(276, 20);
 			this.backgroundColorButton.Size = new Size(96, 22);
 			this.backgroundColorButton.Text = "Choose...";
@@ -178,7 +178,7 @@ namespace Dranefen.Showroom
 			this.imagePreviewSizeNumeric.Maximum = 2048;
 			this.imagePreviewSizeNumeric.Location = new Point(220, 186);
 			this.imagePreviewSizeNumeric.Size = new Size(80, 20);
-			this.showroomGroup.Controls.AddRange(new Control[] { this.backgroundColorLabel, this.ajy,
+			this.showroomGroup.Controls.AddRange(new Control[] { this.backgroundColorLabel, this.backgroundColorPanel,
 				this.backgroundColorButton, this.showSkyBoxCheckBox, this.fitBoardsWidthCheckBox,
 				this.maximalBoardRatioLabel, this.maximalBoardRatioNumeric, this.animationDurationLabel,
 				this.animationDurationNumeric, this.multiSamplingLabel, this.multiSamplingComboBox,
@@ -188,24 +188,24 @@ namespace Dranefen.Showroom
 			this.thumbnailsGroup.Location = new Point(8, 232);
 			this.thumbnailsGroup.Size = new Size(384, 100);
 			this.thumbnailsGroup.Text = "Thumbnails";
-			this.akz.Location = new Point(12, 22);
-			this.akz.Size = new Size(360, 20);
-			this.akz.Text = "Draw twin status icons";
-			this.akz.CheckedChanged += new EventHandler(this.checkBox_drawTwinStatusIcons_ValueChanged);
-			this.ala.Location = new Point(32, 46);
-			this.ala.Size = new Size(150, 20);
-			this.ala.Text = "Top left";
-			this.alb.Location = new Point(200, 46);
-			this.alb.Size = new Size(150, 20);
-			this.alb.Text = "Top right";
-			this.alc.Location = new Point(32, 70);
-			this.alc.Size = new Size(150, 20);
-			this.alc.Text = "Bottom left";
-			this.ald.Checked = true;
-			this.ald.Location = new Point(200, 70);
-			this.ald.Size = new Size(150, 20);
-			this.ald.Text = "Bottom right";
-			this.thumbnailsGroup.Controls.AddRange(new Control[] { this.akz, this.ala, this.alb, this.alc, this.ald });
+			this.drawTwinStatusIconsCheckBox.Location = new Point(12, 22);
+			this.drawTwinStatusIconsCheckBox.Size = new Size(360, 20);
+			this.drawTwinStatusIconsCheckBox.Text = "Draw twin status icons";
+			this.drawTwinStatusIconsCheckBox.CheckedChanged += new EventHandler(this.checkBox_drawTwinStatusIcons_ValueChanged);
+			this.topLeftRadioButton.Location = new Point(32, 46);
+			this.topLeftRadioButton.Size = new Size(150, 20);
+			this.topLeftRadioButton.Text = "Top left";
+			this.topRightRadioButton.Location = new Point(200, 46);
+			this.topRightRadioButton.Size = new Size(150, 20);
+			this.topRightRadioButton.Text = "Top right";
+			this.bottomLeftRadioButton.Location = new Point(32, 70);
+			this.bottomLeftRadioButton.Size = new Size(150, 20);
+			this.bottomLeftRadioButton.Text = "Bottom left";
+			this.bottomRightRadioButton.Checked = true;
+			this.bottomRightRadioButton.Location = new Point(200, 70);
+			this.bottomRightRadioButton.Size = new Size(150, 20);
+			this.bottomRightRadioButton.Text = "Bottom right";
+			this.thumbnailsGroup.Controls.AddRange(new Control[] { this.drawTwinStatusIconsCheckBox, this.topLeftRadioButton, this.topRightRadioButton, this.bottomLeftRadioButton, this.bottomRightRadioButton });
 
 			// slideshowGroup
 			this.slideshowGroup.Location = new Point(8, 340);
@@ -214,14 +214,14 @@ namespace Dranefen.Showroom
 			this.slideBackgroundColorLabel.Location = new Point(12, 24);
 			this.slideBackgroundColorLabel.Size = new Size(200, 16);
 			this.slideBackgroundColorLabel.Text = "Background colour";
-			this.aki.BorderStyle = BorderStyle.FixedSingle;
-			this.aki.Location = new Point(220, 20);
-			this.aki.Size = new Size(48, 22);
+			this.slideBackgroundColorPanel.BorderStyle = BorderStyle.FixedSingle;
+			this.slideBackgroundColorPanel.Location = new Point(220, 20);
+			this.slideBackgroundColorPanel.Size = new Size(48, 22);
 			this.slideBackgroundColorButton.Location = new Point(276, 20);
 			this.slideBackgroundColorButton.Size = new Size(96, 22);
 			this.slideBackgroundColorButton.Text = "Choose...";
 			this.slideBackgroundColorButton.Click += new EventHandler(this.button_slideBackgroundColor_Click);
-			this.slideshowGroup.Controls.AddRange(new Control[] { this.slideBackgroundColorLabel, this.aki,
+			this.slideshowGroup.Controls.AddRange(new Control[] { this.slideBackgroundColorLabel, this.slideBackgroundColorPanel,
 				this.slideBackgroundColorButton });
 
 			this.Controls.Add(this.showroomGroup);
