@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Text;
 
-namespace l
+namespace Dranefen.General
 {
 	/// <summary>
 	/// Draws texts, each in its own font, colour and rectangle, with a soft shadow onto a

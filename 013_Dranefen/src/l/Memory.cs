@@ -1,6 +1,6 @@
 using System;
 
-namespace l
+namespace Dranefen.General
 {
 	/// <summary>
 	/// Frees what objects hold.

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-namespace l
+namespace Dranefen.General
 {
 	/// <summary>
 	/// Collects items to update and raises Update once the application is idle, then empties

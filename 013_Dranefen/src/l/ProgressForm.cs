@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Dranefen.GUI;
 
-namespace l
+namespace Dranefen.General
 {
 	/// <summary>
 	/// Shows the progress of work running on another thread, with a line about the current step and

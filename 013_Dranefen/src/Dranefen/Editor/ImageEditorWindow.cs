@@ -12,7 +12,7 @@ namespace Dranefen.Editor
 	using Dranefen.ImageIO.ImageAnalysis;
 	using Dranefen.PluginsInterface.Filtering;
 	using g;
-	using l;
+	using Dranefen.General;
 
 	/// <summary>
 	/// Edits an image file with the filtering plug-ins: the picture, the fix, adjustment and effect
