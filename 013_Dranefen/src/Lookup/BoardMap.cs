@@ -1,8 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using Dranefen.Showroom;
 
-namespace Lookup
+namespace Dranefen.Showroom
 {
 	/// <summary>
 	/// Links each board of the showroom to the objects it shows (a folder path, an album, a search

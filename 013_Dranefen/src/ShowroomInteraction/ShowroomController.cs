@@ -15,7 +15,6 @@ using Dranefen.Showroom.Albums;
 using Dranefen.Showroom.Properties;
 using Dranefen.PluginsInterface.Searching;
 using k;
-using Lookup;
 using Events;
 using System.Timers;
 
