@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using AlbumShowroom;
-using App.Showroom.AlbumForms;
 using Dranefen.Showroom.Albums;
 
 namespace Dranefen.Example

@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using AlbumShowroom;
-using App.Showroom.AlbumForms;
 using Dranefen.General;
 using Dranefen.GUI;
 using Dranefen.Showroom;

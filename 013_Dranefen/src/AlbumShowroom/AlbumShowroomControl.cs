@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using App.Showroom.AlbumForms;
 using Dranefen.GUI;
 using Dranefen.Showroom.Albums;
 

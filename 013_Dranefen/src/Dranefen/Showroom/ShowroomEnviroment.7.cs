@@ -3,7 +3,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Dranefen.Showroom.Albums;
-using App.Showroom.AlbumForms;
 
 using Dranefen.GUI;
 using Dranefen.General;

@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace App.Showroom.AlbumForms
+namespace Dranefen.Showroom.Albums
 {
 	public partial class AlbumForm
 	{

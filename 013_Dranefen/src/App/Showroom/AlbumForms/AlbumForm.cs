@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Dranefen.GUI;
-using Dranefen.Showroom.Albums;
 
-namespace App.Showroom.AlbumForms
+namespace Dranefen.Showroom.Albums
 {
 	/// <summary>
 	/// Edits an album's title, description and images; the album changes only when OK is clicked.
