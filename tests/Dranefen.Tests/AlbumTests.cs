@@ -273,7 +273,7 @@ namespace Dranefen.Tests
 
 				folderBoard.Thumbnails.SelectAll();
 				c.SetCopyMode(true);
-				c.StartBoardDrag(firstBoard);
+				c.PasteOnBoard(firstBoard);
 				string[] images = { Path.Combine(a, "a0.png"), Path.Combine(a, "a1.png") };
 				Assert.Equal(images, first.Images);
 				Assert.Equal(2, firstBoard.Thumbnails.Count);
@@ -283,7 +283,7 @@ namespace Dranefen.Tests
 				folderBoard.Thumbnails.ClearSelection();
 				firstBoard.Thumbnails.SelectAll();
 				c.SetCopyMode(false);
-				c.StartBoardDrag(secondBoard);
+				c.PasteOnBoard(secondBoard);
 				Assert.Empty(first.Images);
 				Assert.Equal(images, second.Images);
 				Assert.Equal(new[] { 0, 2 }, new[] { firstBoard.Thumbnails.Count, secondBoard.Thumbnails.Count });

@@ -174,7 +174,7 @@ namespace Dranefen.Tests
 				source.Thumbnails.SelectAll();
 				c.SetCopyMode(copy);
 				Assert.False(c.IsNothingToPaste());
-				c.StartBoardDrag(destination);
+				c.PasteOnBoard(destination);
 				Assert.True(File.Exists(Path.Combine(b, "a0.png")) && File.Exists(Path.Combine(b, "a1.png")));
 				Assert.Equal(copy, File.Exists(Path.Combine(a, "a0.png")));
 				Assert.Equal(3, destination.Thumbnails.Count);

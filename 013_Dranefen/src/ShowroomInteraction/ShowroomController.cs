@@ -468,10 +468,10 @@ namespace ShowroomInteraction
 		/// Reloads the board attached to the specified folder path.
 		/// </summary>
 		/// <param name="path">Folder path that identifies the board.</param>
-		public void SelectBoardByPath(string path)
+		public void ReloadBoardByPath(string path)
 		{
 			if (boardMap.ContainsItem(path))
-				SelectBoard(boardMap.GetBoard(path));
+				ReloadBoard(boardMap.GetBoard(path));
 			else
 				throw new Exception(TextHelpers.DecodeBase64Text("RABpAHIAZQBjAHQAbwByAHkAIABuAG8AdAAgAGUAeABpAHMAdABzACAAaQBuACAAcwBoAG8AdwByAG8AbwBtAC4A"));
 		}
@@ -480,7 +480,7 @@ namespace ShowroomInteraction
 		/// Reloads the specified board, when it is a folder board.
 		/// </summary>
 		/// <param name="board">Board to be refreshed.</param>
-		public void SelectBoard(Board board)
+		public void ReloadBoard(Board board)
 		{
 			if (IsFolderBoard(board)) {
 				board.Thumbnails.Clear();
@@ -1670,12 +1670,12 @@ namespace ShowroomInteraction
 			return referencedThumbnails.Count == 0;
 		}
 
-		public void StartBoardDrag(Board board)
+		public void PasteOnBoard(Board board)
 		{
-			StartThumbnailDrag(board, null);
+			PasteOnThumbnail(board, null);
 		}
 
-		public void StartThumbnailDrag(Board board, Thumbnail thumbnail)
+		public void PasteOnThumbnail(Board board, Thumbnail thumbnail)
 		{
 			if (board == null || referencedThumbnails.Count == 0)
 				return;
@@ -1744,7 +1744,7 @@ namespace ShowroomInteraction
 			}
 		}
 
-		public void SelectThumbnail(Thumbnail thumbnail)
+		public void DeleteThumbnail(Thumbnail thumbnail)
 		{
 			DeleteThumbnail(thumbnail, true);
 		}

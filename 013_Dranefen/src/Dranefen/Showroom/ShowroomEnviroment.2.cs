@@ -171,7 +171,7 @@ namespace Dranefen.Showroom {
     }
     
     void SelectThumbnail(Thumbnail Thumb) {
-      Controller.SelectThumbnail(Thumb);
+      Controller.DeleteThumbnail(Thumb);
     }
 
     void SelectThumbnails(ReferencedThumbnailCollection Thumbnails) {

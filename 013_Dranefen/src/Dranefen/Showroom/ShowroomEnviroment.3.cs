@@ -170,7 +170,7 @@ namespace Dranefen.Showroom
                         if (focusedBoard != null)
                         {
                             // Ctrl+V does nothing when no board is focused.
-                            Controller.StartBoardDrag(focusedBoard);
+                            Controller.PasteOnBoard(focusedBoard);
                         }
                         break;
 

@@ -386,10 +386,10 @@ namespace Dranefen.Showroom
     private void ClearBoardFromHost(object sender, EventArgs e)
     {
       Board target = GetClickedBoard(sender);
-      // Only folder boards are selected; a null or album board is ignored.
+      // Only folder boards are reloaded; a null or album board is ignored.
       if (target == null || !Controller.IsFolderBoard(target))
         return;
-      Controller.SelectBoard(target);
+      Controller.ReloadBoard(target);
     }
 
     protected override void Dispose(bool disposing)

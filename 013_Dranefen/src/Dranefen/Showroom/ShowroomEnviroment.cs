@@ -387,7 +387,7 @@ namespace Dranefen.Showroom
             EventArgs e)
         {
             Board board = GetClickedBoard(sender);
-            Controller.StartBoardDrag(board);
+            Controller.PasteOnBoard(board);
         }
         private void OnBoardCopyClick(object sender,
             EventArgs e)
