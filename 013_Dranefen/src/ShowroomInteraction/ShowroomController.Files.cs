@@ -198,7 +198,7 @@ namespace ShowroomInteraction
 				}
 
 				processed++;
-				progressForm.SetProgress((float)processed / (float)drop.GetDraggedThumbnails().Count);
+				progressForm.SetProgress((float)processed / drop.GetDraggedThumbnails().Count);
 			}
 
 			EndTransfer(drop);

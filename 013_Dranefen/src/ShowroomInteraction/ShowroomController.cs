@@ -736,7 +736,7 @@ namespace ShowroomInteraction
 		{
 			loadedBoards.Add(board);
 
-			progress = (float)loadedBoards.Count / (float)pendingBoardsCount;
+			progress = (float)loadedBoards.Count / pendingBoardsCount;
 
 			RaiseProgressChanged(this, new ProgressEventArgs(progress));
 		}
@@ -1471,7 +1471,7 @@ namespace ShowroomInteraction
 				}
 
 				processed++;
-				progressForm.SetProgress((float)processed / (float)drop.GetDraggedThumbnails().Count);
+				progressForm.SetProgress((float)processed / drop.GetDraggedThumbnails().Count);
 			}
 
 			EndTransfer(drop);
