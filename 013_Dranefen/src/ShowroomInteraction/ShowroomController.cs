@@ -15,8 +15,6 @@ using Dranefen.Showroom.Albums;
 using Dranefen.Showroom.Properties;
 using Dranefen.PluginsInterface.Searching;
 using k;
-using l;
-using Lookup;
 using Events;
 using System.Timers;
 
@@ -470,10 +468,10 @@ namespace ShowroomInteraction
 		/// Reloads the board attached to the specified folder path.
 		/// </summary>
 		/// <param name="path">Folder path that identifies the board.</param>
-		public void SelectBoardByPath(string path)
+		public void ReloadBoardByPath(string path)
 		{
 			if (boardMap.ContainsItem(path))
-				SelectBoard(boardMap.GetBoard(path));
+				ReloadBoard(boardMap.GetBoard(path));
 			else
 				throw new Exception(TextHelpers.DecodeBase64Text("RABpAHIAZQBjAHQAbwByAHkAIABuAG8AdAAgAGUAeABpAHMAdABzACAAaQBuACAAcwBoAG8AdwByAG8AbwBtAC4A"));
 		}
@@ -482,7 +480,7 @@ namespace ShowroomInteraction
 		/// Reloads the specified board, when it is a folder board.
 		/// </summary>
 		/// <param name="board">Board to be refreshed.</param>
-		public void SelectBoard(Board board)
+		public void ReloadBoard(Board board)
 		{
 			if (IsFolderBoard(board)) {
 				board.Thumbnails.Clear();
@@ -738,7 +736,7 @@ namespace ShowroomInteraction
 		{
 			loadedBoards.Add(board);
 
-			progress = (float)loadedBoards.Count / (float)pendingBoardsCount;
+			progress = (float)loadedBoards.Count / pendingBoardsCount;
 
 			RaiseProgressChanged(this, new ProgressEventArgs(progress));
 		}
@@ -1080,13 +1078,13 @@ namespace ShowroomInteraction
 		{
 			switch (state) {
 				case BoardImageState.Normal:
-					return Resources.aco();
+					return Resources.FolderBoardIcon();
 				case BoardImageState.Highlighted:
-					return Resources.acd();
+					return Resources.AlbumBoardIcon();
 				case BoardImageState.Pressed:
-					return Resources.acp();
+					return Resources.SearchBoardIcon();
 				default:
-					return Resources.ack();
+					return Resources.UnknownBoardIcon();
 			}
 		}
 
@@ -1277,7 +1275,7 @@ namespace ShowroomInteraction
 		private void CreateProgressForm()
 		{
 			progressForm = new ProgressForm();
-			progressForm.bhm += OnProgressFormCancelled;
+			progressForm.CancelRequested += OnProgressFormCancelled;
 
 			progressFormCreated = true;
 		}
@@ -1447,7 +1445,7 @@ namespace ShowroomInteraction
 					break;
 
 				if (thumbnail.Board != drop.GetDestinationBoard()) {
-					progressForm.sf(string.Format(
+					progressForm.SetStatus(string.Format(
 						TextHelpers.DecodeBase64Text("ewAwAH0AIAB7ADEAfQAgAHQAbwAgACcAewAyAH0AJwA="),
 						drop.GetActionVerbName(), thumbnail.Info.Name, album.Title));
 
@@ -1473,7 +1471,7 @@ namespace ShowroomInteraction
 				}
 
 				processed++;
-				progressForm.sh((float)processed / (float)drop.GetDraggedThumbnails().Count);
+				progressForm.SetProgress((float)processed / drop.GetDraggedThumbnails().Count);
 			}
 
 			EndTransfer(drop);
@@ -1672,12 +1670,12 @@ namespace ShowroomInteraction
 			return referencedThumbnails.Count == 0;
 		}
 
-		public void StartBoardDrag(Board board)
+		public void PasteOnBoard(Board board)
 		{
-			StartThumbnailDrag(board, null);
+			PasteOnThumbnail(board, null);
 		}
 
-		public void StartThumbnailDrag(Board board, Thumbnail thumbnail)
+		public void PasteOnThumbnail(Board board, Thumbnail thumbnail)
 		{
 			if (board == null || referencedThumbnails.Count == 0)
 				return;
@@ -1746,7 +1744,7 @@ namespace ShowroomInteraction
 			}
 		}
 
-		public void SelectThumbnail(Thumbnail thumbnail)
+		public void DeleteThumbnail(Thumbnail thumbnail)
 		{
 			DeleteThumbnail(thumbnail, true);
 		}
