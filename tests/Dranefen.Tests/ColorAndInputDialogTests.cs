@@ -128,14 +128,14 @@ namespace Dranefen.Tests
 		}
 
 		[Theory]
-		[InlineData("button1", "typed text", DialogResult.OK, "typed text")]
-		[InlineData("buttonSend", "typed text", DialogResult.Cancel, "")]
+		[InlineData("okButton", "typed text", DialogResult.OK, "typed text")]
+		[InlineData("cancelButton", "typed text", DialogResult.Cancel, "")]
 		public void InputDialogReturnsTheTextOnlyOnOK(string button, string typed, DialogResult expected, string result)
 		{
 			using(var dialog = new Dialogs.InputDialog())
 			{
 				dialog.Show();
-				Get<TextBox>(dialog, "textBox1").Text = typed;
+				Get<TextBox>(dialog, "valueTextBox").Text = typed;
 				Get<Dranefen.GUI.Button>(dialog, button).PerformClick();
 				Assert.Equal(expected, dialog.DialogResult);
 				Assert.Equal(result, dialog.GetResult());

@@ -9,15 +9,15 @@ namespace Dialogs
         #region Windows Form Designer generated code
 
         /// <summary>
-        /// Creates the text box with OK (button1) and Cancel (buttonSend) under it, and the idle
+        /// Creates the text box with OK (okButton) and Cancel (cancelButton) under it, and the idle
         /// command that refreshes the buttons once the dialog has been left alone.
         /// </summary>
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.textBox1 = new TextBox();
-            this.button1 = new Dranefen.GUI.Button();
-            this.buttonSend = new Dranefen.GUI.Button();
+            this.valueTextBox = new TextBox();
+            this.okButton = new Dranefen.GUI.Button();
+            this.cancelButton = new Dranefen.GUI.Button();
             this.stateLabel = new Label();
             this.onIdleRefresh = new OnIdleCommand(this.RefreshData, 500);
             this.SuspendLayout();
@@ -27,34 +27,34 @@ namespace Dialogs
             this.stateLabel.Location = new System.Drawing.Point(12, 42);
             this.stateLabel.Size = new System.Drawing.Size(150, 20);
             // 
-            // textBox1
+            // valueTextBox
             // 
-            this.textBox1.Location = new System.Drawing.Point(12, 12);
-            this.textBox1.Size = new System.Drawing.Size(316, 20);
+            this.valueTextBox.Location = new System.Drawing.Point(12, 12);
+            this.valueTextBox.Size = new System.Drawing.Size(316, 20);
             // 
-            // button1
+            // okButton
             // 
-            this.button1.Location = new System.Drawing.Point(172, 40);
-            this.button1.Size = new System.Drawing.Size(75, 24);
-            this.button1.Text = "OK";
-            this.button1.Click += new System.EventHandler(this.ButtonClick);
+            this.okButton.Location = new System.Drawing.Point(172, 40);
+            this.okButton.Size = new System.Drawing.Size(75, 24);
+            this.okButton.Text = "OK";
+            this.okButton.Click += new System.EventHandler(this.OkButtonClick);
             // 
-            // buttonSend
+            // cancelButton
             // 
-            this.buttonSend.Location = new System.Drawing.Point(253, 40);
-            this.buttonSend.Size = new System.Drawing.Size(75, 24);
-            this.buttonSend.Text = "Cancel";
-            this.buttonSend.Click += new System.EventHandler(this.ButtonSend);
+            this.cancelButton.Location = new System.Drawing.Point(253, 40);
+            this.cancelButton.Size = new System.Drawing.Size(75, 24);
+            this.cancelButton.Text = "Cancel";
+            this.cancelButton.Click += new System.EventHandler(this.CancelButtonClick);
             // 
             // InputDialog
             // 
-            this.AcceptButton = this.button1;
-            this.CancelButton = this.buttonSend;
+            this.AcceptButton = this.okButton;
+            this.CancelButton = this.cancelButton;
             this.ClientSize = new System.Drawing.Size(340, 76);
-            this.Controls.Add(this.textBox1);
+            this.Controls.Add(this.valueTextBox);
             this.Controls.Add(this.stateLabel);
-            this.Controls.Add(this.button1);
-            this.Controls.Add(this.buttonSend);
+            this.Controls.Add(this.okButton);
+            this.Controls.Add(this.cancelButton);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;

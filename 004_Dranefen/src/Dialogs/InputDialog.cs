@@ -18,10 +18,10 @@ namespace Dialogs
         /// Required designer variable.
         /// </summary>
         private System.ComponentModel.IContainer components = null;
-        private Dranefen.GUI.Button button1;
-        private TextBox textBox1;
-        private Dranefen.GUI.Button buttonSend;
-        private bool uploadEnabled;
+        private Dranefen.GUI.Button okButton;
+        private TextBox valueTextBox;
+        private Dranefen.GUI.Button cancelButton;
+        private bool cancelEnabled;
         private OnIdleCommand onIdleRefresh;
         #endregion
 
@@ -30,7 +30,7 @@ namespace Dialogs
         /// Stays empty unless the OK handler runs, so a cancelled dialog returns an empty string,
         /// never null.
         /// </summary>
-        private string password = string.Empty;
+        private string result = string.Empty;
 
         public InputDialog()
         {
@@ -50,20 +50,19 @@ namespace Dialogs
             base.Dispose(disposing);
         }
 
-        private void ButtonClick(object sender, EventArgs e)
+        private void OkButtonClick(object sender, EventArgs e)
         {
             DialogResult = DialogResult.OK;
             // Copied before Close so GetResult returns the typed text once the modal call returns.
-            password = textBox1.Text;
+            result = valueTextBox.Text;
             Close();
         }
 
-        [System.Runtime.CompilerServices.SpecialName]
         public string GetResult()
         {
-            return password;
+            return result;
         }
-        private void ButtonSend(object sender, EventArgs e)
+        private void CancelButtonClick(object sender, EventArgs e)
         {
             // Reports Cancel and leaves the stored value unchanged.
             DialogResult = DialogResult.Cancel;
@@ -72,8 +71,8 @@ namespace Dialogs
 
         private void RefreshData()
         {
-            // Follows the upload flag on every refresh, and the state label is hidden each time.
-            buttonSend.Enabled = uploadEnabled;
+            // Follows the cancel flag on every refresh, and the state label is hidden each time.
+            cancelButton.Enabled = cancelEnabled;
             stateLabel.Visible = false;
         }
     }
