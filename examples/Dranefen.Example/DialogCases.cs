@@ -32,7 +32,7 @@ namespace Dranefen.Example
 		/// </summary>
 		static int InputDialogCase(string[] args)
 		{
-			using (var dialog = new Dialogs.InputDialog())
+			using (var dialog = new Dranefen.GUI.Dialogs.InputDialog())
 			{
 				AutoClose(dialog);
 				DialogResult result = dialog.ShowDialog();

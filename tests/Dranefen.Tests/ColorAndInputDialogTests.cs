@@ -132,7 +132,7 @@ namespace Dranefen.Tests
 		[InlineData("cancelButton", "typed text", DialogResult.Cancel, "")]
 		public void InputDialogReturnsTheTextOnlyOnOK(string button, string typed, DialogResult expected, string result)
 		{
-			using(var dialog = new Dialogs.InputDialog())
+			using(var dialog = new Dranefen.GUI.Dialogs.InputDialog())
 			{
 				dialog.Show();
 				Get<TextBox>(dialog, "valueTextBox").Text = typed;

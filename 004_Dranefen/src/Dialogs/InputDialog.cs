@@ -1,4 +1,4 @@
-namespace Dialogs
+namespace Dranefen.GUI.Dialogs
 {
     using System;
     using System.Windows.Forms;
