@@ -85,19 +85,19 @@ namespace Dranefen.General
                     return m_strApplicationLocation;
 
                 // Find where the version is stored
-                RegistryKey localMachine = Registry.LocalMachine.OpenSubKey(("SYSTEM\\CurrentControlSet\\Control\\Session Manager\\Environment"));
+                RegistryKey environmentKey = Registry.LocalMachine.OpenSubKey(("SYSTEM\\CurrentControlSet\\Control\\Session Manager\\Environment"));
                 // Without the keys the installer writes there is no location: null
-                if (localMachine == null)
+                if (environmentKey == null)
                     return null;
-                string strSubkey = localMachine.GetValue(TextHelpers.DecodeBase64Text("QQBjAHQAaQB2AGUAVgBlAHIAcwBpAG8AbgA=")) as string;
-                localMachine.Close();
+                string strSubkey = environmentKey.GetValue(TextHelpers.DecodeBase64Text("QQBjAHQAaQB2AGUAVgBlAHIAcwBpAG8AbgA=")) as string;
+                environmentKey.Close();
 
                 // Find where the application location is stored
-                RegistryKey activitaitPath = Registry.LocalMachine.OpenSubKey(string.Format("SOFTWARE\\Actannotateor{0}", strSubkey));
-                if (activitaitPath == null)
+                RegistryKey applicationKey = Registry.LocalMachine.OpenSubKey(string.Format("SOFTWARE\\Actannotateor{0}", strSubkey));
+                if (applicationKey == null)
                     return null;
-                m_strApplicationLocation = activitaitPath.GetValue(TextHelpers.DecodeBase64Text("QQBwAHAAbABpAGMAYQB0AGkAbwBuAEwAbwBjAGEAdABpAG8AbgA=")) as string;
-                activitaitPath.Close();
+                m_strApplicationLocation = applicationKey.GetValue(TextHelpers.DecodeBase64Text("QQBwAHAAbABpAGMAYQB0AGkAbwBuAEwAbwBjAGEAdABpAG8AbgA=")) as string;
+                applicationKey.Close();
 
                 return m_strApplicationLocation;
             }
