@@ -87,13 +87,13 @@ namespace Dranefen.GlobalConfiguration
 		/// </summary>
 		private void LoadDefaultIconData()
 		{
-			RegistryKey MachkeyCU =
+			RegistryKey machineIconKey =
 				Registry.LocalMachine.OpenSubKey(TextHelpers.DecodeBase64Text("UwBvAGYAdAB3AGEAcgBlAFwAQwBsAGEAcwBzAGUAcwBcAFQAdwBpAG4AcwAuAFYAaQBzAGkAbwBuAHMAXABEAGUAZgBhAHUAbAB0AEkAYwBvAG4A"));
 
 			string DefaultIcon = null;
-			if (MachkeyCU != null)
+			if (machineIconKey != null)
 			{
-				DefaultIcon = MachkeyCU.GetValue(string.Empty) as string;
+				DefaultIcon = machineIconKey.GetValue(string.Empty) as string;
 
 				int iconindex = 0;
 				if (DefaultIcon != null)
@@ -103,7 +103,7 @@ namespace Dranefen.GlobalConfiguration
 						// Icon index is the last character
 						string filename = Path.GetFileName(DefaultIcon);
 						string index = filename.Substring(filename.Length - 1, 1);
-						bool success = int.TryParse(index, out iconindex);
+						int.TryParse(index, out iconindex);
 					}
 					catch
 					{
@@ -120,7 +120,7 @@ namespace Dranefen.GlobalConfiguration
 					trkQtIcon.Value = iconindex;
 				}
 
-				MachkeyCU.Close();
+				machineIconKey.Close();
 			}
 			else
 			{
@@ -150,14 +150,14 @@ namespace Dranefen.GlobalConfiguration
 		{
 			bool check = false;
 
-			RegistryKey LMkeyLM =
+			RegistryKey classKey =
 				Registry.LocalMachine.OpenSubKey(string.Format(TextHelpers.DecodeBase64Text("UwBvAGYAdAB3AGEAcgBlAFwAQwBsAGEAcwBzAGUAcwBcAC4AewAwAH0A"), classname));
 
-			if (LMkeyLM != null)
+			if (classKey != null)
 			{
-				object identifier = LMkeyLM.GetValue(string.Empty);
+				object identifier = classKey.GetValue(string.Empty);
 				check = (identifier as string) == Settings.UWTFile;
-				LMkeyLM.Close();
+				classKey.Close();
 
 			}
 			// A missing class key leaves the extension unchecked (saving writes it) and the other groups as they are.
@@ -216,22 +216,22 @@ namespace Dranefen.GlobalConfiguration
 		/// </summary>
 		private void SaveDefaultIcon()
 		{
-			RegistryKey SMkey =
+			RegistryKey machineIconKey =
 				Registry.LocalMachine.CreateSubKey(TextHelpers.DecodeBase64Text("UwBvAGYAdAB3AGEAcgBlAFwAQwBsAGEAcwBzAGUAcwBcAFQAdwBpAG4AcwAuAFYAaQBzAGkAbwBuAHMAXABEAGUAZgBhAHUAbAB0AEkAYwBvAG4A"));
 
-			if (SMkey != null)
+			if (machineIconKey != null)
 			{
-				SMkey.SetValue(string.Empty, string.Format("{0},{1}", MainApplication.ApplicationLocation, trkQtIcon.Value));
-				SMkey.Close();
+				machineIconKey.SetValue(string.Empty, string.Format("{0},{1}", MainApplication.ApplicationLocation, trkQtIcon.Value));
+				machineIconKey.Close();
 			}
 
-			RegistryKey CUkey =
+			RegistryKey classesIconKey =
 				Registry.ClassesRoot.CreateSubKey(TextHelpers.DecodeBase64Text("VAB3AGkAbgBzAC4AVgBpAHMAaQBvAG4AcwBcAEQAZQBmAGEAdQBsAHQASQBjAG8AbgA="));
 
-			if (CUkey != null)
+			if (classesIconKey != null)
 			{
-				CUkey.SetValue(string.Empty, string.Format("{0},{1}", MainApplication.ApplicationLocation, trkQtIcon.Value));
-				CUkey.Close();
+				classesIconKey.SetValue(string.Empty, string.Format("{0},{1}", MainApplication.ApplicationLocation, trkQtIcon.Value));
+				classesIconKey.Close();
 			}
 		}
 
@@ -263,12 +263,12 @@ namespace Dranefen.GlobalConfiguration
 					Registry.ClassesRoot.DeleteSubKey(TextHelpers.DecodeBase64Text("KgBcAHMAaABlAGwAbABlAHgAXABDAG8AbgB0AGUAeAB0AE0AZQBuAHUASABhAG4AZABsAGUAcgBzAFwAVAB3AGkAbgBzAC4AVgBpAHMAaQBvAG4AcwA="));
 				}
 
-				RegistryKey CMHkey =
+				RegistryKey classesIconKey =
 					Registry.ClassesRoot.OpenSubKey(TextHelpers.DecodeBase64Text("VAB3AGkAbgBzAC4AVgBpAHMAaQBvAG4AcwBcAEQAZQBmAGEAdQBsAHQASQBjAG8AbgA="));
 
-				if (CMHkey != null)
+				if (classesIconKey != null)
 				{
-					CMHkey.Close();
+					classesIconKey.Close();
 					Registry.ClassesRoot.DeleteSubKey(TextHelpers.DecodeBase64Text("VAB3AGkAbgBzAC4AVgBpAHMAaQBvAG4AcwBcAEQAZQBmAGEAdQBsAHQASQBjAG8AbgA="));
 				}
 			}
@@ -365,16 +365,16 @@ namespace Dranefen.GlobalConfiguration
 			switch (trkQtIcon.Value)
 			{
 				case 1:
-					picIndex.Image = Resources.tab0x7F;
+					picIndex.Image = Resources.FileIcon1;
 					break;
 				case 2:
-					picIndex.Image = Resources.tab0x80;
+					picIndex.Image = Resources.FileIcon2;
 					break;
 				case 3:
-					picIndex.Image = Resources.tab0x81;
+					picIndex.Image = Resources.FileIcon3;
 					break;
 				case 4:
-					picIndex.Image = Resources.tab0x83;
+					picIndex.Image = Resources.FileIcon4;
 					break;
 			}
 

@@ -7,22 +7,22 @@ namespace Dranefen.GlobalConfiguration.Properties
 	/// </summary>
 	internal static class Resources
 	{
-		internal static Bitmap tab0x7F
+		internal static Bitmap FileIcon1
 		{
 			get { return new Bitmap(32, 32); }
 		}
 
-		internal static Bitmap tab0x80
+		internal static Bitmap FileIcon2
 		{
 			get { return new Bitmap(32, 32); }
 		}
 
-		internal static Bitmap tab0x81
+		internal static Bitmap FileIcon3
 		{
 			get { return new Bitmap(32, 32); }
 		}
 
-		internal static Bitmap tab0x83
+		internal static Bitmap FileIcon4
 		{
 			get { return new Bitmap(32, 32); }
 		}
