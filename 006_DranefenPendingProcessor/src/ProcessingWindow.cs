@@ -14,8 +14,8 @@ namespace Dranefen.PendingProcessor
 
 		private bool m_AbortAll;
 
-		private System.Windows.Forms.Label label1;
-		private System.Windows.Forms.ProgressBar progressBar1;
+		private System.Windows.Forms.Label messageLabel;
+		private System.Windows.Forms.ProgressBar progressBar;
 
 		private System.ComponentModel.IContainer components;
 
@@ -336,37 +336,37 @@ namespace Dranefen.PendingProcessor
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ProcessingWindow));
-			this.label1 = new System.Windows.Forms.Label();
-			this.progressBar1 = new System.Windows.Forms.ProgressBar();
+			this.messageLabel = new System.Windows.Forms.Label();
+			this.progressBar = new System.Windows.Forms.ProgressBar();
 			this.SuspendLayout();
 			// 
-			// label1
+			// messageLabel
 			// 
-			this.label1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+			this.messageLabel.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
 			| System.Windows.Forms.AnchorStyles.Right)));
-			this.label1.Location = new System.Drawing.Point(12, 11);
-			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(268, 19);
-			this.label1.TabIndex = 0;
-			this.label1.Text = "Processing post intallation actions...";
+			this.messageLabel.Location = new System.Drawing.Point(12, 11);
+			this.messageLabel.Name = "messageLabel";
+			this.messageLabel.Size = new System.Drawing.Size(268, 19);
+			this.messageLabel.TabIndex = 0;
+			this.messageLabel.Text = "Processing post intallation actions...";
 			// 
-			// progressBar1
+			// progressBar
 			// 
-			this.progressBar1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+			this.progressBar.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
 			| System.Windows.Forms.AnchorStyles.Right)));
-			this.progressBar1.Location = new System.Drawing.Point(12, 33);
-			this.progressBar1.Name = "progressBar1";
-			this.progressBar1.Size = new System.Drawing.Size(268, 23);
-			this.progressBar1.Style = System.Windows.Forms.ProgressBarStyle.Marquee;
-			this.progressBar1.TabIndex = 1;
+			this.progressBar.Location = new System.Drawing.Point(12, 33);
+			this.progressBar.Name = "progressBar";
+			this.progressBar.Size = new System.Drawing.Size(268, 23);
+			this.progressBar.Style = System.Windows.Forms.ProgressBarStyle.Marquee;
+			this.progressBar.TabIndex = 1;
 			// 
 			// ProcessingWindow
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(292, 66);
-			this.Controls.Add(this.progressBar1);
-			this.Controls.Add(this.label1);
+			this.Controls.Add(this.progressBar);
+			this.Controls.Add(this.messageLabel);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.Name = "ProcessingWindow";
