@@ -35,10 +35,10 @@ namespace Dranefen.Example
 					stage.Slides.Add(slide);
 				}
 				AutoClose(form);
-				form.bfu();
+				form.AttachStage();
 				Stopwatch clock = Stopwatch.StartNew();
 				stage.Play();
-				form.bfx(null, fullScreen);
+				form.ShowSlideshow(null, fullScreen);
 				Console.WriteLine("{0} slides, played {1:0.0} s, ended at slide {2}", stage.Slides.Count, clock.ElapsedMilliseconds / 1000.0, stage.CurrentIndex);
 			}
 			return 0;

@@ -75,7 +75,7 @@ namespace Dranefen.Tests
 
 				bool finished = false;
 				stage.Finished += delegate { finished = true; };
-				form.bfu();
+				form.AttachStage();
 				form.Show();
 				Assert.True(stage.Advance(2100));
 				Assert.Equal(1, stage.CurrentIndex);

@@ -136,9 +136,9 @@ namespace Dranefen.Showroom
             }
 
             this.Controller.CurrentCamera.SwingEnabled = this.isDragging;
-            slideshowForm.bfu();
+            slideshowForm.AttachStage();
             stage.Play();
-            slideshowForm.bfx(this, this.GetShowroomConfiguration().SlideshowFullScreen);
+            slideshowForm.ShowSlideshow(this, this.GetShowroomConfiguration().SlideshowFullScreen);
             slideshowForm.Dispose();
         }
 

@@ -29,7 +29,7 @@ namespace Dranefen.Slideshow
 		/// <summary>
 		/// Ties the stage to the window before playing: the window closes when the show ends.
 		/// </summary>
-		public void bfu()
+		public void AttachStage()
 		{
 			stage.Finished -= new EventHandler(OnStageFinished);
 			stage.Finished += new EventHandler(OnStageFinished);
@@ -38,7 +38,7 @@ namespace Dranefen.Slideshow
 		/// <summary>
 		/// Shows the slideshow until it ends, over the whole screen when asked.
 		/// </summary>
-		public DialogResult bfx(IWin32Window owner, bool fullScreen)
+		public DialogResult ShowSlideshow(IWin32Window owner, bool fullScreen)
 		{
 			if (fullScreen)
 			{
