@@ -49,8 +49,8 @@ namespace Dranefen.PendingProcessor
 				pendingActionsDoc.Load(Path.Combine(s_PendingActionsFolder, "PendingActions.xml"));
 
 				// Set up command to execute when done and close main module processes
-				XmlNode fileNameNode = pendingActionsDoc.SelectSingleNode("PendingActions/CommandToExecute");
-				commandToExecute = fileNameNode.InnerText;
+				XmlNode commandToExecuteNode = pendingActionsDoc.SelectSingleNode("PendingActions/CommandToExecute");
+				commandToExecute = commandToExecuteNode.InnerText;
 
 				XmlNode executeWhenDoneNode = pendingActionsDoc.SelectSingleNode("PendingActions/ExecuteWhenDone");
 				executeWhenDone = bool.Parse(executeWhenDoneNode.InnerText);
