@@ -58,7 +58,7 @@ namespace Dranefen.Example
 				ExifTag[] tags = Array.ConvertAll(image.PropertyItems, p => new ExifTag(p.Id, Encoding.ASCII.GetString(p.Value).TrimEnd('\0')));
 				try
 				{
-					CroppedImage exif = CroppedImage.FromExif(tags, image.PropertyItems, default(k.EditTarget), args[0]);
+					CroppedImage exif = CroppedImage.FromExif(tags, image.PropertyItems, default(EditTarget), args[0]);
 					Console.WriteLine("{0}: {1} tags, {2} properties kept", exif.Kind, exif.Tags.Length, exif.Image.PropertyIdList.Length);
 					exif.Dispose();
 				}

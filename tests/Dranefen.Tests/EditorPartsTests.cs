@@ -233,7 +233,7 @@ namespace Dranefen.Tests
 			{
 				Rectangle[] regions = { new Rectangle(10, 20, 10, 4), new Rectangle(25, 30, 2, 2) };
 				CroppedImage stored = CroppedImage.FromRegions(image, regions, "a.png");
-				Assert.Equal(a.CropMode.RestoreFix, stored.Kind);
+				Assert.Equal(CropMode.RestoreFix, stored.Kind);
 				CroppedImage.CopyRegionsAlt(stored.Image, edited, stored.Regions, stored.BoundingBox);
 				Assert.Equal(Color.Coral.ToArgb(), edited.GetPixel(10, 20).ToArgb());
 				Assert.Equal(Color.SteelBlue.ToArgb(), edited.GetPixel(19, 23).ToArgb());
@@ -277,12 +277,12 @@ namespace Dranefen.Tests
 		public void ExifItemsKeepTagsAndHoldPropertiesOnlyWhenGiven()
 		{
 			Dranefen.ImageIO.Exif.ExifTag[] tags = { new Dranefen.ImageIO.Exif.ExifTag(0x010F, "Acme") };
-			CroppedImage item = CroppedImage.FromExif(tags, null, default(k.EditTarget), "a.jpg");
-			Assert.Equal(a.CropMode.RestoreExif, item.Kind);
+			CroppedImage item = CroppedImage.FromExif(tags, null, default(EditTarget), "a.jpg");
+			Assert.Equal(CropMode.RestoreExif, item.Kind);
 			Assert.Same(tags, item.Tags);
 			Assert.Null(item.Image);
 			// Null entries are skipped; the holder image is made all the same.
-			item = CroppedImage.FromExif(tags, new PropertyItem[] { null }, default(k.EditTarget), "a.jpg");
+			item = CroppedImage.FromExif(tags, new PropertyItem[] { null }, default(EditTarget), "a.jpg");
 			Assert.Equal(new Size(1, 1), item.Image.Size);
 			Assert.Equal(Size.Empty, item.ImageSize);
 		}

@@ -3,9 +3,6 @@ namespace Cropping
     using System.Drawing;
     using System.Drawing.Imaging;
 
-    using a;
-
-    using k;
     using Dranefen.ImageIO.Exif;
     using Dranefen.General;
 

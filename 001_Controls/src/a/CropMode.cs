@@ -1,4 +1,4 @@
-namespace a
+namespace Cropping
 {
     ///<summary>
     /// The kinds of restoration a stored item describes.

@@ -1,4 +1,4 @@
-namespace k
+namespace Cropping
 {
     ///<summary>
     /// Names the Exif data an edit was made on; a stored item keeps it to restore that data. The

@@ -14,7 +14,6 @@ using Dranefen.Showroom;
 using Dranefen.Showroom.Albums;
 using Dranefen.Showroom.Properties;
 using Dranefen.PluginsInterface.Searching;
-using k;
 using l;
 using Lookup;
 using Events;
