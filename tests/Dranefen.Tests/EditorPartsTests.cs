@@ -14,7 +14,6 @@ using Dranefen.Plugins.Filtering;
 using Dranefen.PluginServices;
 using Dranefen.PluginsInterface;
 using Dranefen.PluginsInterface.Filtering;
-using g;
 using PluginOrdering;
 using Xunit;
 

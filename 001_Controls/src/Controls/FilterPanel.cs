@@ -8,9 +8,6 @@ namespace Controls
     using System.Windows.Forms;
 
     using Dranefen.GUI;
-
-    using f;
-    using g;
     using Dranefen.PluginsInterface.Filtering;
     using Dranefen.PluginServices;
     using Dranefen.PluginServices.Filtering;

@@ -1,4 +1,4 @@
-namespace f
+namespace Controls
 {
     using System;
     using System.ComponentModel;

@@ -1,4 +1,4 @@
-namespace g
+namespace Controls
 {
     using System;
     using System.Collections.Generic;

@@ -11,7 +11,6 @@ namespace Dranefen.Editor
 	using Dranefen.ImageIO.Filtering;
 	using Dranefen.ImageIO.ImageAnalysis;
 	using Dranefen.PluginsInterface.Filtering;
-	using g;
 	using l;
 
 	/// <summary>
