@@ -161,19 +161,19 @@ namespace Controls
                 // Every control in the list is assumed to be a FilterControl, which holds as long
                 // as AddFilter is the only method that adds to it.
                 FilterControl filter = (FilterControl)control;
-                filter.cv(image);
+                filter.UpdatePreviews(image);
             }
         }
 
         private void AddFilter(Bitmap image, FilterTypes type, string category, Size size)
         {
             FilterControl filter = new FilterControl();
-            filter.db(size);
-            filter.ace += new EventHandler<FilterEventArgs>(this.item_FilterSelected);
-            filter.acd += new EventHandler<FilterEventArgs>(this.item_CategoryChanged);
-            // Handlers are hooked before cu runs, so events raised while the control is set up are
-            // still forwarded.
-            filter.cu(type, category, image);
+            filter.SetPreviewSize(size);
+            filter.FilterSelected += new EventHandler<FilterEventArgs>(this.item_FilterSelected);
+            filter.CategoryChanged += new EventHandler<FilterEventArgs>(this.item_CategoryChanged);
+            // Handlers are hooked before PopulateFilters runs, so events raised while the control is set up
+            // are still forwarded.
+            filter.PopulateFilters(type, category, image);
             this.filtersList.Controls.Add(filter);
         }
 

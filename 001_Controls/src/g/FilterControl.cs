@@ -44,20 +44,20 @@ namespace Controls
         }
 
         ///<summary>
-        /// Occurs when a filter is picked (FilterSelected).
+        /// Occurs when a filter is picked.
         ///</summary>
-        public event EventHandler<FilterEventArgs> ace;
+        public event EventHandler<FilterEventArgs> FilterSelected;
 
         ///<summary>
-        /// Occurs when the category is opened (CategoryChanged).
+        /// Occurs when the category is opened.
         ///</summary>
-        public event EventHandler<FilterEventArgs> acd;
+        public event EventHandler<FilterEventArgs> CategoryChanged;
 
         ///<summary>
         /// Sets the size of the previews.
         ///</summary>
         ///<param name="size">The largest size of a preview.</param>
-        public void db(Size size)
+        public void SetPreviewSize(Size size)
         {
             this.previewSize = size;
         }
@@ -68,7 +68,7 @@ namespace Controls
         ///<param name="type">The kind of filter.</param>
         ///<param name="category">The category.</param>
         ///<param name="image">The image previewed.</param>
-        public void cu(FilterTypes type, string category, Bitmap image)
+        public void PopulateFilters(FilterTypes type, string category, Bitmap image)
         {
             this.category = category;
             this.captionLabel.Text = category;
@@ -91,7 +91,7 @@ namespace Controls
                 this.items.Add(item);
                 this.Controls.Add(item);
             }
-            this.cv(image);
+            this.UpdatePreviews(image);
             this.PerformLayout();
         }
 
@@ -99,7 +99,7 @@ namespace Controls
         /// Shows the previews of the filters on another image.
         ///</summary>
         ///<param name="image">The image previewed.</param>
-        public void cv(Bitmap image)
+        public void UpdatePreviews(Bitmap image)
         {
             for (int i = 0; i < this.items.Count; i++)
             {
@@ -188,17 +188,17 @@ namespace Controls
         {
             this.open = !this.open;
             this.PerformLayout();
-            if (this.open && this.acd != null)
+            if (this.open && this.CategoryChanged != null)
             {
-                this.acd(this, new FilterEventArgs(this.category, null));
+                this.CategoryChanged(this, new FilterEventArgs(this.category, null));
             }
         }
 
         private void item_Click(object sender, EventArgs e)
         {
-            if (this.ace != null)
+            if (this.FilterSelected != null)
             {
-                this.ace(this, new FilterEventArgs(this.category, (FilteringPluginBase)((Control)sender).Tag));
+                this.FilterSelected(this, new FilterEventArgs(this.category, (FilteringPluginBase)((Control)sender).Tag));
             }
         }
     }
