@@ -41,8 +41,7 @@ namespace Controls
             }
             // Base disposal runs whatever the value of disposing, after the components are
             // released.
-            bool dispose = disposing;
-            base.Dispose(dispose);
+            base.Dispose(disposing);
         }
 
         private void InitializeForm()
@@ -118,11 +117,9 @@ namespace Controls
 
         public void PreviewFilter(FilterTypes type, Bitmap image)
         {
-            FilterTypes filterType = type;
-            Bitmap bitmap = image;
             // Previews use a fixed 64 by 64 thumbnail size.
             Size size = new Size(64, 64);
-            this.PopulateFilters(filterType, bitmap, size);
+            this.PopulateFilters(type, image, size);
         }
 
         public void PopulateFilters(FilterTypes type, Bitmap image, Size size)
