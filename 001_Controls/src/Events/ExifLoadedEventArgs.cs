@@ -28,10 +28,7 @@ namespace Events
         ///</summary>
         public System.Drawing.Imaging.PropertyItem[] GetPropertyItems()
         {
-            System.Drawing.Imaging.PropertyItem[] items = 
-             this.properties;
-
-            return items;
+            return this.properties;
         }
 
         /// <summary>
@@ -39,10 +36,7 @@ namespace Events
         /// </summary>
         public ExifTag[] GetTags()
         {
-            ExifTag[] items = 
-             this.tags;
-
-            return items;
+            return this.tags;
         }
     }
 
