@@ -110,8 +110,6 @@ namespace Cropping
                         editor.SetProperty(property.Type, property.Id, property.Value);
                     }
                 }
-
-                editor = null;
             }
 
             return item;
