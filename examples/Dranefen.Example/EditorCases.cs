@@ -50,7 +50,7 @@ namespace Dranefen.Example
 				{
 					using (Graphics graphics = Graphics.FromImage(edited))
 						graphics.Clear(Color.Black);
-					CroppedImage.CopyRegionsAlt(stored.Image, edited, stored.Regions, stored.BoundingBox);
+					CroppedImage.CopyRegionsBack(stored.Image, edited, stored.Regions, stored.BoundingBox);
 					foreach (Rectangle r in regions)
 						Console.WriteLine("{0}: original {1} restored {2}, outside {3}", r, image.GetPixel(r.X, r.Y), edited.GetPixel(r.X, r.Y), r.X > 0 ? edited.GetPixel(r.X - 1, r.Y).ToString() : "-");
 				}

@@ -233,7 +233,7 @@ namespace Dranefen.Tests
 				Rectangle[] regions = { new Rectangle(10, 20, 10, 4), new Rectangle(25, 30, 2, 2) };
 				CroppedImage stored = CroppedImage.FromRegions(image, regions, "a.png");
 				Assert.Equal(CropMode.RestoreFix, stored.Kind);
-				CroppedImage.CopyRegionsAlt(stored.Image, edited, stored.Regions, stored.BoundingBox);
+				CroppedImage.CopyRegionsBack(stored.Image, edited, stored.Regions, stored.BoundingBox);
 				Assert.Equal(Color.Coral.ToArgb(), edited.GetPixel(10, 20).ToArgb());
 				Assert.Equal(Color.SteelBlue.ToArgb(), edited.GetPixel(19, 23).ToArgb());
 				Assert.Equal(Color.SteelBlue.ToArgb(), edited.GetPixel(26, 31).ToArgb());
@@ -244,7 +244,7 @@ namespace Dranefen.Tests
 				{
 					using (Graphics graphics = Graphics.FromImage(edited24))
 						graphics.Clear(Color.Gold);
-					CroppedImage.CopyRegionsAlt(stored.Image, edited24, stored.Regions, stored.BoundingBox);
+					CroppedImage.CopyRegionsBack(stored.Image, edited24, stored.Regions, stored.BoundingBox);
 					Assert.Equal(Color.Coral.ToArgb(), edited24.GetPixel(10, 20).ToArgb());
 					Assert.Equal(Color.Gold.ToArgb(), edited24.GetPixel(20, 20).ToArgb());
 					Assert.Equal(Color.Gold.ToArgb(), edited24.GetPixel(0, 0).ToArgb());

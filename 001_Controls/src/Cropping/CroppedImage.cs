@@ -58,15 +58,15 @@ namespace Cropping
 
             // The stored bitmap keeps the source pixel format, but both copy methods lock it as
             // 32-bit ARGB, so every pixel is read and written as 4 bytes.
-            Bitmap image2 = 
+            Bitmap stored = 
              new Bitmap(item.BoundingBox.Width, item.BoundingBox.Height, image.PixelFormat);
 
             // Offsets are taken relative to the bounding box; a region at (10, 20) with the box at
             // (10, 20) lands at (0, 0) in the stored bitmap.
-            CopyRegions(image, image2, rectangles, item.BoundingBox);
+            CopyRegions(image, stored, rectangles, item.BoundingBox);
 
             item.Kind = CropMode.RestoreFix;
-            item.Image = image2;
+            item.Image = stored;
             item.Regions = rectangles;
             item.ImageSize = image.Size;
             item.Name = fileName;
@@ -118,26 +118,26 @@ namespace Cropping
         ///<summary>
         /// Copies the given areas of an image and pastes them on another image, relative to the clipping bounds.
         ///</summary>
-        ///<param name="image">The source image.</param>
-        ///<param name="image2">The destination image.</param>
+        ///<param name="source">The source image.</param>
+        ///<param name="destination">The destination image.</param>
         ///<param name="rectangles">An array of rectangles covering the copied area.</param>
         ///<param name="clippingBounds">The clipping bounds.</param>
-        public static unsafe void CopyRegions(Bitmap image, Bitmap image2, Rectangle[] rectangles, Rectangle clippingBounds)
+        public static unsafe void CopyRegions(Bitmap source, Bitmap destination, Rectangle[] rectangles, Rectangle clippingBounds)
         {
             // Both bitmaps must stay locked for the whole loop because the raw pointers are valid
             // only while locked; an exception inside leaves them locked.
-            BitmapData data = image.LockBits(
-                new Rectangle(Point.Empty, image.Size), 
+            BitmapData sourceData = source.LockBits(
+                new Rectangle(Point.Empty, source.Size), 
                  ImageLockMode.ReadOnly,
                  PixelFormat.Format32bppArgb);
 
-            BitmapData data2 = image2.LockBits(
-                new Rectangle(Point.Empty, image2.Size),
+            BitmapData destinationData = destination.LockBits(
+                new Rectangle(Point.Empty, destination.Size),
                  ImageLockMode.WriteOnly,
                  PixelFormat.Format32bppArgb);
 
-            byte* buffer = (byte*)data.Scan0;
-            byte* buffer2 = (byte*)data2.Scan0;
+            byte* sourceBuffer = (byte*)sourceData.Scan0;
+            byte* destinationBuffer = (byte*)destinationData.Scan0;
 
             for (int i = 0; i < rectangles.Length; i++)
             {
@@ -146,41 +146,41 @@ namespace Cropping
                     for (int x = rectangles[i].Left; x < rectangles[i].Right; x++)
                     {
                         *
-                            (int*)(buffer2 + (y - clippingBounds.Top) * data2.Stride + (x - clippingBounds.Left) * 4) = 
-                            *(int*)(buffer + y * data.Stride + x * 4);
+                            (int*)(destinationBuffer + (y - clippingBounds.Top) * destinationData.Stride + (x - clippingBounds.Left) * 4) = 
+                            *(int*)(sourceBuffer + y * sourceData.Stride + x * 4);
                     }
                 }
             }
 
             // Unlocking with WriteOnly mode is what commits the copied pixels to the destination
             // bitmap.
-            image.UnlockBits(data);
-            image2.UnlockBits(data2);
+            source.UnlockBits(sourceData);
+            destination.UnlockBits(destinationData);
         }
 
         ///<summary>
         /// Copies the stored areas of an image back on another image.
         ///</summary>
-        ///<param name="image">The source image.</param>
-        ///<param name="image2">The destination image.</param>
+        ///<param name="source">The source image.</param>
+        ///<param name="destination">The destination image.</param>
         ///<param name="rectangles">An array of rectangles covering the copied area.</param>
         ///<param name="clippingBounds">The clipping bounds.</param>
-        public static unsafe void CopyRegionsAlt(Bitmap image, Bitmap image2, Rectangle[] rectangles, Rectangle clippingBounds)
+        public static unsafe void CopyRegionsBack(Bitmap source, Bitmap destination, Rectangle[] rectangles, Rectangle clippingBounds)
         {
-            BitmapData data = image.LockBits(
-                new Rectangle(Point.Empty, image.Size),
+            BitmapData sourceData = source.LockBits(
+                new Rectangle(Point.Empty, source.Size),
                  ImageLockMode.ReadOnly,
                  PixelFormat.Format32bppArgb);
 
             // Read as well as written: the whole locked area is written back on unlock, and for
             // a destination of another pixel format only a read lock fills it with its pixels.
-            BitmapData data2 = image2.LockBits(
-                new Rectangle(Point.Empty, image2.Size),
+            BitmapData destinationData = destination.LockBits(
+                new Rectangle(Point.Empty, destination.Size),
                  ImageLockMode.ReadWrite,
                  PixelFormat.Format32bppArgb);
 
-            byte* buffer = (byte*)data.Scan0;
-            byte* buffer2 = (byte*)data2.Scan0;
+            byte* sourceBuffer = (byte*)sourceData.Scan0;
+            byte* destinationBuffer = (byte*)destinationData.Scan0;
 
             for (int i = 0; i < rectangles.Length; i++)
             {
@@ -189,14 +189,14 @@ namespace Cropping
                     for (int x = rectangles[i].Left; x < rectangles[i].Right; x++)
                     {
                         *
-                            (int*)(buffer2 + y * data2.Stride + x * 4) = 
-                            *(int*)(buffer + (y - clippingBounds.Top) * data.Stride + (x - clippingBounds.Left) * 4);
+                            (int*)(destinationBuffer + y * destinationData.Stride + x * 4) = 
+                            *(int*)(sourceBuffer + (y - clippingBounds.Top) * sourceData.Stride + (x - clippingBounds.Left) * 4);
                     }
                 }
             }
 
-            image.UnlockBits(data);
-            image2.UnlockBits(data2);
+            source.UnlockBits(sourceData);
+            destination.UnlockBits(destinationData);
         }
 
         ///<summary>
