@@ -21,12 +21,12 @@ namespace Dranefen.PluginsInterface.Filtering
 		EffectFilters,
 
 		/// <summary>
-		/// Blurring and convolution filters: the name the filters of 007 give the effect filters.
+		/// Blurring and convolution filters: the name the filtering plug-ins give the effect filters.
 		/// </summary>
 		Blur = EffectFilters,
 
 		/// <summary>
-		/// Colour correction filters: the name the filters of 007 give the adjustment filters.
+		/// Colour correction filters: the name the filtering plug-ins give the adjustment filters.
 		/// </summary>
 		ColorCorrection = AdjustmentFilters
 	}
