@@ -29,9 +29,9 @@ namespace PluginOrdering
 		public int Compare(object x, object y)
 		{
 			// A non-controller argument becomes null here and throws below.
-			BasePluginController begin = x as BasePluginController;
-			BasePluginController end = y as BasePluginController;
-			return begin.BaseInstance.Name.CompareTo(end.BaseInstance.Name);
+			BasePluginController first = x as BasePluginController;
+			BasePluginController second = y as BasePluginController;
+			return first.BaseInstance.Name.CompareTo(second.BaseInstance.Name);
 		}
 
 		#endregion
