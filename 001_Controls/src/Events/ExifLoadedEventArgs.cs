@@ -13,14 +13,14 @@ namespace Events
         ///<summary>
         /// Initializes a new instance of the <see cref="ExifLoadedEventArgs"/> class.
         ///</summary>
-        ///<param name="property">An array of <see cref="PropertyItem"/> instances with Exif data.</param>
-        ///<param name="tag">An array of Exif tags.</param>
-        public ExifLoadedEventArgs(System.Drawing.Imaging.PropertyItem[] property, ExifTag[] tag)
+        ///<param name="properties">An array of <see cref="PropertyItem"/> instances with Exif data.</param>
+        ///<param name="tags">An array of Exif tags.</param>
+        public ExifLoadedEventArgs(System.Drawing.Imaging.PropertyItem[] properties, ExifTag[] tags)
         {
             // The arrays are kept as given, not copied, so later changes by the caller show up in
             // this instance.
-            this.properties = property;
-            this.tags = tag;
+            this.properties = properties;
+            this.tags = tags;
         }
 
         ///<summary>
