@@ -50,7 +50,7 @@ namespace Dranefen.Example
 				{
 					using (Graphics graphics = Graphics.FromImage(edited))
 						graphics.Clear(Color.Black);
-					CroppedImage.CopyRegionsAlt(stored.Image, edited, stored.Regions, stored.BoundingBox);
+					CroppedImage.CopyRegionsBack(stored.Image, edited, stored.Regions, stored.BoundingBox);
 					foreach (Rectangle r in regions)
 						Console.WriteLine("{0}: original {1} restored {2}, outside {3}", r, image.GetPixel(r.X, r.Y), edited.GetPixel(r.X, r.Y), r.X > 0 ? edited.GetPixel(r.X - 1, r.Y).ToString() : "-");
 				}
@@ -58,7 +58,7 @@ namespace Dranefen.Example
 				ExifTag[] tags = Array.ConvertAll(image.PropertyItems, p => new ExifTag(p.Id, Encoding.ASCII.GetString(p.Value).TrimEnd('\0')));
 				try
 				{
-					CroppedImage exif = CroppedImage.FromExif(tags, image.PropertyItems, default(k.EditTarget), args[0]);
+					CroppedImage exif = CroppedImage.FromExif(tags, image.PropertyItems, default(EditTarget), args[0]);
 					Console.WriteLine("{0}: {1} tags, {2} properties kept", exif.Kind, exif.Tags.Length, exif.Image.PropertyIdList.Length);
 					exif.Dispose();
 				}

@@ -8,9 +8,6 @@ namespace Controls
     using System.Windows.Forms;
 
     using Dranefen.GUI;
-
-    using f;
-    using g;
     using Dranefen.PluginsInterface.Filtering;
     using Dranefen.PluginServices;
     using Dranefen.PluginServices.Filtering;
@@ -44,8 +41,7 @@ namespace Controls
             }
             // Base disposal runs whatever the value of disposing, after the components are
             // released.
-            bool dispose = disposing;
-            base.Dispose(dispose);
+            base.Dispose(disposing);
         }
 
         private void InitializeForm()
@@ -121,11 +117,9 @@ namespace Controls
 
         public void PreviewFilter(FilterTypes type, Bitmap image)
         {
-            FilterTypes filterType = type;
-            Bitmap bitmap = image;
             // Previews use a fixed 64 by 64 thumbnail size.
             Size size = new Size(64, 64);
-            this.PopulateFilters(filterType, bitmap, size);
+            this.PopulateFilters(type, image, size);
         }
 
         public void PopulateFilters(FilterTypes type, Bitmap image, Size size)
@@ -164,19 +158,19 @@ namespace Controls
                 // Every control in the list is assumed to be a FilterControl, which holds as long
                 // as AddFilter is the only method that adds to it.
                 FilterControl filter = (FilterControl)control;
-                filter.cv(image);
+                filter.UpdatePreviews(image);
             }
         }
 
         private void AddFilter(Bitmap image, FilterTypes type, string category, Size size)
         {
             FilterControl filter = new FilterControl();
-            filter.db(size);
-            filter.ace += new EventHandler<FilterEventArgs>(this.item_FilterSelected);
-            filter.acd += new EventHandler<FilterEventArgs>(this.item_CategoryChanged);
-            // Handlers are hooked before cu runs, so events raised while the control is set up are
-            // still forwarded.
-            filter.cu(type, category, image);
+            filter.SetPreviewSize(size);
+            filter.FilterSelected += new EventHandler<FilterEventArgs>(this.item_FilterSelected);
+            filter.CategoryChanged += new EventHandler<FilterEventArgs>(this.item_CategoryChanged);
+            // Handlers are hooked before PopulateFilters runs, so events raised while the control is set up
+            // are still forwarded.
+            filter.PopulateFilters(type, category, image);
             this.filtersList.Controls.Add(filter);
         }
 
