@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
 using System.Windows.Forms;
-using AspectModes;
-using Formats;
 using Dranefen.Plugins.Searching;
 using Dranefen.PluginsInterface.Searching;
 
@@ -25,20 +23,20 @@ namespace Dranefen.Example
 				c[args[i].Substring(0, args[i].IndexOfAny(new char[] { '=', '<', '>' }))] = args[i].Substring(args[i].IndexOfAny(new char[] { '=', '<', '>' }));
 			Dictionary<SearchingPluginBase, ProviderParameters> providers = new Dictionary<SearchingPluginBase, ProviderParameters>();
 			if (c.ContainsKey("name") || c.ContainsKey("size") || c.ContainsKey("written"))
-				providers[new FileSearchProvider()] = new Filters.FileSearchCriteria(Value(c, "name"),
-					c.ContainsKey("size") ? new Sizes.SizeCriteria(long.Parse(Value(c, "size")), Mode(c["size"])) : null,
-					c.ContainsKey("written") ? new Visits.DateCriteria(Levels.Priority.Medium, Range(c["written"])[0], Range(c["written"])[1]) : null);
+				providers[new FileSearchProvider()] = new FileSearchCriteria(Value(c, "name"),
+					c.ContainsKey("size") ? new SizeCriteria(long.Parse(Value(c, "size")), Mode(c["size"])) : null,
+					c.ContainsKey("written") ? new FileDateCriteria(Priority.Medium, Range(c["written"])[0], Range(c["written"])[1]) : null);
 			if (c.ContainsKey("width") || c.ContainsKey("height") || c.ContainsKey("ratio") || c.ContainsKey("orientation") || c.ContainsKey("format"))
-				providers[new ImageSearchProvider()] = new ImageCriteria.ImageSearchCriteria(
-					c.ContainsKey("width") || c.ContainsKey("height") ? new ImageSizes.SizeCriterion(Mode(c.ContainsKey("width") ? c["width"] : "?"), int.Parse(Value(c, "width", "0")), Mode(c.ContainsKey("height") ? c["height"] : "?"), int.Parse(Value(c, "height", "0"))) : null,
-					c.ContainsKey("ratio") ? new AspectRatios.RatioCriterion(float.Parse(Value(c, "ratio").Split(':')[0]), float.Parse(Value(c, "ratio").Split(':')[1])) : null,
-					c.ContainsKey("orientation") ? new Orientations.OrientationParameters(Value(c, "orientation") == "portrait" ? AspectMode.Narrower : AspectMode.Wider) : null,
-					c.ContainsKey("format") ? new ImageFilters.FormatCriterion(Formats(Value(c, "format"))) : null);
+				providers[new ImageSearchProvider()] = new ImageSearchCriteria(
+					c.ContainsKey("width") || c.ContainsKey("height") ? new SizeCriterion(Mode(c.ContainsKey("width") ? c["width"] : "?"), int.Parse(Value(c, "width", "0")), Mode(c.ContainsKey("height") ? c["height"] : "?"), int.Parse(Value(c, "height", "0"))) : null,
+					c.ContainsKey("ratio") ? new RatioCriterion(float.Parse(Value(c, "ratio").Split(':')[0]), float.Parse(Value(c, "ratio").Split(':')[1])) : null,
+					c.ContainsKey("orientation") ? new OrientationParameters(Value(c, "orientation") == "portrait" ? AspectMode.Narrower : AspectMode.Wider) : null,
+					c.ContainsKey("format") ? new FormatCriterion(Formats(Value(c, "format"))) : null);
 			if (c.ContainsKey("make") || c.ContainsKey("model") || c.ContainsKey("artist") || c.ContainsKey("comment") || c.ContainsKey("taken"))
-				providers[new ExifSearchProvider()] = new Queries.ExifQueryParameters(
-					new Cameras.ExifTagSource(Value(c, "make"), Value(c, "model")),
-					new Artists.ExifStringSource(Value(c, "artist"), Value(c, "comment")),
-					c.ContainsKey("taken") ? new Dates.DateCriteria(Range(c["taken"])[0], Range(c["taken"])[1]) : null);
+				providers[new ExifSearchProvider()] = new ExifQueryParameters(
+					new ExifTagSource(Value(c, "make"), Value(c, "model")),
+					new ExifStringSource(Value(c, "artist"), Value(c, "comment")),
+					c.ContainsKey("taken") ? new DateCriteria(Range(c["taken"])[0], Range(c["taken"])[1]) : null);
 
 			ImageEntry entry = new ImageEntry(args[0], new SearchParameters(args[1] == "all"), providers);
 			ManualResetEvent done = new ManualResetEvent(false);

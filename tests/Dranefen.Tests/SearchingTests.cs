@@ -8,8 +8,6 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using AspectModes;
-using Formats;
 using Dranefen.Plugins.Searching;
 using Dranefen.PluginsInterface;
 using Dranefen.PluginsInterface.Searching;
@@ -108,34 +106,34 @@ namespace Dranefen.Tests
 			return string.Join(" ", found);
 		}
 
-		static Filters.FileSearchCriteria Files(string name, Sizes.SizeCriteria size = null, Visits.DateCriteria date = null)
+		static FileSearchCriteria Files(string name, SizeCriteria size = null, FileDateCriteria date = null)
 		{
-			return new Filters.FileSearchCriteria(name, size, date);
+			return new FileSearchCriteria(name, size, date);
 		}
 
-		static ImageCriteria.ImageSearchCriteria Images(ImageSizes.SizeCriterion size = null, AspectRatios.RatioCriterion ratio = null, AspectMode orientation = AspectMode.Unspecified, FormatFlags formats = FormatFlags.None)
+		static ImageSearchCriteria Images(SizeCriterion size = null, RatioCriterion ratio = null, AspectMode orientation = AspectMode.Unspecified, FormatFlags formats = FormatFlags.None)
 		{
-			return new ImageCriteria.ImageSearchCriteria(size, ratio, orientation == AspectMode.Unspecified ? null : new Orientations.OrientationParameters(orientation), formats == FormatFlags.None ? null : new ImageFilters.FormatCriterion(formats));
+			return new ImageSearchCriteria(size, ratio, orientation == AspectMode.Unspecified ? null : new OrientationParameters(orientation), formats == FormatFlags.None ? null : new FormatCriterion(formats));
 		}
 
-		static Queries.ExifQueryParameters Exif(string make, string model, string artist, string comment, DateTime? from = null)
+		static ExifQueryParameters Exif(string make, string model, string artist, string comment, DateTime? from = null)
 		{
-			return new Queries.ExifQueryParameters(new Cameras.ExifTagSource(make, model), new Artists.ExifStringSource(artist, comment), from == null ? null : new Dates.DateCriteria(from.Value, from.Value.AddDays(1).AddSeconds(-1)));
+			return new ExifQueryParameters(new ExifTagSource(make, model), new ExifStringSource(artist, comment), from == null ? null : new DateCriteria(from.Value, from.Value.AddDays(1).AddSeconds(-1)));
 		}
 
 		[Fact]
 		public void FindsFilesByNameSizeAndDate()
 		{
 			Assert.Equal("a.jpg f.jpg", Search(true, new FileSearchProvider(), Files("*.JPG")));
-			Assert.Equal("d.bmp", Search(true, new FileSearchProvider(), Files(null, new Sizes.SizeCriteria(10000, CompareModes.Bigger))));
-			Assert.Equal("b.png", Search(true, new FileSearchProvider(), Files("", null, new Visits.DateCriteria(Levels.Priority.Medium, new DateTime(2021, 1, 1), new DateTime(2021, 12, 31)))));
+			Assert.Equal("d.bmp", Search(true, new FileSearchProvider(), Files(null, new SizeCriteria(10000, CompareModes.Bigger))));
+			Assert.Equal("b.png", Search(true, new FileSearchProvider(), Files("", null, new FileDateCriteria(Priority.Medium, new DateTime(2021, 1, 1), new DateTime(2021, 12, 31)))));
 		}
 
 		[Fact]
 		public void FindsImagesBySizeRatioOrientationAndFormat()
 		{
-			Assert.Equal("a.jpg b.png f.jpg", Search(true, new ImageSearchProvider(), Images(new ImageSizes.SizeCriterion(CompareModes.Bigger, 300, CompareModes.Bigger, 300))));
-			Assert.Equal("c.gif", Search(true, new ImageSearchProvider(), Images(null, AspectRatios.RatioCriterion.Widescreen)));
+			Assert.Equal("a.jpg b.png f.jpg", Search(true, new ImageSearchProvider(), Images(new SizeCriterion(CompareModes.Bigger, 300, CompareModes.Bigger, 300))));
+			Assert.Equal("c.gif", Search(true, new ImageSearchProvider(), Images(null, RatioCriterion.Widescreen)));
 			Assert.Equal("b.png", Search(true, new ImageSearchProvider(), Images(null, null, AspectMode.Narrower)));
 			Assert.Equal("c.gif d.bmp", Search(true, new ImageSearchProvider(), Images(formats: FormatFlags.ThirdFormat | FormatFlags.FourthFormat)));
 		}
@@ -158,8 +156,8 @@ namespace Dranefen.Tests
 		[Fact]
 		public void AnyMatchesARatioOrAHeightAlone()
 		{
-			Assert.Equal("c.gif", Search(false, new ImageSearchProvider(), Images(null, AspectRatios.RatioCriterion.Widescreen)));
-			Assert.Equal("b.png f.jpg", Search(false, new ImageSearchProvider(), Images(new ImageSizes.SizeCriterion(CompareModes.None, 0, CompareModes.Bigger, 400))));
+			Assert.Equal("c.gif", Search(false, new ImageSearchProvider(), Images(null, RatioCriterion.Widescreen)));
+			Assert.Equal("b.png f.jpg", Search(false, new ImageSearchProvider(), Images(new SizeCriterion(CompareModes.None, 0, CompareModes.Bigger, 400))));
 		}
 
 		/// <summary>Counts its calls and answers as told.</summary>
@@ -192,7 +190,7 @@ namespace Dranefen.Tests
 		public void ProviderShortCutsOnTheFirstDecidingCriterion(bool matchAll, string name, long size, bool expected)
 		{
 			using (ExaminedFile file = new ExaminedFile(Path.Combine(dir, "d.bmp")))
-				Assert.Equal(expected, new FileSearchProvider().AnalyzeFile(file, new SearchParameters(matchAll), Files(name, new Sizes.SizeCriteria(size, CompareModes.Equal))));
+				Assert.Equal(expected, new FileSearchProvider().AnalyzeFile(file, new SearchParameters(matchAll), Files(name, new SizeCriteria(size, CompareModes.Equal))));
 		}
 
 		[Theory]
@@ -208,7 +206,7 @@ namespace Dranefen.Tests
 			string path = Path.Combine(dir, "b.png");
 			File.WriteAllBytes(path, new byte[616]);
 			using (ExaminedFile file = new ExaminedFile(path))
-				Assert.Equal(expected, new FileSearchProvider().AnalyzeFile(file, new SearchParameters(true), Files(null, new Sizes.SizeCriteria(size, mode))));
+				Assert.Equal(expected, new FileSearchProvider().AnalyzeFile(file, new SearchParameters(true), Files(null, new SizeCriteria(size, mode))));
 		}
 
 		[Theory]
@@ -219,7 +217,7 @@ namespace Dranefen.Tests
 		{
 			Save("r.png", width, height, ImageFormat.Png);
 			using (ExaminedFile file = new ExaminedFile(Path.Combine(dir, "r.png")))
-				Assert.Equal(expected, new ImageSearchProvider().AnalyzeFile(file, new SearchParameters(true), Images(null, AspectRatios.RatioCriterion.Standard)));
+				Assert.Equal(expected, new ImageSearchProvider().AnalyzeFile(file, new SearchParameters(true), Images(null, RatioCriterion.Standard)));
 		}
 
 		[Theory]
@@ -299,7 +297,7 @@ namespace Dranefen.Tests
 			Field<TextBox>(exif, "cameraMakeTextBox").Text = "Acme";
 			Field<Dranefen.GUI.RadioButton>(exif, "rangeIsKnownRadioButton").Checked = true;
 			Assert.Equal(2, changes);
-			Queries.ExifQueryParameters settings = (Queries.ExifQueryParameters)exif.Settings;
+			ExifQueryParameters settings = (ExifQueryParameters)exif.Settings;
 			Assert.Equal("Acme", settings.Camera.Manufacturer);
 			Assert.NotNull(settings.Date);
 			DialogState state = exif.SaveState();
@@ -307,7 +305,7 @@ namespace Dranefen.Tests
 			Assert.True(exif.IsSettingsNeutral);
 			Assert.Equal(2, changes);
 			exif.LoadState(state);
-			Assert.Equal("Acme", ((Queries.ExifQueryParameters)exif.Settings).Camera.Manufacturer);
+			Assert.Equal("Acme", ((ExifQueryParameters)exif.Settings).Camera.Manufacturer);
 			Assert.True(Field<Dranefen.GUI.RadioButton>(exif, "rangeIsKnownRadioButton").Checked);
 			Assert.False(Field<Dranefen.GUI.RadioButton>(exif, "rangeIsNotKnownRadioButton").Checked);
 
@@ -321,7 +319,7 @@ namespace Dranefen.Tests
 			image.ResetSettings();
 			Assert.True(image.IsSettingsNeutral);
 			image.LoadState(state);
-			ImageCriteria.ImageSearchCriteria criteria = (ImageCriteria.ImageSearchCriteria)image.Settings;
+			ImageSearchCriteria criteria = (ImageSearchCriteria)image.Settings;
 			Assert.Equal(CompareModes.Bigger, criteria.ImageSize.WidthCompareMode);
 			Assert.Equal(300, criteria.ImageSize.Width);
 			Assert.Equal(FormatFlags.FirstFormat | FormatFlags.ThirdFormat, criteria.ImageTypes.ImageTypes);
@@ -334,7 +332,7 @@ namespace Dranefen.Tests
 			files.ResetSettings();
 			Assert.True(files.IsSettingsNeutral);
 			files.LoadState(state);
-			Filters.FileSearchCriteria fileCriteria = (Filters.FileSearchCriteria)files.Settings;
+			FileSearchCriteria fileCriteria = (FileSearchCriteria)files.Settings;
 			Assert.Equal("*.png", fileCriteria.Keyword);
 			Assert.Equal(CompareModes.Smaller, fileCriteria.Size.CompareMode);
 			Assert.Equal(2048, fileCriteria.Size.Size);

@@ -1,4 +1,4 @@
-namespace Artists {
+namespace Dranefen.Plugins.Searching {
     sealed class ExifStringSource {
         private string name;
         private string comments;

@@ -1,4 +1,4 @@
-namespace AspectModes
+namespace Dranefen.Plugins.Searching
 {
     internal enum AspectMode
     {

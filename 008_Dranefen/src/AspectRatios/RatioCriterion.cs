@@ -1,4 +1,4 @@
-namespace AspectRatios {
+namespace Dranefen.Plugins.Searching {
     class RatioCriterion {
         public static RatioCriterion Square;
         public static RatioCriterion Standard;

@@ -1,6 +1,6 @@
 using System;
 
-namespace Cameras {
+namespace Dranefen.Plugins.Searching {
     sealed class ExifTagSource {
         private String manufacturer;
         private String model;

@@ -1,6 +1,6 @@
 using Dranefen.PluginsInterface.Searching;
 
-namespace Configurations {
+namespace Dranefen.Plugins.Searching {
     sealed class DefaultSearchConfiguration : SearchingConfiguration {
         public DefaultSearchConfiguration()
             : base(StringDecoder.DecodeBase64("SQBtAGEAZwBlAA=="))

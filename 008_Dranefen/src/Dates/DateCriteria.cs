@@ -1,6 +1,6 @@
 using System;
 
-namespace Dates {
+namespace Dranefen.Plugins.Searching {
     sealed class DateCriteria {
         private DateTime from;
         private DateTime to;

@@ -1,6 +1,6 @@
 using Dranefen.PluginsInterface.Searching;
 
-namespace Defaults {
+namespace Dranefen.Plugins.Searching {
     sealed class DefaultConfiguration : SearchingConfiguration {
         public DefaultConfiguration()
             : base(StringDecoder.DecodeBase64("QwBhAG0AZQByAGEAIABNAGEAZABlAA=="))

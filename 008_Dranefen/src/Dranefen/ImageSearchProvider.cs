@@ -4,9 +4,6 @@ namespace Dranefen {
     using Dranefen.PluginsInterface.Searching;
     using Dranefen.General;
     using Dranefen.ImageIO;
-    using AspectModes;
-    using Formats;
-    using ImageCriteria;
 
     namespace Plugins.Searching
     {

@@ -2,13 +2,13 @@ using System;
 using Dranefen.PluginsInterface.Searching;
 using Dranefen.PluginsInterface.DataSource;
 
-namespace Filters {
+namespace Dranefen.Plugins.Searching {
     sealed class FileSearchCriteria : ProviderParameters {
         private String contains;
-        private Sizes.SizeCriteria size;
-        private Visits.DateCriteria date;
+        private SizeCriteria size;
+        private FileDateCriteria date;
 
-        public FileSearchCriteria(String contains, Sizes.SizeCriteria sizeParams, Visits.DateCriteria dateParams) {
+        public FileSearchCriteria(String contains, SizeCriteria sizeParams, FileDateCriteria dateParams) {
             this.contains = contains;
             this.size = sizeParams;
             this.date = dateParams;
@@ -19,12 +19,12 @@ namespace Filters {
             get { return this.contains; }
         }
 
-        public Sizes.SizeCriteria Size
+        public SizeCriteria Size
         {
             get { return this.size; }
         }
 
-        public Visits.DateCriteria Date
+        public FileDateCriteria Date
         {
             get { return this.date; }
         }

@@ -1,4 +1,4 @@
-namespace Formats
+namespace Dranefen.Plugins.Searching
 {
     using System;
 

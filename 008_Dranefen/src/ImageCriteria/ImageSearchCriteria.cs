@@ -1,35 +1,35 @@
 using Dranefen.PluginsInterface.Searching;
 
-namespace ImageCriteria {
+namespace Dranefen.Plugins.Searching {
     class ImageSearchCriteria : ProviderParameters {
-        private ImageSizes.SizeCriterion imageSize;
-        private AspectRatios.RatioCriterion aspectRatio;
-        private Orientations.OrientationParameters orientation;
-        private ImageFilters.FormatCriterion imageTypes;
+        private SizeCriterion imageSize;
+        private RatioCriterion aspectRatio;
+        private OrientationParameters orientation;
+        private FormatCriterion imageTypes;
 
-        public ImageSearchCriteria(ImageSizes.SizeCriterion imageSizeParams, AspectRatios.RatioCriterion aspectRatioParams, Orientations.OrientationParameters orientationParams, ImageFilters.FormatCriterion imageTypesParams) {
+        public ImageSearchCriteria(SizeCriterion imageSizeParams, RatioCriterion aspectRatioParams, OrientationParameters orientationParams, FormatCriterion imageTypesParams) {
             this.imageSize = imageSizeParams;
             this.aspectRatio = aspectRatioParams;
             this.orientation = orientationParams;
             this.imageTypes = imageTypesParams;
         }
 
-        public ImageSizes.SizeCriterion ImageSize
+        public SizeCriterion ImageSize
         {
             get { return this.imageSize; }
         }
 
-        public AspectRatios.RatioCriterion AspectRatio
+        public RatioCriterion AspectRatio
         {
             get { return this.aspectRatio; }
         }
 
-        public Orientations.OrientationParameters Orientation
+        public OrientationParameters Orientation
         {
             get { return this.orientation; }
         }
 
-        public ImageFilters.FormatCriterion ImageTypes
+        public FormatCriterion ImageTypes
         {
             get { return this.imageTypes; }
         }

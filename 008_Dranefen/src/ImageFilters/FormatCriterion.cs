@@ -1,14 +1,14 @@
 using Dranefen.PluginsInterface.Searching;
 
-namespace ImageFilters {
+namespace Dranefen.Plugins.Searching {
     class FormatCriterion {
-        private Formats.FormatFlags imageTypes;
+        private FormatFlags imageTypes;
 
-        public FormatCriterion(Formats.FormatFlags imageTypes) {
+        public FormatCriterion(FormatFlags imageTypes) {
             this.imageTypes = imageTypes;
         }
 
-        public Formats.FormatFlags ImageTypes
+        public FormatFlags ImageTypes
         {
             get { return this.imageTypes; }
         }

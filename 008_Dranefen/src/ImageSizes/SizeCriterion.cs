@@ -1,6 +1,6 @@
 using Dranefen.PluginsInterface.Searching;
 
-namespace ImageSizes {
+namespace Dranefen.Plugins.Searching {
     class SizeCriterion {
         private CompareModes widthCompareMode;
         private int width;

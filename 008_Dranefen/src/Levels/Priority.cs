@@ -1,4 +1,4 @@
-namespace Levels
+namespace Dranefen.Plugins.Searching
 {
     internal enum Priority
     {

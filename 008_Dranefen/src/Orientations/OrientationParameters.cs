@@ -1,14 +1,14 @@
 using Dranefen.PluginsInterface.Searching;
 
-namespace Orientations {
+namespace Dranefen.Plugins.Searching {
     class OrientationParameters {
-        private AspectModes.AspectMode orientation;
+        private AspectMode orientation;
 
-        public OrientationParameters(AspectModes.AspectMode orientation) {
+        public OrientationParameters(AspectMode orientation) {
             this.orientation = orientation;
         }
 
-        public AspectModes.AspectMode Orientation
+        public AspectMode Orientation
         {
             get { return this.orientation; }
         }

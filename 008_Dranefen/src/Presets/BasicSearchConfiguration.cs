@@ -1,6 +1,6 @@
 using Dranefen.PluginsInterface.Searching;
 
-namespace Presets {
+namespace Dranefen.Plugins.Searching {
     class BasicSearchConfiguration : SearchingConfiguration {
         public BasicSearchConfiguration()
             : base(StringDecoder.DecodeBase64("RQB4AGkAZgA="))

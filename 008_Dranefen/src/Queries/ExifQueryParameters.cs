@@ -1,29 +1,29 @@
 using Dranefen.PluginsInterface.Searching;
 using Dranefen.PluginsInterface.DataSource;
 
-namespace Queries {
+namespace Dranefen.Plugins.Searching {
     sealed class ExifQueryParameters : ProviderParameters {
-        private Dates.DateCriteria date;
-        private Cameras.ExifTagSource camera;
-        private Artists.ExifStringSource artist;
+        private DateCriteria date;
+        private ExifTagSource camera;
+        private ExifStringSource artist;
 
-        public ExifQueryParameters(Cameras.ExifTagSource cameraParams, Artists.ExifStringSource artistParams, Dates.DateCriteria dateParams) {
+        public ExifQueryParameters(ExifTagSource cameraParams, ExifStringSource artistParams, DateCriteria dateParams) {
             this.camera = cameraParams;
             this.artist = artistParams;
             this.date = dateParams;
         }
 
-        public Cameras.ExifTagSource Camera
+        public ExifTagSource Camera
         {
             get { return this.camera; }
         }
 
-        public Artists.ExifStringSource Artist
+        public ExifStringSource Artist
         {
             get { return this.artist; }
         }
 
-        public Dates.DateCriteria Date
+        public DateCriteria Date
         {
             get { return this.date; }
         }

@@ -1,6 +1,6 @@
 using Dranefen.PluginsInterface.Searching;
 
-namespace Sizes {
+namespace Dranefen.Plugins.Searching {
     sealed class SizeCriteria {
         private long size;
         private CompareModes compareMode;

@@ -6,10 +6,6 @@ using Dranefen;
 using Dranefen.PluginsInterface;
 using Dranefen.PluginsInterface.Searching;
 using Dranefen.PluginsInterface.DataSource;
-using Dates;
-using Cameras;
-using Artists;
-using Queries;
 
 namespace Dranefen.Plugins.Searching {
     [ToolboxItem(false)]

@@ -2,7 +2,6 @@ using System;
 using Dranefen.ImageIO.Exif;
 using Dranefen.PluginsInterface.Searching;
 using System.Drawing;
-using Queries;
 
 namespace Dranefen.Plugins.Searching
 {

@@ -3,10 +3,6 @@ using System.ComponentModel;
 using System.Globalization;
 using Dranefen.PluginsInterface;
 using Dranefen.PluginsInterface.Searching;
-using Filters;
-using Levels;
-using Sizes;
-using Visits;
 
 namespace Dranefen.Plugins.Searching
 {
@@ -52,9 +48,9 @@ namespace Dranefen.Plugins.Searching
 				SizeCriteria size = null;
 				if (sizeCompareComboBox.SelectedIndex > 0)
 					size = new SizeCriteria((long)sizeNumeric.Value * 1024, (CompareModes)sizeCompareComboBox.SelectedIndex);
-				DateCriteria date = null;
+				FileDateCriteria date = null;
 				if (rangeIsKnownRadioButton.Checked)
-					date = new DateCriteria((Priority)dateLookAtComboBox.SelectedIndex, dateFromPicker.Value.Date, dateToPicker.Value.Date.AddDays(1).AddSeconds(-1));
+					date = new FileDateCriteria((Priority)dateLookAtComboBox.SelectedIndex, dateFromPicker.Value.Date, dateToPicker.Value.Date.AddDays(1).AddSeconds(-1));
 				return new FileSearchCriteria(nameTextBox.Text, size, date);
 			}
 		}

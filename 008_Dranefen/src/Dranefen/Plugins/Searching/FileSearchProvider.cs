@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Levels;
-using Filters;
 using Dranefen.General;
 using Dranefen.PluginsInterface.Searching;
 

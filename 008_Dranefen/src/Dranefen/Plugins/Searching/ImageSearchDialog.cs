@@ -2,13 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using AspectModes;
-using AspectRatios;
-using Formats;
-using ImageCriteria;
-using ImageFilters;
-using ImageSizes;
-using Orientations;
 using Dranefen.GUI;
 using Dranefen.PluginsInterface;
 using Dranefen.PluginsInterface.Searching;
@@ -211,7 +204,7 @@ namespace Dranefen.Plugins.Searching
 		}
 
 		/// <summary>
-		/// Creates the <see cref="T:ImageCriteria.ImageSearchCriteria" /> instance using
+		/// Creates the <see cref="ImageSearchCriteria" /> instance using
 		/// information made by user via dialog items.
 		/// </summary>
 		private ImageSearchCriteria GetSearchSettings()

@@ -2,13 +2,13 @@ using System;
 using Dranefen.PluginsInterface.Searching;
 using Dranefen.PluginsInterface.DataSource;
 
-namespace Visits {
-    sealed class DateCriteria {
-        private Levels.Priority lookAt;
+namespace Dranefen.Plugins.Searching {
+    sealed class FileDateCriteria {
+        private Priority lookAt;
         private DateTime from;
         private DateTime to;
 
-        public DateCriteria(Levels.Priority lookAt, DateTime from, DateTime to) {
+        public FileDateCriteria(Priority lookAt, DateTime from, DateTime to) {
             this.lookAt = lookAt;
             this.from = from;
             this.to = to;
@@ -24,7 +24,7 @@ namespace Visits {
             get { return this.from; }
         }
 
-        public Levels.Priority LookAt
+        public Priority LookAt
         {
             get { return this.lookAt; }
         }
