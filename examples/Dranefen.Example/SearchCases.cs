@@ -92,7 +92,7 @@ namespace Dranefen.Example
 		{
 			FormatFlags flags = FormatFlags.None;
 			foreach (string name in list.Split(','))
-				flags |= name == "jpeg" ? FormatFlags.FirstFormat : name == "tiff" ? FormatFlags.SecondFormat : name == "gif" ? FormatFlags.ThirdFormat : name == "bmp" ? FormatFlags.FourthFormat : FormatFlags.FifthFormat;
+				flags |= name == "jpeg" ? FormatFlags.Jpeg : name == "tiff" ? FormatFlags.Tiff : name == "gif" ? FormatFlags.Gif : name == "bmp" ? FormatFlags.Bmp : FormatFlags.Png;
 			return flags;
 		}
 	}

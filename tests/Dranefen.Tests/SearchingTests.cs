@@ -135,7 +135,7 @@ namespace Dranefen.Tests
 			Assert.Equal("a.jpg b.png f.jpg", Search(true, new ImageSearchProvider(), Images(new SizeCriterion(CompareModes.Bigger, 300, CompareModes.Bigger, 300))));
 			Assert.Equal("c.gif", Search(true, new ImageSearchProvider(), Images(null, RatioCriterion.Widescreen)));
 			Assert.Equal("b.png", Search(true, new ImageSearchProvider(), Images(null, null, AspectMode.Narrower)));
-			Assert.Equal("c.gif d.bmp", Search(true, new ImageSearchProvider(), Images(formats: FormatFlags.ThirdFormat | FormatFlags.FourthFormat)));
+			Assert.Equal("c.gif d.bmp", Search(true, new ImageSearchProvider(), Images(formats: FormatFlags.Gif | FormatFlags.Bmp)));
 		}
 
 		[Fact]
@@ -150,7 +150,7 @@ namespace Dranefen.Tests
 		public void MatchesAllOrAnyProvider()
 		{
 			Assert.Equal("a.jpg", Search(true, new FileSearchProvider(), Files("*.jpg"), new ExifSearchProvider(), Exif("", "", "alice", "")));
-			Assert.Equal("a.jpg c.gif f.jpg", Search(false, new FileSearchProvider(), Files("*.jpg"), new ImageSearchProvider(), Images(formats: FormatFlags.ThirdFormat)));
+			Assert.Equal("a.jpg c.gif f.jpg", Search(false, new FileSearchProvider(), Files("*.jpg"), new ImageSearchProvider(), Images(formats: FormatFlags.Gif)));
 		}
 
 		[Fact]
@@ -322,7 +322,7 @@ namespace Dranefen.Tests
 			ImageSearchCriteria criteria = (ImageSearchCriteria)image.Settings;
 			Assert.Equal(CompareModes.Bigger, criteria.ImageSize.WidthCompareMode);
 			Assert.Equal(300, criteria.ImageSize.Width);
-			Assert.Equal(FormatFlags.FirstFormat | FormatFlags.ThirdFormat, criteria.ImageTypes.ImageTypes);
+			Assert.Equal(FormatFlags.Jpeg | FormatFlags.Gif, criteria.ImageTypes.ImageTypes);
 
 			FileSearchDialog files = new FileSearchDialog();
 			Field<TextBox>(files, "nameTextBox").Text = "*.png";

@@ -135,27 +135,27 @@ namespace Dranefen {
                             {
                                 isType = false;
 
-                                if ((value & FormatFlags.FirstFormat) != 0)
+                                if ((value & FormatFlags.Jpeg) != 0)
                                 {
                                     isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.DecodeBase64("SgBQAEUARwA="));
                                 }
 
-                                if ((value & FormatFlags.SecondFormat) != 0)
+                                if ((value & FormatFlags.Tiff) != 0)
                                 {
                                     isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.DecodeBase64("VABJAEYARgA="));
                                 }
 
-                                if ((value & FormatFlags.ThirdFormat) != 0)
+                                if ((value & FormatFlags.Gif) != 0)
                                 {
                                     isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.DecodeBase64("RwBJAEYA"));
                                 }
 
-                                if ((value & FormatFlags.FourthFormat) != 0)
+                                if ((value & FormatFlags.Bmp) != 0)
                                 {
                                     isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.DecodeBase64("QgBNAFAA"));
                                 }
 
-                                if ((value & FormatFlags.FifthFormat) != 0)
+                                if ((value & FormatFlags.Png) != 0)
                                 {
                                     isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.DecodeBase64("UABOAEcA"));
                                 }

@@ -6,10 +6,10 @@ namespace Dranefen.Plugins.Searching
     internal enum FormatFlags
     {
         None = 0,
-        FirstFormat = 1,
-        SecondFormat = 2,
-        ThirdFormat = 4,
-        FourthFormat = 8,
-        FifthFormat = 16
+        Jpeg = 1,
+        Tiff = 2,
+        Gif = 4,
+        Bmp = 8,
+        Png = 16
     }
 }

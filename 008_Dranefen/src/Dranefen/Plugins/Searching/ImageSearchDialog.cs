@@ -265,23 +265,23 @@ namespace Dranefen.Plugins.Searching
 				FormatFlags flags = FormatFlags.None;
 				if (checkJpeg.Checked)
 				{
-					flags |= FormatFlags.FirstFormat;
+					flags |= FormatFlags.Jpeg;
 				}
 				if (checkTiff.Checked)
 				{
-					flags |= FormatFlags.SecondFormat;
+					flags |= FormatFlags.Tiff;
 				}
 				if (checkBmp.Checked)
 				{
-					flags |= FormatFlags.FourthFormat;
+					flags |= FormatFlags.Bmp;
 				}
 				if (checkGif.Checked)
 				{
-					flags |= FormatFlags.ThirdFormat;
+					flags |= FormatFlags.Gif;
 				}
 				if (checkPng.Checked)
 				{
-					flags |= FormatFlags.FifthFormat;
+					flags |= FormatFlags.Png;
 				}
 				formatCriterion = new FormatCriterion(flags);
 			}
