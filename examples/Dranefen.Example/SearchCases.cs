@@ -25,7 +25,7 @@ namespace Dranefen.Example
 			if (c.ContainsKey("name") || c.ContainsKey("size") || c.ContainsKey("written"))
 				providers[new FileSearchProvider()] = new FileSearchCriteria(Value(c, "name"),
 					c.ContainsKey("size") ? new SizeCriteria(long.Parse(Value(c, "size")), Mode(c["size"])) : null,
-					c.ContainsKey("written") ? new FileDateCriteria(Priority.Medium, Range(c["written"])[0], Range(c["written"])[1]) : null);
+					c.ContainsKey("written") ? new FileDateCriteria(FileDate.Written, Range(c["written"])[0], Range(c["written"])[1]) : null);
 			if (c.ContainsKey("width") || c.ContainsKey("height") || c.ContainsKey("ratio") || c.ContainsKey("orientation") || c.ContainsKey("format"))
 				providers[new ImageSearchProvider()] = new ImageSearchCriteria(
 					c.ContainsKey("width") || c.ContainsKey("height") ? new SizeCriterion(Mode(c.ContainsKey("width") ? c["width"] : "?"), int.Parse(Value(c, "width", "0")), Mode(c.ContainsKey("height") ? c["height"] : "?"), int.Parse(Value(c, "height", "0"))) : null,

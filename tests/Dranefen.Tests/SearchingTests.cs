@@ -126,7 +126,7 @@ namespace Dranefen.Tests
 		{
 			Assert.Equal("a.jpg f.jpg", Search(true, new FileSearchProvider(), Files("*.JPG")));
 			Assert.Equal("d.bmp", Search(true, new FileSearchProvider(), Files(null, new SizeCriteria(10000, CompareModes.Bigger))));
-			Assert.Equal("b.png", Search(true, new FileSearchProvider(), Files("", null, new FileDateCriteria(Priority.Medium, new DateTime(2021, 1, 1), new DateTime(2021, 12, 31)))));
+			Assert.Equal("b.png", Search(true, new FileSearchProvider(), Files("", null, new FileDateCriteria(FileDate.Written, new DateTime(2021, 1, 1), new DateTime(2021, 12, 31)))));
 		}
 
 		[Fact]

@@ -4,11 +4,11 @@ using Dranefen.PluginsInterface.DataSource;
 
 namespace Dranefen.Plugins.Searching {
     sealed class FileDateCriteria {
-        private Priority lookAt;
+        private FileDate lookAt;
         private DateTime from;
         private DateTime to;
 
-        public FileDateCriteria(Priority lookAt, DateTime from, DateTime to) {
+        public FileDateCriteria(FileDate lookAt, DateTime from, DateTime to) {
             this.lookAt = lookAt;
             this.from = from;
             this.to = to;
@@ -24,7 +24,7 @@ namespace Dranefen.Plugins.Searching {
             get { return this.from; }
         }
 
-        public Priority LookAt
+        public FileDate LookAt
         {
             get { return this.lookAt; }
         }

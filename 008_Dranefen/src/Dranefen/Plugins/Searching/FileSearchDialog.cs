@@ -50,7 +50,7 @@ namespace Dranefen.Plugins.Searching
 					size = new SizeCriteria((long)sizeNumeric.Value * 1024, (CompareModes)sizeCompareComboBox.SelectedIndex);
 				FileDateCriteria date = null;
 				if (rangeIsKnownRadioButton.Checked)
-					date = new FileDateCriteria((Priority)dateLookAtComboBox.SelectedIndex, dateFromPicker.Value.Date, dateToPicker.Value.Date.AddDays(1).AddSeconds(-1));
+					date = new FileDateCriteria((FileDate)dateLookAtComboBox.SelectedIndex, dateFromPicker.Value.Date, dateToPicker.Value.Date.AddDays(1).AddSeconds(-1));
 				return new FileSearchCriteria(nameTextBox.Text, size, date);
 			}
 		}

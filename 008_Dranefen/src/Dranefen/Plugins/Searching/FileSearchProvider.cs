@@ -80,13 +80,13 @@ namespace Dranefen.Plugins.Searching {
                     bool matchDate = true;
 
                     switch (fParams.Date.LookAt) {
-                        case Priority.Low:
+                        case FileDate.Created:
                             matchDate = fi.CreationTime >= fParams.Date.Start && fi.CreationTime <= fParams.Date.End;
                             break;
-                        case Priority.Medium:
+                        case FileDate.Written:
                             matchDate = fi.LastWriteTime >= fParams.Date.Start && fi.LastWriteTime <= fParams.Date.End;
                             break;
-                        case Priority.High:
+                        case FileDate.Accessed:
                             matchDate = fi.LastAccessTime >= fParams.Date.Start && fi.LastAccessTime <= fParams.Date.End;
                             break;
                     }

@@ -1,9 +1,0 @@
-namespace Dranefen.Plugins.Searching
-{
-    internal enum Priority
-    {
-        Low = 0,
-        Medium = 1,
-        High = 2
-    }
-}
