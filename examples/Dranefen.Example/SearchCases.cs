@@ -34,8 +34,8 @@ namespace Dranefen.Example
 					c.ContainsKey("format") ? new FormatCriterion(Formats(Value(c, "format"))) : null);
 			if (c.ContainsKey("make") || c.ContainsKey("model") || c.ContainsKey("artist") || c.ContainsKey("comment") || c.ContainsKey("taken"))
 				providers[new ExifSearchProvider()] = new ExifQueryParameters(
-					new ExifTagSource(Value(c, "make"), Value(c, "model")),
-					new ExifStringSource(Value(c, "artist"), Value(c, "comment")),
+					new CameraCriteria(Value(c, "make"), Value(c, "model")),
+					new ArtistCriteria(Value(c, "artist"), Value(c, "comment")),
 					c.ContainsKey("taken") ? new DateCriteria(Range(c["taken"])[0], Range(c["taken"])[1]) : null);
 
 			ImageEntry entry = new ImageEntry(args[0], new SearchParameters(args[1] == "all"), providers);

@@ -118,7 +118,7 @@ namespace Dranefen.Tests
 
 		static ExifQueryParameters Exif(string make, string model, string artist, string comment, DateTime? from = null)
 		{
-			return new ExifQueryParameters(new ExifTagSource(make, model), new ExifStringSource(artist, comment), from == null ? null : new DateCriteria(from.Value, from.Value.AddDays(1).AddSeconds(-1)));
+			return new ExifQueryParameters(new CameraCriteria(make, model), new ArtistCriteria(artist, comment), from == null ? null : new DateCriteria(from.Value, from.Value.AddDays(1).AddSeconds(-1)));
 		}
 
 		[Fact]

@@ -4,21 +4,21 @@ using Dranefen.PluginsInterface.DataSource;
 namespace Dranefen.Plugins.Searching {
     sealed class ExifQueryParameters : ProviderParameters {
         private DateCriteria date;
-        private ExifTagSource camera;
-        private ExifStringSource artist;
+        private CameraCriteria camera;
+        private ArtistCriteria artist;
 
-        public ExifQueryParameters(ExifTagSource cameraParams, ExifStringSource artistParams, DateCriteria dateParams) {
+        public ExifQueryParameters(CameraCriteria cameraParams, ArtistCriteria artistParams, DateCriteria dateParams) {
             this.camera = cameraParams;
             this.artist = artistParams;
             this.date = dateParams;
         }
 
-        public ExifTagSource Camera
+        public CameraCriteria Camera
         {
             get { return this.camera; }
         }
 
-        public ExifStringSource Artist
+        public ArtistCriteria Artist
         {
             get { return this.artist; }
         }

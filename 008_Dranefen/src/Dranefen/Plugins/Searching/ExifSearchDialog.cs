@@ -38,8 +38,8 @@ namespace Dranefen.Plugins.Searching {
         {
             get
             {
-                ExifTagSource cameraParams = new ExifTagSource(cameraMakeTextBox.Text, cameraModelTextBox.Text);
-                ExifStringSource artistParams = new ExifStringSource(artistNameTextBox.Text, artistCommentTextBox.Text);
+                CameraCriteria cameraParams = new CameraCriteria(cameraMakeTextBox.Text, cameraModelTextBox.Text);
+                ArtistCriteria artistParams = new ArtistCriteria(artistNameTextBox.Text, artistCommentTextBox.Text);
                 DateCriteria dateParams = null;
                 if (rangeIsKnownRadioButton.Checked) {
                     DateTime from = dateFromPicker.Value.Date;

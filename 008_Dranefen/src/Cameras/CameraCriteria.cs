@@ -1,11 +1,11 @@
 using System;
 
 namespace Dranefen.Plugins.Searching {
-    sealed class ExifTagSource {
+    sealed class CameraCriteria {
         private String manufacturer;
         private String model;
 
-        public ExifTagSource(String manufacturer, String model) {
+        public CameraCriteria(String manufacturer, String model) {
             this.manufacturer = manufacturer;
             this.model = model;
         }

@@ -1,9 +1,9 @@
 namespace Dranefen.Plugins.Searching {
-    sealed class ExifStringSource {
+    sealed class ArtistCriteria {
         private string name;
         private string comments;
 
-        public ExifStringSource(string name, string comments) {
+        public ArtistCriteria(string name, string comments) {
             this.name = name;
             this.comments = comments;
         }
