@@ -101,14 +101,14 @@ namespace Dranefen.Plugins.Searching
 			this.dateFromPicker.Format = System.Windows.Forms.DateTimePickerFormat.Short;
 			this.dateFromPicker.Location = new System.Drawing.Point(62, 0);
 			this.dateFromPicker.Size = new System.Drawing.Size(120, 20);
-			this.dateFromPicker.ValueChanged += new System.EventHandler(this.shootDateFromRadioButton_CheckedChanged);
+			this.dateFromPicker.ValueChanged += new System.EventHandler(this.dateFromPicker_ValueChanged);
 			this.dateToLabel.Text = "To";
 			this.dateToLabel.Location = new System.Drawing.Point(0, 30);
 			this.dateToLabel.Size = new System.Drawing.Size(60, 18);
 			this.dateToPicker.Format = System.Windows.Forms.DateTimePickerFormat.Short;
 			this.dateToPicker.Location = new System.Drawing.Point(62, 26);
 			this.dateToPicker.Size = new System.Drawing.Size(120, 20);
-			this.dateToPicker.ValueChanged += new System.EventHandler(this.shootDateToRadioButton_CheckedChanged);
+			this.dateToPicker.ValueChanged += new System.EventHandler(this.dateToPicker_ValueChanged);
 			//
 			// ExifSearchDialog
 			//

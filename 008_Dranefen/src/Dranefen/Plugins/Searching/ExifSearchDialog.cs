@@ -83,12 +83,12 @@ namespace Dranefen.Plugins.Searching {
             InitiateSettingChangedEvent();
         }
 
-        private void shootDateFromRadioButton_CheckedChanged(Object sender, EventArgs e)
+        private void dateFromPicker_ValueChanged(Object sender, EventArgs e)
         {
             InitiateSettingChangedEvent();
         }
 
-        private void shootDateToRadioButton_CheckedChanged(Object sender, EventArgs e)
+        private void dateToPicker_ValueChanged(Object sender, EventArgs e)
         {
             InitiateSettingChangedEvent();
         }

@@ -9,7 +9,7 @@ namespace Dranefen.Plugins.Searching
 		{
 			this.components = new System.ComponentModel.Container();
 			this.panelSettings = new System.Windows.Forms.Panel();
-			this.groupBox1 = new global::Dranefen.GUI.GroupBox();
+			this.groupSize = new global::Dranefen.GUI.GroupBox();
 			this.radioSizeUnknown = new global::Dranefen.GUI.RadioButton();
 			this.radioSizeKnown = new global::Dranefen.GUI.RadioButton();
 			this.panelSize = new System.Windows.Forms.Panel();
@@ -21,7 +21,7 @@ namespace Dranefen.Plugins.Searching
 			this.comboHeightCompare = new System.Windows.Forms.ComboBox();
 			this.numericHeight = new System.Windows.Forms.NumericUpDown();
 			this.labelHeightUnit = new System.Windows.Forms.Label();
-			this.groupBox5 = new global::Dranefen.GUI.GroupBox();
+			this.groupProportions = new global::Dranefen.GUI.GroupBox();
 			this.radioRatioUnknown = new global::Dranefen.GUI.RadioButton();
 			this.radioAspectRatio = new global::Dranefen.GUI.RadioButton();
 			this.panelAspectRatio = new System.Windows.Forms.Panel();
@@ -32,7 +32,7 @@ namespace Dranefen.Plugins.Searching
 			this.panelOrientation = new System.Windows.Forms.Panel();
 			this.radioLandscape = new global::Dranefen.GUI.RadioButton();
 			this.radioPortrait = new global::Dranefen.GUI.RadioButton();
-			this.groupBox6 = new global::Dranefen.GUI.GroupBox();
+			this.groupFormat = new global::Dranefen.GUI.GroupBox();
 			this.radioFormatUnknown = new global::Dranefen.GUI.RadioButton();
 			this.radioFormatKnown = new global::Dranefen.GUI.RadioButton();
 			this.panelFormats = new System.Windows.Forms.Panel();
@@ -50,18 +50,18 @@ namespace Dranefen.Plugins.Searching
 			//
 			this.panelSettings.AutoScroll = true;
 			this.panelSettings.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.panelSettings.Controls.Add(this.groupBox1);
-			this.panelSettings.Controls.Add(this.groupBox5);
-			this.panelSettings.Controls.Add(this.groupBox6);
+			this.panelSettings.Controls.Add(this.groupSize);
+			this.panelSettings.Controls.Add(this.groupProportions);
+			this.panelSettings.Controls.Add(this.groupFormat);
 			//
-			// groupBox1: the size
+			// groupSize: the size
 			//
-			this.groupBox1.Text = "Size";
-			this.groupBox1.Location = new System.Drawing.Point(4, 4);
-			this.groupBox1.Size = new System.Drawing.Size(300, 112);
-			this.groupBox1.Controls.Add(this.radioSizeUnknown);
-			this.groupBox1.Controls.Add(this.radioSizeKnown);
-			this.groupBox1.Controls.Add(this.panelSize);
+			this.groupSize.Text = "Size";
+			this.groupSize.Location = new System.Drawing.Point(4, 4);
+			this.groupSize.Size = new System.Drawing.Size(300, 112);
+			this.groupSize.Controls.Add(this.radioSizeUnknown);
+			this.groupSize.Controls.Add(this.radioSizeKnown);
+			this.groupSize.Controls.Add(this.panelSize);
 			this.radioSizeUnknown.Text = "Any size";
 			this.radioSizeUnknown.Location = new System.Drawing.Point(8, 18);
 			this.radioSizeUnknown.Size = new System.Drawing.Size(200, 20);
@@ -116,16 +116,16 @@ namespace Dranefen.Plugins.Searching
 			this.labelHeightUnit.Location = new System.Drawing.Point(220, 28);
 			this.labelHeightUnit.Size = new System.Drawing.Size(48, 18);
 			//
-			// groupBox5: the proportions
+			// groupProportions: the proportions
 			//
-			this.groupBox5.Text = "Proportions";
-			this.groupBox5.Location = new System.Drawing.Point(4, 120);
-			this.groupBox5.Size = new System.Drawing.Size(300, 150);
-			this.groupBox5.Controls.Add(this.radioRatioUnknown);
-			this.groupBox5.Controls.Add(this.radioAspectRatio);
-			this.groupBox5.Controls.Add(this.panelAspectRatio);
-			this.groupBox5.Controls.Add(this.radioOrientation);
-			this.groupBox5.Controls.Add(this.panelOrientation);
+			this.groupProportions.Text = "Proportions";
+			this.groupProportions.Location = new System.Drawing.Point(4, 120);
+			this.groupProportions.Size = new System.Drawing.Size(300, 150);
+			this.groupProportions.Controls.Add(this.radioRatioUnknown);
+			this.groupProportions.Controls.Add(this.radioAspectRatio);
+			this.groupProportions.Controls.Add(this.panelAspectRatio);
+			this.groupProportions.Controls.Add(this.radioOrientation);
+			this.groupProportions.Controls.Add(this.panelOrientation);
 			this.radioRatioUnknown.Text = "Any proportions";
 			this.radioRatioUnknown.Location = new System.Drawing.Point(8, 18);
 			this.radioRatioUnknown.Size = new System.Drawing.Size(200, 20);
@@ -173,14 +173,14 @@ namespace Dranefen.Plugins.Searching
 			this.radioPortrait.Size = new System.Drawing.Size(90, 20);
 			this.radioPortrait.CheckedChanged += new System.EventHandler(this.controlCheckedHandler);
 			//
-			// groupBox6: the formats
+			// groupFormat: the formats
 			//
-			this.groupBox6.Text = "Format";
-			this.groupBox6.Location = new System.Drawing.Point(4, 274);
-			this.groupBox6.Size = new System.Drawing.Size(300, 90);
-			this.groupBox6.Controls.Add(this.radioFormatUnknown);
-			this.groupBox6.Controls.Add(this.radioFormatKnown);
-			this.groupBox6.Controls.Add(this.panelFormats);
+			this.groupFormat.Text = "Format";
+			this.groupFormat.Location = new System.Drawing.Point(4, 274);
+			this.groupFormat.Size = new System.Drawing.Size(300, 90);
+			this.groupFormat.Controls.Add(this.radioFormatUnknown);
+			this.groupFormat.Controls.Add(this.radioFormatKnown);
+			this.groupFormat.Controls.Add(this.panelFormats);
 			this.radioFormatUnknown.Text = "Any format";
 			this.radioFormatUnknown.Location = new System.Drawing.Point(8, 18);
 			this.radioFormatUnknown.Size = new System.Drawing.Size(200, 20);

@@ -80,11 +80,11 @@ namespace Dranefen.Plugins.Searching
 
 		private System.Windows.Forms.Panel panelFormats;
 
-		private global::Dranefen.GUI.GroupBox groupBox6;
+		private global::Dranefen.GUI.GroupBox groupFormat;
 
-		private global::Dranefen.GUI.GroupBox groupBox1;
+		private global::Dranefen.GUI.GroupBox groupSize;
 
-		private global::Dranefen.GUI.GroupBox groupBox5;
+		private global::Dranefen.GUI.GroupBox groupProportions;
 
 		/// <summary>
 		/// Gets the search settings.
@@ -318,8 +318,8 @@ namespace Dranefen.Plugins.Searching
 			base.SuspendEvents();
 			this.radioSizeUnknown.Checked = bool.Parse(state.GetControlState(StringDecoder.DecodeBase64(""), bool.TrueString));
 			this.radioSizeKnown.Checked = bool.Parse(state.GetControlState(StringDecoder.DecodeBase64("cgBiAFMAaQB6AGUASwBuAG8AdwBuAA=="), bool.FalseString));
-			this.numericWidth.Value = (decimal)int.Parse(state.GetControlState(StringDecoder.DecodeBase64("bgB1AHAAVwBpAGQAdABoAA=="), StringDecoder.DecodeBase64("NQAwAA==")));
-			this.numericHeight.Value = (decimal)int.Parse(state.GetControlState(StringDecoder.DecodeBase64(""), StringDecoder.DecodeBase64("NQAwAA==")));
+			this.numericWidth.Value = int.Parse(state.GetControlState(StringDecoder.DecodeBase64("bgB1AHAAVwBpAGQAdABoAA=="), StringDecoder.DecodeBase64("NQAwAA==")));
+			this.numericHeight.Value = int.Parse(state.GetControlState(StringDecoder.DecodeBase64(""), StringDecoder.DecodeBase64("NQAwAA==")));
 			this.comboWidthCompare.SelectedIndex = int.Parse(state.GetControlState(StringDecoder.DecodeBase64("YwBtAGIAVwBpAGQAdABoAEMAbwBtAHAAYQByAGkAcwBvAG4A"), StringDecoder.DecodeBase64("MAA=")));
 			this.comboHeightCompare.SelectedIndex = int.Parse(state.GetControlState(StringDecoder.DecodeBase64(""), StringDecoder.DecodeBase64("MAA=")));
 			this.radioRatioUnknown.Checked = bool.Parse(state.GetControlState(StringDecoder.DecodeBase64("cgBiAFIAYQB0AGkAbwBVAG4AawBuAG8AdwBuAA=="), bool.TrueString));
