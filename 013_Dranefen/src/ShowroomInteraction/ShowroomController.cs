@@ -551,8 +551,8 @@ namespace ShowroomInteraction
 		{
 			if (IsImageBoard(board)) {
 				ImageEntry image = GetBoardImage(board);
-				image.rn(false);
-				image.rp(false);
+				image.SetReportResults(false);
+				image.SetReportProgress(false);
 			}
 
 			DetachBoard(board);

@@ -118,7 +118,7 @@ namespace Dranefen.PluginsInterface.Searching
 		/// that shows the results.
 		/// </summary>
 		/// <param name="report">Whether found files are reported.</param>
-		public void rn(bool report)
+		public void SetReportResults(bool report)
 		{
 			m_ReportResults = report;
 		}
@@ -128,7 +128,7 @@ namespace Dranefen.PluginsInterface.Searching
 		/// that shows the progress.
 		/// </summary>
 		/// <param name="report">Whether the progress is reported.</param>
-		public void rp(bool report)
+		public void SetReportProgress(bool report)
 		{
 			m_ReportProgress = report;
 		}
