@@ -71,7 +71,7 @@ namespace Dranefen.PluginsInterface.Automation
 		/// Gets or sets the preview string of rule. Uses advanced (more specific) variables to view rule.
 		/// ClockKit tries to parse this property replacing variable parameters with their values.
 		/// </summary>
-		public string AdvancedSimplePreviewString
+		public string AdvancedPreviewString
 		{
 			get { return advancedPreviewString; }
 			set { advancedPreviewString = value; }
@@ -114,11 +114,10 @@ namespace Dranefen.PluginsInterface.Automation
 		/// <returns>Preview string with all parameters replaced to values. This string is not for using in execution, only for visible cast.</returns>
 		public static string ParsePreviewString(string previewString, AvailableRuleProperties availableProperties, RuleProperties properties)
 		{
-			string parsedString = previewString;
-            if (string.IsNullOrEmpty(parsedString))
+            if (string.IsNullOrEmpty(previewString))
                 return TextDecoder.DecodeBase64Text("TgBvACAAUAByAGUAdgBpAGUAdwA=");
             string result = null;
-            string[] items = parsedString.Split(TextDecoder.DecodeBase64Text("JAB7ADAAfQA=").ToCharArray());
+            string[] items = previewString.Split(TextDecoder.DecodeBase64Text("JAB7ADAAfQA=").ToCharArray());
             if (items != null)
             {
                 for (int i = 0; i < items.Length; i++)
@@ -206,10 +205,10 @@ namespace Dranefen.PluginsInterface.Automation
 					doc.XmlResolver = null;
 					string result = null;
 					doc.LoadXml(value);
-                    XmlNode contet = doc.SelectSingleNode(TextDecoder.DecodeBase64Text("YwBvAG4AdABlAG4AdAA="));
-					if (contet != null)
+                    XmlNode content = doc.SelectSingleNode(TextDecoder.DecodeBase64Text("YwBvAG4AdABlAG4AdAA="));
+					if (content != null)
 					{
-						foreach (XmlNode node in contet.ChildNodes)
+						foreach (XmlNode node in content.ChildNodes)
 						{
 							string name = node.Name;
 							if (name == TextDecoder.DecodeBase64Text("VGUAeAB0AA=="))

@@ -74,10 +74,7 @@ namespace Dranefen.PluginsInterface.Automation
 				throw new Exception(TextDecoder.DecodeBase64Text("UAByAG8AcABlAHIAdAB5ACAA") + x.ToString() + TextDecoder.DecodeBase64Text("IABjAG8AdQBsAGQAIABuAG8AdAAgAGIAZQAgAGYAbwB1AG4AZAAuAA=="));
 			if (List.Contains(y) == false)
 				throw new Exception(TextDecoder.DecodeBase64Text("UAByAG8AcABlAHIAdAB5ACAA") + y.ToString() + TextDecoder.DecodeBase64Text("IABjAG8AdQBsAGQAIABuAG8AdAAgAGIAZQAgAGYAbwB1AG4AZAAuAA=="));
-			System.Collections.IList list = List;
-			int i;
-			
-			i = list.IndexOf(x);
+			int i = List.IndexOf(x);
 			int j = List.IndexOf(y);
 			AvailableRuleProperty z = x;
 			List[i] = List[j];
@@ -92,15 +89,7 @@ namespace Dranefen.PluginsInterface.Automation
 			// Get by name
 			get
 			{
-				try
-				{
-					string name = property;
-					return Get(name);
-				}
-				catch
-				{
-					throw;
-				}
+				return Get(property);
 			}
 		}
 		/// <summary>

@@ -37,10 +37,7 @@ namespace Dranefen.PluginsInterface.Automation
 				throw new Exception(TextDecoder.DecodeBase64Text("QQB2AGEAaQBsAGEAYgBsAGUAUgB1AGwAZQAgAA==") + x.ToString() + TextDecoder.DecodeBase64Text("IABjAG8AdQBsAGQAIABuAG8AdAAgAGIAZQAgAGYAbwB1AG4AZAAuAA=="));
 			if (List.Contains(y) == false)
 				throw new Exception(TextDecoder.DecodeBase64Text("QQB2AGEAaQBsAGEAYgBsAGUAUgB1AGwAZQAgAA==") + y.ToString() + TextDecoder.DecodeBase64Text("IABjAG8AdQBsAGQAIABuAG8AdAAgAGIAZQAgAGYAbwB1AG4AZAAuAA=="));
-			IList list = List;
-			int i;
-			
-			i = list.IndexOf(x);
+			int i = List.IndexOf(x);
 			int j = List.IndexOf(y);
 			AvailableRule z = x;
 			List[i] = List[j];

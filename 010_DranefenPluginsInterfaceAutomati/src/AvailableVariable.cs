@@ -16,15 +16,15 @@ namespace Dranefen.PluginsInterface.Automation
 		/// <summary>
 		/// Constructs class <see cref="AvailableVariable"/>.
 		/// </summary>
-		/// <param name="descripton">Variable description string.</param>
+		/// <param name="description">Variable description string.</param>
 		/// <param name="sourcePluginGuid"><see cref="Guid"/> of plugin, that implements this rule.</param>
 		/// <param name="category">Visible in VSTAutomator variable category.</param>
 		/// <param name="subCategory">Visible in VSTAutomator variable sub category.</param>
 		/// <param name="name">Visible in VSTAutomator rule name.</param>
-        public AvailableVariable(string descripton, Guid sourcePluginGuid, string category, string subCategory, string name)
+        public AvailableVariable(string description, Guid sourcePluginGuid, string category, string subCategory, string name)
             : base(sourcePluginGuid, category, subCategory, name)
         {
-            this.description = descripton;
+            this.description = description;
         }
 		/// <summary>
 		/// Gets the variable description string.

@@ -32,7 +32,7 @@ namespace Dranefen.PluginsInterface.Automation
 		{
 			return Clone();
 		}
-		public new ParameterValue Clone()
+		public ParameterValue Clone()
 		{
 			return new ParameterValue(Value);
 		}
