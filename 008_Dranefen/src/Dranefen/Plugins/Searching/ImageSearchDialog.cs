@@ -215,11 +215,7 @@ namespace Dranefen.Plugins.Searching
 			SizeCriterion sizeCriterion = null;
 			if (radioSizeKnown.Checked)
 			{
-				global::Dranefen.PluginsInterface.Searching.CompareModes imageWidthCompareMode = widthCompareMode;
-				int imageWidth = (int)numericWidth.Value;
-				global::Dranefen.PluginsInterface.Searching.CompareModes imageHeightCompareMode = heightCompareMode;
-				int imageHeight = (int)numericHeight.Value;
-				sizeCriterion = new SizeCriterion(imageWidthCompareMode, imageWidth, imageHeightCompareMode, imageHeight);
+				sizeCriterion = new SizeCriterion(widthCompareMode, (int)numericWidth.Value, heightCompareMode, (int)numericHeight.Value);
 			}
 			if (radioAspectRatio.Checked)
 			{
@@ -237,15 +233,15 @@ namespace Dranefen.Plugins.Searching
 				}
 				else if (trackBarAspectRatio.Value == 3)
 				{
-					string[] array = textCustomRatio.Text.Split(StringDecoder.DecodeBase64("OgA=").ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-					if (array != null && array.Length == 2)
+					string[] parts = textCustomRatio.Text.Split(StringDecoder.DecodeBase64("OgA=").ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+					if (parts != null && parts.Length == 2)
 					{
-						float num = 0f;
-						bool parsed = float.TryParse(array[0], out num);
-						float num2 = 0f;
+						float widthRatio = 0f;
+						bool parsed = float.TryParse(parts[0], out widthRatio);
+						float heightRatio = 0f;
 						// A ratio that is not two numbers gives no criterion, as one without two parts does
-						if (parsed && float.TryParse(array[1], out num2))
-							ratioCriterion = new RatioCriterion(num, num2);
+						if (parsed && float.TryParse(parts[1], out heightRatio))
+							ratioCriterion = new RatioCriterion(widthRatio, heightRatio);
 					}
 				}
 			}
