@@ -9,7 +9,7 @@ namespace Dranefen {
     {
         public class ImageSearchProvider: SearchingPluginBase
         {
-            static readonly Guid gUID = new Guid(StringDecoder.DecodeBase64("NAAzAGYAYgA5AGYANQA0AC0AMgBjADAAZQAtADQAMABkAGEALQBhADcANwA2AC0AMwA3ADUAOQA5ADIAZAA2ADUAZQAzADIA"));
+            static readonly Guid guid = new Guid(StringDecoder.DecodeBase64("NAAzAGYAYgA5AGYANQA0AC0AMgBjADAAZQAtADQAMABkAGEALQBhADcANwA2AC0AMwA3ADUAOQA5ADIAZAA2ADUAZQAzADIA"));
             static readonly string name = StringDecoder.DecodeBase64("");
             static readonly string author = StringDecoder.DecodeBase64("");
             static readonly string description = StringDecoder.DecodeBase64("UwBlAGEAcgBjAGgAIAB3AGkAdABoAGkAbgAgAGkAbQBhAGcAZQAgAGQAZQB0AGEAaQBsAHMALgA=");
@@ -176,7 +176,7 @@ namespace Dranefen {
                 return true;
             }
 
-            public override Guid GUID  { get { return gUID; } }
+            public override Guid GUID  { get { return guid; } }
 
             public override string Name { get { return name; } }
 

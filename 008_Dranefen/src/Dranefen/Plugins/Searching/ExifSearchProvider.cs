@@ -81,8 +81,8 @@ namespace Dranefen.Plugins.Searching
 					{
 						if (!String.IsNullOrEmpty(options.Camera.Manufacturer))
 						{
-							bool f1 = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.EquipMake), options.Camera.Manufacturer);
-							result = (searchParams.MatchAll ? result && f1 : result || f1);
+							bool matchMake = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.EquipMake), options.Camera.Manufacturer);
+							result = (searchParams.MatchAll ? result && matchMake : result || matchMake);
 
 							if (result != searchParams.MatchAll)
 								return !searchParams.MatchAll;
@@ -94,10 +94,10 @@ namespace Dranefen.Plugins.Searching
 					{
 						if (!String.IsNullOrEmpty(options.Camera.Model))
 						{
-							bool f2 = searchParams.MatchAll;
+							bool matchModel = searchParams.MatchAll;
 
-							f2 = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.EquipModel), options.Camera.Model);
-							result = (searchParams.MatchAll ? result && f2 : result || f2);
+							matchModel = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.EquipModel), options.Camera.Model);
+							result = (searchParams.MatchAll ? result && matchModel : result || matchModel);
 
 							if (result != searchParams.MatchAll)
 								return !searchParams.MatchAll;
@@ -109,10 +109,10 @@ namespace Dranefen.Plugins.Searching
 						// Artist
 						if (!String.IsNullOrEmpty(options.Artist.Name))
 						{
-							bool f3 = searchParams.MatchAll;
+							bool matchArtist = searchParams.MatchAll;
 
-							f3 = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.Artist), options.Artist.Name);
-							result = (searchParams.MatchAll ? result && f3 : result || f3);
+							matchArtist = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.Artist), options.Artist.Name);
+							result = (searchParams.MatchAll ? result && matchArtist : result || matchArtist);
 
 							if (result != searchParams.MatchAll)
 								return !searchParams.MatchAll;
@@ -121,10 +121,10 @@ namespace Dranefen.Plugins.Searching
 						// Comment
 						if (!String.IsNullOrEmpty(options.Artist.Comments))
 						{
-							bool f4 = searchParams.MatchAll;
+							bool matchComment = searchParams.MatchAll;
 
-							f4 = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.UserComment), options.Artist.Comments);
-							result = (searchParams.MatchAll ? result && f4 : result || f4);
+							matchComment = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.UserComment), options.Artist.Comments);
+							result = (searchParams.MatchAll ? result && matchComment : result || matchComment);
 
 							if (result != searchParams.MatchAll)
 								return !searchParams.MatchAll;
