@@ -4,15 +4,12 @@ namespace Dranefen {
     using Dranefen.PluginsInterface.Searching;
     using Dranefen.General;
     using Dranefen.ImageIO;
-    using AspectModes;
-    using Formats;
-    using ImageCriteria;
 
     namespace Plugins.Searching
     {
         public class ImageSearchProvider: SearchingPluginBase
         {
-            static readonly Guid gUID = new Guid(StringDecoder.DecodeBase64("NAAzAGYAYgA5AGYANQA0AC0AMgBjADAAZQAtADQAMABkAGEALQBhADcANwA2AC0AMwA3ADUAOQA5ADIAZAA2ADUAZQAzADIA"));
+            static readonly Guid guid = new Guid(StringDecoder.DecodeBase64("NAAzAGYAYgA5AGYANQA0AC0AMgBjADAAZQAtADQAMABkAGEALQBhADcANwA2AC0AMwA3ADUAOQA5ADIAZAA2ADUAZQAzADIA"));
             static readonly string name = StringDecoder.DecodeBase64("");
             static readonly string author = StringDecoder.DecodeBase64("");
             static readonly string description = StringDecoder.DecodeBase64("UwBlAGEAcgBjAGgAIAB3AGkAdABoAGkAbgAgAGkAbQBhAGcAZQAgAGQAZQB0AGEAaQBsAHMALgA=");
@@ -138,27 +135,27 @@ namespace Dranefen {
                             {
                                 isType = false;
 
-                                if ((value & FormatFlags.FirstFormat) != 0)
+                                if ((value & FormatFlags.Jpeg) != 0)
                                 {
                                     isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.DecodeBase64("SgBQAEUARwA="));
                                 }
 
-                                if ((value & FormatFlags.SecondFormat) != 0)
+                                if ((value & FormatFlags.Tiff) != 0)
                                 {
                                     isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.DecodeBase64("VABJAEYARgA="));
                                 }
 
-                                if ((value & FormatFlags.ThirdFormat) != 0)
+                                if ((value & FormatFlags.Gif) != 0)
                                 {
                                     isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.DecodeBase64("RwBJAEYA"));
                                 }
 
-                                if ((value & FormatFlags.FourthFormat) != 0)
+                                if ((value & FormatFlags.Bmp) != 0)
                                 {
                                     isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.DecodeBase64("QgBNAFAA"));
                                 }
 
-                                if ((value & FormatFlags.FifthFormat) != 0)
+                                if ((value & FormatFlags.Png) != 0)
                                 {
                                     isType = isType | imageCodecInfo.FilenameExtension.Contains(StringDecoder.DecodeBase64("UABOAEcA"));
                                 }
@@ -179,7 +176,7 @@ namespace Dranefen {
                 return true;
             }
 
-            public override Guid GUID  { get { return gUID; } }
+            public override Guid GUID  { get { return guid; } }
 
             public override string Name { get { return name; } }
 

@@ -1,4 +1,4 @@
-namespace Formats
+namespace Dranefen.Plugins.Searching
 {
     using System;
 
@@ -6,10 +6,10 @@ namespace Formats
     internal enum FormatFlags
     {
         None = 0,
-        FirstFormat = 1,
-        SecondFormat = 2,
-        ThirdFormat = 4,
-        FourthFormat = 8,
-        FifthFormat = 16
+        Jpeg = 1,
+        Tiff = 2,
+        Gif = 4,
+        Bmp = 8,
+        Png = 16
     }
 }

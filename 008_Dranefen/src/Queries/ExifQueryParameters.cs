@@ -1,29 +1,29 @@
 using Dranefen.PluginsInterface.Searching;
 using Dranefen.PluginsInterface.DataSource;
 
-namespace Queries {
+namespace Dranefen.Plugins.Searching {
     sealed class ExifQueryParameters : ProviderParameters {
-        private Dates.DateCriteria date;
-        private Cameras.ExifTagSource camera;
-        private Artists.ExifStringSource artist;
+        private DateCriteria date;
+        private CameraCriteria camera;
+        private ArtistCriteria artist;
 
-        public ExifQueryParameters(Cameras.ExifTagSource cameraParams, Artists.ExifStringSource artistParams, Dates.DateCriteria dateParams) {
+        public ExifQueryParameters(CameraCriteria cameraParams, ArtistCriteria artistParams, DateCriteria dateParams) {
             this.camera = cameraParams;
             this.artist = artistParams;
             this.date = dateParams;
         }
 
-        public Cameras.ExifTagSource Camera
+        public CameraCriteria Camera
         {
             get { return this.camera; }
         }
 
-        public Artists.ExifStringSource Artist
+        public ArtistCriteria Artist
         {
             get { return this.artist; }
         }
 
-        public Dates.DateCriteria Date
+        public DateCriteria Date
         {
             get { return this.date; }
         }

@@ -6,10 +6,6 @@ using Dranefen;
 using Dranefen.PluginsInterface;
 using Dranefen.PluginsInterface.Searching;
 using Dranefen.PluginsInterface.DataSource;
-using Dates;
-using Cameras;
-using Artists;
-using Queries;
 
 namespace Dranefen.Plugins.Searching {
     [ToolboxItem(false)]
@@ -42,8 +38,8 @@ namespace Dranefen.Plugins.Searching {
         {
             get
             {
-                ExifTagSource cameraParams = new ExifTagSource(cameraMakeTextBox.Text, cameraModelTextBox.Text);
-                ExifStringSource artistParams = new ExifStringSource(artistNameTextBox.Text, artistCommentTextBox.Text);
+                CameraCriteria cameraParams = new CameraCriteria(cameraMakeTextBox.Text, cameraModelTextBox.Text);
+                ArtistCriteria artistParams = new ArtistCriteria(artistNameTextBox.Text, artistCommentTextBox.Text);
                 DateCriteria dateParams = null;
                 if (rangeIsKnownRadioButton.Checked) {
                     DateTime from = dateFromPicker.Value.Date;
@@ -87,12 +83,12 @@ namespace Dranefen.Plugins.Searching {
             InitiateSettingChangedEvent();
         }
 
-        private void shootDateFromRadioButton_CheckedChanged(Object sender, EventArgs e)
+        private void dateFromPicker_ValueChanged(Object sender, EventArgs e)
         {
             InitiateSettingChangedEvent();
         }
 
-        private void shootDateToRadioButton_CheckedChanged(Object sender, EventArgs e)
+        private void dateToPicker_ValueChanged(Object sender, EventArgs e)
         {
             InitiateSettingChangedEvent();
         }

@@ -2,13 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using AspectModes;
-using AspectRatios;
-using Formats;
-using ImageCriteria;
-using ImageFilters;
-using ImageSizes;
-using Orientations;
 using Dranefen.GUI;
 using Dranefen.PluginsInterface;
 using Dranefen.PluginsInterface.Searching;
@@ -87,11 +80,11 @@ namespace Dranefen.Plugins.Searching
 
 		private System.Windows.Forms.Panel panelFormats;
 
-		private global::Dranefen.GUI.GroupBox groupBox6;
+		private global::Dranefen.GUI.GroupBox groupFormat;
 
-		private global::Dranefen.GUI.GroupBox groupBox1;
+		private global::Dranefen.GUI.GroupBox groupSize;
 
-		private global::Dranefen.GUI.GroupBox groupBox5;
+		private global::Dranefen.GUI.GroupBox groupProportions;
 
 		/// <summary>
 		/// Gets the search settings.
@@ -211,7 +204,7 @@ namespace Dranefen.Plugins.Searching
 		}
 
 		/// <summary>
-		/// Creates the <see cref="T:ImageCriteria.ImageSearchCriteria" /> instance using
+		/// Creates the <see cref="ImageSearchCriteria" /> instance using
 		/// information made by user via dialog items.
 		/// </summary>
 		private ImageSearchCriteria GetSearchSettings()
@@ -222,11 +215,7 @@ namespace Dranefen.Plugins.Searching
 			SizeCriterion sizeCriterion = null;
 			if (radioSizeKnown.Checked)
 			{
-				global::Dranefen.PluginsInterface.Searching.CompareModes imageWidthCompareMode = widthCompareMode;
-				int imageWidth = (int)numericWidth.Value;
-				global::Dranefen.PluginsInterface.Searching.CompareModes imageHeightCompareMode = heightCompareMode;
-				int imageHeight = (int)numericHeight.Value;
-				sizeCriterion = new SizeCriterion(imageWidthCompareMode, imageWidth, imageHeightCompareMode, imageHeight);
+				sizeCriterion = new SizeCriterion(widthCompareMode, (int)numericWidth.Value, heightCompareMode, (int)numericHeight.Value);
 			}
 			if (radioAspectRatio.Checked)
 			{
@@ -244,15 +233,15 @@ namespace Dranefen.Plugins.Searching
 				}
 				else if (trackBarAspectRatio.Value == 3)
 				{
-					string[] array = textCustomRatio.Text.Split(StringDecoder.DecodeBase64("OgA=").ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-					if (array != null && array.Length == 2)
+					string[] parts = textCustomRatio.Text.Split(StringDecoder.DecodeBase64("OgA=").ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+					if (parts != null && parts.Length == 2)
 					{
-						float num = 0f;
-						bool parsed = float.TryParse(array[0], out num);
-						float num2 = 0f;
+						float widthRatio = 0f;
+						bool parsed = float.TryParse(parts[0], out widthRatio);
+						float heightRatio = 0f;
 						// A ratio that is not two numbers gives no criterion, as one without two parts does
-						if (parsed && float.TryParse(array[1], out num2))
-							ratioCriterion = new RatioCriterion(num, num2);
+						if (parsed && float.TryParse(parts[1], out heightRatio))
+							ratioCriterion = new RatioCriterion(widthRatio, heightRatio);
 					}
 				}
 			}
@@ -272,23 +261,23 @@ namespace Dranefen.Plugins.Searching
 				FormatFlags flags = FormatFlags.None;
 				if (checkJpeg.Checked)
 				{
-					flags |= FormatFlags.FirstFormat;
+					flags |= FormatFlags.Jpeg;
 				}
 				if (checkTiff.Checked)
 				{
-					flags |= FormatFlags.SecondFormat;
+					flags |= FormatFlags.Tiff;
 				}
 				if (checkBmp.Checked)
 				{
-					flags |= FormatFlags.FourthFormat;
+					flags |= FormatFlags.Bmp;
 				}
 				if (checkGif.Checked)
 				{
-					flags |= FormatFlags.ThirdFormat;
+					flags |= FormatFlags.Gif;
 				}
 				if (checkPng.Checked)
 				{
-					flags |= FormatFlags.FifthFormat;
+					flags |= FormatFlags.Png;
 				}
 				formatCriterion = new FormatCriterion(flags);
 			}
@@ -325,8 +314,8 @@ namespace Dranefen.Plugins.Searching
 			base.SuspendEvents();
 			this.radioSizeUnknown.Checked = bool.Parse(state.GetControlState(StringDecoder.DecodeBase64(""), bool.TrueString));
 			this.radioSizeKnown.Checked = bool.Parse(state.GetControlState(StringDecoder.DecodeBase64("cgBiAFMAaQB6AGUASwBuAG8AdwBuAA=="), bool.FalseString));
-			this.numericWidth.Value = (decimal)int.Parse(state.GetControlState(StringDecoder.DecodeBase64("bgB1AHAAVwBpAGQAdABoAA=="), StringDecoder.DecodeBase64("NQAwAA==")));
-			this.numericHeight.Value = (decimal)int.Parse(state.GetControlState(StringDecoder.DecodeBase64(""), StringDecoder.DecodeBase64("NQAwAA==")));
+			this.numericWidth.Value = int.Parse(state.GetControlState(StringDecoder.DecodeBase64("bgB1AHAAVwBpAGQAdABoAA=="), StringDecoder.DecodeBase64("NQAwAA==")));
+			this.numericHeight.Value = int.Parse(state.GetControlState(StringDecoder.DecodeBase64(""), StringDecoder.DecodeBase64("NQAwAA==")));
 			this.comboWidthCompare.SelectedIndex = int.Parse(state.GetControlState(StringDecoder.DecodeBase64("YwBtAGIAVwBpAGQAdABoAEMAbwBtAHAAYQByAGkAcwBvAG4A"), StringDecoder.DecodeBase64("MAA=")));
 			this.comboHeightCompare.SelectedIndex = int.Parse(state.GetControlState(StringDecoder.DecodeBase64(""), StringDecoder.DecodeBase64("MAA=")));
 			this.radioRatioUnknown.Checked = bool.Parse(state.GetControlState(StringDecoder.DecodeBase64("cgBiAFIAYQB0AGkAbwBVAG4AawBuAG8AdwBuAA=="), bool.TrueString));

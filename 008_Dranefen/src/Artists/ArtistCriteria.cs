@@ -1,9 +1,9 @@
-namespace Artists {
-    sealed class ExifStringSource {
+namespace Dranefen.Plugins.Searching {
+    sealed class ArtistCriteria {
         private string name;
         private string comments;
 
-        public ExifStringSource(string name, string comments) {
+        public ArtistCriteria(string name, string comments) {
             this.name = name;
             this.comments = comments;
         }

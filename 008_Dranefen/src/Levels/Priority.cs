@@ -1,9 +1,0 @@
-namespace Levels
-{
-    internal enum Priority
-    {
-        Low = 0,
-        Medium = 1,
-        High = 2
-    }
-}
