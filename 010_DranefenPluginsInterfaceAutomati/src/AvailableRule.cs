@@ -71,7 +71,7 @@ namespace Dranefen.PluginsInterface.Automation
 		/// Gets or sets the preview string of rule. Uses advanced (more specific) variables to view rule.
 		/// ClockKit tries to parse this property replacing variable parameters with their values.
 		/// </summary>
-		public string AdvancedPreviewString
+		public string AdvancedSimplePreviewString
 		{
 			get { return advancedPreviewString; }
 			set { advancedPreviewString = value; }
