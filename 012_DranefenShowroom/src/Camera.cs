@@ -93,8 +93,8 @@ namespace Dranefen.Showroom
 		/// </summary>
 		public bool Animate(int now)
 		{
-			bool a = positionItem.Animate(now);
-			return targetItem.Animate(now) || a;
+			bool positionMoved = positionItem.Animate(now);
+			return targetItem.Animate(now) || positionMoved;
 		}
 	}
 }

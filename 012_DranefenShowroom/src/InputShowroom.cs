@@ -45,7 +45,7 @@ namespace Dranefen.Showroom
 
 		public bool IsDragging
 		{
-			get { return nj; }
+			get { return dragging; }
 		}
 
 		public bool IsLassoing
@@ -146,9 +146,9 @@ namespace Dranefen.Showroom
 		{
 			isLassoing = false;
 			lasso = Rectangle.Empty;
-			if (nj)
+			if (dragging)
 			{
-				nj = false;
+				dragging = false;
 				StopDrag();
 			}
 			pressed = false;
@@ -202,7 +202,7 @@ namespace Dranefen.Showroom
 				{
 					MoveCamera(new Vector3(lastPoint.X - m.X, m.Y - lastPoint.Y, 0) * CameraStep);
 				}
-				else if (nj)
+				else if (dragging)
 				{
 					CopyMode = ModifierKeys == Keys.Control;
 				}
@@ -210,7 +210,7 @@ namespace Dranefen.Showroom
 				{
 					ReferencedThumbnailCollection selected = SelectedThumbnails;
 					for (int i = 0; i < selected.Count; i++) StartDrag(selected[i]);
-					nj = true;
+					dragging = true;
 				}
 				else if (pressedItem == null && beyond)
 				{
@@ -254,12 +254,12 @@ namespace Dranefen.Showroom
 		protected override void OnMouseUp(object sender, ItemEventArgs e)
 		{
 			MouseEventArgs m = e.MouseEventArgs;
-			if (nj)
+			if (dragging)
 			{
 				Thumbnail destinationThumbnail = e.Item as Thumbnail;
 				Board destination = destinationThumbnail != null ? destinationThumbnail.Board : e.Item as Board;
 				ReferencedThumbnailCollection dragged = new ReferencedThumbnailCollection(DraggedItems);
-				nj = false;
+				dragging = false;
 				StopDrag();
 				if (destination != null) OnThumbnailsDropped(this, new ThumbnailsDropEventArgs(dragged, destination, destinationThumbnail));
 			}

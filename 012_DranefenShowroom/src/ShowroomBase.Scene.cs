@@ -25,55 +25,55 @@ namespace Dranefen.Showroom
 		/// <summary>
 		/// Set from disposal on: picks find nothing and the scene is no longer drawn.
 		/// </summary>
-		private bool le;
+		private bool disposed;
 
 		/// <summary>
 		/// Set once the device and the meshes exist.
 		/// </summary>
-		private bool oa;
+		private bool initialized;
 
 		/// <summary>
 		/// The device.
 		/// </summary>
-		private Device ld;
+		private Device device;
 
 		/// <summary>
 		/// The board mesh, BoardWidth x BoardHeight x BoardDepth, shared by all boards.
 		/// </summary>
-		private Mesh nn;
+		private Mesh boardMesh;
 
 		/// <summary>
 		/// The thumbnail mesh, a unit box scaled by each thumbnail's world matrix.
 		/// </summary>
-		private Mesh nm;
+		private Mesh thumbnailMesh;
 
 		/// <summary>
 		/// The drag timer, moving the dragged thumbnails towards the cursor.
 		/// </summary>
-		private Timer nh;
+		private Timer dragTimer;
 
 		/// <summary>
 		/// Set by StartDrag: the next drag tick visits every dragged thumbnail.
 		/// </summary>
-		private bool ni;
+		private bool dragStarted;
 
 		/// <summary>
 		/// Set while thumbnails are dragged: each mouse move also moves them.
 		/// </summary>
-		internal bool nj;
+		internal bool dragging;
 
 		/// <summary>
 		/// The last cursor position.
 		/// </summary>
-		private int mv;
-		private int mw;
+		private int mouseX;
+		private int mouseY;
 
-		private EventHandler<ItemEventArgs> oh;
-		private EventHandler<ItemEventArgs> oi;
-		private EventHandler<ItemEventArgs> oj;
-		private EventHandler<ItemEventArgs> ok;
-		private EventHandler<ItemEventArgs> ol;
-		private EventHandler<ItemEventArgs> om;
+		private EventHandler<ItemEventArgs> itemMouseClick;
+		private EventHandler<ItemEventArgs> itemMouseDoubleClick;
+		private EventHandler<ItemEventArgs> itemMouseMove;
+		private EventHandler<ItemEventArgs> itemMouseDown;
+		private EventHandler<ItemEventArgs> itemMouseUp;
+		private EventHandler<ItemEventArgs> itemMouseWheel;
 
 		private readonly BoardCollection boards;
 		private readonly ReferencedThumbnailCollection draggedItems = new ReferencedThumbnailCollection();
@@ -95,9 +95,9 @@ namespace Dranefen.Showroom
 			SetStyle(ControlStyles.Selectable, true);
 			BackColor = Color.Black;
 			boards = new BoardCollection(this);
-			nh = new Timer();
-			nh.Interval = 20;
-			nh.Tick += DragThumbnails;
+			dragTimer = new Timer();
+			dragTimer.Interval = 20;
+			dragTimer.Tick += DragThumbnails;
 			animationTimer.Interval = 20;
 			animationTimer.Tick += OnAnimationTick;
 			MaximalBoardRatio = 2f;
@@ -106,38 +106,38 @@ namespace Dranefen.Showroom
 
 		public event EventHandler<ItemEventArgs> ItemMouseClick
 		{
-			add { oh += value; }
-			remove { oh -= value; }
+			add { itemMouseClick += value; }
+			remove { itemMouseClick -= value; }
 		}
 
 		public event EventHandler<ItemEventArgs> ItemMouseDoubleClick
 		{
-			add { oi += value; }
-			remove { oi -= value; }
+			add { itemMouseDoubleClick += value; }
+			remove { itemMouseDoubleClick -= value; }
 		}
 
 		public event EventHandler<ItemEventArgs> ItemMouseMove
 		{
-			add { oj += value; }
-			remove { oj -= value; }
+			add { itemMouseMove += value; }
+			remove { itemMouseMove -= value; }
 		}
 
 		public event EventHandler<ItemEventArgs> ItemMouseDown
 		{
-			add { ok += value; }
-			remove { ok -= value; }
+			add { itemMouseDown += value; }
+			remove { itemMouseDown -= value; }
 		}
 
 		public event EventHandler<ItemEventArgs> ItemMouseUp
 		{
-			add { ol += value; }
-			remove { ol -= value; }
+			add { itemMouseUp += value; }
+			remove { itemMouseUp -= value; }
 		}
 
 		public event EventHandler<ItemEventArgs> ItemMouseWheel
 		{
-			add { om += value; }
-			remove { om -= value; }
+			add { itemMouseWheel += value; }
+			remove { itemMouseWheel -= value; }
 		}
 
 		public event ContextItemEventHandler GeneralContextMenuShow;
@@ -176,7 +176,7 @@ namespace Dranefen.Showroom
 		/// </summary>
 		public Device Device
 		{
-			get { return ld; }
+			get { return device; }
 		}
 
 		public float BoardWidth
@@ -206,7 +206,7 @@ namespace Dranefen.Showroom
 			set
 			{
 				multiSample = value;
-				if (oa) ld.Reset(GetPresentParameters());
+				if (initialized) device.Reset(GetPresentParameters());
 			}
 		}
 
@@ -255,11 +255,11 @@ namespace Dranefen.Showroom
 		protected override void OnHandleCreated(EventArgs e)
 		{
 			base.OnHandleCreated(e);
-			if (oa) return;
-			ld = new Device(Handle, GetPresentParameters());
-			camera.AspectRatio = (float)ld.Viewport.Width / ld.Viewport.Height;
+			if (initialized) return;
+			device = new Device(Handle, GetPresentParameters());
+			camera.AspectRatio = (float)device.Viewport.Width / device.Viewport.Height;
 			CreateMeshes();
-			oa = true;
+			initialized = true;
 			animationTimer.Start();
 			boards.Layout(false);
 		}
@@ -267,9 +267,9 @@ namespace Dranefen.Showroom
 		protected override void OnSizeChanged(EventArgs e)
 		{
 			base.OnSizeChanged(e);
-			if (!oa) return;
-			ld.Reset(GetPresentParameters());
-			camera.AspectRatio = (float)ld.Viewport.Width / ld.Viewport.Height;
+			if (!initialized) return;
+			device.Reset(GetPresentParameters());
+			camera.AspectRatio = (float)device.Viewport.Width / device.Viewport.Height;
 			if (FitBoardsWidthToScreen) FitBoardsAspectRatio();
 			else UpdateScene();
 		}
@@ -285,10 +285,10 @@ namespace Dranefen.Showroom
 
 		private void CreateMeshes()
 		{
-			if (nn != null) nn.Dispose();
-			if (nm != null) nm.Dispose();
-			nn = Mesh.CreateBox(ld, boardWidth, boardHeight, BoardDepth);
-			nm = Mesh.CreateBox(ld, 1, 1, 1);
+			if (boardMesh != null) boardMesh.Dispose();
+			if (thumbnailMesh != null) thumbnailMesh.Dispose();
+			boardMesh = Mesh.CreateBox(device, boardWidth, boardHeight, BoardDepth);
+			thumbnailMesh = Mesh.CreateBox(device, 1, 1, 1);
 		}
 
 		/// <summary>
@@ -299,7 +299,7 @@ namespace Dranefen.Showroom
 		{
 			float ratio = FitBoardsWidthToScreen ? Math.Min(MaximalBoardRatio, camera.AspectRatio) : 1f;
 			boardWidth = boardHeight * ratio;
-			if (oa) CreateMeshes();
+			if (initialized) CreateMeshes();
 			foreach (Board board in boards) board.Thumbnails.RepositionWithoutAnimation();
 			boards.Layout(false);
 		}
@@ -336,7 +336,7 @@ namespace Dranefen.Showroom
 		/// </summary>
 		public void UpdateScene()
 		{
-			if (!oa || le) return;
+			if (!initialized || disposed) return;
 			if (InvokeRequired)
 			{
 				BeginInvoke(new MethodInvoker(UpdateScene));
@@ -344,22 +344,22 @@ namespace Dranefen.Showroom
 			}
 			int loads = 0;
 			texturesPending = false;
-			ld.Clear(BackColor);
-			ld.BeginScene();
-			ld.SetTransform(TransformState.View, camera.ViewMatrix);
-			ld.SetTransform(TransformState.Projection, camera.ProjectionMatrix);
+			device.Clear(BackColor);
+			device.BeginScene();
+			device.SetTransform(TransformState.View, camera.ViewMatrix);
+			device.SetTransform(TransformState.Projection, camera.ProjectionMatrix);
 			if (ShowSkyBox)
 			{
-				ld.SetTransform(TransformState.World, Matrix.Scaling(500, 500, 500) * Matrix.Translation(camera.PositionItem.Position));
-				nm.DrawSubset(0);
+				device.SetTransform(TransformState.World, Matrix.Scaling(500, 500, 500) * Matrix.Translation(camera.PositionItem.Position));
+				thumbnailMesh.DrawSubset(0);
 			}
 			for (int i = 0; i < boards.Count; i++)
 			{
 				Board board = boards[i];
 				if (board.Alpha <= 0) continue;
-				ld.SetTransform(TransformState.World, board.WorldMatrix);
-				ld.SetTexture(0, board.TextTexture);
-				nn.DrawSubset(0);
+				device.SetTransform(TransformState.World, board.WorldMatrix);
+				device.SetTexture(0, board.TextTexture);
+				boardMesh.DrawSubset(0);
 				for (int j = 0; j < board.Thumbnails.Count; j++)
 				{
 					Thumbnail thumbnail = board.Thumbnails[j];
@@ -369,30 +369,30 @@ namespace Dranefen.Showroom
 						if (loads++ < TextureLoadsPerScene) thumbnail.LoadTexture(this);
 						else texturesPending = true;
 					}
-					ld.SetTransform(TransformState.World, thumbnail.Dragged ? thumbnail.WorldMatrix : thumbnail.WorldMatrix * board.WorldMatrix);
-					ld.SetTexture(0, thumbnail.Texture);
-					nm.DrawSubset(0);
+					device.SetTransform(TransformState.World, thumbnail.Dragged ? thumbnail.WorldMatrix : thumbnail.WorldMatrix * board.WorldMatrix);
+					device.SetTexture(0, thumbnail.Texture);
+					thumbnailMesh.DrawSubset(0);
 				}
 			}
 			if (ShowImagePreview && hoverThumbnail != null && hoverThumbnail.Texture != null)
 			{
-				float side = ImagePreviewSize / (float)Math.Max(1, ld.Viewport.Height);
-				ld.SetTransform(TransformState.World, Matrix.Scaling(side * hoverThumbnail.AspectRatio.Width, side * hoverThumbnail.AspectRatio.Height, 1));
-				ld.SetTexture(0, hoverThumbnail.Texture);
-				nm.DrawSubset(0);
+				float side = ImagePreviewSize / (float)Math.Max(1, device.Viewport.Height);
+				device.SetTransform(TransformState.World, Matrix.Scaling(side * hoverThumbnail.AspectRatio.Width, side * hoverThumbnail.AspectRatio.Height, 1));
+				device.SetTexture(0, hoverThumbnail.Texture);
+				thumbnailMesh.DrawSubset(0);
 			}
-			ld.EndScene();
-			ld.Present();
+			device.EndScene();
+			device.Present();
 		}
 
 		public Texture CreateTexture(Image image)
 		{
-			return oa ? new Texture(ld, image.Width, image.Height) : null;
+			return initialized ? new Texture(device, image.Width, image.Height) : null;
 		}
 
 		public Texture CreateTexture(string path, Size size)
 		{
-			return oa ? new Texture(ld, size.Width, size.Height) : null;
+			return initialized ? new Texture(device, size.Width, size.Height) : null;
 		}
 
 		/// <summary>
@@ -544,17 +544,17 @@ namespace Dranefen.Showroom
 
 		protected override void Dispose(bool disposing)
 		{
-			if (disposing && !le)
+			if (disposing && !disposed)
 			{
-				le = true;
-				nh.Dispose();
+				disposed = true;
+				dragTimer.Dispose();
 				animationTimer.Dispose();
 				ExitFullScreen();
 				foreach (Board board in boards) board.Dispose();
-				if (nn != null) nn.Dispose();
-				if (nm != null) nm.Dispose();
-				if (ld != null) ld.Dispose();
-				oa = false;
+				if (boardMesh != null) boardMesh.Dispose();
+				if (thumbnailMesh != null) thumbnailMesh.Dispose();
+				if (device != null) device.Dispose();
+				initialized = false;
 			}
 			base.Dispose(disposing);
 		}

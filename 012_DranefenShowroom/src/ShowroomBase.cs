@@ -12,8 +12,8 @@ namespace Dranefen.Showroom
 		public ItemEventArgs Pick(MouseEventArgs e)
 		{
 			// Returns an empty pick instead of testing the scene.
-			if (this.le) return new ItemEventArgs(null, e);
-			if (!this.oa) throw new Exception(TextHelpers.DecodeBase64Text(@"UwBoAG8AdwByAG8AbwBtACAAbgBvAHQAIABpAG4AaQB0AGkAYQBsAGkAegBlAGQALgA="));
+			if (this.disposed) return new ItemEventArgs(null, e);
+			if (!this.initialized) throw new Exception(TextHelpers.DecodeBase64Text(@"UwBoAG8AdwByAG8AbwBtACAAbgBvAHQAIABpAG4AaQB0AGkAYQBsAGkAegBlAGQALgA="));
 			Camera w = this.CurrentCamera;
 			float y = 10000000f;
 			Item i = null;
@@ -31,13 +31,13 @@ namespace Dranefen.Showroom
 				Vector3 dst = new Vector3(a, e.Y, 1);
 				// The ray is unprojected with the board's world matrix, so it lands in board-local
 				// space and is tested against the shared board mesh.
-				src = Vector3.Unproject(src, this.ld.Viewport, w.ProjectionMatrix, w.ViewMatrix, l.WorldMatrix);
-				dst = Vector3.Unproject(dst, this.ld.Viewport, w.ProjectionMatrix, w.ViewMatrix, l.WorldMatrix);
+				src = Vector3.Unproject(src, this.device.Viewport, w.ProjectionMatrix, w.ViewMatrix, l.WorldMatrix);
+				dst = Vector3.Unproject(dst, this.device.Viewport, w.ProjectionMatrix, w.ViewMatrix, l.WorldMatrix);
 				dst = Vector3.Subtract(dst, src);
 				float b;
 				// b is the hit distance along the ray; the nearest item under the cursor across
 				// boards and thumbnails wins.
-				if (!((BaseMesh)this.nn).Intersects(new Ray(src, dst), out b)) continue;
+				if (!((BaseMesh)this.boardMesh).Intersects(new Ray(src, dst), out b)) continue;
 				if (b < y)
 				{
 					y = b;
@@ -62,10 +62,10 @@ namespace Dranefen.Showroom
 					dst = new Vector3(p, q, o);
 					// Thumbnail local space is thumbnail world times board world, matching how
 					// thumbnails are placed on their board.
-					src = Vector3.Unproject(src, this.ld.Viewport, w.ProjectionMatrix, w.ViewMatrix, g.WorldMatrix * l.WorldMatrix);
-					dst = Vector3.Unproject(dst, this.ld.Viewport, w.ProjectionMatrix, w.ViewMatrix, g.WorldMatrix * l.WorldMatrix);
+					src = Vector3.Unproject(src, this.device.Viewport, w.ProjectionMatrix, w.ViewMatrix, g.WorldMatrix * l.WorldMatrix);
+					dst = Vector3.Unproject(dst, this.device.Viewport, w.ProjectionMatrix, w.ViewMatrix, g.WorldMatrix * l.WorldMatrix);
 					dst = Vector3.Subtract(dst, src);
-					if (!((BaseMesh)this.nm).Intersects(new Ray(src, dst), out b) || !(b < y)) continue;
+					if (!((BaseMesh)this.thumbnailMesh).Intersects(new Ray(src, dst), out b) || !(b < y)) continue;
 					y = b;
 					i = g;
 					if (this.ThumbnailContextMenu != null && e.Button == System.Windows.Forms.MouseButtons.Right) this.ThumbnailContextMenu.ClickedItem = g;
@@ -101,9 +101,9 @@ namespace Dranefen.Showroom
 			}
 			// DragThumbnails runs before the stored cursor position is updated, so the fan still
 			// targets the last position here.
-			if (this.nj) this.DragThumbnails(e);
-			this.mv = e.X;
-			this.mw = e.Y;
+			if (this.dragging) this.DragThumbnails(e);
+			this.mouseX = e.X;
+			this.mouseY = e.Y;
 			this.OnMouseMove(this, o);
 			base.OnMouseMove(e);
 		}
@@ -177,27 +177,27 @@ namespace Dranefen.Showroom
 		}
 		protected virtual void OnMouseClick(object sender, ItemEventArgs e)
 		{
-			if (this.oh != null) oh(sender, e);
+			if (this.itemMouseClick != null) itemMouseClick(sender, e);
 		}
 		protected virtual void OnMouseDoubleClick(object sender, ItemEventArgs e)
 		{
-			if (this.oi != null) oi(sender, e);
+			if (this.itemMouseDoubleClick != null) itemMouseDoubleClick(sender, e);
 		}
 		protected virtual void OnMouseMove(object sender, ItemEventArgs e)
 		{
-			if (this.oj != null) oj(sender, e);
+			if (this.itemMouseMove != null) itemMouseMove(sender, e);
 		}
 		protected virtual void OnMouseDown(object sender, ItemEventArgs e)
 		{
-			if (this.ok != null) ok(sender, e);
+			if (this.itemMouseDown != null) itemMouseDown(sender, e);
 		}
 		protected virtual void OnMouseUp(object sender, ItemEventArgs e)
 		{
-			if (this.ol != null) ol(sender, e);
+			if (this.itemMouseUp != null) itemMouseUp(sender, e);
 		}
 		protected virtual void OnMouseWheel(object sender, ItemEventArgs e)
 		{
-			if (this.om != null) om(sender, e);
+			if (this.itemMouseWheel != null) itemMouseWheel(sender, e);
 		}
 		protected override void OnMouseEnter(EventArgs e)
 		{
@@ -242,7 +242,7 @@ namespace Dranefen.Showroom
 		{
 			if (thumbnail.Dragged) return;
 			// Flags the next tick to visit every dragged item once.
-			this.ni = true;
+			this.dragStarted = true;
 			Board d = thumbnail.Board;
 			Vector3 v = thumbnail.Position;
 			Vector4 a = Vector3.Transform(v, d.WorldMatrix);
@@ -258,7 +258,7 @@ namespace Dranefen.Showroom
 			g.SetWorldMatrix();
 			thumbnail.Dragged = true;
 			DraggedItems.Add(ref thumbnail);
-			this.nh.Start();
+			this.dragTimer.Start();
 		}
 		/// <summary>
 		/// Reverses StartDrag's conversion back into board-local space, then lets the board lay out
@@ -292,7 +292,7 @@ namespace Dranefen.Showroom
 				q.Thumbnails.Reposition();
 			}
 			ReferencedThumbnailCollection r = this.DraggedItems;
-			if (r.Count == 0) this.nh.Stop();
+			if (r.Count == 0) this.dragTimer.Stop();
 		}
 		public void StopDrag()
 		{
@@ -311,8 +311,8 @@ namespace Dranefen.Showroom
 			if (raysCount > DraggedItems.Count) raysCount = DraggedItems.Count;
 			// Right after StartDrag every dragged item is visited once, so items past the first
 			// ten get their alpha zeroed; later ticks visit only the visible ones.
-			int raysReverseCount = ni ? DraggedItems.Count : raysCount;
-			ni = false;
+			int raysReverseCount = dragStarted ? DraggedItems.Count : raysCount;
+			dragStarted = false;
 			// The full circle is split among the fanned items, e.g. 4 items gives PI/2 between
 			// neighbours.
 			float baseAngle = (float)Math.PI * 2 / raysCount;
@@ -324,26 +324,26 @@ namespace Dranefen.Showroom
 				Board board = current.Board;
 				Vector3 pos = current.Position;
 				Vector3 pos2 = pos;
-				SlimDX.Viewport viewport = this.ld.Viewport;
+				SlimDX.Viewport viewport = this.device.Viewport;
 				Matrix projection = w.ProjectionMatrix;
 				Matrix world = view;
 				Matrix worldMatrix = Matrix.Identity;
 				pos2 = Vector3.Project(pos2, viewport, projection, world, worldMatrix);
 				if (DraggedItems.Count == 1)
 				{
-					pos2.X = this.mv;
-					pos2.Y = this.mw;
+					pos2.X = this.mouseX;
+					pos2.Y = this.mouseY;
 				}
 				else
 				{
 					// Items sit on a 100-pixel circle around the cursor, starting straight up and
 					// going clockwise in screen space.
-					pos2.X = mv + (float)Math.Sin(baseAngle * i) * 100;
-					pos2.Y = mw - (float)Math.Cos(baseAngle * i) * 100;
+					pos2.X = mouseX + (float)Math.Sin(baseAngle * i) * 100;
+					pos2.Y = mouseY - (float)Math.Cos(baseAngle * i) * 100;
 				}
 				// A tiny per-item depth step keeps the fanned thumbnails from sharing a depth.
 				if (Boards.Focused) pos2.Z = 0.9f + i * 0.0001f;
-				pos2 = Vector3.Unproject(pos2, this.ld.Viewport, w.ProjectionMatrix, view, Matrix.Identity);
+				pos2 = Vector3.Unproject(pos2, this.device.Viewport, w.ProjectionMatrix, view, Matrix.Identity);
 				if (!Boards.Focused)
 				{
 					Vector3 mrc = w.PositionItem.Position;

@@ -120,8 +120,8 @@ namespace Dranefen.Showroom
 		internal void LoadTexture(ITextureManager manager)
 		{
 			if (texture != null) return;
-			SizeF a = AspectRatio;
-			texture = manager.CreateTexture(info.FullName, new Size(Math.Max(1, (int)(a.Width * TextureSize)), Math.Max(1, (int)(a.Height * TextureSize))));
+			SizeF aspect = AspectRatio;
+			texture = manager.CreateTexture(info.FullName, new Size(Math.Max(1, (int)(aspect.Width * TextureSize)), Math.Max(1, (int)(aspect.Height * TextureSize))));
 		}
 
 		/// <summary>
