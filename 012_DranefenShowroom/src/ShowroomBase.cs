@@ -14,67 +14,58 @@ namespace Dranefen.Showroom
 			// Returns an empty pick instead of testing the scene.
 			if (this.disposed) return new ItemEventArgs(null, e);
 			if (!this.initialized) throw new Exception(TextHelpers.DecodeBase64Text(@"UwBoAG8AdwByAG8AbwBtACAAbgBvAHQAIABpAG4AaQB0AGkAYQBsAGkAegBlAGQALgA="));
-			Camera w = this.CurrentCamera;
-			float y = 10000000f;
-			Item i = null;
-			ShowroomMenuStrip s = this.BoardContextMenu;
+			Camera camera = this.CurrentCamera;
+			float nearest = 10000000f;
+			Item picked = null;
 			// The old clicked item is cleared first so a right click on empty space leaves no
 			// stale target.
-			if (s != null && e.Button == System.Windows.Forms.MouseButtons.Right) this.BoardContextMenu.ClickedItem = null;
+			if (this.BoardContextMenu != null && e.Button == System.Windows.Forms.MouseButtons.Right) this.BoardContextMenu.ClickedItem = null;
 			for (int j = 0; j < this.Boards.Count; j++)
 			{
-				Board l = this.Boards[j];
-				if (l.Alpha <= 0) continue;
-				float x = e.X;
-				Vector3 src = new Vector3(x, e.Y, 0);
-				float a = e.X;
-				Vector3 dst = new Vector3(a, e.Y, 1);
+				Board board = this.Boards[j];
+				if (board.Alpha <= 0) continue;
+				Vector3 src = new Vector3(e.X, e.Y, 0);
+				Vector3 dst = new Vector3(e.X, e.Y, 1);
 				// The ray is unprojected with the board's world matrix, so it lands in board-local
 				// space and is tested against the shared board mesh.
-				src = Vector3.Unproject(src, this.device.Viewport, w.ProjectionMatrix, w.ViewMatrix, l.WorldMatrix);
-				dst = Vector3.Unproject(dst, this.device.Viewport, w.ProjectionMatrix, w.ViewMatrix, l.WorldMatrix);
+				src = Vector3.Unproject(src, this.device.Viewport, camera.ProjectionMatrix, camera.ViewMatrix, board.WorldMatrix);
+				dst = Vector3.Unproject(dst, this.device.Viewport, camera.ProjectionMatrix, camera.ViewMatrix, board.WorldMatrix);
 				dst = Vector3.Subtract(dst, src);
-				float b;
-				// b is the hit distance along the ray; the nearest item under the cursor across
+				float distance;
+				// The hit distance along the ray: the nearest item under the cursor across
 				// boards and thumbnails wins.
-				if (!((BaseMesh)this.boardMesh).Intersects(new Ray(src, dst), out b)) continue;
-				if (b < y)
+				if (!this.boardMesh.Intersects(new Ray(src, dst), out distance)) continue;
+				if (distance < nearest)
 				{
-					y = b;
-					i = l;
-					if (this.BoardContextMenu != null && e.Button == System.Windows.Forms.MouseButtons.Right) this.BoardContextMenu.ClickedItem = l;
+					nearest = distance;
+					picked = board;
+					if (this.BoardContextMenu != null && e.Button == System.Windows.Forms.MouseButtons.Right) this.BoardContextMenu.ClickedItem = board;
 				}
-				if (l.Thumbnails == null) continue;
-				for (int h = 0; h < l.Thumbnails.Count; h++)
+				if (board.Thumbnails == null) continue;
+				for (int h = 0; h < board.Thumbnails.Count; h++)
 				{
-					Thumbnail g = l.Thumbnails[h];
-					if (!g.InScene || g.Alpha <= 0) continue;
+					Thumbnail thumbnail = board.Thumbnails[h];
+					if (!thumbnail.InScene || thumbnail.Alpha <= 0) continue;
 					// Dragged thumbnails follow the cursor, so skipping them lets the pick find
 					// what lies beneath.
-					if (g.Dragged) continue;
-					float c = e.X;
-					float d = e.Y;
-					float r = 0;
-					src = new Vector3(c, d, r);
-					float p = e.X;
-					float q = e.Y;
-					float o = 1;
-					dst = new Vector3(p, q, o);
+					if (thumbnail.Dragged) continue;
+					src = new Vector3(e.X, e.Y, 0);
+					dst = new Vector3(e.X, e.Y, 1);
 					// Thumbnail local space is thumbnail world times board world, matching how
 					// thumbnails are placed on their board.
-					src = Vector3.Unproject(src, this.device.Viewport, w.ProjectionMatrix, w.ViewMatrix, g.WorldMatrix * l.WorldMatrix);
-					dst = Vector3.Unproject(dst, this.device.Viewport, w.ProjectionMatrix, w.ViewMatrix, g.WorldMatrix * l.WorldMatrix);
+					src = Vector3.Unproject(src, this.device.Viewport, camera.ProjectionMatrix, camera.ViewMatrix, thumbnail.WorldMatrix * board.WorldMatrix);
+					dst = Vector3.Unproject(dst, this.device.Viewport, camera.ProjectionMatrix, camera.ViewMatrix, thumbnail.WorldMatrix * board.WorldMatrix);
 					dst = Vector3.Subtract(dst, src);
-					if (!((BaseMesh)this.thumbnailMesh).Intersects(new Ray(src, dst), out b) || !(b < y)) continue;
-					y = b;
-					i = g;
-					if (this.ThumbnailContextMenu != null && e.Button == System.Windows.Forms.MouseButtons.Right) this.ThumbnailContextMenu.ClickedItem = g;
+					if (!this.thumbnailMesh.Intersects(new Ray(src, dst), out distance) || !(distance < nearest)) continue;
+					nearest = distance;
+					picked = thumbnail;
+					if (this.ThumbnailContextMenu != null && e.Button == System.Windows.Forms.MouseButtons.Right) this.ThumbnailContextMenu.ClickedItem = thumbnail;
 				}
 			}
-			ItemEventArgs u = new ItemEventArgs(i, e);
+			ItemEventArgs result = new ItemEventArgs(picked, e);
 			// The scene is redrawn on every pick, and so on every mouse event.
 			this.UpdateScene();
-			return u;
+			return result;
 		}
 		protected sealed override void OnMouseClick(System.Windows.Forms.MouseEventArgs e)
 		{
@@ -88,12 +79,11 @@ namespace Dranefen.Showroom
 		}
 		protected sealed override void OnMouseMove(System.Windows.Forms.MouseEventArgs e)
 		{
-			ItemEventArgs o = this.Pick(e);
-			if (o.Item != null)
+			ItemEventArgs pick = this.Pick(e);
+			if (pick.Item != null)
 			{
-				Item p = o.Item;
-				if (p.Type == ItemTypes.Thumbnail) this.OnThumbnailMouseMove((o.Item as Thumbnail));
-				else this.OnThumbnailMouseMove((Thumbnail)null);
+				if (pick.Item.Type == ItemTypes.Thumbnail) this.OnThumbnailMouseMove(pick.Item as Thumbnail);
+				else this.OnThumbnailMouseMove(null);
 			}
 			else
 			{
@@ -104,65 +94,58 @@ namespace Dranefen.Showroom
 			if (this.dragging) this.DragThumbnails(e);
 			this.mouseX = e.X;
 			this.mouseY = e.Y;
-			this.OnMouseMove(this, o);
+			this.OnMouseMove(this, pick);
 			base.OnMouseMove(e);
 		}
 		protected sealed override void OnMouseDown(System.Windows.Forms.MouseEventArgs e)
 		{
-			ItemEventArgs f = this.Pick(e);
-			ContextItemEventArgs q = new ContextItemEventArgs(f.Item, e);
-			System.Windows.Forms.MouseEventArgs l = e;
-			if (l.Button == System.Windows.Forms.MouseButtons.Right)
+			ItemEventArgs pick = this.Pick(e);
+			ContextItemEventArgs context = new ContextItemEventArgs(pick.Item, e);
+			if (e.Button == System.Windows.Forms.MouseButtons.Right)
 			{
-				if (f.Item == null)
+				if (pick.Item == null)
 				{
 					if (this.GeneralContextMenu != null)
 					{
-						this.OnGeneralContextMenuShow(this, q);
-						if (!q.Cancel)
+						this.OnGeneralContextMenuShow(this, context);
+						if (!context.Cancel)
 						{
-							ShowroomMenuStrip m = this.GeneralContextMenu;
-							System.Windows.Forms.MouseEventArgs n = e;
-							m.Show(this.PointToScreen(n.Location));
+							ShowroomMenuStrip menu = this.GeneralContextMenu;
+							menu.Show(this.PointToScreen(e.Location));
 						}
 					}
 				}
 				else
 				{
-					ItemEventArgs j = f;
-					Item p = j.Item;
-					ContextItemEventArgs k;
-					switch (p.Type)
+					switch (pick.Item.Type)
 					{
 						case ItemTypes.Board:
 							if (this.BoardContextMenu != null)
 							{
-								k = q;
-								this.OnBoardContextMenuShow(this, k);
-								if (!q.Cancel)
+								this.OnBoardContextMenuShow(this, context);
+								if (!context.Cancel)
 								{
-									ShowroomMenuStrip o = this.BoardContextMenu;
-									System.Windows.Forms.MouseEventArgs r = e;
-									o.Show(this.PointToScreen(r.Location));
+									ShowroomMenuStrip menu = this.BoardContextMenu;
+									menu.Show(this.PointToScreen(e.Location));
 								}
 							}
 							break;
 						case ItemTypes.Thumbnail:
 							if (this.ThumbnailContextMenu != null)
 							{
-								this.OnThumbnailContextMenuShow(this, q);
-								if (!q.Cancel)
+								this.OnThumbnailContextMenuShow(this, context);
+								if (!context.Cancel)
 								{
-									ShowroomMenuStrip o = this.ThumbnailContextMenu;
-									Point s = this.PointToScreen(e.Location);
-									o.Show(s);
+									ShowroomMenuStrip menu = this.ThumbnailContextMenu;
+									Point location = this.PointToScreen(e.Location);
+									menu.Show(location);
 								}
 							}
 							break;
 					}
 				}
 			}
-			this.OnMouseDown(this, f);
+			this.OnMouseDown(this, pick);
 			base.OnMouseDown(e);
 		}
 		protected sealed override void OnMouseUp(System.Windows.Forms.MouseEventArgs e)
@@ -201,7 +184,7 @@ namespace Dranefen.Showroom
 		}
 		protected override void OnMouseEnter(EventArgs e)
 		{
-			bool v = this.Focus();
+			this.Focus();
 			base.OnMouseEnter(e);
 		}
 		protected override void OnMouseLeave(EventArgs e)
@@ -210,20 +193,20 @@ namespace Dranefen.Showroom
 			// control once the cursor leaves.
 			if (this.DraggedItems.Count > 0)
 			{
-				int c = 0;
-				int d = 0;
-				int b = this.ClientRectangle.Width / 2;
-				int a = this.ClientRectangle.Height / 2;
-				MouseEventArgs f = new MouseEventArgs(MouseButtons.None, c, b, a, d);
-				this.OnMouseMove(f);
+				int clicks = 0;
+				int delta = 0;
+				int x = this.ClientRectangle.Width / 2;
+				int y = this.ClientRectangle.Height / 2;
+				MouseEventArgs move = new MouseEventArgs(MouseButtons.None, clicks, x, y, delta);
+				this.OnMouseMove(move);
 			}
 			this.OnThumbnailMouseMove(null);
 			base.OnMouseLeave(e);
 		}
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
-			System.Windows.Forms.Keys g = e.KeyCode;
-			if (g == System.Windows.Forms.Keys.Escape) this.ExitFullScreen();
+			System.Windows.Forms.Keys key = e.KeyCode;
+			if (key == System.Windows.Forms.Keys.Escape) this.ExitFullScreen();
 			base.OnKeyDown(e);
 		}
 		/// <summary>
@@ -243,19 +226,12 @@ namespace Dranefen.Showroom
 			if (thumbnail.Dragged) return;
 			// Flags the next tick to visit every dragged item once.
 			this.dragStarted = true;
-			Board d = thumbnail.Board;
-			Vector3 v = thumbnail.Position;
-			Vector4 a = Vector3.Transform(v, d.WorldMatrix);
-			Thumbnail w = thumbnail;
-			float x = a.X;
-			float y = a.Y;
-			w.Position = new Vector3(x, y, a.Z);
-			Thumbnail c = thumbnail;
-			Vector3 e = c.Rotation;
-			Board f = thumbnail.Board;
-			c.Rotation = e + f.Rotation;
-			Thumbnail g = thumbnail;
-			g.SetWorldMatrix();
+			Board board = thumbnail.Board;
+			Vector3 position = thumbnail.Position;
+			Vector4 world = Vector3.Transform(position, board.WorldMatrix);
+			thumbnail.Position = new Vector3(world.X, world.Y, world.Z);
+			thumbnail.Rotation = thumbnail.Rotation + board.Rotation;
+			thumbnail.SetWorldMatrix();
 			thumbnail.Dragged = true;
 			DraggedItems.Add(ref thumbnail);
 			this.dragTimer.Start();
@@ -268,31 +244,19 @@ namespace Dranefen.Showroom
 		{
 			if (thumbnail.Dragged)
 			{
-				Board b = thumbnail.Board;
-				Vector3 e = thumbnail.Position;
+				Board board = thumbnail.Board;
+				Vector3 position = thumbnail.Position;
 				// The inverse board matrix undoes the transform StartDrag applied.
-				Vector4 d = Vector3.Transform(e, Matrix.Invert(b.WorldMatrix));
-				Thumbnail f = thumbnail;
-				float g = d.X;
-				float h = d.Y;
-				float i = d.Z;
-				f.Position = new Vector3(g, h, i);
-				Thumbnail j = thumbnail;
-				Vector3 k = j.Rotation;
-				Thumbnail l = thumbnail;
-				Board m = l.Board;
-				j.Rotation = k - m.Rotation;
+				Vector4 local = Vector3.Transform(position, Matrix.Invert(board.WorldMatrix));
+				thumbnail.Position = new Vector3(local.X, local.Y, local.Z);
+				thumbnail.Rotation = thumbnail.Rotation - board.Rotation;
 				thumbnail.SetWorldMatrix();
 				thumbnail.Dragged = false;
-				ReferencedThumbnailCollection o = this.DraggedItems;
-				int n = o.GetThumbnailIndex(ref thumbnail);
-				if (n != -1) this.DraggedItems.Remove(ref thumbnail);
-				Thumbnail p = thumbnail;
-				Board q = p.Board;
-				q.Thumbnails.Reposition();
+				int index = this.DraggedItems.GetThumbnailIndex(ref thumbnail);
+				if (index != -1) this.DraggedItems.Remove(ref thumbnail);
+				board.Thumbnails.Reposition();
 			}
-			ReferencedThumbnailCollection r = this.DraggedItems;
-			if (r.Count == 0) this.dragTimer.Stop();
+			if (this.DraggedItems.Count == 0) this.dragTimer.Stop();
 		}
 		public void StopDrag()
 		{
@@ -303,10 +267,10 @@ namespace Dranefen.Showroom
 		/// eases rotation and scale, and fades alpha. Only the first raysCount (at most 10) items
 		/// fan out; the rest are hidden.
 		/// </summary>
-		private void DragThumbnails(object O, EventArgs dsc)
+		private void DragThumbnails(object sender, EventArgs e)
 		{
 			if (DraggedItems.Count <= 0) return;
-			Camera w = this.CurrentCamera;
+			Camera camera = this.CurrentCamera;
 			int raysCount = 10;
 			if (raysCount > DraggedItems.Count) raysCount = DraggedItems.Count;
 			// Right after StartDrag every dragged item is visited once, so items past the first
@@ -316,86 +280,59 @@ namespace Dranefen.Showroom
 			// The full circle is split among the fanned items, e.g. 4 items gives PI/2 between
 			// neighbours.
 			float baseAngle = (float)Math.PI * 2 / raysCount;
-			Matrix view = w.ViewMatrix;
+			Matrix view = camera.ViewMatrix;
 			for (int i = 0; i < raysReverseCount; i++)
 			{
 				if (i >= DraggedItems.Count) continue;
 				Thumbnail current = DraggedItems[i];
-				Board board = current.Board;
-				Vector3 pos = current.Position;
-				Vector3 pos2 = pos;
+				Vector3 target = current.Position;
 				SlimDX.Viewport viewport = this.device.Viewport;
-				Matrix projection = w.ProjectionMatrix;
-				Matrix world = view;
-				Matrix worldMatrix = Matrix.Identity;
-				pos2 = Vector3.Project(pos2, viewport, projection, world, worldMatrix);
+				Matrix projection = camera.ProjectionMatrix;
+				target = Vector3.Project(target, viewport, projection, view, Matrix.Identity);
 				if (DraggedItems.Count == 1)
 				{
-					pos2.X = this.mouseX;
-					pos2.Y = this.mouseY;
+					target.X = this.mouseX;
+					target.Y = this.mouseY;
 				}
 				else
 				{
 					// Items sit on a 100-pixel circle around the cursor, starting straight up and
 					// going clockwise in screen space.
-					pos2.X = mouseX + (float)Math.Sin(baseAngle * i) * 100;
-					pos2.Y = mouseY - (float)Math.Cos(baseAngle * i) * 100;
+					target.X = mouseX + (float)Math.Sin(baseAngle * i) * 100;
+					target.Y = mouseY - (float)Math.Cos(baseAngle * i) * 100;
 				}
 				// A tiny per-item depth step keeps the fanned thumbnails from sharing a depth.
-				if (Boards.Focused) pos2.Z = 0.9f + i * 0.0001f;
-				pos2 = Vector3.Unproject(pos2, this.device.Viewport, w.ProjectionMatrix, view, Matrix.Identity);
+				if (Boards.Focused) target.Z = 0.9f + i * 0.0001f;
+				target = Vector3.Unproject(target, this.device.Viewport, camera.ProjectionMatrix, view, Matrix.Identity);
 				if (!Boards.Focused)
 				{
-					Vector3 mrc = w.PositionItem.Position;
+					Vector3 eye = camera.PositionItem.Position;
 					// Without a focused board, depth is set in world space just in front of the
 					// camera, each item 0.1 further back.
-					pos2.Z = mrc.Z - 10 - i * 0.1f;
+					target.Z = eye.Z - 10 - i * 0.1f;
 				}
 				if (i >= raysCount)
 				{
 					current.Alpha = 0;
 					continue;
 				}
-				Thumbnail replace = current;
-				Vector3 last = current.Position;
-				Vector3 mrd = pos2;
-				Vector3 first = current.Position;
 				// Easing by 0.2 per tick closes 20% of the remaining gap, so a thumbnail trails
 				// the cursor instead of jumping.
-				Vector3 pos3 = last + (mrd - first) * 0.2f;
-				replace.Position = pos3;
-				Vector3 rotationDiff = Boards.Focused ? Boards.FocusedBoard.Rotation : new Vector3();
+				current.Position = current.Position + (target - current.Position) * 0.2f;
+				Vector3 rotation = Boards.Focused ? Boards.FocusedBoard.Rotation : new Vector3();
 				float angle = baseAngle * i;
-				rotationDiff.Z = angle;
-				Thumbnail replace2 = current;
-				Vector3 last2 = current.Rotation;
-				Vector3 mrd2 = rotationDiff;
-				Vector3 first2 = current.Rotation;
-				Vector3 rot = last2 + (mrd2 - first2) * 0.2f;
-				replace2.Rotation = rot;
-				Thumbnail replace3 = current;
-				Thumbnail replace4 = current;
+				rotation.Z = angle;
+				current.Rotation = current.Rotation + (rotation - current.Rotation) * 0.2f;
 				// Target alpha falls linearly with index, e.g. 4 items gives 255, 191, 127, 63 for
 				// i = 0..3.
 				short alpha = (short)(255 - 255f / DraggedItems.Count * i);
 				if (alpha < 0) alpha = 0;
 				// Alpha moves 10% of the way to its target per tick; the short cast truncates, so
 				// gaps under 10 stop closing.
-				replace3.Alpha = (short)(replace4.Alpha + (short)((alpha - current.Alpha) * 0.1f));
-				Thumbnail replace5 = current;
-				Thumbnail replace6 = current;
-				Thumbnail replace7 = current;
-				float mr = 1f * current.AspectRatio.Width;
-				float mr2 = 1f;
-				Thumbnail mrc2 = current;
-				System.Drawing.SizeF mrc3 = mrc2.AspectRatio;
-				Vector3 complex = new Vector3(mr, mr2 * mrc3.Height, 0.04f);
-				Thumbnail mrc4 = current;
-				Vector3 first3 = mrc4.Scale;
-				Vector3 amount = (complex - first3) * 0.1f;
-				Vector3 scale = replace6.Scale + amount;
-				replace5.Scale = scale;
-				replace7.SetWorldMatrix();
+				current.Alpha = (short)(current.Alpha + (short)((alpha - current.Alpha) * 0.1f));
+				Vector3 scale = new Vector3(current.AspectRatio.Width, current.AspectRatio.Height, 0.04f);
+				current.Scale = current.Scale + (scale - current.Scale) * 0.1f;
+				current.SetWorldMatrix();
 			}
 			UpdateScene();
 		}
