@@ -6,7 +6,6 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Xml.Serialization;
 using Dranefen.Update;
-using UpdateManager;
 using Xunit;
 
 namespace Dranefen.Tests

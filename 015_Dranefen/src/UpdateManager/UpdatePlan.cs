@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Dranefen.Update;
 
-namespace UpdateManager;
+namespace Dranefen.Update;
 
 internal sealed class UpdatePlan
 {
@@ -66,79 +65,74 @@ internal sealed class UpdatePlan
 
     private void ResolveCommandPaths(ExternalCommand[] commands)
     {
-        ExternalCommand[] externalCommand = commands;
-        for (int i = 0; i < externalCommand.Length; i++)
+        for (int i = 0; i < commands.Length; i++)
         {
-            ExternalCommand externalCommand2 = externalCommand[i];
-            LocationResolver.ResolvePath(this.applicationLocations, ref externalCommand2.Filename);
+            ExternalCommand command = commands[i];
+            LocationResolver.ResolvePath(this.applicationLocations, ref command.Filename);
         }
     }
 
     private void ResolveRegistryValues(VersionRegistryValue[] values)
     {
-        VersionRegistryValue[] array = values;
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < values.Length; i++)
         {
-            VersionRegistryValue versionRegistryValue = array[i];
-            LocationResolver.ResolvePath(this.applicationLocations, ref versionRegistryValue.Value);
+            VersionRegistryValue registryValue = values[i];
+            LocationResolver.ResolvePath(this.applicationLocations, ref registryValue.Value);
         }
     }
 
     private void ResolveFilePaths(VersionFile[] files)
     {
-        VersionFile[] array = files;
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < files.Length; i++)
         {
-            VersionFile versionFile = array[i];
-            LocationResolver.ResolvePath(this.applicationLocations, ref versionFile.LocalPath);
+            VersionFile file = files[i];
+            LocationResolver.ResolvePath(this.applicationLocations, ref file.LocalPath);
         }
     }
 
     private void CompareObjects(IList<VersionObjectChange> objects, IVersionComparable[] oldObjects, IVersionComparable[] newObjects)
     {
-        IVersionComparable[] array = oldObjects;
-        IVersionComparable[] array2 = newObjects;
-        Array.Sort<IVersionComparable>(array);
-        Array.Sort<IVersionComparable>(array2);
-        int num = 0;
-        int num2 = 0;
-        while (num < array.Length && num2 < array2.Length)
+        Array.Sort<IVersionComparable>(oldObjects);
+        Array.Sort<IVersionComparable>(newObjects);
+        int oldIndex = 0;
+        int newIndex = 0;
+        while (oldIndex < oldObjects.Length && newIndex < newObjects.Length)
         {
-            string id = array[num].Id;
-            IVersionComparable versionComparable = array2[num2];
-            int num3 = id.CompareTo(versionComparable.Id);
-            if (num3 == 0)
+            string oldId = oldObjects[oldIndex].Id;
+            IVersionComparable newObject = newObjects[newIndex];
+            int comparison = oldId.CompareTo(newObject.Id);
+            if (comparison == 0)
             {
-                if (array2[num2].CompareVersionTo(array[num]) == 0)
+                if (newObjects[newIndex].CompareVersionTo(oldObjects[oldIndex]) == 0)
                 {
-                    objects.Add(new VersionObjectChange(array[num], VersionObjectState.Unchanged));
+                    objects.Add(new VersionObjectChange(oldObjects[oldIndex], VersionObjectState.Unchanged));
                 }
                 else
                 {
-                    objects.Add(new VersionObjectChange(array2[num2], VersionObjectState.Modified));
+                    objects.Add(new VersionObjectChange(newObjects[newIndex], VersionObjectState.Modified));
                 }
-                num++;
-                num2++;
+                oldIndex++;
+                newIndex++;
                 continue;
             }
-            if (num3 >= 0)
+            if (comparison >= 0)
             {
-                objects.Add(new VersionObjectChange(array2[num2], VersionObjectState.Added));
-                num2++;
+                objects.Add(new VersionObjectChange(newObjects[newIndex], VersionObjectState.Added));
+                newIndex++;
                 continue;
             }
-            objects.Add(new VersionObjectChange(array[num], VersionObjectState.Deleted));
-            num++;
+            objects.Add(new VersionObjectChange(oldObjects[oldIndex], VersionObjectState.Deleted));
+            oldIndex++;
         }
-        while (num < array.Length)
+        while (oldIndex < oldObjects.Length)
         {
-            objects.Add(new VersionObjectChange(array[num], VersionObjectState.Deleted));
-            num++;
+            objects.Add(new VersionObjectChange(oldObjects[oldIndex], VersionObjectState.Deleted));
+            oldIndex++;
         }
-        while (num2 < array2.Length)
+        while (newIndex < newObjects.Length)
         {
-            objects.Add(new VersionObjectChange(array2[num2], VersionObjectState.Added));
-            num2++;
+            objects.Add(new VersionObjectChange(newObjects[newIndex], VersionObjectState.Added));
+            newIndex++;
         }
     }
 

@@ -7,7 +7,6 @@ using System.Net;
 using System.Reflection;
 using System.Xml;
 using Microsoft.Win32;
-using UpdateManager;
 
 namespace Dranefen.Update
 {

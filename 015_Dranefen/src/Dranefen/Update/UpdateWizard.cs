@@ -7,7 +7,6 @@ using Dranefen.General;
 using Dranefen.General.Forms;
 using Dranefen.General.Threading;
 using Dranefen.GUI;
-using UpdateManager;
 
 namespace Dranefen.Update
 {
