@@ -93,7 +93,7 @@ namespace Dranefen.Tests
 				host.Show();
 				ClickAndAnswer<UpdateWizard>(host, "checkForUpdatesMenuItem", wizard =>
 				{
-					versions = wizard.Controls.Find("updateRequiredLabel", true)[0].Text + " > " + wizard.Controls.Find("updateInstalledLabel", true)[0].Text;
+					versions = wizard.Controls.Find("installedVersionLabel", true)[0].Text + " > " + wizard.Controls.Find("newVersionLabel", true)[0].Text;
 					return !versions.EndsWith("> ");
 				});
 			}

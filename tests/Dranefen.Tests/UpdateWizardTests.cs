@@ -18,7 +18,7 @@ namespace Dranefen.Tests
 		[Theory]
 		[InlineData("1.0", "defaultPanel2", true, 1)]
 		[InlineData("0.9", "defaultPanel2", false, 1)]
-		[InlineData("1.1", "pageDownloading", true, 0)]
+		[InlineData("1.1", "pageResult", true, 0)]
 		public void CheckingForUpdatesShowsTheNewVersionRefusesBelowTheMinimumOrFindsNone(string installed, string page, bool nextEnabled, int changes)
 		{
 			string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());

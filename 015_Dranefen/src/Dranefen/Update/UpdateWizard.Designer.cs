@@ -10,18 +10,18 @@ namespace Dranefen.Update
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			this.defaultPanel4 = new HostedPanel();
+			this.pageChecking = new HostedPanel();
 			this.pageUpdating = new HostedPanel();
-			this.pageDownloading = new HostedPanel();
-			this.defaultPanel3 = new HostedPanel();
-			this.pageChanges = new HostedPanel();
+			this.pageResult = new HostedPanel();
+			this.errorPanel = new HostedPanel();
+			this.finishedPanel = new HostedPanel();
 			this.columnType = new ColumnHeader();
 			this.columnDetails = new ColumnHeader();
 			this.label1 = new Label();
 			this.label2 = new Label();
 			this.panelAdvancedOptions = new Panel();
-			this.pageUpdatesCheckBox = new Dranefen.GUI.CheckBox();
-			this.panel2 = new Panel();
+			this.finalVersionsOnlyCheckBox = new Dranefen.GUI.CheckBox();
+			this.betaNotePanel = new Panel();
 			this.label10 = new Label();
 			this.panel4 = new Panel();
 			this.label19 = new Label();
@@ -29,18 +29,18 @@ namespace Dranefen.Update
 			this.label14 = new Label();
 			this.inlineHelpLabel = new Label();
 			this.label6 = new Label();
-			this.updateRequiredLabel = new Label();
+			this.installedVersionLabel = new Label();
 			this.label7 = new Label();
-			this.updateInstalledLabel = new Label();
+			this.newVersionLabel = new Label();
 			this.updateDetailsLabel = new Label();
 			this.showChangesLinkLabel = new LinkLabel();
-			this.panel1 = new Panel();
+			this.changesPanel = new Panel();
 			this.listViewChanges = new ListView();
-			this.label5 = new Label();
-			this.panel3 = new Panel();
+			this.clickNextLabel = new Label();
+			this.fullSetupPanel = new Panel();
 			this.labelDownloadPageSteps1 = new Label();
 			this.labelDownloadPageSteps2 = new Label();
-			this.linkLabel1 = new LinkLabel();
+			this.directDownloadLinkLabel = new LinkLabel();
 			this.labelDownloadPageSteps3 = new Label();
 			this.label8 = new Label();
 			this.labelFileProgress = new Label();
@@ -48,10 +48,10 @@ namespace Dranefen.Update
 			this.label9 = new Label();
 			this.progressBarTotal = new Dranefen.GUI.ProgressBar();
 			this.label16 = new Label();
-			this.panelsHost = new PanelsHost();
+			this.resultPanelsHost = new PanelsHost();
 			this.labelHeader = new Label();
 			this.labelMessage = new Label();
-			this.linkLabel = new LinkLabel();
+			this.downloadPageLinkLabel = new LinkLabel();
 			this.label17 = new Label();
 			this.label18 = new Label();
 			this.SuspendLayout();
@@ -79,21 +79,21 @@ namespace Dranefen.Update
 			this.panelAdvancedOptions.Size = new Size(480, 110);
 			this.defaultPanel1.Controls.Add(this.panelAdvancedOptions);
 			//
-			// pageUpdatesCheckBox
+			// finalVersionsOnlyCheckBox
 			//
-			this.pageUpdatesCheckBox.Location = new Point(8, 8);
-			this.pageUpdatesCheckBox.Name = "pageUpdatesCheckBox";
-			this.pageUpdatesCheckBox.Size = new Size(460, 24);
-			this.pageUpdatesCheckBox.Text = "Look for final versions only";
-			this.pageUpdatesCheckBox.CheckedChanged += new EventHandler(this.pageUpdatesCheckBox_CheckedChanged);
-			this.panelAdvancedOptions.Controls.Add(this.pageUpdatesCheckBox);
+			this.finalVersionsOnlyCheckBox.Location = new Point(8, 8);
+			this.finalVersionsOnlyCheckBox.Name = "finalVersionsOnlyCheckBox";
+			this.finalVersionsOnlyCheckBox.Size = new Size(460, 24);
+			this.finalVersionsOnlyCheckBox.Text = "Look for final versions only";
+			this.finalVersionsOnlyCheckBox.CheckedChanged += new EventHandler(this.finalVersionsOnlyCheckBox_CheckedChanged);
+			this.panelAdvancedOptions.Controls.Add(this.finalVersionsOnlyCheckBox);
 			//
-			// panel2
+			// betaNotePanel
 			//
-			this.panel2.Location = new Point(8, 36);
-			this.panel2.Name = "panel2";
-			this.panel2.Size = new Size(460, 60);
-			this.panelAdvancedOptions.Controls.Add(this.panel2);
+			this.betaNotePanel.Location = new Point(8, 36);
+			this.betaNotePanel.Name = "betaNotePanel";
+			this.betaNotePanel.Size = new Size(460, 60);
+			this.panelAdvancedOptions.Controls.Add(this.betaNotePanel);
 			//
 			// label10
 			//
@@ -101,7 +101,7 @@ namespace Dranefen.Update
 			this.label10.Name = "label10";
 			this.label10.Size = new Size(460, 56);
 			this.label10.Text = "Beta versions are offered too. They may still hold errors that the final versions will not.";
-			this.panel2.Controls.Add(this.label10);
+			this.betaNotePanel.Controls.Add(this.label10);
 			//
 			// panel4
 			//
@@ -132,7 +132,7 @@ namespace Dranefen.Update
 			this.label14.Name = "label14";
 			this.label14.Size = new Size(480, 20);
 			this.label14.Text = "Looking for updates on the update server...";
-			this.defaultPanel4.Controls.Add(this.label14);
+			this.pageChecking.Controls.Add(this.label14);
 			//
 			// inlineHelpLabel
 			//
@@ -140,7 +140,7 @@ namespace Dranefen.Update
 			this.inlineHelpLabel.Name = "inlineHelpLabel";
 			this.inlineHelpLabel.Size = new Size(480, 36);
 			this.inlineHelpLabel.Text = "This may take a moment.";
-			this.defaultPanel4.Controls.Add(this.inlineHelpLabel);
+			this.pageChecking.Controls.Add(this.inlineHelpLabel);
 			//
 			// label6
 			//
@@ -150,12 +150,12 @@ namespace Dranefen.Update
 			this.label6.Text = "Installed version:";
 			this.defaultPanel2.Controls.Add(this.label6);
 			//
-			// updateRequiredLabel
+			// installedVersionLabel
 			//
-			this.updateRequiredLabel.Location = new Point(150, 0);
-			this.updateRequiredLabel.Name = "updateRequiredLabel";
-			this.updateRequiredLabel.Size = new Size(330, 20);
-			this.defaultPanel2.Controls.Add(this.updateRequiredLabel);
+			this.installedVersionLabel.Location = new Point(150, 0);
+			this.installedVersionLabel.Name = "installedVersionLabel";
+			this.installedVersionLabel.Size = new Size(330, 20);
+			this.defaultPanel2.Controls.Add(this.installedVersionLabel);
 			//
 			// label7
 			//
@@ -165,12 +165,12 @@ namespace Dranefen.Update
 			this.label7.Text = "New version:";
 			this.defaultPanel2.Controls.Add(this.label7);
 			//
-			// updateInstalledLabel
+			// newVersionLabel
 			//
-			this.updateInstalledLabel.Location = new Point(150, 22);
-			this.updateInstalledLabel.Name = "updateInstalledLabel";
-			this.updateInstalledLabel.Size = new Size(330, 20);
-			this.defaultPanel2.Controls.Add(this.updateInstalledLabel);
+			this.newVersionLabel.Location = new Point(150, 22);
+			this.newVersionLabel.Name = "newVersionLabel";
+			this.newVersionLabel.Size = new Size(330, 20);
+			this.defaultPanel2.Controls.Add(this.newVersionLabel);
 			//
 			// updateDetailsLabel
 			//
@@ -188,12 +188,12 @@ namespace Dranefen.Update
 			this.showChangesLinkLabel.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabel_Click);
 			this.defaultPanel2.Controls.Add(this.showChangesLinkLabel);
 			//
-			// panel1
+			// changesPanel
 			//
-			this.panel1.Location = new Point(0, 92);
-			this.panel1.Name = "panel1";
-			this.panel1.Size = new Size(480, 130);
-			this.defaultPanel2.Controls.Add(this.panel1);
+			this.changesPanel.Location = new Point(0, 92);
+			this.changesPanel.Name = "changesPanel";
+			this.changesPanel.Size = new Size(480, 130);
+			this.defaultPanel2.Controls.Add(this.changesPanel);
 			//
 			// listViewChanges
 			//
@@ -205,23 +205,23 @@ namespace Dranefen.Update
 			this.listViewChanges.FullRowSelect = true;
 			this.listViewChanges.HeaderStyle = ColumnHeaderStyle.Nonclickable;
 			this.listViewChanges.View = View.Details;
-			this.panel1.Controls.Add(this.listViewChanges);
+			this.changesPanel.Controls.Add(this.listViewChanges);
 			//
-			// label5
+			// clickNextLabel
 			//
-			this.label5.Location = new Point(0, 230);
-			this.label5.Name = "label5";
-			this.label5.Size = new Size(480, 20);
-			this.label5.Text = "Click Next to install the new version.";
-			this.defaultPanel2.Controls.Add(this.label5);
+			this.clickNextLabel.Location = new Point(0, 230);
+			this.clickNextLabel.Name = "clickNextLabel";
+			this.clickNextLabel.Size = new Size(480, 20);
+			this.clickNextLabel.Text = "Click Next to install the new version.";
+			this.defaultPanel2.Controls.Add(this.clickNextLabel);
 			//
-			// panel3
+			// fullSetupPanel
 			//
-			this.panel3.Location = new Point(0, 230);
-			this.panel3.Name = "panel3";
-			this.panel3.Size = new Size(480, 80);
-			this.panel3.Visible = false;
-			this.defaultPanel2.Controls.Add(this.panel3);
+			this.fullSetupPanel.Location = new Point(0, 230);
+			this.fullSetupPanel.Name = "fullSetupPanel";
+			this.fullSetupPanel.Size = new Size(480, 80);
+			this.fullSetupPanel.Visible = false;
+			this.defaultPanel2.Controls.Add(this.fullSetupPanel);
 			//
 			// labelDownloadPageSteps1
 			//
@@ -229,7 +229,7 @@ namespace Dranefen.Update
 			this.labelDownloadPageSteps1.Name = "labelDownloadPageSteps1";
 			this.labelDownloadPageSteps1.Size = new Size(480, 20);
 			this.labelDownloadPageSteps1.Text = "This version is too old to be updated.";
-			this.panel3.Controls.Add(this.labelDownloadPageSteps1);
+			this.fullSetupPanel.Controls.Add(this.labelDownloadPageSteps1);
 			//
 			// labelDownloadPageSteps2
 			//
@@ -237,15 +237,15 @@ namespace Dranefen.Update
 			this.labelDownloadPageSteps2.Name = "labelDownloadPageSteps2";
 			this.labelDownloadPageSteps2.Size = new Size(480, 20);
 			this.labelDownloadPageSteps2.Text = "Download the full setup of the new version from:";
-			this.panel3.Controls.Add(this.labelDownloadPageSteps2);
+			this.fullSetupPanel.Controls.Add(this.labelDownloadPageSteps2);
 			//
-			// linkLabel1
+			// directDownloadLinkLabel
 			//
-			this.linkLabel1.Location = new Point(0, 40);
-			this.linkLabel1.Name = "linkLabel1";
-			this.linkLabel1.Size = new Size(480, 20);
-			this.linkLabel1.LinkClicked += new LinkLabelLinkClickedEventHandler(this.downloadLink_Click);
-			this.panel3.Controls.Add(this.linkLabel1);
+			this.directDownloadLinkLabel.Location = new Point(0, 40);
+			this.directDownloadLinkLabel.Name = "directDownloadLinkLabel";
+			this.directDownloadLinkLabel.Size = new Size(480, 20);
+			this.directDownloadLinkLabel.LinkClicked += new LinkLabelLinkClickedEventHandler(this.downloadLink_Click);
+			this.fullSetupPanel.Controls.Add(this.directDownloadLinkLabel);
 			//
 			// labelDownloadPageSteps3
 			//
@@ -253,7 +253,7 @@ namespace Dranefen.Update
 			this.labelDownloadPageSteps3.Name = "labelDownloadPageSteps3";
 			this.labelDownloadPageSteps3.Size = new Size(480, 20);
 			this.labelDownloadPageSteps3.Text = "and install it over this version.";
-			this.panel3.Controls.Add(this.labelDownloadPageSteps3);
+			this.fullSetupPanel.Controls.Add(this.labelDownloadPageSteps3);
 			//
 			// label8
 			//
@@ -299,13 +299,13 @@ namespace Dranefen.Update
 			this.label16.Text = "The pending-actions processor puts the files in place once this program has closed.";
 			this.pageUpdating.Controls.Add(this.label16);
 			//
-			// panelsHost
+			// resultPanelsHost
 			//
-			this.panelsHost.Location = new Point(0, 0);
-			this.panelsHost.Name = "panelsHost";
-			this.panelsHost.Size = new Size(480, 300);
-			this.panelsHost.Dock = DockStyle.Fill;
-			this.pageDownloading.Controls.Add(this.panelsHost);
+			this.resultPanelsHost.Location = new Point(0, 0);
+			this.resultPanelsHost.Name = "resultPanelsHost";
+			this.resultPanelsHost.Size = new Size(480, 300);
+			this.resultPanelsHost.Dock = DockStyle.Fill;
+			this.pageResult.Controls.Add(this.resultPanelsHost);
 			//
 			// labelHeader
 			//
@@ -313,21 +313,21 @@ namespace Dranefen.Update
 			this.labelHeader.Name = "labelHeader";
 			this.labelHeader.Size = new Size(480, 20);
 			this.labelHeader.Text = "Details:";
-			this.defaultPanel3.Controls.Add(this.labelHeader);
+			this.errorPanel.Controls.Add(this.labelHeader);
 			//
 			// labelMessage
 			//
 			this.labelMessage.Location = new Point(0, 24);
 			this.labelMessage.Name = "labelMessage";
 			this.labelMessage.Size = new Size(480, 110);
-			this.defaultPanel3.Controls.Add(this.labelMessage);
+			this.errorPanel.Controls.Add(this.labelMessage);
 			//
-			// linkLabel
+			// downloadPageLinkLabel
 			//
-			this.linkLabel.Location = new Point(0, 140);
-			this.linkLabel.Name = "linkLabel";
-			this.linkLabel.Size = new Size(480, 20);
-			this.defaultPanel3.Controls.Add(this.linkLabel);
+			this.downloadPageLinkLabel.Location = new Point(0, 140);
+			this.downloadPageLinkLabel.Name = "downloadPageLinkLabel";
+			this.downloadPageLinkLabel.Size = new Size(480, 20);
+			this.errorPanel.Controls.Add(this.downloadPageLinkLabel);
 			//
 			// label17
 			//
@@ -335,7 +335,7 @@ namespace Dranefen.Update
 			this.label17.Name = "label17";
 			this.label17.Size = new Size(480, 20);
 			this.label17.Text = "The update has been prepared.";
-			this.pageChanges.Controls.Add(this.label17);
+			this.finishedPanel.Controls.Add(this.label17);
 			//
 			// label18
 			//
@@ -343,7 +343,7 @@ namespace Dranefen.Update
 			this.label18.Name = "label18";
 			this.label18.Size = new Size(480, 20);
 			this.label18.Text = "Click Finish to close the wizard.";
-			this.pageChanges.Controls.Add(this.label18);
+			this.finishedPanel.Controls.Add(this.label18);
 			//
 			// columnType, columnDetails
 			//
@@ -356,24 +356,24 @@ namespace Dranefen.Update
 			//
 			this.defaultPanel1.Text = "Welcome";
 			this.defaultPanel2.Text = "Update Available";
-			this.defaultPanel4.Name = "defaultPanel4";
-			this.defaultPanel4.Text = "Checking for Updates";
-			this.PanelsHost.Controls.Add(this.defaultPanel4);
+			this.pageChecking.Name = "pageChecking";
+			this.pageChecking.Text = "Checking for Updates";
+			this.PanelsHost.Controls.Add(this.pageChecking);
 			this.pageUpdating.Name = "pageUpdating";
 			this.pageUpdating.Text = "Updating";
 			this.PanelsHost.Controls.Add(this.pageUpdating);
-			this.pageDownloading.Name = "pageDownloading";
-			this.PanelsHost.Controls.Add(this.pageDownloading);
+			this.pageResult.Name = "pageResult";
+			this.PanelsHost.Controls.Add(this.pageResult);
 			this.PanelsHost.Controls.SetChildIndex(this.defaultPanel1, 0);
-			this.PanelsHost.Controls.SetChildIndex(this.defaultPanel4, 1);
+			this.PanelsHost.Controls.SetChildIndex(this.pageChecking, 1);
 			this.PanelsHost.Controls.SetChildIndex(this.defaultPanel2, 2);
 			this.PanelsHost.Controls.SetChildIndex(this.pageUpdating, 3);
-			this.PanelsHost.Controls.SetChildIndex(this.pageDownloading, 4);
-			this.PanelsHost.SelectedPanelChanged += new EventHandler<PanelsHost.HostedPanelEventArgs>(this.PanelsHost_HostedPanelClosing);
-			this.defaultPanel3.Name = "defaultPanel3";
-			this.panelsHost.Controls.Add(this.defaultPanel3);
-			this.pageChanges.Name = "pageChanges";
-			this.panelsHost.Controls.Add(this.pageChanges);
+			this.PanelsHost.Controls.SetChildIndex(this.pageResult, 4);
+			this.PanelsHost.SelectedPanelChanged += new EventHandler<PanelsHost.HostedPanelEventArgs>(this.PanelsHost_SelectedPanelChanged);
+			this.errorPanel.Name = "errorPanel";
+			this.resultPanelsHost.Controls.Add(this.errorPanel);
+			this.finishedPanel.Name = "finishedPanel";
+			this.resultPanelsHost.Controls.Add(this.finishedPanel);
 			//
 			// UpdateWizard
 			//

@@ -18,19 +18,19 @@ namespace Dranefen.Update
 
 		private Label label2;
 
-		private Panel panel1;
+		private Panel changesPanel;
 
 		private LinkLabel showChangesLinkLabel;
 
-		private Label updateInstalledLabel;
+		private Label newVersionLabel;
 
-		private Label label5;
+		private Label clickNextLabel;
 
 		private Label label6;
 
 		private HostedPanel pageUpdating;
 
-		private HostedPanel pageDownloading;
+		private HostedPanel pageResult;
 
 		private Label label7;
 
@@ -46,7 +46,7 @@ namespace Dranefen.Update
 
 		private Panel panelAdvancedOptions;
 
-		private Dranefen.GUI.CheckBox pageUpdatesCheckBox;
+		private Dranefen.GUI.CheckBox finalVersionsOnlyCheckBox;
 
 		private ListView listViewChanges;
 
@@ -56,11 +56,11 @@ namespace Dranefen.Update
 
 		private Label label10;
 
-		private Label updateRequiredLabel;
+		private Label installedVersionLabel;
 
 		private Label updateDetailsLabel;
 
-		private Panel panel2;
+		private Panel betaNotePanel;
 
 		private Label labelDownloadPageSteps3;
 
@@ -68,25 +68,25 @@ namespace Dranefen.Update
 
 		private Label labelDownloadPageSteps1;
 
-		private Panel panel3;
+		private Panel fullSetupPanel;
 
 		private Label labelCreditText;
 
-		private LinkLabel linkLabel1;
+		private LinkLabel directDownloadLinkLabel;
 
-		private PanelsHost panelsHost;
+		private PanelsHost resultPanelsHost;
 
-		private HostedPanel pageChanges;
+		private HostedPanel finishedPanel;
 
-		private HostedPanel defaultPanel3;
+		private HostedPanel errorPanel;
 
 		private Label labelMessage;
 
 		private Label labelHeader;
 
-		private LinkLabel linkLabel;
+		private LinkLabel downloadPageLinkLabel;
 
-		private HostedPanel defaultPanel4;
+		private HostedPanel pageChecking;
 
 		private Label label14;
 
@@ -120,7 +120,7 @@ namespace Dranefen.Update
 
 		private bool updateProductRetrievalNeeded = true;
 
-		private ApplicationLocations managerLocations;
+		private ApplicationLocations applicationLocations;
 
 		private bool launchApplicationOnUpdate;
 
@@ -131,13 +131,13 @@ namespace Dranefen.Update
 		public UpdateWizard(ApplicationLocations applicationLocations, UpdateServerDetails serverDetails, ProductVersion currentVersion, ProductVersion targetVersion, bool restartAfterUpdate)
 		{
 			this.InitializeComponent();
-			this.pageUpdatesCheckBox.Checked = !MainApplication.Configuration.CheckForNonFinalVersions;
+			this.finalVersionsOnlyCheckBox.Checked = !MainApplication.Configuration.CheckForNonFinalVersions;
 			if (currentVersion.Equals(targetVersion))
 			{
 				throw new Exception("Product versions match.");
 			}
 			this.launchApplicationOnUpdate = restartAfterUpdate;
-			this.managerLocations = applicationLocations;
+			this.applicationLocations = applicationLocations;
 			this.currentVersion = currentVersion;
 			this.targetVersion = targetVersion;
 			this.serverDetails = serverDetails;
@@ -146,22 +146,22 @@ namespace Dranefen.Update
 			this.updateProductStage = this.currentVersion.Stage;
 			this.updateProductRetrievalNeeded = false;
 			this.SetWindowTitlePattern(currentVersion.ProductName);
-			this.updateRequiredLabel.Text = this.GetDescriptiveVersionPattern(this.updateProductVersion, this.updateProductStage);
+			this.installedVersionLabel.Text = this.GetDescriptiveVersionPattern(this.updateProductVersion, this.updateProductStage);
 		}
 
 		public UpdateWizard(ApplicationLocations applicationLocations, UpdateServerDetails serverDetails, string productName, SerializableVersion currentVersion, ReleaseStage currentStage, bool restartAfterUpdate)
 		{
 			this.InitializeComponent();
-			this.pageUpdatesCheckBox.Checked = !MainApplication.Configuration.CheckForNonFinalVersions;
+			this.finalVersionsOnlyCheckBox.Checked = !MainApplication.Configuration.CheckForNonFinalVersions;
 			this.launchApplicationOnUpdate = restartAfterUpdate;
-			this.managerLocations = applicationLocations;
+			this.applicationLocations = applicationLocations;
 			this.updateProductVersion = currentVersion;
 			this.serverDetails = serverDetails;
 			this.updateProductName = productName;
 			this.updateProductStage = currentStage;
 			this.updateProductRetrievalNeeded = true;
 			this.SetWindowTitlePattern(productName);
-			this.updateRequiredLabel.Text = this.GetDescriptiveVersionPattern(currentVersion, currentStage);
+			this.installedVersionLabel.Text = this.GetDescriptiveVersionPattern(currentVersion, currentStage);
 		}
 
 		protected override void Dispose(bool disposing)
@@ -179,9 +179,7 @@ namespace Dranefen.Update
 
 		private string GetDescriptiveVersionPattern(SerializableVersion version, ReleaseStage stage)
 		{
-			string result;
-			result = string.Format(TextCodec.DecodeBase64("ewAwAH0AIAB7ADEAfQA="), version.ToString(), stage.ToString());
-			return result;
+			return string.Format(TextCodec.DecodeBase64("ewAwAH0AIAB7ADEAfQA="), version.ToString(), stage.ToString());
 		}
 
 		private void SetWindowTitlePattern(string productName)
@@ -192,7 +190,7 @@ namespace Dranefen.Update
 		private void StartUpdate()
 		{
 			this.NavigationEnabled = false;
-			UpdatePlan plan = new UpdatePlan(this.managerLocations, this.currentVersion, this.targetVersion);
+			UpdatePlan plan = new UpdatePlan(this.applicationLocations, this.currentVersion, this.targetVersion);
 			this.SetupThreadManager(plan);
 			this.EnqueueUpdateThread();
 		}
@@ -211,7 +209,7 @@ namespace Dranefen.Update
 						this.currentVersion = UpdateInfoManager.GetProductVersionDetails(
 							this.serverDetails, this.updateProductName, this.updateProductVersion);
 						this.targetVersion = UpdateInfoManager.GetLatestVersionDetails(
-							this.serverDetails, this.updateProductName, this.pageUpdatesCheckBox.Checked ?
+							this.serverDetails, this.updateProductName, this.finalVersionsOnlyCheckBox.Checked ?
 							ReleaseStage.Final : ReleaseStage.Beta);
 					}
 					if (this.targetVersion == null ||
@@ -225,9 +223,9 @@ namespace Dranefen.Update
 					{
 						this.ShowConfirmationPage();
 						bool canUpdate = this.currentVersion.Version.CompareTo(this.targetVersion.MinimumVersionRequired) >= 0;
-						this.linkLabel1.Text = this.targetVersion.DirectDownloadUrl;
-						this.panel3.Visible = !canUpdate;
-						this.label5.Visible = canUpdate;
+						this.directDownloadLinkLabel.Text = this.targetVersion.DirectDownloadUrl;
+						this.fullSetupPanel.Visible = !canUpdate;
+						this.clickNextLabel.Visible = canUpdate;
 						base.NextEnabled = canUpdate;
 						this.PanelsHost.SelectedPanel = this.defaultPanel2;
 						this.NavigationEnabled = true;
@@ -247,7 +245,7 @@ namespace Dranefen.Update
 
 		private void ShowConfirmationPage()
 		{
-			this.updateInstalledLabel.Text = this.GetDescriptiveVersionPattern(this.targetVersion.Version, this.targetVersion.Stage);
+			this.newVersionLabel.Text = this.GetDescriptiveVersionPattern(this.targetVersion.Version, this.targetVersion.Stage);
 			this.listViewChanges.Items.Clear();
 			if (this.targetVersion.Meta != null && this.targetVersion.Meta.Changes != null)
 			{
@@ -264,10 +262,10 @@ namespace Dranefen.Update
 
 		private void ShowErrorPage(string message, string details)
 		{
-			this.panelsHost.SelectedPanel = this.defaultPanel3;
+			this.resultPanelsHost.SelectedPanel = this.errorPanel;
 			this.labelMessage.Text = details;
-			this.pageDownloading.Text = message;
-			this.PanelsHost.SelectedPanel = this.pageDownloading;
+			this.pageResult.Text = message;
+			this.PanelsHost.SelectedPanel = this.pageResult;
 			base.PreviousEnabled = false;
 			base.NextEnabled = true;
 			base.CloseEnabled = false;
@@ -275,9 +273,9 @@ namespace Dranefen.Update
 
 		private void ShowFinishedPage(string message, HostedPanel contentPanel)
 		{
-			this.panelsHost.SelectedPanel = contentPanel;
-			this.pageDownloading.Text = message;
-			this.PanelsHost.SelectedPanel = this.pageDownloading;
+			this.resultPanelsHost.SelectedPanel = contentPanel;
+			this.pageResult.Text = message;
+			this.PanelsHost.SelectedPanel = this.pageResult;
 			base.PreviousEnabled = false;
 			base.NextEnabled = true;
 			base.CloseEnabled = false;
@@ -285,7 +283,7 @@ namespace Dranefen.Update
 
 		private void ShowUpdateFailedPage()
 		{
-			this.linkLabel.Text = this.targetVersion.DownloadPageUrl;
+			this.downloadPageLinkLabel.Text = this.targetVersion.DownloadPageUrl;
 			string details = TextCodec.DecodeBase64("VQBwAGQAYQB0AGUAIABmAGEAaQBsAGUAZAAgAGEAbgBkACAAcwBlAHQAdQBwACAAdwBhAHMAIAB1AG4AYQBiAGwAZQAgAHQAbwAgAHIAbwBsAGwAYgBhAGMAawAgAGMAaABhAG4AZwBlAHMAIABzAHUAYwBjAGUAcwBzAGYAdQBsAGwAeQAuAAoACgBJAHQAIABpAHMAIABoAGkAZwBoAGwAeQAgAHIAZQBjAG8AbQBtAGUAbgBkAGUAZAAgAHQAaABhAHQAIAB5AG8AdQAgAG0AYQBuAHUAYQBsAGwAeQAgAHIAZQBpAG4AcwB0AGEAbABsACAAdABoAGUAIABhAHAAcABsAGkAYwBhAHQAaQBvAG4ALgA=");
 			string message = TextCodec.DecodeBase64("VQBwAGQAYQB0AGUAIABGAGEAaQBsAGUAZAA=");
 			this.ShowErrorPage(message, details);
@@ -294,19 +292,19 @@ namespace Dranefen.Update
 		private void ShowHideChangesPanel(bool show)
 		{
 			this.showChangesLinkLabel.Text = show ? TextCodec.DecodeBase64("SABpAGQAZQAgAHYAZQByAHMAaQBvAG4AIABjAGgAYQBuAGcAZQBzAC4ALgAuAA==") : TextCodec.DecodeBase64("");
-			this.panel1.Visible = show;
+			this.changesPanel.Visible = show;
 		}
 
 		private void SetupThreadManager(UpdatePlan plan)
 		{
 			this.threadManager = new UpdateThreadManager(plan, this.serverDetails, this.launchApplicationOnUpdate);
-			this.threadManager.Finished += new EventHandler(this.UpdateProcess_UpdatingSnapshot);
+			this.threadManager.Finished += new EventHandler(this.UpdateProcess_Finished);
 			this.threadManager.Failed += new EventHandler<ProgressFailedEventArgs>(this.UpdateProcess_Error);
 			this.threadManager.Started += new EventHandler(this.UpdateProcess_Started);
 			this.threadManager.ProgressChanged += new EventHandler<ProgressEventArgs>(this.UpdateProcess_ProgressChanged);
 			this.threadManager.Canceled += new EventHandler(this.UpdateProcess_Canceled);
 			this.threadManager.SnapshotStarted += new EventHandler(this.UpdateProcess_SnapshotStarted);
-			this.threadManager.SnapshotFailed += new EventHandler<ProgressFailedEventArgs>(this.UpdateProcess_Snapshot);
+			this.threadManager.SnapshotFailed += new EventHandler<ProgressFailedEventArgs>(this.UpdateProcess_SnapshotFailed);
 			this.threadManager.SnapshotProgressChanged += new EventHandler<ProgressEventArgs>(this.UpdateProcess_SnapshotProgressChanged);
 			this.threadManager.SnapshotCompleted += new EventHandler(this.UpdateProcess_SnapshotCompleted);
 			this.threadManager.ItemStarted += new EventHandler<ItemUpdateEventArgs>(this.UpdateProcess_ItemStarted);
@@ -314,7 +312,7 @@ namespace Dranefen.Update
 			this.threadManager.ItemFailed += new EventHandler<ItemProgressFailedEventArgs>(this.UpdateProcess_ItemError);
 			this.threadManager.ItemCompleted += new EventHandler<ItemUpdateEventArgs>(this.UpdateProcess_ItemCompleted);
 			this.threadManager.ApplicationClosing += new EventHandler<CancelEventArgs>(this.UpdateProcess_ApplicationClosing);
-			this.threadManager.CommandCompleted += new EventHandler<CommandResultEventArgs>(this.UpdateProcess_SituationLog);
+			this.threadManager.CommandCompleted += new EventHandler<CommandResultEventArgs>(this.UpdateProcess_CommandCompleted);
 			this.threadManager.CommandStarting += new EventHandler<CommandEventArgs>(this.UpdateProcess_CommandStarting);
 		}
 
@@ -370,20 +368,20 @@ namespace Dranefen.Update
 				return;
 			}
 
-			if (!Directory.Exists(this.managerLocations.StartupPath))
+			if (!Directory.Exists(this.applicationLocations.StartupPath))
 			{
 				string format = string.Format(
-					TextCodec.DecodeBase64("VQBuAGEAYgBsAGUAIAB0AG8AIABzAHQAYQByAHQAIAB0AGgAZQAgAHUAcABkAGEAdABlACAAcAByAG8AYwBlAHMAcwA6ACAAJwB7ADAAfQAnACAAaQBzACAAbgBvAHQAIABhACAAdgBhAGwAaQBkACAAZgBvAGwAZABlAHIA"), this.managerLocations.StartupPath);
+					TextCodec.DecodeBase64("VQBuAGEAYgBsAGUAIAB0AG8AIABzAHQAYQByAHQAIAB0AGgAZQAgAHUAcABkAGEAdABlACAAcAByAG8AYwBlAHMAcwA6ACAAJwB7ADAAfQAnACAAaQBzACAAbgBvAHQAIABhACAAdgBhAGwAaQBkACAAZgBvAGwAZABlAHIA"), this.applicationLocations.StartupPath);
 				MsgBox.Show(
 					format, TextCodec.DecodeBase64("RgBvAGwAZABlAHIAIABOAG8AdAAgAEYAbwB1AG4AZAA="),
 					MessageBoxButtons.OK, MessageBoxIcon.Hand, this);
 				base.Close();
 				return;
 			}
-			if (!File.Exists(this.managerLocations.MainModule))
+			if (!File.Exists(this.applicationLocations.MainModule))
 			{
 				string message = string.Format(
-					TextCodec.DecodeBase64("VQBuAGEAYgBsAGUAIAB0AG8AIABzAHQAYQByAHQAIAB0AGgAZQAgAHUAcABkAGEAdABlACAAcAByAG8AYwBlAHMAcwA6ACAAJwB7ADAAfQAnACAAaQBzACAAbgBvAHQAIABhACAAdgBhAGwAaQBkACAAZgBpAGwAZQA="), this.managerLocations.MainModule);
+					TextCodec.DecodeBase64("VQBuAGEAYgBsAGUAIAB0AG8AIABzAHQAYQByAHQAIAB0AGgAZQAgAHUAcABkAGEAdABlACAAcAByAG8AYwBlAHMAcwA6ACAAJwB7ADAAfQAnACAAaQBzACAAbgBvAHQAIABhACAAdgBhAGwAaQBkACAAZgBpAGwAZQA="), this.applicationLocations.MainModule);
 				MsgBox.Show(
 					message, "Not Found",
 					MessageBoxButtons.OK, MessageBoxIcon.Hand, this);
@@ -404,9 +402,9 @@ namespace Dranefen.Update
 			if (selectedPanel == this.pageUpdating &&
 				this.threadManager != null)
 			{
-				RunningState localResult = this.threadManager.GetState();
+				RunningState runningState = this.threadManager.GetState();
 
-				if (localResult == RunningState.Running)
+				if (runningState == RunningState.Running)
 				{
 					e.Cancel = true;
 					base.CloseEnabled = false;
@@ -415,14 +413,14 @@ namespace Dranefen.Update
 			}
 		}
 
-		private void PanelsHost_HostedPanelClosing(object sender, PanelsHost.HostedPanelEventArgs e)
+		private void PanelsHost_SelectedPanelChanged(object sender, PanelsHost.HostedPanelEventArgs e)
 		{
 			if (base.PanelsHost.SelectedPanel == this.defaultPanel1)
 			{
 				base.NextEnabled = true;
 			}
 			HostedPanel selectedPanel = base.PanelsHost.SelectedPanel;
-			if (selectedPanel == this.defaultPanel4)
+			if (selectedPanel == this.pageChecking)
 			{
 				this.ShowCheckingForUpdatesPage();
 				return;
@@ -433,16 +431,16 @@ namespace Dranefen.Update
 			}
 		}
 
-		private void pageUpdatesCheckBox_CheckedChanged(object sender, EventArgs e)
+		private void finalVersionsOnlyCheckBox_CheckedChanged(object sender, EventArgs e)
 		{
-			this.panel2.Visible = !this.pageUpdatesCheckBox.Checked;
+			this.betaNotePanel.Visible = !this.finalVersionsOnlyCheckBox.Checked;
 			MainApplication.Configuration.CheckForNonFinalVersions =
-				!this.pageUpdatesCheckBox.Checked;
+				!this.finalVersionsOnlyCheckBox.Checked;
 		}
 
 		private void linkLabel_Click(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			this.ShowHideChangesPanel(!this.panel1.Visible);
+			this.ShowHideChangesPanel(!this.changesPanel.Visible);
 		}
 
 		private void downloadLink_Click(object sender, LinkLabelLinkClickedEventArgs e)
@@ -473,11 +471,11 @@ namespace Dranefen.Update
 			this.ShowUpdateFailedPage();
 		}
 
-		private void UpdateProcess_UpdatingSnapshot(object sender, EventArgs e)
+		private void UpdateProcess_Finished(object sender, EventArgs e)
 		{
 			if (base.InvokeRequired)
 			{
-				EventHandler d = new EventHandler(this.UpdateProcess_UpdatingSnapshot);
+				EventHandler d = new EventHandler(this.UpdateProcess_Finished);
 				base.Invoke(d, new object[]
 				{
 					sender,
@@ -488,12 +486,12 @@ namespace Dranefen.Update
 			base.Close();
 		}
 
-		private void UpdateProcess_Snapshot(object sender, ProgressFailedEventArgs e)
+		private void UpdateProcess_SnapshotFailed(object sender, ProgressFailedEventArgs e)
 		{
 			if (base.InvokeRequired)
 			{
 				EventHandler<ProgressFailedEventArgs> d =
-					new EventHandler<ProgressFailedEventArgs>(this.UpdateProcess_Snapshot);
+					new EventHandler<ProgressFailedEventArgs>(this.UpdateProcess_SnapshotFailed);
 				base.Invoke(d, new object[]
 				{
 					sender,
@@ -504,12 +502,12 @@ namespace Dranefen.Update
 			this.updateProcessRecoveryMode = false;
 		}
 
-		private void UpdateProcess_SituationLog(object sender, CommandResultEventArgs e)
+		private void UpdateProcess_CommandCompleted(object sender, CommandResultEventArgs e)
 		{
 			if (base.InvokeRequired)
 			{
 				EventHandler<CommandResultEventArgs> d =
-					new EventHandler<CommandResultEventArgs>(this.UpdateProcess_SituationLog);
+					new EventHandler<CommandResultEventArgs>(this.UpdateProcess_CommandCompleted);
 				base.Invoke(d, new object[]
 				{
 					sender,
@@ -519,13 +517,13 @@ namespace Dranefen.Update
 			}
 			if (e.Exception != null)
 			{
-				string str = string.Format(
+				string message = string.Format(
 					TextCodec.DecodeBase64("RQB4AGUAYwB1AHQAaQBvAG4AIABvAGYAIABjAG8AbQBtAGEAbgBkACAAJwB7ADAAfQAnACAAZgBhAGkAbABlAGQALgAgAFIAZQB0AHIAeQA/AAoACgBFAHgAYwBlAHAAdABpAG8AbgA6ACAAewAxAH0A"), e.Command.Title, e.Exception.Message);
-				DialogResult situationLogResult =
+				DialogResult commandResult =
 					MessageBox.Show(
-						this, str, "", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Hand,
+						this, message, "", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Hand,
 						MessageBoxDefaultButton.Button2);
-				switch (situationLogResult)
+				switch (commandResult)
 				{
 					case DialogResult.Abort:
 						e.HandlingMode = UpdateErrorHandlingMode.Cancel;
@@ -553,11 +551,11 @@ namespace Dranefen.Update
 				});
 				return;
 			}
-			string str = string.Format(
+			string message = string.Format(
 				TextCodec.DecodeBase64("VQBwAGQAYQB0AGUAIABvAGYAIAAnAHsAMAB9ACcAIABmAGEAaQBsAGUAZAAuAAoACgBFAHgAYwBlAHAAdABpAG8AbgA6ACAAewAxAH0A"), e.Item.Id, e.Exception.Message);
 			DialogResult itemResult =
 				MessageBox.Show(
-					this, str, TextCodec.DecodeBase64("SQB0AGUAbQAgAHUAcABkAGEAdABlACAAZgBhAGkAbABlAGQA"), MessageBoxButtons.AbortRetryIgnore,
+					this, message, TextCodec.DecodeBase64("SQB0AGUAbQAgAHUAcABkAGEAdABlACAAZgBhAGkAbABlAGQA"), MessageBoxButtons.AbortRetryIgnore,
 					MessageBoxIcon.Hand, MessageBoxDefaultButton.Button2);
 			switch (itemResult)
 			{
