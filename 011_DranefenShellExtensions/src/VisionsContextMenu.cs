@@ -33,11 +33,11 @@ namespace Dranefen.ShellExtensions
 		{
 			try
 			{
-				_selectedFile = null;
+				_dataObject = null;
 
 				if (lpdobj != IntPtr.Zero)
 				{
-					_selectedFile = (IDataObject)Marshal.GetObjectForIUnknown(lpdobj);
+					_dataObject = (IDataObject)Marshal.GetObjectForIUnknown(lpdobj);
 					FORMATETC fmt = new FORMATETC();
 					fmt.cfFormat = CLIPFORMAT.CF_HDROP;
 					fmt.ptd = 0;
@@ -45,7 +45,7 @@ namespace Dranefen.ShellExtensions
 					fmt.lindex = -1;
 					fmt.tymed = TYMED.TYMED_HGLOBAL;
 					STGMEDIUM stg = new STGMEDIUM();
-					_selectedFile.GetData(ref fmt, ref stg);
+					_dataObject.GetData(ref fmt, ref stg);
 					_hdrop=stg.hGlobal;
 				}
 			}
@@ -55,11 +55,11 @@ namespace Dranefen.ShellExtensions
 			}
 			return 0;
 		}
-		readonly static string _exttml = S.DecodeBase64("");
+		readonly static string _imageExtensions = S.DecodeBase64("");
 		readonly static string _Visions = S.DecodeBase64("VAB3AGkAbgBzAC4AVgBpAHMAaQBvAG4AcwA=");
 		readonly static string _Guid = S.DecodeBase64("ewA=") + typeof(VisionsContextMenu).GUID.ToString() + S.DecodeBase64("fQA=");
 		readonly static string _home = General.MainApplication.ApplicationLocation;
-		IDataObject _selectedFile;
+		IDataObject _dataObject;
 		uint _hdrop;
 		Selection _selection;
 		List<string> _selectedFiles = new List<string>();
@@ -187,12 +187,12 @@ namespace Dranefen.ShellExtensions
 		}
 
 		[ComRegisterFunction]
-		public static void RegisterServer(string str1)
+		public static void RegisterServer(string key)
 		{
 		}
 
 		[ComUnregisterFunction]
-		public static void UnregisterServer(string str1)
+		public static void UnregisterServer(string key)
 		{
 		}
 
@@ -447,8 +447,8 @@ namespace Dranefen.ShellExtensions
 			switch (invoke.verb)
 			{
 				case 1:
-					string reseteXE = Path.Combine(_home, S.DecodeBase64("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA="));
-					Process.Start(reseteXE);
+					string resetSizeExe = Path.Combine(_home, S.DecodeBase64("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA="));
+					Process.Start(resetSizeExe);
 					break;
 			}
 		}
@@ -458,7 +458,7 @@ namespace Dranefen.ShellExtensions
 			{
 				case 1:
 					string file1 = _selectedFiles[0];
-					string list1 = __join(Path.GetDirectoryName(file1), SearchOption.TopDirectoryOnly);
+					string list1 = SaveFolderListToTemp(Path.GetDirectoryName(file1), SearchOption.TopDirectoryOnly);
 					ProcessStartInfo info1 = new ProcessStartInfo(Path.Combine(_home, S.DecodeBase64("")), string.Format(S.DecodeBase64(""), _selectedFiles[0], list1));
 					Process.Start(info1);
 					break;
@@ -486,17 +486,17 @@ namespace Dranefen.ShellExtensions
 
 		void InvokeSingleFolder(ref INVOKECOMMANDINFO invoke)
 		{
-			string folderItem = __dir(SearchOption.TopDirectoryOnly);
+			string listFile = SaveSelectedFoldersListToTemp(SearchOption.TopDirectoryOnly);
 			switch (invoke.verb)
 			{
 				case 1:
-					string reseteXE = Path.Combine(_home, S.DecodeBase64("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA="));
-					ProcessStartInfo group = new ProcessStartInfo(reseteXE, string.Format(S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), folderItem));
-					Process.Start(group);
+					string resetSizeExe = Path.Combine(_home, S.DecodeBase64("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA="));
+					ProcessStartInfo info = new ProcessStartInfo(resetSizeExe, string.Format(S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), listFile));
+					Process.Start(info);
 					break;
 				case 2:
-					string viewerEXE = Path.Combine(_home, S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA"));
-					ProcessStartInfo info1 = new ProcessStartInfo(viewerEXE, string.Format(S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), folderItem));
+					string viewerExe = Path.Combine(_home, S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA"));
+					ProcessStartInfo info1 = new ProcessStartInfo(viewerExe, string.Format(S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), listFile));
 					Process.Start(info1);
 					break;
 				case 3:
@@ -504,28 +504,28 @@ namespace Dranefen.ShellExtensions
 					string S2 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
 					string S3 = S.DecodeBase64("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA=");
 					string path1 = System.IO.Path.Combine(S1, S2);
-					ProcessStartInfo info2 = new ProcessStartInfo(path1, string.Format(S3, folderItem));
+					ProcessStartInfo info2 = new ProcessStartInfo(path1, string.Format(S3, listFile));
 					Process.Start(info2);
 					break;
 				case 4:
 					string path3 = Path.Combine(_home, S.DecodeBase64(""));
-					ProcessStartInfo info3 = new ProcessStartInfo(path3, string.Format(S.DecodeBase64(""), folderItem));
+					ProcessStartInfo info3 = new ProcessStartInfo(path3, string.Format(S.DecodeBase64(""), listFile));
 					Process.Start(info3);
 					break;
 				default:
-					SetInfo(invoke.verb - 5, folderItem, true);
+					SetInfo(invoke.verb - 5, listFile, true);
 					break;
 			}
 		}
 
 		void InvokeMultipleFile(ref INVOKECOMMANDINFO invoke)
 		{
-			string group = __file();
+			string listFile = SaveSelectedFilesListToTemp();
 			switch (invoke.verb)
 			{
 				case 1:
-					string reseteXE = Path.Combine(_home, S.DecodeBase64("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA="));
-					ProcessStartInfo info = new ProcessStartInfo(reseteXE, string.Format(S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), group));
+					string resetSizeExe = Path.Combine(_home, S.DecodeBase64("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA="));
+					ProcessStartInfo info = new ProcessStartInfo(resetSizeExe, string.Format(S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), listFile));
 					Process.Start(info);
 					break;
 				case 2:
@@ -533,7 +533,7 @@ namespace Dranefen.ShellExtensions
 					string S2 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
 					string path1 = Path.Combine(S1, S2);
 					string S3 = S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
-					ProcessStartInfo viewerInfo = new ProcessStartInfo(path1, string.Format(S3, group));
+					ProcessStartInfo viewerInfo = new ProcessStartInfo(path1, string.Format(S3, listFile));
 					Process.Start(viewerInfo);
 					break;
 				case 3:
@@ -541,23 +541,23 @@ namespace Dranefen.ShellExtensions
 					string S5 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
 					string path2 = Path.Combine(S4, S5);
 					string S6 = S.DecodeBase64("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA=");
-					ProcessStartInfo printInfo = new ProcessStartInfo(path2, string.Format(S6, group));
+					ProcessStartInfo printInfo = new ProcessStartInfo(path2, string.Format(S6, listFile));
 					Process.Start(printInfo);
 					break;
 				case 4:
 					string path3 = Path.Combine(_home, S.DecodeBase64(""));
-					ProcessStartInfo info2 = new ProcessStartInfo(path3, string.Format(S.DecodeBase64(""), group));
+					ProcessStartInfo info2 = new ProcessStartInfo(path3, string.Format(S.DecodeBase64(""), listFile));
 					Process.Start(info2);
 					break;
 				default:
-					SetInfo(invoke.verb - 5, group, true);
+					SetInfo(invoke.verb - 5, listFile, true);
 					break;
 			}
 		}
 
 		void InvokeMultipleFolder(ref INVOKECOMMANDINFO invoke)
 		{
-			string group = __dir(SearchOption.TopDirectoryOnly);
+			string listFile = SaveSelectedFoldersListToTemp(SearchOption.TopDirectoryOnly);
 			switch (invoke.verb)
 			{
 				case 1:
@@ -565,7 +565,7 @@ namespace Dranefen.ShellExtensions
 					string S2 = S.DecodeBase64("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA=");
 					string path1 = Path.Combine(S1, S2);
 					string S3 = S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
-					ProcessStartInfo info = new ProcessStartInfo(path1, string.Format(S3, group));
+					ProcessStartInfo info = new ProcessStartInfo(path1, string.Format(S3, listFile));
 					Process.Start(info);
 					break;
 				case 2:
@@ -573,7 +573,7 @@ namespace Dranefen.ShellExtensions
 					string S5 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
 					string path2 = Path.Combine(S4, S5);
 					string S6 = S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
-					ProcessStartInfo viewerInfo = new ProcessStartInfo(path2, string.Format(S6, group));
+					ProcessStartInfo viewerInfo = new ProcessStartInfo(path2, string.Format(S6, listFile));
 					Process.Start(viewerInfo);
 					break;
 				case 3:
@@ -581,23 +581,23 @@ namespace Dranefen.ShellExtensions
 					string S8 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
 					string path3 = Path.Combine(S7, S8);
 					string S9 = S.DecodeBase64("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA=");
-					ProcessStartInfo printInfo = new ProcessStartInfo(path3, string.Format(S9, group));
+					ProcessStartInfo printInfo = new ProcessStartInfo(path3, string.Format(S9, listFile));
 					Process.Start(printInfo);
 					break;
 				case 4:
 					string path4 = Path.Combine(_home, S.DecodeBase64(""));
-					ProcessStartInfo info2 = new ProcessStartInfo(path4, string.Format(S.DecodeBase64(""), group));
+					ProcessStartInfo info2 = new ProcessStartInfo(path4, string.Format(S.DecodeBase64(""), listFile));
 					Process.Start(info2);
 					break;
 				default:
-					SetInfo(invoke.verb - 5, group, true);
+					SetInfo(invoke.verb - 5, listFile, true);
 					break;
 			}
 		}
 
 		void InvokeGroup(ref INVOKECOMMANDINFO invoke)
 		{
-			string group = __alljoin(SearchOption.TopDirectoryOnly);
+			string listFile = SaveSelectionListToTemp(SearchOption.TopDirectoryOnly);
 			switch (invoke.verb)
 			{
 				case 1:
@@ -605,7 +605,7 @@ namespace Dranefen.ShellExtensions
 					string S2 = S.DecodeBase64("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA=");
 					string path1 = Path.Combine(S1, S2);
 					string S3 = S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
-					ProcessStartInfo info = new ProcessStartInfo(path1, string.Format(S3, group));
+					ProcessStartInfo info = new ProcessStartInfo(path1, string.Format(S3, listFile));
 					Process.Start(info);
 					break;
 				case 2:
@@ -613,7 +613,7 @@ namespace Dranefen.ShellExtensions
 					string S5 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
 					string path2 = Path.Combine(S4, S5);
 					string S6 = S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
-					ProcessStartInfo viewerInfo = new ProcessStartInfo(path2, string.Format(S6, group));
+					ProcessStartInfo viewerInfo = new ProcessStartInfo(path2, string.Format(S6, listFile));
 					Process.Start(viewerInfo);
 					break;
 				case 3:
@@ -621,16 +621,16 @@ namespace Dranefen.ShellExtensions
 					string S8 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
 					string path3 = Path.Combine(S7, S8);
 					string S9 = S.DecodeBase64("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA=");
-					ProcessStartInfo printInfo = new ProcessStartInfo(path3, string.Format(S9, group));
+					ProcessStartInfo printInfo = new ProcessStartInfo(path3, string.Format(S9, listFile));
 					Process.Start(printInfo);
 					break;
 				case 4:
 					string path4 = Path.Combine(_home, S.DecodeBase64(""));
-					ProcessStartInfo info2 = new ProcessStartInfo(path4, string.Format(S.DecodeBase64(""), group));
+					ProcessStartInfo info2 = new ProcessStartInfo(path4, string.Format(S.DecodeBase64(""), listFile));
 					Process.Start(info2);
 					break;
 				default:
-					SetInfo(invoke.verb - 5, group, true);
+					SetInfo(invoke.verb - 5, listFile, true);
 					break;
 			}
 		}
@@ -677,8 +677,8 @@ namespace Dranefen.ShellExtensions
 					Process.Start(info9);
 					break;
 				case 6:
-					string rotconuter1 = Path.Combine(_home, S.DecodeBase64("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
-					ProcessStartInfo info10 = new ProcessStartInfo(rotconuter1, string.Format(S.DecodeBase64("LwBhAGMAdABpAG8AbgAgAHIAbwB0AGEAdABlAF8AYwBvAHUAbgB0AGUAcgBjAGwAbwBjAGsAdwBpAHMAZQAgAHsAMQB9ACAAIgB7ADAAfQAiAA=="),
+					string rotcounter1 = Path.Combine(_home, S.DecodeBase64("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info10 = new ProcessStartInfo(rotcounter1, string.Format(S.DecodeBase64("LwBhAGMAdABpAG8AbgAgAHIAbwB0AGEAdABlAF8AYwBvAHUAbgB0AGUAcgBjAGwAbwBjAGsAdwBpAHMAZQAgAHsAMQB9ACAAIgB7ADAAfQAiAA=="),
 						path, sub));
 					Process.Start(info10);
 					break;
@@ -695,14 +695,14 @@ namespace Dranefen.ShellExtensions
 					Process.Start(info12);
 					break;
 				case 9:
-					string breeeee1 = Path.Combine(_home, S.DecodeBase64("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
-					ProcessStartInfo info13 = new ProcessStartInfo(breeeee1, string.Format(S.DecodeBase64("LwBhAGMAdABpAG8AbgAgAGYAaQB4AF8AYgByAGkAZwBoAHQAbgBlAHMAcwAgAHsAMQB9ACAAIgB7ADAAfQAiAA=="),
+					string brightness1 = Path.Combine(_home, S.DecodeBase64("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info13 = new ProcessStartInfo(brightness1, string.Format(S.DecodeBase64("LwBhAGMAdABpAG8AbgAgAGYAaQB4AF8AYgByAGkAZwBoAHQAbgBlAHMAcwAgAHsAMQB9ACAAIgB7ADAAfQAiAA=="),
 						path, sub));
 					Process.Start(info13);
 					break;
 				case 10:
-					string nat1 = Path.Combine(_home, S.DecodeBase64("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
-					ProcessStartInfo info14 = new ProcessStartInfo(nat1, string.Format(S.DecodeBase64("LwBhAGMAdABpAG8AbgAgAGYAaQB4AF8AbABlAHYAZQBsAHMAIAB7ADEAfQAgACIAewAwAH0AIgA="),
+					string levels1 = Path.Combine(_home, S.DecodeBase64("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
+					ProcessStartInfo info14 = new ProcessStartInfo(levels1, string.Format(S.DecodeBase64("LwBhAGMAdABpAG8AbgAgAGYAaQB4AF8AbABlAHYAZQBsAHMAIAB7ADEAfQAgACIAewAwAH0AIgA="),
 						path, sub));
 					Process.Start(info14);
 					break;
@@ -719,7 +719,7 @@ namespace Dranefen.ShellExtensions
 
 		bool IsExtensionValid(string value)
 		{
-			string pattern = _exttml;
+			string pattern = _imageExtensions;
 			// One of the listed extensions, as the folders' files are listed by them, not a part of one
 			foreach (string extension in pattern.Split(';'))
 				if (extension.Trim().TrimStart('*').Equals(value, StringComparison.OrdinalIgnoreCase))
@@ -815,47 +815,47 @@ namespace Dranefen.ShellExtensions
 			Marshal.Copy(array, 0, commandstring, array.Length);
 		}
 
-		string __join(string folder, SearchOption s)
+		string SaveFolderListToTemp(string folder, SearchOption searchOption)
 		{
-			string defaultExtension = _exttml;
+			string defaultExtension = _imageExtensions;
 			char[] separators = new char[] { ';' };
 			string[] extensions = defaultExtension.Split(separators);
 			List<string> groupList = new List<string>();
-			groupList.AddRange(General.Files.ListFilesRaw(folder, extensions, s));
+			groupList.AddRange(General.Files.ListFilesRaw(folder, extensions, searchOption));
 			string[] groupArray = new string[groupList.Count];
 			groupList.CopyTo(groupArray);
 			return General.Files.SaveListToTemp(groupArray);
 		}
-		string __dir(SearchOption s)
+		string SaveSelectedFoldersListToTemp(SearchOption searchOption)
 		{
-			string defaultExtension = _exttml;
+			string defaultExtension = _imageExtensions;
 			char[] separators = new char[] { ';' };
 			string[] extensions = defaultExtension.Split(separators);
 			List<string> dirList = new List<string>();
 			foreach (string path in _selectedFolders)
 			{
-				dirList.AddRange(General.Files.ListFilesRaw(path, extensions, s));
+				dirList.AddRange(General.Files.ListFilesRaw(path, extensions, searchOption));
 			}
 			string[] itemList = new string[dirList.Count];
 			dirList.CopyTo(itemList);
 			return General.Files.SaveListToTemp(itemList);
 		}
 
-		string __file()
+		string SaveSelectedFilesListToTemp()
 		{
 			string[] paths = new string[_selectedFiles.Count];
 			_selectedFiles.CopyTo(paths);
 			return General.Files.SaveListToTemp(paths);
 		}
-		string __alljoin(SearchOption s)
+		string SaveSelectionListToTemp(SearchOption searchOption)
 		{
-			string defaultExtension = _exttml;
+			string defaultExtension = _imageExtensions;
 			char[] separators = new char[] { ';' };
 			string[] extensions = defaultExtension.Split(separators);
 			List<string> groupList = new List<string>();
 			foreach (string item in _selectedFolders)
 			{
-				groupList.AddRange(General.Files.ListFilesRaw(item, extensions, s));
+				groupList.AddRange(General.Files.ListFilesRaw(item, extensions, searchOption));
 			}
 			groupList.AddRange(_selectedFiles);
 			string[] groupArray = new string[groupList.Count];
