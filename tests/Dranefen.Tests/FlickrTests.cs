@@ -148,8 +148,8 @@ namespace Dranefen.Tests
 				Board board = new Board(showroom.Controller);
 				board.Thumbnails.LoadFromFileList(folder, new[] { "*.png" });
 				showroom.Controller.Boards.Add(board);
-				var menu = (ShowroomMenuStrip)typeof(ShowroomEnviroment).GetField("boardsMenuStrip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(showroom);
-				object item = typeof(ShowroomEnviroment).GetField("boardsRenameMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(showroom);
+				var menu = (ShowroomMenuStrip)typeof(ShowroomEnviroment).GetField("thumbnailMenuStrip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(showroom);
+				object item = typeof(ShowroomEnviroment).GetField("thumbnailFlickrMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(showroom);
 				MethodInfo upload = typeof(ShowroomEnviroment).GetMethod("OnFlickrUploadClick", BindingFlags.Instance | BindingFlags.NonPublic);
 				menu.ClickedItem = board.Thumbnails[1];
 				upload.Invoke(showroom, new[] { item, EventArgs.Empty });

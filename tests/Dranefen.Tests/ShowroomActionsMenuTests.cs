@@ -143,7 +143,7 @@ namespace Dranefen.Tests
 		[Fact]
 		public void SelectionItemsFollowTheSelectionAndQuickEditsWithoutActionLeaveTheFiles()
 		{
-			ToolStripMenuItem print = Field<ToolStripMenuItem>("pasteMenuItem");
+			ToolStripMenuItem print = Field<ToolStripMenuItem>("printSelectedMenuItem");
 			string status = Field<Label>("statusLabel").Text;
 			env.Controller.Boards.Focus(thumbnail.Board);
 			Assert.False(print.Enabled);
@@ -153,7 +153,7 @@ namespace Dranefen.Tests
 			Assert.NotEqual(status, Field<Label>("statusLabel").Text);
 
 			byte[] before = File.ReadAllBytes(thumbnail.Info.FullName);
-			Field<Button>("moveUpButton").PerformClick();
+			Field<Button>("bringToFrontButton").PerformClick();
 			Assert.Equal(before, File.ReadAllBytes(thumbnail.Info.FullName));
 		}
 

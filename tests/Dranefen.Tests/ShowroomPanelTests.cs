@@ -195,7 +195,7 @@ namespace Dranefen.Tests
 				Assert.True(colosseum.Enabled);
 				env.PerformKeyDown(new KeyEventArgs(Keys.Control | Keys.D2));
 				Assert.Equal(BoardCollection.FormationTypes.Colosseum, env.Controller.Boards.Formation);
-				Assert.Equal("Colosseum", ((Control)Field(env, "NavigationButton")).Text);
+				Assert.Equal("Colosseum", ((Control)Field(env, "formationButton")).Text);
 				Assert.True(colosseum.Checked);
 				env.PerformKeyDown(new KeyEventArgs(Keys.Control | Keys.D1));
 				Assert.Equal(BoardCollection.FormationTypes.CylindricGrid, env.Controller.Boards.Formation);
@@ -229,7 +229,7 @@ namespace Dranefen.Tests
 				env.Controller.LoadFolderBoard(Folder("a", 1), false);
 				Board board = env.Controller.Boards[0];
 				SlimDX.Vector3 place = board.Position;
-				((ToolStripMenuItem)Field(env, "focusModeMenuItem")).PerformClick();
+				((ToolStripMenuItem)Field(env, "moveCameraMenuItem")).PerformClick();
 				board.Focus();
 				Assert.Equal(place, board.Position);
 				env.Controller.Boards.UnFocus();

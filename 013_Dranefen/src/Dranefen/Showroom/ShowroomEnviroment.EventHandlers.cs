@@ -66,7 +66,7 @@ namespace Dranefen.Showroom
 			}
 
 			//draw progress ring
-			if (this.TourProgress != 100)
+			if (this.WorkProgress != 100)
 			{
 				e.Graphics.TextRenderingHint = TextRenderingHint.AntiAlias;
 				Size size = Resources.agm().Size;
@@ -81,9 +81,9 @@ namespace Dranefen.Showroom
 				// The sweep starts at -90 degrees, so it begins at twelve o'clock and runs
 				// clockwise. Dividing by 100f keeps the fraction: at 37 percent it sweeps 360 * 37
 				// / 100 = 133.2 degrees.
-				e.Graphics.FillPie(Brushes.LightGray, rect, -90, 360 * this.TourProgress / 100f);
+				e.Graphics.FillPie(Brushes.LightGray, rect, -90, 360 * this.WorkProgress / 100f);
 
-				string progressString = String.Format(TextHelpers.DecodeBase64Text("IAB7ADAAfQAlAA=="), this.TourProgress);
+				string progressString = String.Format(TextHelpers.DecodeBase64Text("IAB7ADAAfQAlAA=="), this.WorkProgress);
 
 				e.Graphics.DrawString(progressString, this.LabelFont, Brushes.DimGray, rect, this.CenterTextFormat );
 
@@ -92,12 +92,12 @@ namespace Dranefen.Showroom
 		
 		private void ShowButtonClicked (object sender, System.EventArgs e)
 		{
-			InvokeManager.SetVisible(this.ShowButton, true);
+			InvokeManager.SetVisible(this.LoadingButton, true);
 		}
 		
 		private void HideButtonClicked (object sender, System.EventArgs e)
 		{
-			InvokeManager.SetVisible(this.ShowButton, false);
+			InvokeManager.SetVisible(this.LoadingButton, false);
 			// A value of 100 is what stops the loading text from being painted, so hiding the
 			// button also clears that overlay.
 			this.LoadProgress = 100;
@@ -176,19 +176,19 @@ namespace Dranefen.Showroom
 			this.AddBoardMenuItem.Text = CropTooltipText(String.Format(TextHelpers.DecodeBase64Text("QQBkAGQAIAAiAHsAMAB9ACIAIAB0AG8AIABCAGEAcwBrAGUAdAA="), b.Title));
 			// Actions on the board's selection are enabled only while the board holds at least one
 			// selected thumbnail.
-			this.ThumbnailSelectionMenuItem.Enabled = this.BoardActionsMenuItem.Enabled = b.Thumbnails.ContainsSelectedThumbnails();
+			this.ClearImageSelectionMenuItem.Enabled = this.SelectedImagesMenuItem.Enabled = b.Thumbnails.ContainsSelectedThumbnails();
 			this.SelectedBoardsMenuItem.Enabled = (this.Controller.SelectedBoards.Count > 0);
 			// The extra board items are shown only for boards the controller owns or references.
 			// Details are shown only for boards it owns.
 			bool showBoardProp = this.Controller.OwnsBoard(b) || this.Controller.ReferencesBoard(b);
 			this.BoardSeparator.Visible = showBoardProp;
-			this.ExtraBoardMenuItem.Visible = showBoardProp;
+			this.ReloadFolderMenuItem.Visible = showBoardProp;
 			this.DetailsMenuItem.Visible = this.Controller.OwnsBoard(b);
 		}
 
 		void UpdateBoardSelectionMenu(ShowroomBase sender, ContextItemEventArgs e)
 		{
-			this.BoardSelectionMenuItem.Enabled = (this.Controller.SelectedBoards.Count > 0);
+			this.clearBoardSelectionMenuItem.Enabled = (this.Controller.SelectedBoards.Count > 0);
 		}
 
 		void RefreshTourState(object sender, System.EventArgs e)
@@ -330,12 +330,12 @@ namespace Dranefen.Showroom
 			
 			// The labels are refreshed before the menu opens, so it always reflects the current
 			// tour state.
-			Dranefen.GUI.General.OpenControlContextMenu(ToolbarButton, ToolbarContextMenu);
+			Dranefen.GUI.General.OpenControlContextMenu(tourButton, tourContextMenu);
 		}
 		
 		void ShowNavigationMenu(object sender, System.EventArgs e)
 		{
-			Dranefen.GUI.General.OpenControlContextMenu(NavigationButton, NavigationContextMenu);
+			Dranefen.GUI.General.OpenControlContextMenu(formationButton, formationContextMenu);
 		}
 		
 		/// <summary>

@@ -261,18 +261,18 @@ namespace Dranefen.Showroom
     private void OnTourTick(object sender, EventArgs e)
     {
       // Flips the tour hint about every 500 ms and redraws, independent of board progress;
-      // LastClickTick is reused here as the time of the last flip.
-      if (Environment.TickCount - LastClickTick > 500)
+      // LastHintTick is the time of the last flip.
+      if (Environment.TickCount - LastHintTick > 500)
       {
-        LastClickTick = Environment.TickCount;
+        LastHintTick = Environment.TickCount;
         ShowsTourHint = !ShowsTourHint;
         Controller.UpdateScene();
 
       }
 
-      // Until TourProgress reaches 100 and no animation runs, LastBoardTick keeps being reset, so
+      // Until WorkProgress reaches 100 and no animation runs, LastBoardTick keeps being reset, so
       // the board and thumbnail intervals count from the moment the scene settles.
-      if (TourProgress != 100 || Controller.IsAnimating)
+      if (WorkProgress != 100 || Controller.IsAnimating)
       {
         LastBoardTick = Environment.TickCount;
 
@@ -381,7 +381,7 @@ namespace Dranefen.Showroom
 
     private void OpenMenuButtonContext(object sender, EventArgs e)
     {
-      Dranefen.GUI.General.OpenControlContextMenu(clearButton, IconContextMenu, 0.0f, -1f, 0.0f, -1f);
+      Dranefen.GUI.General.OpenControlContextMenu(quickEditButton, quickEditContextMenu, 0.0f, -1f, 0.0f, -1f);
     }
 
     private void ClearBoardFromHost(object sender, EventArgs e)

@@ -218,8 +218,8 @@ namespace Dranefen.Showroom
                     activeFormationIcon = Resources.acu();
                     break;
             }
-            this.NavigationButton.Text = text;
-            this.NavigationButton.Image = activeFormationIcon;
+            this.formationButton.Text = text;
+            this.formationButton.Image = activeFormationIcon;
         }
 
         private void UpdateLayoutMenuItems() {
@@ -279,7 +279,7 @@ namespace Dranefen.Showroom
             // A board with no thumbnail levels beyond zero has nothing to page, so the scroll bar
             // and both page buttons are disabled together.
             if (maxLevel <= 0) {
-                this.ThumbnailScrollBar.Enabled = this.previousPageButton.Enabled = this.nextPageButton.Enabled = false;
+                this.ThumbnailScrollBar.Enabled = this.firstPageButton.Enabled = this.lastPageButton.Enabled = false;
             }
             else {
                 this.ThumbnailScrollBar.Enabled = true;
@@ -288,7 +288,7 @@ namespace Dranefen.Showroom
                 // LargeChange 3 gives Maximum 6, and 6 - 3 + 1 = 4.
                 this.ThumbnailScrollBar.Maximum = maxLevel + this.ThumbnailScrollBar.LargeChange - 1;
                 this.ThumbnailScrollBar.Value = board.ThumbnailsLevel;
-                this.previousPageButton.Enabled = this.nextPageButton.Enabled = true;
+                this.firstPageButton.Enabled = this.lastPageButton.Enabled = true;
             }
         }
 
@@ -307,30 +307,30 @@ namespace Dranefen.Showroom
         }
 
         private void UpdateLockMenuItem() {
-            this.gridMenuItem.Enabled = this.lockMenuItem.Enabled = !this.Controller.nn();
+            this.gridMenuItem.Enabled = this.boardPasteMenuItem.Enabled = !this.Controller.nn();
         }
 
         private void UpdateSelectionButtons() {
             // These actions work on the whole board set and share one condition: at least one
             // board.
             bool flag = this.Controller.Boards.Count > 0;
-            this.deleteMenuItem.Enabled = this.exportMenuItem.Enabled = flag;
-            this.sortMenuItem.Enabled = flag;
-            this.loadButton.Enabled = this.fitMenuItem.Enabled = flag;
-            this.saveButton.Enabled = flag;
-            this.resetButton.Enabled = flag;
+            this.removeAllBoardsMenuItem.Enabled = this.openInExplorerMenuItem.Enabled = flag;
+            this.selectAllBoardsMenuItem.Enabled = flag;
+            this.slideshowAllButton.Enabled = this.slideshowAllMenuItem.Enabled = flag;
+            this.addAllToBasketButton.Enabled = flag;
+            this.removeAllBoardsButton.Enabled = flag;
         }
 
         private void UpdateClipboardButtons() {
             // All clipboard and reordering actions need at least one selected thumbnail; they are
             // enabled and disabled as a group.
             bool flag = this.Controller.SelectedThumbnails.Count > 0;
-            this.clearButton.Enabled = flag;
-            this.selectAllButton.Enabled = flag;
-            this.cutButton.Enabled = this.pasteButton.Enabled = flag;
-            this.moveUpButton.Enabled = flag;
-            this.copyMenuItem.Enabled = this.pasteMenuItem.Enabled = flag;
-            this.moveDownButton.Enabled = flag;
+            this.quickEditButton.Enabled = flag;
+            this.addSelectedToBasketButton.Enabled = flag;
+            this.printSelectedButton.Enabled = this.deleteSelectedButton.Enabled = flag;
+            this.bringToFrontButton.Enabled = flag;
+            this.addSelectedToBasketMenuItem.Enabled = this.printSelectedMenuItem.Enabled = flag;
+            this.sendToBackButton.Enabled = flag;
         }
     }
 }

@@ -65,7 +65,7 @@ namespace Dranefen.Showroom
             // The two menu items are exclusive, and the focus type follows the same flag, so
             // exactly one item is checked.
             bringBoardsMenuItem.Checked = GetShowroomConfiguration().BringBoardsToCamera;
-            focusModeMenuItem.Checked = !GetShowroomConfiguration().BringBoardsToCamera;
+            moveCameraMenuItem.Checked = !GetShowroomConfiguration().BringBoardsToCamera;
             Controller.Boards.FocusType = GetShowroomConfiguration().BringBoardsToCamera
                 ? BoardCollection.FocusTypes.BringToCamera
                 : BoardCollection.FocusTypes.MoveCamera;
@@ -310,26 +310,26 @@ namespace Dranefen.Showroom
             UpdateThumbnailButtons();
             UpdateSelectionButtons();
             // Save and board actions are enabled only while the event carries a board.
-            InvokeManager.SetEnabled(saveBoardMenuItem, e.Board != null);
-            InvokeManager.SetEnabled(boardActionButton, e.Board != null);
+            InvokeManager.SetEnabled(addFocusedBoardToBasketMenuItem, e.Board != null);
+            InvokeManager.SetEnabled(addFocusedBoardToBasketButton, e.Board != null);
         }
 
         private void ResetProgress(object sender, EventArgs e)
         {
-            TourProgress = 0;
+            WorkProgress = 0;
         }
 
         private void OnLoadProgressChanged2(object sender, ProgressEventArgs e)
         {
             // Scales the fraction to a percentage, truncating: a progress of 0.375 gives 37, and
             // 0.999 gives 99.
-            TourProgress = (int)(e.Progress * 100f);
+            WorkProgress = (int)(e.Progress * 100f);
         }
 
         private void MarkProgressComplete(object sender, EventArgs e)
         {
             // Set explicitly because the truncation above can stop short of 100.
-            TourProgress = 100;
+            WorkProgress = 100;
         }
 
         #endregion

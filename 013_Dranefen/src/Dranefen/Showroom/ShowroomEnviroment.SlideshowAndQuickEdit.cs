@@ -88,7 +88,7 @@ namespace Dranefen.Showroom
             SlideshowForm slideshowForm = new SlideshowForm();
             if (this.Controller.IsFullScreen)
                 this.Controller.ExitFullScreen();
-            this.isDragging = this.Controller.CurrentCamera.SwingEnabled;
+            this.swingWasEnabled = this.Controller.CurrentCamera.SwingEnabled;
             this.Controller.CurrentCamera.SwingEnabled = false;
 
             SlideshowStage stage = slideshowForm.Stage;
@@ -135,7 +135,7 @@ namespace Dranefen.Showroom
                     stage.SkipTo(startImagePath);
             }
 
-            this.Controller.CurrentCamera.SwingEnabled = this.isDragging;
+            this.Controller.CurrentCamera.SwingEnabled = this.swingWasEnabled;
             slideshowForm.bfu();
             stage.Play();
             slideshowForm.bfx(this, this.GetShowroomConfiguration().SlideshowFullScreen);

@@ -26,13 +26,13 @@ namespace Dranefen.Showroom
         private readonly float TrackMaximum;
         private readonly float ThumbnailDepthRatio;
         private bool IsResizeSuspended;
-        private int TourProgress;
+        private int WorkProgress;
         private int LoadProgress;
-        private AlbumShowroomControl currentLayout;
+        private AlbumShowroomControl albumControl;
         private OnIdleCommand IdleTimer;
-        private int LastClickTick;
+        private int LastHintTick;
         private BaseApplicationPanel applicationPanel;
-        private bool isDragging;
+        private bool swingWasEnabled;
         private Keys cameraModeKey;
         private bool keyHandled;
         private ImageViewer imageViewer;
@@ -47,63 +47,63 @@ namespace Dranefen.Showroom
         private int ThumbnailsLevel;
         private int LastBoardTick;
         private IContainer Components;
-        private ShowroomMenuStrip boardMenuStrip;
-        private ToolStripMenuItem newBoardMenuItem;
-        private ToolStripMenuItem fitMenuItem;
-        private ToolStripMenuItem saveBoardMenuItem;
-        private ToolStripMenuItem copyMenuItem;
-        private ToolStripSeparator separatorAfterSave;
-        private ToolStripMenuItem sortMenuItem;
-        private ToolStripMenuItem pasteMenuItem;
-        private ToolStripSeparator separatorAfterRedo;
-        private ToolStripMenuItem BoardSelectionMenuItem;
-        private ToolStripMenuItem deleteMenuItem;
-        private ToolStripSeparator separatorAfterDelete;
-        private ToolStripMenuItem pasteMenuItem2;
-        private ToolStripMenuItem focusModeMenuItem;
+        private ShowroomMenuStrip generalMenuStrip;
+        private ToolStripMenuItem addAllToBasketMenuItem;
+        private ToolStripMenuItem slideshowAllMenuItem;
+        private ToolStripMenuItem addFocusedBoardToBasketMenuItem;
+        private ToolStripMenuItem addSelectedToBasketMenuItem;
+        private ToolStripSeparator separatorAfterPrint;
+        private ToolStripMenuItem selectAllBoardsMenuItem;
+        private ToolStripMenuItem printSelectedMenuItem;
+        private ToolStripSeparator separatorAfterSelection;
+        private ToolStripMenuItem clearBoardSelectionMenuItem;
+        private ToolStripMenuItem removeAllBoardsMenuItem;
+        private ToolStripSeparator separatorAfterRemove;
+        private ToolStripMenuItem removeSelectedBoardsMenuItem;
+        private ToolStripMenuItem moveCameraMenuItem;
         private ToolStripMenuItem bringBoardsMenuItem;
         private ToolStripSeparator separatorAfterFocus;
-        private ToolStripMenuItem exportMenuItem;
+        private ToolStripMenuItem openInExplorerMenuItem;
         private Dranefen.GUI.Components.ToolTip toolTip;
-        private ContextMenuStrip ToolbarContextMenu;
+        private ContextMenuStrip tourContextMenu;
         private ToolStripMenuItem swingMenuItem;
-        private ToolStripSeparator separatorAfterThumbOpen;
-        private ToolStripMenuItem thumbRenameMenuItem;
-        private ToolStripMenuItem thumbPropertiesMenuItem;
-        private ShowroomMenuStrip albumMenuStrip;
+        private ToolStripSeparator separatorAfterSwing;
+        private ToolStripMenuItem cameraControlOnMenuItem;
+        private ToolStripMenuItem cameraControlOffMenuItem;
+        private ShowroomMenuStrip boardMenuStrip;
         private ToolStripMenuItem BoardTitleMenuItem;
         private ToolStripMenuItem FocusMenuItem;
-        private ToolStripSeparator separatorAfterAlbumOpen;
+        private ToolStripSeparator separatorAfterZoom;
         private ToolStripMenuItem AddBoardMenuItem;
-        private ToolStripMenuItem BoardActionsMenuItem;
-        private ToolStripSeparator separatorAfterAlbumDelete;
-        private ToolStripMenuItem albumSortMenuItem;
-        private ToolStripMenuItem ThumbnailSelectionMenuItem;
-        private ToolStripSeparator separatorAfterAlbumExport;
-        private ToolStripMenuItem lockMenuItem;
-        private ToolStripMenuItem albumClearSelectionMenuItem;
+        private ToolStripMenuItem SelectedImagesMenuItem;
+        private ToolStripSeparator separatorAfterSlideshow;
+        private ToolStripMenuItem boardSlideshowMenuItem;
+        private ToolStripMenuItem ClearImageSelectionMenuItem;
+        private ToolStripSeparator separatorAfterBoardSelection;
+        private ToolStripMenuItem boardPasteMenuItem;
+        private ToolStripMenuItem selectAllImagesMenuItem;
         private ToolStripMenuItem SelectedBoardsMenuItem;
         private ToolStripSeparator BoardSeparator;
-        private ToolStripMenuItem albumPasteMenuItem;
-        private ShowroomMenuStrip boardsMenuStrip;
+        private ToolStripMenuItem selectOnlyBoardMenuItem;
+        private ShowroomMenuStrip thumbnailMenuStrip;
         private ToolStripMenuItem FileNameMenuItem;
-        private ToolStripMenuItem boardsOpenMenuItem;
-        private ToolStripMenuItem boardsSaveMenuItem;
-        private ToolStripMenuItem boardsExportMenuItem;
-        private ToolStripMenuItem boardsRenameMenuItem;
-        private ToolStripMenuItem boardsDeleteMenuItem;
-        private ToolStripMenuItem boardsSortMenuItem;
-        private ToolStripSeparator separatorAfterBoardsSort;
-        private ToolStripMenuItem boardsSelectAllMenuItem;
-        private ToolStripSeparator separatorAfterBoardsSelectAll;
+        private ToolStripMenuItem thumbnailViewMenuItem;
+        private ToolStripMenuItem thumbnailEditMenuItem;
+        private ToolStripMenuItem thumbnailExifMenuItem;
+        private ToolStripMenuItem thumbnailFlickrMenuItem;
+        private ToolStripMenuItem thumbnailPrintMenuItem;
+        private ToolStripMenuItem thumbnailBasketMenuItem;
+        private ToolStripSeparator separatorAfterBasket;
+        private ToolStripMenuItem thumbnailDeleteMenuItem;
+        private ToolStripSeparator separatorAfterLocation;
         private ToolStripMenuItem boardsClearSelectionMenuItem;
-        private ToolStripSeparator separatorAfterBoardsClear;
-        private ToolStripMenuItem boardsCopyMenuItem;
-        private ToolStripMenuItem boardsCutMenuItem;
+        private ToolStripSeparator separatorAfterThumbnailDelete;
+        private ToolStripMenuItem thumbnailLocationMenuItem;
+        private ToolStripMenuItem thumbnailShowOnBoardMenuItem;
         private ToolStripMenuItem gridMenuItem;
         private ToolStripSeparator separatorAfterGrid;
-        private ToolStripMenuItem boardsPropertiesMenuItem;
-        private ContextMenuStrip NavigationContextMenu;
+        private ToolStripMenuItem thumbnailPropertiesMenuItem;
+        private ContextMenuStrip formationContextMenu;
         private ToolStripMenuItem cylinderMenuItem;
         private ToolStripMenuItem colosseumMenuItem;
         private ToolStripMenuItem horizontalWheelMenuItem;
@@ -112,61 +112,61 @@ namespace Dranefen.Showroom
         private Panel FullScreenPanel;
         private SimplePanel sidePanel;
         private VScrollBar ThumbnailScrollBar;
-        private IconButton previousPageButton;
-        private IconButton nextPageButton;
+        private IconButton firstPageButton;
+        private IconButton lastPageButton;
         private SimplePanel leftPanel;
         private ControlHider controlHider;
         private SimplePanel quickEditPanel;
         private Separator toolbarSeparator;
-        private IconButton selectAllButton;
-        private IconButton cutButton;
-        private IconButton pasteButton;
-        private IconButton moveUpButton;
+        private IconButton addSelectedToBasketButton;
+        private IconButton printSelectedButton;
+        private IconButton deleteSelectedButton;
+        private IconButton bringToFrontButton;
         private Separator navigationSeparator;
-        private IconButton boardActionButton;
-        private IconButton moveDownButton;
-        private IconButton saveButton;
-        private IconButton loadButton;
-        private IconButton resetButton;
+        private IconButton addFocusedBoardToBasketButton;
+        private IconButton sendToBackButton;
+        private IconButton addAllToBasketButton;
+        private IconButton slideshowAllButton;
+        private IconButton removeAllBoardsButton;
         private SimplePanel bottomPanel;
-        private IconButton ShowButton;
+        private IconButton LoadingButton;
         private Panel thumbnailStrip;
-        private IconButton gridViewButton;
-        private IconButton listViewButton;
+        private IconButton smallerImagesButton;
+        private IconButton largerImagesButton;
         private HorizontalTrackBar ThumbnailSizeTrackBar;
         private IconButton nextBoardButton;
-        private IconButton NavigationButton;
+        private IconButton formationButton;
         private IconButton previousBoardButton;
-        private IconButton ToolbarButton;
+        private IconButton tourButton;
         private IconButton fullScreenButton;
         internal ShowroomController Controller;
         private Label statusLabel;
         private Separator statusSeparator;
         private ContextMenuStrip treeContextMenu;
-        private ToolStripMenuItem treeNewFolderMenuItem;
+        private ToolStripMenuItem treeAddFolderMenuItem;
         private ToolStripMenuItem treeAddSubfoldersMenuItem;
-        private ToolStripMenuItem treeRenameMenuItem;
-        private ToolStripMenuItem ExtraBoardMenuItem;
+        private ToolStripMenuItem treeSubfoldersOnlyMenuItem;
+        private ToolStripMenuItem ReloadFolderMenuItem;
         private ToolStripMenuItem treeExpandMenuItem;
         private ToolStripMenuItem TourMenuItem;
         private ToolStripMenuItem carouselMenuItem;
         private IconButton focusButton;
-        private ContextMenuStrip IconContextMenu;
-        private IconButton clearButton;
-        private ToolStripMenuItem listSortByNameMenuItem;
-        private ToolStripMenuItem listSortByDateMenuItem;
-        private ToolStripMenuItem listSortBySizeMenuItem;
-        private ToolStripMenuItem listSortAscendingMenuItem;
-        private ToolStripMenuItem listSortDescendingMenuItem;
-        private ToolStripMenuItem listViewLargeMenuItem;
-        private ToolStripMenuItem listViewSmallMenuItem;
-        private ToolStripMenuItem listViewDetailsMenuItem;
-        private ToolStripMenuItem listOpenMenuItem;
-        private ToolStripMenuItem listRenameMenuItem;
-        private ToolStripMenuItem listDeleteMenuItem;
-        private ToolStripMenuItem listCopyMenuItem;
-        private ToolStripMenuItem listPasteMenuItem;
-        private ToolStripMenuItem listSelectAllMenuItem;
+        private ContextMenuStrip quickEditContextMenu;
+        private IconButton quickEditButton;
+        private ToolStripMenuItem rotateClockwiseMenuItem;
+        private ToolStripMenuItem rotateCounterclockwiseMenuItem;
+        private ToolStripMenuItem flipHorizontallyMenuItem;
+        private ToolStripMenuItem flipVerticallyMenuItem;
+        private ToolStripMenuItem resizeTo800x600MenuItem;
+        private ToolStripMenuItem resizeTo1024x768MenuItem;
+        private ToolStripMenuItem resizeTo1920x1440MenuItem;
+        private ToolStripMenuItem reduceBy50MenuItem;
+        private ToolStripMenuItem increaseBy100MenuItem;
+        private ToolStripMenuItem fixBrightnessMenuItem;
+        private ToolStripMenuItem fixLevelsMenuItem;
+        private ToolStripMenuItem removeNoiseMenuItem;
+        private ToolStripMenuItem removeMenuItem;
+        private ToolStripMenuItem editInTimelineMenuItem;
         private ToolStripMenuItem listClearSelectionMenuItem;
         private ToolStripMenuItem listPropertiesMenuItem;
         private ToolStripMenuItem DetailsMenuItem;
@@ -199,12 +199,12 @@ namespace Dranefen.Showroom
 
         internal AlbumShowroomControl GetLayout()
         {
-            return currentLayout;
+            return albumControl;
         }
 
         internal void SetLayout(AlbumShowroomControl value)
         {
-            currentLayout = value;
+            albumControl = value;
         }
 
         protected override void OnLoad(EventArgs e)
@@ -244,9 +244,9 @@ namespace Dranefen.Showroom
                 {
                     GraphicTreeNodeSelectionCollection selection = data.Collection;
                     if (selection.Count == 1)
-                        this.treeAddSubfoldersMenuItem.Enabled = this.treeRenameMenuItem.Enabled = (data.Node.Nodes.Count > 0);
+                        this.treeAddSubfoldersMenuItem.Enabled = this.treeSubfoldersOnlyMenuItem.Enabled = (data.Node.Nodes.Count > 0);
                     else
-                        this.treeAddSubfoldersMenuItem.Enabled = this.treeRenameMenuItem.Enabled = true;
+                        this.treeAddSubfoldersMenuItem.Enabled = this.treeSubfoldersOnlyMenuItem.Enabled = true;
                     this.FolderSelection = data.Collection;
                     this.treeContextMenu.Show(new Point(e.X, e.Y));
                 }
@@ -331,13 +331,13 @@ namespace Dranefen.Showroom
         private void OnFocusModeOffClick(object sender, EventArgs e)
         {
             this.bringBoardsMenuItem.Checked = false;
-            this.focusModeMenuItem.Checked = true;
+            this.moveCameraMenuItem.Checked = true;
             Controller.Boards.FocusType = BoardCollection.FocusTypes.MoveCamera;
         }
         private void OnFocusModeOnClick(object sender, EventArgs e)
         {
             this.bringBoardsMenuItem.Checked = true;
-            this.focusModeMenuItem.Checked = false;
+            this.moveCameraMenuItem.Checked = false;
             Controller.Boards.FocusType = BoardCollection.FocusTypes.BringToCamera;
         }
 
