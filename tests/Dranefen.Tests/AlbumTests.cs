@@ -197,7 +197,7 @@ namespace Dranefen.Tests
 		{
 			ShowroomEnviroment env = new ShowroomEnviroment();
 			env.Size = new Size(800, 600);
-			env.SetLayout(new AlbumShowroomControl(albumsFile));
+			env.SetAlbumControl(new AlbumShowroomControl(albumsFile));
 			IntPtr handle = env.Handle;
 			handle = env.Controller.Handle;
 			env.Controller.Boards.AnimationDuration = 0;
@@ -240,7 +240,7 @@ namespace Dranefen.Tests
 
 			using (ShowroomEnviroment env = Enviroment(file))
 			{
-				Load(env, () => Drop(env, new GraphicImagesList { new GraphicImage(env.GetLayout().Manager.Albums[1]) }), 1);
+				Load(env, () => Drop(env, new GraphicImagesList { new GraphicImage(env.GetAlbumControl().Manager.Albums[1]) }), 1);
 				GraphicTreeNodeSelectionCollection nodes = new GraphicTreeNodeSelectionCollection { new FolderTreeNode(b) };
 				MouseEventArgs left = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
 				Load(env, () => Drop(env, new GraphicTreeDragNodeEventArgs(nodes[0], nodes, left)), 2);
@@ -266,7 +266,7 @@ namespace Dranefen.Tests
 			using (ShowroomEnviroment env = Enviroment(file))
 			{
 				ShowroomController c = env.Controller;
-				Album first = env.GetLayout().Manager.CreateAlbum("First"), second = env.GetLayout().Manager.CreateAlbum("Second");
+				Album first = env.GetAlbumControl().Manager.CreateAlbum("First"), second = env.GetAlbumControl().Manager.CreateAlbum("Second");
 				c.LoadFolderBoard(a, false);
 				c.LoadAlbumBoard(first, false);
 				c.LoadAlbumBoard(second, false);

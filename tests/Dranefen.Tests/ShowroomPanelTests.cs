@@ -42,7 +42,7 @@ namespace Dranefen.Tests
 		{
 			ShowroomEnviroment env = new ShowroomEnviroment();
 			env.Size = new Size(800, 600);
-			env.SetLayout(layout);
+			env.SetAlbumControl(layout);
 			IntPtr handle = env.Handle;
 			handle = env.Controller.Handle;
 			env.Controller.Boards.AnimationDuration = 0;

@@ -45,14 +45,14 @@ namespace Dranefen.Showroom {
     
     #endregion
     
-    void OnBasketAddClick(object sender, EventArgs e) {
+    void OnDeleteImagesClick(object sender, EventArgs e) {
       if (Controller.SelectedThumbnails.Count > 0) {
-        SelectThumbnails(Controller.SelectedThumbnails);
+        DeleteThumbnails(Controller.SelectedThumbnails);
         return;
       } else {
         object obj = sender;
         Thumbnail Thumb = GetClickedThumbnail(obj);
-        SelectThumbnail(Thumb);
+        DeleteThumbnail(Thumb);
         return;
       }
     }
@@ -170,11 +170,11 @@ namespace Dranefen.Showroom {
       CallViewInExplorer(Thumb.Board, Thumb.Info.FullName);
     }
     
-    void SelectThumbnail(Thumbnail Thumb) {
+    void DeleteThumbnail(Thumbnail Thumb) {
       Controller.SelectThumbnail(Thumb);
     }
 
-    void SelectThumbnails(ReferencedThumbnailCollection Thumbnails) {
+    void DeleteThumbnails(ReferencedThumbnailCollection Thumbnails) {
       Controller.DeleteReferencedThumbnails(Thumbnails);
     }
     

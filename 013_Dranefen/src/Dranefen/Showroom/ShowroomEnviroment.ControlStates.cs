@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Windows.Forms;
-using AlbumShowroom;
 using Dranefen.GUI;
 using Dranefen.Showroom.Properties;
 
@@ -15,7 +14,7 @@ namespace Dranefen.Showroom
 		private void UpdateBoardButtons()
 		{
 			UpdateNavigationButtons();
-			UpdateBoardMenuItem();
+			UpdateTourMenuItem();
 		}
 
 		/// <summary>
@@ -25,7 +24,7 @@ namespace Dranefen.Showroom
 		{
 			UpdateThumbnailScrollBar();
 			UpdateThumbnailSizeTrackBar();
-			UpdateClipboardButtons();
+			UpdateSelectedImagesButtons();
 		}
 
 		/// <summary>
@@ -69,16 +68,6 @@ namespace Dranefen.Showroom
 		{
 			CurrentBoardIndex = 0;
 			ThumbnailsLevel = 0;
-		}
-
-		private AlbumShowroomControl GetAlbumControl()
-		{
-			return GetLayout();
-		}
-
-		private ShowroomConfiguration Configuration()
-		{
-			return GetShowroomConfiguration();
 		}
 
 		/// <summary>

@@ -90,12 +90,12 @@ namespace Dranefen.Showroom
 			}
 		}
 		
-		private void ShowButtonClicked (object sender, System.EventArgs e)
+		private void ShowLoadingButton (object sender, System.EventArgs e)
 		{
 			InvokeManager.SetVisible(this.LoadingButton, true);
 		}
 		
-		private void HideButtonClicked (object sender, System.EventArgs e)
+		private void HideLoadingButton (object sender, System.EventArgs e)
 		{
 			InvokeManager.SetVisible(this.LoadingButton, false);
 			// A value of 100 is what stops the loading text from being painted, so hiding the
@@ -122,7 +122,7 @@ namespace Dranefen.Showroom
 			UpdateStatusLabel();
 		}
 		
-		private void OnBoardTouched (object sender, BoardEventArgs e)
+		private void OnThumbnailsCountChanged (object sender, BoardEventArgs e)
 		{
 			UpdateStatusLabel();
 			
@@ -131,7 +131,7 @@ namespace Dranefen.Showroom
 		
 		private void OnSelectionChanged (object sender, EventArgs e)
 		{
-			UpdateClipboardButtons();
+			UpdateSelectedImagesButtons();
 			UpdateStatusLabel();
 		}
 		
@@ -233,7 +233,7 @@ namespace Dranefen.Showroom
 			IdleTimer.Touch();
 		}
 		
-		private void OnThumbnailItemChanged(object sender, ItemEventArgs e)
+		private void ShowItemDetails(object sender, ItemEventArgs e)
 		{
 			if (!(e.Item is Thumbnail) ||
 				ApplicationPanel == null)
@@ -289,7 +289,7 @@ namespace Dranefen.Showroom
 				focusedBoard.ThumbnailWidth         = newThumbWidth;
 				focusedBoard.ThumbnailDepth         = newThumbnailDepth;
 
-				bool animateSizeChange = Configuration().AnimateThumbnailsSizeChange;
+				bool animateSizeChange = GetShowroomConfiguration().AnimateThumbnailsSizeChange;
 				if (animateSizeChange)
 				{
 					focusedBoard.Thumbnails.Reposition();
@@ -307,7 +307,7 @@ namespace Dranefen.Showroom
 					board.ThumbnailWidth       = newThumbWidth;
 					board.ThumbnailDepth       = newThumbnailDepth;
 
-					if (Configuration().AnimateThumbnailsSizeChange)
+					if (GetShowroomConfiguration().AnimateThumbnailsSizeChange)
 					{
 						board.Thumbnails.Reposition();
 					}
@@ -319,7 +319,7 @@ namespace Dranefen.Showroom
 			}
 		}
 		
-		void UpdateTourMenu(object sender, EventArgs e)
+		void ShowTourMenu(object sender, EventArgs e)
 		{
 			String text = (IsTouring == false) ? TextHelpers.DecodeBase64Text("UwB0AGEAcgB0ACAAVABvAHUAcgAhAA==") : TextHelpers.DecodeBase64Text("UwB0AG8AcAAgAFQAbwB1AHIA");
 			this.TourMenuItem.Text = text;
@@ -333,7 +333,7 @@ namespace Dranefen.Showroom
 			Dranefen.GUI.General.OpenControlContextMenu(tourButton, tourContextMenu);
 		}
 		
-		void ShowNavigationMenu(object sender, System.EventArgs e)
+		void ShowFormationMenu(object sender, System.EventArgs e)
 		{
 			Dranefen.GUI.General.OpenControlContextMenu(formationButton, formationContextMenu);
 		}
@@ -431,22 +431,22 @@ namespace Dranefen.Showroom
 			this.Controller.Rebuild();
 		}
 		
-		void ApplyFormationType0 (object sender, System.EventArgs e)
+		void ApplyCylinderFormation (object sender, System.EventArgs e)
 		{
 			ApplyFormation (BoardCollection.FormationTypes.CylindricGrid);
 		}
 		
-		void ApplyFormationType1 (object sender, System.EventArgs e)
+		void ApplyColosseumFormation (object sender, System.EventArgs e)
 		{
 			ApplyFormation (BoardCollection.FormationTypes.Colosseum);
 		}
 		
-		void ApplyFormationType3 (object sender, System.EventArgs e)
+		void ApplyHorizontalWheelFormation (object sender, System.EventArgs e)
 		{
 			ApplyFormation (BoardCollection.FormationTypes.HorizontalWheel);
 		}
 		
-		void ApplyFormationType4 (object sender, System.EventArgs e)
+		void ApplyVerticalWheelFormation (object sender, System.EventArgs e)
 		{
 			ApplyFormation (BoardCollection.FormationTypes.VerticalWheel);
 		}

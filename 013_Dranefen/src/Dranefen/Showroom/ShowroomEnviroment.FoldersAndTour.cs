@@ -379,15 +379,15 @@ namespace Dranefen.Showroom
       Controller.Boards.UnFocus();
     }
 
-    private void OpenMenuButtonContext(object sender, EventArgs e)
+    private void ShowQuickEditMenu(object sender, EventArgs e)
     {
       Dranefen.GUI.General.OpenControlContextMenu(quickEditButton, quickEditContextMenu, 0.0f, -1f, 0.0f, -1f);
     }
 
-    private void ClearBoardFromHost(object sender, EventArgs e)
+    private void ReloadFolderBoard(object sender, EventArgs e)
     {
       Board target = GetClickedBoard(sender);
-      // Only folder boards are selected; a null or album board is ignored.
+      // Only folder boards are reloaded; a null or album board is ignored.
       if (target == null || !Controller.IsFolderBoard(target))
         return;
       Controller.SelectBoard(target);

@@ -29,55 +29,55 @@ namespace Dranefen.Showroom
         }
 
         /// <summary>
-        /// Any running tour is stopped before the camera offset reset mode changes, so the tour
+        /// Any running tour is stopped before the camera offsets are reset, so the tour
         /// does not keep moving the camera afterwards.
         /// </summary>
-        private void EnableCameraOffsetReset(object sender, EventArgs e) {
+        private void ResetAllFormationsCamera(object sender, EventArgs e) {
             this.StopTour();
             this.Controller.Boards.ResetFormationCameraOffset(true);
         }
 
-        private void DisableCameraOffsetReset(object sender, EventArgs e) {
+        private void ResetFormationCamera(object sender, EventArgs e) {
             this.StopTour();
             this.Controller.Boards.ResetFormationCameraOffset(false);
         }
 
-        private void HandleAujClick(object sender, EventArgs e) {
+        private void OnRemoveAllBoardsButtonClick(object sender, EventArgs e) {
             this.ConfirmClearBoards();
         }
 
-        private void HandleAyeClick(object sender, EventArgs e) {
+        private void OnOpenInExplorerClick(object sender, EventArgs e) {
             this.OpenRootInWindowsExplorer();
         }
 
-        private void HandleAuhClick(object sender, EventArgs e) {
+        private void OnAddAllToBasketButtonClick(object sender, EventArgs e) {
             this.AddAllFilesToBasket();
         }
 
-        private void HandleAumClick(object sender, EventArgs e) {
+        private void OnAddSelectedToBasketButtonClick(object sender, EventArgs e) {
             this.AddSelectedImagesToBasket();
         }
 
-        private void OnFocusedBoardAction(object sender, EventArgs e) {
+        private void OnAddFocusedBoardToBasketButtonClick(object sender, EventArgs e) {
             this.AddBoardImagesToBasket(this.Controller.Boards.FocusedBoard);
         }
 
         /// <summary>
         /// Each quick edit item passes null and a fixed action to ApplyQuickEdit.
         /// </summary>
-        private void OnQuickEdit0Click(object sender, EventArgs e) {
+        private void OnBringToFrontClick(object sender, EventArgs e) {
             this.ApplyQuickEdit(null, QuickEditActions.BringToFront);
         }
 
-        private void OnQuickEdit1Click(object sender, EventArgs e) {
+        private void OnSendToBackClick(object sender, EventArgs e) {
             this.ApplyQuickEdit(null, QuickEditActions.SendToBack);
         }
 
-        private void OnQuickEdit2Click(object sender, EventArgs e) {
+        private void OnRemoveClick(object sender, EventArgs e) {
             this.ApplyQuickEdit(null, QuickEditActions.Remove);
         }
 
-        private void OnQuickEdit3Click(object sender, EventArgs e) {
+        private void OnEditInTimelineClick(object sender, EventArgs e) {
             this.ApplyQuickEdit(null, QuickEditActions.EditInTimeline);
         }
 
@@ -124,9 +124,9 @@ namespace Dranefen.Showroom
                 this.StopTour();
             }
             this.UpdateLayoutMenuItems();
-            this.UpdateBoardMenuItem();
+            this.UpdateTourMenuItem();
             this.UpdateNavigationButtons();
-            this.UpdateLockMenuItem();
+            this.UpdatePasteMenuItem();
             this.UpdateFormationMenu();
             // Touching the idle timer after every formation update counts board changes as
             // activity.
@@ -231,7 +231,7 @@ namespace Dranefen.Showroom
             this.carouselMenuItem.Enabled = this.CanApplyFormation(BoardCollection.FormationTypes.Carousel);
         }
 
-        private void UpdateBoardMenuItem() {
+        private void UpdateTourMenuItem() {
             // Touring is offered only while at least one board exists, matching the stop in
             // UpdateFormationState when the last board goes.
             this.TourMenuItem.Enabled = this.Controller.Boards.Count > 0;
@@ -306,11 +306,11 @@ namespace Dranefen.Showroom
             }
         }
 
-        private void UpdateLockMenuItem() {
+        private void UpdatePasteMenuItem() {
             this.gridMenuItem.Enabled = this.boardPasteMenuItem.Enabled = !this.Controller.nn();
         }
 
-        private void UpdateSelectionButtons() {
+        private void UpdateAllBoardsButtons() {
             // These actions work on the whole board set and share one condition: at least one
             // board.
             bool flag = this.Controller.Boards.Count > 0;
@@ -321,8 +321,8 @@ namespace Dranefen.Showroom
             this.removeAllBoardsButton.Enabled = flag;
         }
 
-        private void UpdateClipboardButtons() {
-            // All clipboard and reordering actions need at least one selected thumbnail; they are
+        private void UpdateSelectedImagesButtons() {
+            // All actions on the selected images need at least one selected thumbnail; they are
             // enabled and disabled as a group.
             bool flag = this.Controller.SelectedThumbnails.Count > 0;
             this.quickEditButton.Enabled = flag;

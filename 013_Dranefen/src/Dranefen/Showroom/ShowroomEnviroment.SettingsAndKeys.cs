@@ -31,9 +31,9 @@ namespace Dranefen.Showroom
 
             // Saved boards are matched against the layout manager's albums, so they are restored
             // only when a layout exists. Without one, no boards are loaded.
-            if (GetLayout() != null)
+            if (GetAlbumControl() != null)
             {
-                Controller.LoadItemsFromPairs(GetShowroomConfiguration().LoadedBoards, GetLayout().Manager.Albums);
+                Controller.LoadItemsFromPairs(GetShowroomConfiguration().LoadedBoards, GetAlbumControl().Manager.Albums);
             }
 
             // Runs after the formation and sky box are assigned, so the menus show the restored
@@ -71,7 +71,7 @@ namespace Dranefen.Showroom
                 : BoardCollection.FocusTypes.MoveCamera;
 
             quickEditPanel.Visible = GetShowroomConfiguration().ShowQuickEdit;
-            UpdateClipboardButtons();
+            UpdateSelectedImagesButtons();
             ResumeLayout();
             PerformLayout();
         }
@@ -198,7 +198,7 @@ namespace Dranefen.Showroom
             // The switch below checks only KeyCode, so this combination also runs the Delete case.
             if (args.Modifiers == (Keys.Shift | Keys.Control) && args.KeyCode == Keys.Delete)
             {
-                SelectThumbnails(Controller.SelectedThumbnails);
+                DeleteThumbnails(Controller.SelectedThumbnails);
             }
             switch (args.KeyCode)
             {
@@ -283,7 +283,7 @@ namespace Dranefen.Showroom
             UpdateFormationState();
         }
 
-        private void OnBoardRemoved2(object sender, BoardEventArgs e)
+        private void UpdateFormationOnBoardRemoved(object sender, BoardEventArgs e)
         {
             UpdateFormationState();
         }
@@ -308,7 +308,7 @@ namespace Dranefen.Showroom
         {
             UpdateBoardButtons();
             UpdateThumbnailButtons();
-            UpdateSelectionButtons();
+            UpdateAllBoardsButtons();
             // Save and board actions are enabled only while the event carries a board.
             InvokeManager.SetEnabled(addFocusedBoardToBasketMenuItem, e.Board != null);
             InvokeManager.SetEnabled(addFocusedBoardToBasketButton, e.Board != null);
@@ -319,7 +319,7 @@ namespace Dranefen.Showroom
             WorkProgress = 0;
         }
 
-        private void OnLoadProgressChanged2(object sender, ProgressEventArgs e)
+        private void UpdateWorkProgress(object sender, ProgressEventArgs e)
         {
             // Scales the fraction to a percentage, truncating: a progress of 0.375 gives 37, and
             // 0.999 gives 99.

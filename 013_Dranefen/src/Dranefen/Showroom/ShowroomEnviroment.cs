@@ -197,12 +197,12 @@ namespace Dranefen.Showroom
             return ShowroomPanel.Configuration;
         }
 
-        internal AlbumShowroomControl GetLayout()
+        internal AlbumShowroomControl GetAlbumControl()
         {
             return albumControl;
         }
 
-        internal void SetLayout(AlbumShowroomControl value)
+        internal void SetAlbumControl(AlbumShowroomControl value)
         {
             albumControl = value;
         }
@@ -280,17 +280,17 @@ namespace Dranefen.Showroom
             return e.Data.GetDataPresent(typeof(GraphicTreeDragNodeEventArgs));
         }
 
-        private void OnRefreshTick(object sender, EventArgs e)
+        private void OnAddAllToBasketClick(object sender, EventArgs e)
         {
             AddAllFilesToBasket();
         }
 
-        private void OnFocusedBoardChanged(object sender, EventArgs e)
+        private void OnAddFocusedBoardToBasketClick(object sender, EventArgs e)
         {
             AddBoardImagesToBasket(Controller.Boards.FocusedBoard);
         }
 
-        private void OnAlbumSlideshowClick(object sender, EventArgs e)
+        private void OnAddSelectedToBasketClick(object sender, EventArgs e)
         {
             AddSelectedImagesToBasket();
         }
@@ -318,23 +318,23 @@ namespace Dranefen.Showroom
             Controller.Boards.ClearSelection();
         }
 
-        private void OnAlbumCopyClick(object sender, EventArgs e)
+        private void OnRemoveSelectedBoardsClick(object sender, EventArgs e)
         {
             ConfirmClearSelectedBoards();
         }
 
-        private void OnAlbumPasteClick(object sender, EventArgs e)
+        private void OnRemoveAllBoardsClick(object sender, EventArgs e)
         {
             ConfirmClearBoards();
         }
 
-        private void OnFocusModeOffClick(object sender, EventArgs e)
+        private void OnMoveCameraClick(object sender, EventArgs e)
         {
             this.bringBoardsMenuItem.Checked = false;
             this.moveCameraMenuItem.Checked = true;
             Controller.Boards.FocusType = BoardCollection.FocusTypes.MoveCamera;
         }
-        private void OnFocusModeOnClick(object sender, EventArgs e)
+        private void OnBringBoardsClick(object sender, EventArgs e)
         {
             this.bringBoardsMenuItem.Checked = true;
             this.moveCameraMenuItem.Checked = false;
@@ -357,13 +357,13 @@ namespace Dranefen.Showroom
             }
             Controller.Boards.Focus(board);
         }
-        private void OnBoardFocusClick(object sender,
+        private void OnBoardAddToBasketClick(object sender,
             EventArgs e)
         {
             Board board = GetClickedBoard(sender);
             AddBoardImagesToBasket(board);
         }
-        private void OnBoardUnfocusClick(object sender,
+        private void OnBoardAddSelectedToBasketClick(object sender,
             EventArgs e)
         {
             Board board = GetClickedBoard(sender);
@@ -383,30 +383,30 @@ namespace Dranefen.Showroom
             board.Thumbnails.ClearSelection();
             OnSelectionChanged(sender, e);
         }
-        private void OnBoardDeleteClick(object sender,
+        private void OnBoardPasteClick(object sender,
             EventArgs e)
         {
             Board board = GetClickedBoard(sender);
             Controller.StartBoardDrag(board);
         }
-        private void OnBoardCopyClick(object sender,
+        private void OnSelectOnlyBoardClick(object sender,
             EventArgs e)
         {
             Board board = GetClickedBoard(sender);
             ActivateBoard(board);
         }
-        private void OnAlbumClearSelectionClick(object sender,
+        private void OnBoardRemoveSelectedBoardsClick(object sender,
             EventArgs e)
         {
             ConfirmClearSelectedBoards();
         }
-        private void OnBoardRenameClick(object sender,
+        private void OnBoardSlideshowClick(object sender,
             EventArgs e)
         {
             Board board = GetClickedBoard(sender);
             SlideshowBoard(board);
         }
-        private void OnThumbnailDeleteClick(object sender,
+        private void OnThumbnailViewClick(object sender,
           EventArgs e)
         {
             Thumbnail thumbnail = GetClickedThumbnail(sender);

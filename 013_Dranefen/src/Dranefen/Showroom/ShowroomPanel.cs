@@ -32,7 +32,7 @@ namespace Dranefen.Showroom
 			AlbumShowroomControl albums = new AlbumShowroomControl();
 			albums.Dock = DockStyle.Bottom;
 			albums.Height = 300;
-			enviroment.SetLayout(albums);
+			enviroment.SetAlbumControl(albums);
 			GraphicTreeView folders = new GraphicTreeView();
 			folders.Dock = DockStyle.Fill;
 			folders.InitalDirectories = Directory.GetLogicalDrives();
