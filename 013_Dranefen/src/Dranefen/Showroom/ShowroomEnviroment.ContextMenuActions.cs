@@ -50,93 +50,80 @@ namespace Dranefen.Showroom {
         DeleteThumbnails(Controller.SelectedThumbnails);
         return;
       } else {
-        object obj = sender;
-        Thumbnail Thumb = GetClickedThumbnail(obj);
+        Thumbnail Thumb = GetClickedThumbnail(sender);
         DeleteThumbnail(Thumb);
         return;
       }
     }
     
     void OnRotateClockwiseClick(object sender, EventArgs e) {
-      object obj = sender;
-      Thumbnail Thumb = GetClickedThumbnail(obj);
+      Thumbnail Thumb = GetClickedThumbnail(sender);
 
       ApplyQuickEdit(Thumb, QuickEditActions.RotateClockwise);
     }
 
     void OnRotateCounterclockwiseClick(object sender, EventArgs e) {
-      object obj = sender;
-      Thumbnail Thumb = GetClickedThumbnail(obj);
+      Thumbnail Thumb = GetClickedThumbnail(sender);
 
       ApplyQuickEdit(Thumb, QuickEditActions.RotateCounterclockwise);
     }
 
     void OnFlipHorizontallyClick(object sender, EventArgs e) {
-      object obj = sender;
-      Thumbnail Thumb = GetClickedThumbnail(obj);
+      Thumbnail Thumb = GetClickedThumbnail(sender);
 
       ApplyQuickEdit(Thumb, QuickEditActions.FlipHorizontally);
     }
 
     void OnFlipVerticallyClick(object sender, EventArgs e) {
-      object obj = sender;
-      Thumbnail Thumb = GetClickedThumbnail(obj);
+      Thumbnail Thumb = GetClickedThumbnail(sender);
 
       ApplyQuickEdit(Thumb, QuickEditActions.FlipVertically);
     }
 
     void OnResizeTo800x600Click(object sender, EventArgs e) {
-      object obj = sender;
-      Thumbnail Thumb = GetClickedThumbnail(obj);
+      Thumbnail Thumb = GetClickedThumbnail(sender);
 
       ApplyQuickEdit(Thumb, QuickEditActions.ResizeTo800x600);
     }
 
     void OnResizeTo1024x768Click(object sender, EventArgs e) {
-      object obj = sender;
-      Thumbnail Thumb = GetClickedThumbnail(obj);
+      Thumbnail Thumb = GetClickedThumbnail(sender);
 
       ApplyQuickEdit(Thumb, QuickEditActions.ResizeTo1024x768);
     }
 
     void OnResizeTo1920x1440Click(object sender, EventArgs e) {
-      object obj = sender;
-      Thumbnail Thumb = GetClickedThumbnail(obj);
+      Thumbnail Thumb = GetClickedThumbnail(sender);
 
       ApplyQuickEdit(Thumb, QuickEditActions.ResizeTo1920x1440);
     }
 
     void OnReduceBy50Click(object sender, EventArgs e) {
-      object obj = sender;
-      Thumbnail Thumb = GetClickedThumbnail(obj);
+      Thumbnail Thumb = GetClickedThumbnail(sender);
 
       ApplyQuickEdit(Thumb, QuickEditActions.ReduceBy50);
     }
 
     void OnIncreaseBy100Click(object sender, EventArgs e) {
-      object obj = sender;
-      Thumbnail Thumb = GetClickedThumbnail(obj);
+      Thumbnail Thumb = GetClickedThumbnail(sender);
 
       ApplyQuickEdit(Thumb, QuickEditActions.IncreaseBy100);
     }
     
     void OnFixBrightnessClick(object sender, EventArgs e) {
-      object obj = sender;
-      Thumbnail Thumb = GetClickedThumbnail(obj);
+      Thumbnail Thumb = GetClickedThumbnail(sender);
 
       ApplyQuickEdit(Thumb, QuickEditActions.FixBrightness);
     }
 
     void OnFixLevelsClick(object sender, EventArgs e) {
-      object obj = sender;
-      Thumbnail Thumb = GetClickedThumbnail(obj);
+      Thumbnail Thumb = GetClickedThumbnail(sender);
 
       ApplyQuickEdit(Thumb, QuickEditActions.FixLevels);
     }
 
     void OnRemoveNoiseClick(object sender, EventArgs e) {
-      object obj = sender;
-      Thumbnail Thumb = GetClickedThumbnail(obj);
+      Thumbnail Thumb = GetClickedThumbnail(sender);
 
       ApplyQuickEdit(Thumb, QuickEditActions.RemoveNoise);
     }
@@ -159,14 +146,12 @@ namespace Dranefen.Showroom {
     }
 
     void OnMoveToBoardClick(object sender, EventArgs e) {
-      object obj = sender;
-      Thumbnail Thumb = GetClickedThumbnail(obj);
+      Thumbnail Thumb = GetClickedThumbnail(sender);
       Controller.MoveToBoard(Thumb.Board, Thumb);
     }
 
     void OnShowImageLocationClick(object sender, EventArgs e) {
-      object obj = sender;
-      Thumbnail Thumb = GetClickedThumbnail(obj);
+      Thumbnail Thumb = GetClickedThumbnail(sender);
       CallViewInExplorer(Thumb.Board, Thumb.Info.FullName);
     }
     
@@ -311,13 +296,13 @@ namespace Dranefen.Showroom {
     }
 
     Board GetClickedBoard(object sender) {
-      var msi = FindOwnerMenuStrip(sender);
-      return msi.ClickedItem as Board;
+      var menuStrip = FindOwnerMenuStrip(sender);
+      return menuStrip.ClickedItem as Board;
     }
     
     Thumbnail GetClickedThumbnail(object sender) {
-      var msi = FindOwnerMenuStrip(sender);
-      if (msi != null) {
+      var menuStrip = FindOwnerMenuStrip(sender);
+      if (menuStrip != null) {
         return FindOwnerMenuStrip(sender).ClickedItem as Thumbnail;
       }
       else {

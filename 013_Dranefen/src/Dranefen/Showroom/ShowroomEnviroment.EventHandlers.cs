@@ -27,11 +27,11 @@ namespace Dranefen.Showroom
 			
 			gfx.SmoothingMode = SmoothingMode.AntiAlias;
 
-			ShowroomBase s = this.Controller;
+			ShowroomBase showroom = this.Controller;
 
-			if (s != null)
+			if (showroom != null)
 			{
-				BoardCollection boards = s.Boards;
+				BoardCollection boards = showroom.Boards;
 				if (boards != null)
 				{
 					if (boards.Count == 0)
@@ -50,8 +50,8 @@ namespace Dranefen.Showroom
 			// Show the tour hint while touring.
 			if (this.ShowsTourHint && this.IsTouring == true)
 			{
-				Bitmap rsrc = Resources.aew();
-				e.Graphics.DrawImageUnscaled(rsrc, Controller.Width - Resources.aew().Width, 0);
+				Bitmap hintImage = Resources.aew();
+				e.Graphics.DrawImageUnscaled(hintImage, Controller.Width - Resources.aew().Width, 0);
 			}
 
 			//draw load progress
@@ -273,11 +273,11 @@ namespace Dranefen.Showroom
 			// The track bar value becomes a fraction of TrackMaximum. Width and height get the
 			// same fraction and depth is scaled by ThumbnailDepthRatio, so if TrackMaximum is 200,
 			// a value of 50 gives 0.25.
-			float lang = currentValue / TrackMaximum;
+			float scale = currentValue / TrackMaximum;
 			
-			float newThumbWidth       = lang;
-			float newThumbHeight      = lang;
-			float newThumbnailDepth   = lang * ThumbnailDepthRatio;
+			float newThumbWidth       = scale;
+			float newThumbHeight      = scale;
+			float newThumbnailDepth   = scale * ThumbnailDepthRatio;
 			
 			// With a board focused, only that board is resized; otherwise every board gets the new
 			// size.
@@ -346,18 +346,14 @@ namespace Dranefen.Showroom
 		{
 			StopTour();
 
-			BoardCollection boards = Controller.Boards;
-			int value = 1;
-			boards.RotateFormation (value);
+			Controller.Boards.RotateFormation (1);
 		}
 		
 		void RotateFormationBackward (object sender, EventArgs e)
 		{
 			StopTour();
 
-			BoardCollection boards = Controller.Boards;
-			int value = -1;
-			boards.RotateFormation (value);
+			Controller.Boards.RotateFormation (-1);
 		}
 		
 		void ToggleFullScreen (object sender, System.EventArgs e)

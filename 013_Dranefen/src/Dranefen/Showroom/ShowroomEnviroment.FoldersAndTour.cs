@@ -76,18 +76,18 @@ namespace Dranefen.Showroom
       return TruncateText(caption, MaxTextWidth, UseEllipsis);
     }
 
-    string TruncateText(string caption, int captionStringWidth, bool center)
+    string TruncateText(string caption, int captionStringWidth, bool ellipsis)
     {
       if (caption == null) return null;
 
-      // When center is true, 3 characters are reserved for the trail; width 10 turns
+      // When ellipsis is true, 3 characters are reserved for the trail; width 10 turns
       // "abcdefghijkl" into "abcdefg...".
-      int maxLength = center ? captionStringWidth - 3 : captionStringWidth; //this extra space is for the "...".
+      int maxLength = ellipsis ? captionStringWidth - 3 : captionStringWidth; //this extra space is for the "...".
 
       while (caption.Length > maxLength)
       {
         string result = caption.Substring(0, maxLength);
-        string theTrail = center ? "..." : ""; //caption trail
+        string theTrail = ellipsis ? "..." : ""; //caption trail
 
         return result + theTrail;
       }
@@ -222,14 +222,11 @@ namespace Dranefen.Showroom
       // The tour starts at the focused board and its current level, otherwise at the first board.
       CurrentBoardIndex = Controller.Boards.Focused ? Controller.Boards.FocusedBoard.Index : 0;
 
-      int textSizelevel = Controller.Boards.Focused ? Controller.Boards.FocusedBoard.ThumbnailsLevel : Controller.Boards[0].ThumbnailsLevel;
-
-      ThumbnailsLevel = textSizelevel;
+      ThumbnailsLevel = Controller.Boards.Focused ? Controller.Boards.FocusedBoard.ThumbnailsLevel : Controller.Boards[0].ThumbnailsLevel;
 
       Controller.Boards[CurrentBoardIndex].Focus();
 
-      Board board = Controller.Boards[CurrentBoardIndex];
-      board.SetThumbnailsLevel(ThumbnailsLevel);
+      Controller.Boards[CurrentBoardIndex].SetThumbnailsLevel(ThumbnailsLevel);
       this.LastBoardTick = Environment.TickCount;
 
       TourTimer.Start();
@@ -347,8 +344,7 @@ namespace Dranefen.Showroom
           {
             tourFocusedBoard.Focus();
 
-            Board board = tourFocusedBoard;
-            board.SetThumbnailsLevel(ThumbnailsLevel + 1);
+            tourFocusedBoard.SetThumbnailsLevel(ThumbnailsLevel + 1);
           }
 
           // Incremented even past the maximum, so the level reaches MaxThumbnailsLevel + 1 and the

@@ -11,13 +11,11 @@ namespace Dranefen.Showroom
     public partial class ShowroomEnviroment : UserControl
     {
         private void ApplyDiscsFormation(object sender, EventArgs e) {
-            BoardCollection.FormationTypes formation = BoardCollection.FormationTypes.Discs;
-            this.ApplyFormation(formation);
+            this.ApplyFormation(BoardCollection.FormationTypes.Discs);
         }
 
         private void ApplyCarouselFormation(object sender, EventArgs e) {
-            BoardCollection.FormationTypes formation = BoardCollection.FormationTypes.Carousel;
-            this.ApplyFormation(formation);
+            this.ApplyFormation(BoardCollection.FormationTypes.Carousel);
         }
 
         private void OnToggleCameraSwing(object sender, EventArgs e) {
@@ -242,23 +240,23 @@ namespace Dranefen.Showroom
             // first on the same condition.
             this.focusButton.Enabled = this.Controller.Boards.Focused;
             if (this.Controller.Boards.Focused) {
-                bool flag = true;
-                bool flag2 = true;
+                bool canGoPrevious = true;
+                bool canGoNext = true;
                 // In a circular layout stepping wraps around, so both directions stay enabled;
                 // only a linear layout disables the direction at either end.
                 if (!this.Controller.Boards.CurrentLayoutEngine.Circular) {
                     Board focusedBoard = this.Controller.Boards.FocusedBoard;
-                    int num = this.Controller.Boards.IndexOf(focusedBoard);
+                    int index = this.Controller.Boards.IndexOf(focusedBoard);
                     // A single board is both the first and the last, so it disables both buttons.
-                    if (num == 0) {
-                        flag = false;
+                    if (index == 0) {
+                        canGoPrevious = false;
                     }
-                    if (num == (this.Controller.Boards.Count - 1)) {
-                        flag2 = false;
+                    if (index == (this.Controller.Boards.Count - 1)) {
+                        canGoNext = false;
                     }
                 }
-                this.previousBoardButton.Enabled = flag;
-                this.nextBoardButton.Enabled = flag2;
+                this.previousBoardButton.Enabled = canGoPrevious;
+                this.nextBoardButton.Enabled = canGoNext;
             }
             else if (this.Controller.Boards.Count > 2) {
                 this.previousBoardButton.Enabled = this.nextBoardButton.Enabled = this.Controller.Boards.CurrentLayoutEngine.Circular;
@@ -313,24 +311,24 @@ namespace Dranefen.Showroom
         private void UpdateAllBoardsButtons() {
             // These actions work on the whole board set and share one condition: at least one
             // board.
-            bool flag = this.Controller.Boards.Count > 0;
-            this.removeAllBoardsMenuItem.Enabled = this.openInExplorerMenuItem.Enabled = flag;
-            this.selectAllBoardsMenuItem.Enabled = flag;
-            this.slideshowAllButton.Enabled = this.slideshowAllMenuItem.Enabled = flag;
-            this.addAllToBasketButton.Enabled = flag;
-            this.removeAllBoardsButton.Enabled = flag;
+            bool hasBoards = this.Controller.Boards.Count > 0;
+            this.removeAllBoardsMenuItem.Enabled = this.openInExplorerMenuItem.Enabled = hasBoards;
+            this.selectAllBoardsMenuItem.Enabled = hasBoards;
+            this.slideshowAllButton.Enabled = this.slideshowAllMenuItem.Enabled = hasBoards;
+            this.addAllToBasketButton.Enabled = hasBoards;
+            this.removeAllBoardsButton.Enabled = hasBoards;
         }
 
         private void UpdateSelectedImagesButtons() {
             // All actions on the selected images need at least one selected thumbnail; they are
             // enabled and disabled as a group.
-            bool flag = this.Controller.SelectedThumbnails.Count > 0;
-            this.quickEditButton.Enabled = flag;
-            this.addSelectedToBasketButton.Enabled = flag;
-            this.printSelectedButton.Enabled = this.deleteSelectedButton.Enabled = flag;
-            this.bringToFrontButton.Enabled = flag;
-            this.addSelectedToBasketMenuItem.Enabled = this.printSelectedMenuItem.Enabled = flag;
-            this.sendToBackButton.Enabled = flag;
+            bool hasSelection = this.Controller.SelectedThumbnails.Count > 0;
+            this.quickEditButton.Enabled = hasSelection;
+            this.addSelectedToBasketButton.Enabled = hasSelection;
+            this.printSelectedButton.Enabled = this.deleteSelectedButton.Enabled = hasSelection;
+            this.bringToFrontButton.Enabled = hasSelection;
+            this.addSelectedToBasketMenuItem.Enabled = this.printSelectedMenuItem.Enabled = hasSelection;
+            this.sendToBackButton.Enabled = hasSelection;
         }
     }
 }

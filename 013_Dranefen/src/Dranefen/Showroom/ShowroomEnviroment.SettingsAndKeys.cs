@@ -113,7 +113,7 @@ namespace Dranefen.Showroom
 
         #region Event Handlers
 
-        private void HandleShowroomKeyDown(Object e, KeyEventArgs args)
+        private void HandleShowroomKeyDown(Object sender, KeyEventArgs args)
         {
             // The camera key sets camera mode, and the key still goes through the checks below.
             if (args.KeyCode == cameraModeKey)
@@ -249,7 +249,7 @@ namespace Dranefen.Showroom
             keyHandled = false;
         }
 
-        private void HandleShowroomKeyUp(Object e, KeyEventArgs args)
+        private void HandleShowroomKeyUp(Object sender, KeyEventArgs args)
         {
             if (!keyHandled)
             {

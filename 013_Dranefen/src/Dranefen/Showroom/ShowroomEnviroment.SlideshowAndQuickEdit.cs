@@ -190,9 +190,7 @@ namespace Dranefen.Showroom
           object sender,
           ImageViewer.QuickEditEventArgs e)
         {
-            string fullName = e.FileInfo.FullName;
-            bool flag = this.ApplyQuickEditToFile(fullName, e.Action);
-            e.Handled = flag;
+            e.Handled = this.ApplyQuickEditToFile(e.FileInfo.FullName, e.Action);
         }
 
         private void OnStartSlideshowRequested(object sender, ImageViewer.FileEventArgs e)
@@ -233,11 +231,10 @@ namespace Dranefen.Showroom
 
         private bool ApplyQuickEditToFile(string imagePath, QuickEditActions action)
         {
-            bool flag = this.ShowBatchDialog(new string[1]
+            return this.ShowBatchDialog(new string[1]
             {
         imagePath
             }, action);
-            return flag;
         }
 
         private bool ShowBatchDialog(string[] imagePaths, QuickEditActions action)
