@@ -1297,14 +1297,14 @@ namespace ShowroomInteraction
 
 		private void ProcessDrop(ThumbnailDrop drop)
 		{
-			Dranefen.Showroom.ShowroomPanel.azo = true;
+			Dranefen.Showroom.ShowroomPanel.WorkingOnFiles = true;
 			updatesSuspended = true;
 
 			if (!progressFormCreated)
 				CreateProgressForm();
 
 			if (drop.GetDestinationBoard() == null) {
-				Dranefen.Showroom.ShowroomPanel.azo = false;
+				Dranefen.Showroom.ShowroomPanel.WorkingOnFiles = false;
 				updatesSuspended = false;
 				return;
 			}
@@ -1318,7 +1318,7 @@ namespace ShowroomInteraction
 			else if (IsAlbumBoard(drop.GetDestinationBoard()))
 				TransferToAlbum(drop);
 
-			Dranefen.Showroom.ShowroomPanel.azo = false;
+			Dranefen.Showroom.ShowroomPanel.WorkingOnFiles = false;
 			updatesSuspended = false;
 		}
 

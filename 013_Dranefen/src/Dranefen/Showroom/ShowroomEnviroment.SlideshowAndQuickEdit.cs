@@ -209,7 +209,7 @@ namespace Dranefen.Showroom
 
         private void ApplyQuickEdit(Thumbnail currentThumbnail, QuickEditActions action)
         {
-            ShowroomPanel.azo = true;
+            ShowroomPanel.WorkingOnFiles = true;
             if (this.Controller.SelectedThumbnails.Count > 0)
             {
                 List<string> stringList = new List<string>();
@@ -226,7 +226,7 @@ namespace Dranefen.Showroom
             {
                 this.ApplyQuickEditToFile(currentThumbnail.Info.FullName, action);
             }
-            ShowroomPanel.azo = false;
+            ShowroomPanel.WorkingOnFiles = false;
         }
 
         private bool ApplyQuickEditToFile(string imagePath, QuickEditActions action)

@@ -421,13 +421,13 @@ namespace Dranefen.Showroom
         private void OnThumbnailExifEditClick(object sender,
           EventArgs e)
         {
-            ShowroomPanel.azo = true;
+            ShowroomPanel.WorkingOnFiles = true;
             Thumbnail thumbnailTarget = GetClickedThumbnail(sender);
             string fileName = thumbnailTarget.Info.FullName;
             ExifEditorDialog exifDialog = new ExifEditorDialog(fileName);
             exifDialog.ShowDialog(this);
             exifDialog.Dispose();
-            ShowroomPanel.azo = false;
+            ShowroomPanel.WorkingOnFiles = false;
         }
         private void OnFlickrUploadClick(object sender, EventArgs e)
         {

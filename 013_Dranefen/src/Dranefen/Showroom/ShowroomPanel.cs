@@ -19,7 +19,7 @@ namespace Dranefen.Showroom
 		/// True while a dialog of the showroom (a transfer, a quick edit, the Exif editor) works on
 		/// files.
 		/// </summary>
-		public static bool azo;
+		public static bool WorkingOnFiles;
 
 		private ShowroomEnviroment enviroment;
 
