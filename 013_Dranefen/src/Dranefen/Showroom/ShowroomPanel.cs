@@ -19,7 +19,7 @@ namespace Dranefen.Showroom
 		/// True while a dialog of the showroom (a transfer, a quick edit, the Exif editor) works on
 		/// files.
 		/// </summary>
-		public static bool azo;
+		public static bool WorkingOnFiles;
 
 		private ShowroomEnviroment enviroment;
 
@@ -32,7 +32,7 @@ namespace Dranefen.Showroom
 			AlbumShowroomControl albums = new AlbumShowroomControl();
 			albums.Dock = DockStyle.Bottom;
 			albums.Height = 300;
-			enviroment.SetLayout(albums);
+			enviroment.SetAlbumControl(albums);
 			GraphicTreeView folders = new GraphicTreeView();
 			folders.Dock = DockStyle.Fill;
 			folders.InitalDirectories = Directory.GetLogicalDrives();

@@ -11,13 +11,11 @@ namespace Dranefen.Showroom
     public partial class ShowroomEnviroment : UserControl
     {
         private void ApplyDiscsFormation(object sender, EventArgs e) {
-            BoardCollection.FormationTypes formation = BoardCollection.FormationTypes.Discs;
-            this.ApplyFormation(formation);
+            this.ApplyFormation(BoardCollection.FormationTypes.Discs);
         }
 
         private void ApplyCarouselFormation(object sender, EventArgs e) {
-            BoardCollection.FormationTypes formation = BoardCollection.FormationTypes.Carousel;
-            this.ApplyFormation(formation);
+            this.ApplyFormation(BoardCollection.FormationTypes.Carousel);
         }
 
         private void OnToggleCameraSwing(object sender, EventArgs e) {
@@ -29,55 +27,55 @@ namespace Dranefen.Showroom
         }
 
         /// <summary>
-        /// Any running tour is stopped before the camera offset reset mode changes, so the tour
+        /// Any running tour is stopped before the camera offsets are reset, so the tour
         /// does not keep moving the camera afterwards.
         /// </summary>
-        private void EnableCameraOffsetReset(object sender, EventArgs e) {
+        private void ResetAllFormationsCamera(object sender, EventArgs e) {
             this.StopTour();
             this.Controller.Boards.ResetFormationCameraOffset(true);
         }
 
-        private void DisableCameraOffsetReset(object sender, EventArgs e) {
+        private void ResetFormationCamera(object sender, EventArgs e) {
             this.StopTour();
             this.Controller.Boards.ResetFormationCameraOffset(false);
         }
 
-        private void HandleAujClick(object sender, EventArgs e) {
+        private void OnRemoveAllBoardsButtonClick(object sender, EventArgs e) {
             this.ConfirmClearBoards();
         }
 
-        private void HandleAyeClick(object sender, EventArgs e) {
+        private void OnOpenInExplorerClick(object sender, EventArgs e) {
             this.OpenRootInWindowsExplorer();
         }
 
-        private void HandleAuhClick(object sender, EventArgs e) {
+        private void OnAddAllToBasketButtonClick(object sender, EventArgs e) {
             this.AddAllFilesToBasket();
         }
 
-        private void HandleAumClick(object sender, EventArgs e) {
+        private void OnAddSelectedToBasketButtonClick(object sender, EventArgs e) {
             this.AddSelectedImagesToBasket();
         }
 
-        private void OnFocusedBoardAction(object sender, EventArgs e) {
+        private void OnAddFocusedBoardToBasketButtonClick(object sender, EventArgs e) {
             this.AddBoardImagesToBasket(this.Controller.Boards.FocusedBoard);
         }
 
         /// <summary>
         /// Each quick edit item passes null and a fixed action to ApplyQuickEdit.
         /// </summary>
-        private void OnQuickEdit0Click(object sender, EventArgs e) {
+        private void OnBringToFrontClick(object sender, EventArgs e) {
             this.ApplyQuickEdit(null, QuickEditActions.BringToFront);
         }
 
-        private void OnQuickEdit1Click(object sender, EventArgs e) {
+        private void OnSendToBackClick(object sender, EventArgs e) {
             this.ApplyQuickEdit(null, QuickEditActions.SendToBack);
         }
 
-        private void OnQuickEdit2Click(object sender, EventArgs e) {
+        private void OnRemoveClick(object sender, EventArgs e) {
             this.ApplyQuickEdit(null, QuickEditActions.Remove);
         }
 
-        private void OnQuickEdit3Click(object sender, EventArgs e) {
+        private void OnEditInTimelineClick(object sender, EventArgs e) {
             this.ApplyQuickEdit(null, QuickEditActions.EditInTimeline);
         }
 
@@ -124,9 +122,9 @@ namespace Dranefen.Showroom
                 this.StopTour();
             }
             this.UpdateLayoutMenuItems();
-            this.UpdateBoardMenuItem();
+            this.UpdateTourMenuItem();
             this.UpdateNavigationButtons();
-            this.UpdateLockMenuItem();
+            this.UpdatePasteMenuItem();
             this.UpdateFormationMenu();
             // Touching the idle timer after every formation update counts board changes as
             // activity.
@@ -218,8 +216,8 @@ namespace Dranefen.Showroom
                     activeFormationIcon = Resources.CarouselFormationIcon();
                     break;
             }
-            this.NavigationButton.Text = text;
-            this.NavigationButton.Image = activeFormationIcon;
+            this.formationButton.Text = text;
+            this.formationButton.Image = activeFormationIcon;
         }
 
         private void UpdateLayoutMenuItems() {
@@ -231,7 +229,7 @@ namespace Dranefen.Showroom
             this.carouselMenuItem.Enabled = this.CanApplyFormation(BoardCollection.FormationTypes.Carousel);
         }
 
-        private void UpdateBoardMenuItem() {
+        private void UpdateTourMenuItem() {
             // Touring is offered only while at least one board exists, matching the stop in
             // UpdateFormationState when the last board goes.
             this.TourMenuItem.Enabled = this.Controller.Boards.Count > 0;
@@ -242,23 +240,23 @@ namespace Dranefen.Showroom
             // first on the same condition.
             this.focusButton.Enabled = this.Controller.Boards.Focused;
             if (this.Controller.Boards.Focused) {
-                bool flag = true;
-                bool flag2 = true;
+                bool canGoPrevious = true;
+                bool canGoNext = true;
                 // In a circular layout stepping wraps around, so both directions stay enabled;
                 // only a linear layout disables the direction at either end.
                 if (!this.Controller.Boards.CurrentLayoutEngine.Circular) {
                     Board focusedBoard = this.Controller.Boards.FocusedBoard;
-                    int num = this.Controller.Boards.IndexOf(focusedBoard);
+                    int index = this.Controller.Boards.IndexOf(focusedBoard);
                     // A single board is both the first and the last, so it disables both buttons.
-                    if (num == 0) {
-                        flag = false;
+                    if (index == 0) {
+                        canGoPrevious = false;
                     }
-                    if (num == (this.Controller.Boards.Count - 1)) {
-                        flag2 = false;
+                    if (index == (this.Controller.Boards.Count - 1)) {
+                        canGoNext = false;
                     }
                 }
-                this.previousBoardButton.Enabled = flag;
-                this.nextBoardButton.Enabled = flag2;
+                this.previousBoardButton.Enabled = canGoPrevious;
+                this.nextBoardButton.Enabled = canGoNext;
             }
             else if (this.Controller.Boards.Count > 2) {
                 this.previousBoardButton.Enabled = this.nextBoardButton.Enabled = this.Controller.Boards.CurrentLayoutEngine.Circular;
@@ -279,7 +277,7 @@ namespace Dranefen.Showroom
             // A board with no thumbnail levels beyond zero has nothing to page, so the scroll bar
             // and both page buttons are disabled together.
             if (maxLevel <= 0) {
-                this.ThumbnailScrollBar.Enabled = this.previousPageButton.Enabled = this.nextPageButton.Enabled = false;
+                this.ThumbnailScrollBar.Enabled = this.firstPageButton.Enabled = this.lastPageButton.Enabled = false;
             }
             else {
                 this.ThumbnailScrollBar.Enabled = true;
@@ -288,7 +286,7 @@ namespace Dranefen.Showroom
                 // LargeChange 3 gives Maximum 6, and 6 - 3 + 1 = 4.
                 this.ThumbnailScrollBar.Maximum = maxLevel + this.ThumbnailScrollBar.LargeChange - 1;
                 this.ThumbnailScrollBar.Value = board.ThumbnailsLevel;
-                this.previousPageButton.Enabled = this.nextPageButton.Enabled = true;
+                this.firstPageButton.Enabled = this.lastPageButton.Enabled = true;
             }
         }
 
@@ -306,31 +304,31 @@ namespace Dranefen.Showroom
             }
         }
 
-        private void UpdateLockMenuItem() {
-            this.gridMenuItem.Enabled = this.lockMenuItem.Enabled = !this.Controller.IsNothingToPaste();
+        private void UpdatePasteMenuItem() {
+            this.gridMenuItem.Enabled = this.boardPasteMenuItem.Enabled = !this.Controller.IsNothingToPaste();
         }
 
-        private void UpdateSelectionButtons() {
+        private void UpdateAllBoardsButtons() {
             // These actions work on the whole board set and share one condition: at least one
             // board.
-            bool flag = this.Controller.Boards.Count > 0;
-            this.deleteMenuItem.Enabled = this.exportMenuItem.Enabled = flag;
-            this.sortMenuItem.Enabled = flag;
-            this.loadButton.Enabled = this.fitMenuItem.Enabled = flag;
-            this.saveButton.Enabled = flag;
-            this.resetButton.Enabled = flag;
+            bool hasBoards = this.Controller.Boards.Count > 0;
+            this.removeAllBoardsMenuItem.Enabled = this.openInExplorerMenuItem.Enabled = hasBoards;
+            this.selectAllBoardsMenuItem.Enabled = hasBoards;
+            this.slideshowAllButton.Enabled = this.slideshowAllMenuItem.Enabled = hasBoards;
+            this.addAllToBasketButton.Enabled = hasBoards;
+            this.removeAllBoardsButton.Enabled = hasBoards;
         }
 
-        private void UpdateClipboardButtons() {
-            // All clipboard and reordering actions need at least one selected thumbnail; they are
+        private void UpdateSelectedImagesButtons() {
+            // All actions on the selected images need at least one selected thumbnail; they are
             // enabled and disabled as a group.
-            bool flag = this.Controller.SelectedThumbnails.Count > 0;
-            this.clearButton.Enabled = flag;
-            this.selectAllButton.Enabled = flag;
-            this.cutButton.Enabled = this.pasteButton.Enabled = flag;
-            this.moveUpButton.Enabled = flag;
-            this.copyMenuItem.Enabled = this.pasteMenuItem.Enabled = flag;
-            this.moveDownButton.Enabled = flag;
+            bool hasSelection = this.Controller.SelectedThumbnails.Count > 0;
+            this.quickEditButton.Enabled = hasSelection;
+            this.addSelectedToBasketButton.Enabled = hasSelection;
+            this.printSelectedButton.Enabled = this.deleteSelectedButton.Enabled = hasSelection;
+            this.bringToFrontButton.Enabled = hasSelection;
+            this.addSelectedToBasketMenuItem.Enabled = this.printSelectedMenuItem.Enabled = hasSelection;
+            this.sendToBackButton.Enabled = hasSelection;
         }
     }
 }

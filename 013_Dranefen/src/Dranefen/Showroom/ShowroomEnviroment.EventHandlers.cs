@@ -27,11 +27,11 @@ namespace Dranefen.Showroom
 			
 			gfx.SmoothingMode = SmoothingMode.AntiAlias;
 
-			ShowroomBase s = this.Controller;
+			ShowroomBase showroom = this.Controller;
 
-			if (s != null)
+			if (showroom != null)
 			{
-				BoardCollection boards = s.Boards;
+				BoardCollection boards = showroom.Boards;
 				if (boards != null)
 				{
 					if (boards.Count == 0)
@@ -50,8 +50,8 @@ namespace Dranefen.Showroom
 			// Show the tour hint while touring.
 			if (this.ShowsTourHint && this.IsTouring == true)
 			{
-				Bitmap rsrc = Resources.TourHint();
-				e.Graphics.DrawImageUnscaled(rsrc, Controller.Width - Resources.TourHint().Width, 0);
+				Bitmap hintImage = Resources.TourHint();
+				e.Graphics.DrawImageUnscaled(hintImage, Controller.Width - Resources.TourHint().Width, 0);
 			}
 
 			//draw load progress
@@ -66,7 +66,7 @@ namespace Dranefen.Showroom
 			}
 
 			//draw progress ring
-			if (this.TourProgress != 100)
+			if (this.WorkProgress != 100)
 			{
 				e.Graphics.TextRenderingHint = TextRenderingHint.AntiAlias;
 				Size size = Resources.ProgressRing().Size;
@@ -81,23 +81,23 @@ namespace Dranefen.Showroom
 				// The sweep starts at -90 degrees, so it begins at twelve o'clock and runs
 				// clockwise. Dividing by 100f keeps the fraction: at 37 percent it sweeps 360 * 37
 				// / 100 = 133.2 degrees.
-				e.Graphics.FillPie(Brushes.LightGray, rect, -90, 360 * this.TourProgress / 100f);
+				e.Graphics.FillPie(Brushes.LightGray, rect, -90, 360 * this.WorkProgress / 100f);
 
-				string progressString = String.Format(TextHelpers.DecodeBase64Text("IAB7ADAAfQAlAA=="), this.TourProgress);
+				string progressString = String.Format(TextHelpers.DecodeBase64Text("IAB7ADAAfQAlAA=="), this.WorkProgress);
 
 				e.Graphics.DrawString(progressString, this.LabelFont, Brushes.DimGray, rect, this.CenterTextFormat );
 
 			}
 		}
 		
-		private void ShowButtonClicked (object sender, System.EventArgs e)
+		private void ShowLoadingButton (object sender, System.EventArgs e)
 		{
-			InvokeManager.SetVisible(this.ShowButton, true);
+			InvokeManager.SetVisible(this.LoadingButton, true);
 		}
 		
-		private void HideButtonClicked (object sender, System.EventArgs e)
+		private void HideLoadingButton (object sender, System.EventArgs e)
 		{
-			InvokeManager.SetVisible(this.ShowButton, false);
+			InvokeManager.SetVisible(this.LoadingButton, false);
 			// A value of 100 is what stops the loading text from being painted, so hiding the
 			// button also clears that overlay.
 			this.LoadProgress = 100;
@@ -122,7 +122,7 @@ namespace Dranefen.Showroom
 			UpdateStatusLabel();
 		}
 		
-		private void OnBoardTouched (object sender, BoardEventArgs e)
+		private void OnThumbnailsCountChanged (object sender, BoardEventArgs e)
 		{
 			UpdateStatusLabel();
 			
@@ -131,7 +131,7 @@ namespace Dranefen.Showroom
 		
 		private void OnSelectionChanged (object sender, EventArgs e)
 		{
-			UpdateClipboardButtons();
+			UpdateSelectedImagesButtons();
 			UpdateStatusLabel();
 		}
 		
@@ -176,19 +176,19 @@ namespace Dranefen.Showroom
 			this.AddBoardMenuItem.Text = CropTooltipText(String.Format(TextHelpers.DecodeBase64Text("QQBkAGQAIAAiAHsAMAB9ACIAIAB0AG8AIABCAGEAcwBrAGUAdAA="), b.Title));
 			// Actions on the board's selection are enabled only while the board holds at least one
 			// selected thumbnail.
-			this.ThumbnailSelectionMenuItem.Enabled = this.BoardActionsMenuItem.Enabled = b.Thumbnails.ContainsSelectedThumbnails();
+			this.ClearImageSelectionMenuItem.Enabled = this.SelectedImagesMenuItem.Enabled = b.Thumbnails.ContainsSelectedThumbnails();
 			this.SelectedBoardsMenuItem.Enabled = (this.Controller.SelectedBoards.Count > 0);
 			// The extra board items are shown only for boards the controller owns or references.
 			// Details are shown only for boards it owns.
 			bool showBoardProp = this.Controller.OwnsBoard(b) || this.Controller.ReferencesBoard(b);
 			this.BoardSeparator.Visible = showBoardProp;
-			this.ExtraBoardMenuItem.Visible = showBoardProp;
+			this.ReloadFolderMenuItem.Visible = showBoardProp;
 			this.DetailsMenuItem.Visible = this.Controller.OwnsBoard(b);
 		}
 
 		void UpdateBoardSelectionMenu(ShowroomBase sender, ContextItemEventArgs e)
 		{
-			this.BoardSelectionMenuItem.Enabled = (this.Controller.SelectedBoards.Count > 0);
+			this.clearBoardSelectionMenuItem.Enabled = (this.Controller.SelectedBoards.Count > 0);
 		}
 
 		void RefreshTourState(object sender, System.EventArgs e)
@@ -233,7 +233,7 @@ namespace Dranefen.Showroom
 			IdleTimer.Touch();
 		}
 		
-		private void OnThumbnailItemChanged(object sender, ItemEventArgs e)
+		private void ShowItemDetails(object sender, ItemEventArgs e)
 		{
 			if (!(e.Item is Thumbnail) ||
 				ApplicationPanel == null)
@@ -273,11 +273,11 @@ namespace Dranefen.Showroom
 			// The track bar value becomes a fraction of TrackMaximum. Width and height get the
 			// same fraction and depth is scaled by ThumbnailDepthRatio, so if TrackMaximum is 200,
 			// a value of 50 gives 0.25.
-			float lang = currentValue / TrackMaximum;
+			float scale = currentValue / TrackMaximum;
 			
-			float newThumbWidth       = lang;
-			float newThumbHeight      = lang;
-			float newThumbnailDepth   = lang * ThumbnailDepthRatio;
+			float newThumbWidth       = scale;
+			float newThumbHeight      = scale;
+			float newThumbnailDepth   = scale * ThumbnailDepthRatio;
 			
 			// With a board focused, only that board is resized; otherwise every board gets the new
 			// size.
@@ -289,7 +289,7 @@ namespace Dranefen.Showroom
 				focusedBoard.ThumbnailWidth         = newThumbWidth;
 				focusedBoard.ThumbnailDepth         = newThumbnailDepth;
 
-				bool animateSizeChange = Configuration().AnimateThumbnailsSizeChange;
+				bool animateSizeChange = GetShowroomConfiguration().AnimateThumbnailsSizeChange;
 				if (animateSizeChange)
 				{
 					focusedBoard.Thumbnails.Reposition();
@@ -307,7 +307,7 @@ namespace Dranefen.Showroom
 					board.ThumbnailWidth       = newThumbWidth;
 					board.ThumbnailDepth       = newThumbnailDepth;
 
-					if (Configuration().AnimateThumbnailsSizeChange)
+					if (GetShowroomConfiguration().AnimateThumbnailsSizeChange)
 					{
 						board.Thumbnails.Reposition();
 					}
@@ -319,7 +319,7 @@ namespace Dranefen.Showroom
 			}
 		}
 		
-		void UpdateTourMenu(object sender, EventArgs e)
+		void ShowTourMenu(object sender, EventArgs e)
 		{
 			String text = (IsTouring == false) ? TextHelpers.DecodeBase64Text("UwB0AGEAcgB0ACAAVABvAHUAcgAhAA==") : TextHelpers.DecodeBase64Text("UwB0AG8AcAAgAFQAbwB1AHIA");
 			this.TourMenuItem.Text = text;
@@ -330,12 +330,12 @@ namespace Dranefen.Showroom
 			
 			// The labels are refreshed before the menu opens, so it always reflects the current
 			// tour state.
-			Dranefen.GUI.General.OpenControlContextMenu(ToolbarButton, ToolbarContextMenu);
+			Dranefen.GUI.General.OpenControlContextMenu(tourButton, tourContextMenu);
 		}
 		
-		void ShowNavigationMenu(object sender, System.EventArgs e)
+		void ShowFormationMenu(object sender, System.EventArgs e)
 		{
-			Dranefen.GUI.General.OpenControlContextMenu(NavigationButton, NavigationContextMenu);
+			Dranefen.GUI.General.OpenControlContextMenu(formationButton, formationContextMenu);
 		}
 		
 		/// <summary>
@@ -346,18 +346,14 @@ namespace Dranefen.Showroom
 		{
 			StopTour();
 
-			BoardCollection boards = Controller.Boards;
-			int value = 1;
-			boards.RotateFormation (value);
+			Controller.Boards.RotateFormation (1);
 		}
 		
 		void RotateFormationBackward (object sender, EventArgs e)
 		{
 			StopTour();
 
-			BoardCollection boards = Controller.Boards;
-			int value = -1;
-			boards.RotateFormation (value);
+			Controller.Boards.RotateFormation (-1);
 		}
 		
 		void ToggleFullScreen (object sender, System.EventArgs e)
@@ -431,22 +427,22 @@ namespace Dranefen.Showroom
 			this.Controller.Rebuild();
 		}
 		
-		void ApplyFormationType0 (object sender, System.EventArgs e)
+		void ApplyCylinderFormation (object sender, System.EventArgs e)
 		{
 			ApplyFormation (BoardCollection.FormationTypes.CylindricGrid);
 		}
 		
-		void ApplyFormationType1 (object sender, System.EventArgs e)
+		void ApplyColosseumFormation (object sender, System.EventArgs e)
 		{
 			ApplyFormation (BoardCollection.FormationTypes.Colosseum);
 		}
 		
-		void ApplyFormationType3 (object sender, System.EventArgs e)
+		void ApplyHorizontalWheelFormation (object sender, System.EventArgs e)
 		{
 			ApplyFormation (BoardCollection.FormationTypes.HorizontalWheel);
 		}
 		
-		void ApplyFormationType4 (object sender, System.EventArgs e)
+		void ApplyVerticalWheelFormation (object sender, System.EventArgs e)
 		{
 			ApplyFormation (BoardCollection.FormationTypes.VerticalWheel);
 		}

@@ -31,9 +31,9 @@ namespace Dranefen.Showroom
 
             // Saved boards are matched against the layout manager's albums, so they are restored
             // only when a layout exists. Without one, no boards are loaded.
-            if (GetLayout() != null)
+            if (GetAlbumControl() != null)
             {
-                Controller.LoadItemsFromPairs(GetShowroomConfiguration().LoadedBoards, GetLayout().Manager.Albums);
+                Controller.LoadItemsFromPairs(GetShowroomConfiguration().LoadedBoards, GetAlbumControl().Manager.Albums);
             }
 
             // Runs after the formation and sky box are assigned, so the menus show the restored
@@ -65,13 +65,13 @@ namespace Dranefen.Showroom
             // The two menu items are exclusive, and the focus type follows the same flag, so
             // exactly one item is checked.
             bringBoardsMenuItem.Checked = GetShowroomConfiguration().BringBoardsToCamera;
-            focusModeMenuItem.Checked = !GetShowroomConfiguration().BringBoardsToCamera;
+            moveCameraMenuItem.Checked = !GetShowroomConfiguration().BringBoardsToCamera;
             Controller.Boards.FocusType = GetShowroomConfiguration().BringBoardsToCamera
                 ? BoardCollection.FocusTypes.BringToCamera
                 : BoardCollection.FocusTypes.MoveCamera;
 
             quickEditPanel.Visible = GetShowroomConfiguration().ShowQuickEdit;
-            UpdateClipboardButtons();
+            UpdateSelectedImagesButtons();
             ResumeLayout();
             PerformLayout();
         }
@@ -113,7 +113,7 @@ namespace Dranefen.Showroom
 
         #region Event Handlers
 
-        private void HandleShowroomKeyDown(Object e, KeyEventArgs args)
+        private void HandleShowroomKeyDown(Object sender, KeyEventArgs args)
         {
             // The camera key sets camera mode, and the key still goes through the checks below.
             if (args.KeyCode == cameraModeKey)
@@ -198,7 +198,7 @@ namespace Dranefen.Showroom
             // The switch below checks only KeyCode, so this combination also runs the Delete case.
             if (args.Modifiers == (Keys.Shift | Keys.Control) && args.KeyCode == Keys.Delete)
             {
-                SelectThumbnails(Controller.SelectedThumbnails);
+                DeleteThumbnails(Controller.SelectedThumbnails);
             }
             switch (args.KeyCode)
             {
@@ -249,7 +249,7 @@ namespace Dranefen.Showroom
             keyHandled = false;
         }
 
-        private void HandleShowroomKeyUp(Object e, KeyEventArgs args)
+        private void HandleShowroomKeyUp(Object sender, KeyEventArgs args)
         {
             if (!keyHandled)
             {
@@ -283,7 +283,7 @@ namespace Dranefen.Showroom
             UpdateFormationState();
         }
 
-        private void OnBoardRemoved2(object sender, BoardEventArgs e)
+        private void UpdateFormationOnBoardRemoved(object sender, BoardEventArgs e)
         {
             UpdateFormationState();
         }
@@ -308,28 +308,28 @@ namespace Dranefen.Showroom
         {
             UpdateBoardButtons();
             UpdateThumbnailButtons();
-            UpdateSelectionButtons();
+            UpdateAllBoardsButtons();
             // Save and board actions are enabled only while the event carries a board.
-            InvokeManager.SetEnabled(saveBoardMenuItem, e.Board != null);
-            InvokeManager.SetEnabled(boardActionButton, e.Board != null);
+            InvokeManager.SetEnabled(addFocusedBoardToBasketMenuItem, e.Board != null);
+            InvokeManager.SetEnabled(addFocusedBoardToBasketButton, e.Board != null);
         }
 
         private void ResetProgress(object sender, EventArgs e)
         {
-            TourProgress = 0;
+            WorkProgress = 0;
         }
 
-        private void OnLoadProgressChanged2(object sender, ProgressEventArgs e)
+        private void UpdateWorkProgress(object sender, ProgressEventArgs e)
         {
             // Scales the fraction to a percentage, truncating: a progress of 0.375 gives 37, and
             // 0.999 gives 99.
-            TourProgress = (int)(e.Progress * 100f);
+            WorkProgress = (int)(e.Progress * 100f);
         }
 
         private void MarkProgressComplete(object sender, EventArgs e)
         {
             // Set explicitly because the truncation above can stop short of 100.
-            TourProgress = 100;
+            WorkProgress = 100;
         }
 
         #endregion

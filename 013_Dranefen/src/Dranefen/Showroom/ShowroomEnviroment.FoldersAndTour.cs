@@ -75,18 +75,18 @@ namespace Dranefen.Showroom
       return TruncateText(caption, MaxTextWidth, UseEllipsis);
     }
 
-    string TruncateText(string caption, int captionStringWidth, bool center)
+    string TruncateText(string caption, int captionStringWidth, bool ellipsis)
     {
       if (caption == null) return null;
 
-      // When center is true, 3 characters are reserved for the trail; width 10 turns
+      // When ellipsis is true, 3 characters are reserved for the trail; width 10 turns
       // "abcdefghijkl" into "abcdefg...".
-      int maxLength = center ? captionStringWidth - 3 : captionStringWidth; //this extra space is for the "...".
+      int maxLength = ellipsis ? captionStringWidth - 3 : captionStringWidth; //this extra space is for the "...".
 
       while (caption.Length > maxLength)
       {
         string result = caption.Substring(0, maxLength);
-        string theTrail = center ? "..." : ""; //caption trail
+        string theTrail = ellipsis ? "..." : ""; //caption trail
 
         return result + theTrail;
       }
@@ -221,14 +221,11 @@ namespace Dranefen.Showroom
       // The tour starts at the focused board and its current level, otherwise at the first board.
       CurrentBoardIndex = Controller.Boards.Focused ? Controller.Boards.FocusedBoard.Index : 0;
 
-      int textSizelevel = Controller.Boards.Focused ? Controller.Boards.FocusedBoard.ThumbnailsLevel : Controller.Boards[0].ThumbnailsLevel;
-
-      ThumbnailsLevel = textSizelevel;
+      ThumbnailsLevel = Controller.Boards.Focused ? Controller.Boards.FocusedBoard.ThumbnailsLevel : Controller.Boards[0].ThumbnailsLevel;
 
       Controller.Boards[CurrentBoardIndex].Focus();
 
-      Board board = Controller.Boards[CurrentBoardIndex];
-      board.SetThumbnailsLevel(ThumbnailsLevel);
+      Controller.Boards[CurrentBoardIndex].SetThumbnailsLevel(ThumbnailsLevel);
       this.LastBoardTick = Environment.TickCount;
 
       TourTimer.Start();
@@ -260,18 +257,18 @@ namespace Dranefen.Showroom
     private void OnTourTick(object sender, EventArgs e)
     {
       // Flips the tour hint about every 500 ms and redraws, independent of board progress;
-      // LastClickTick is reused here as the time of the last flip.
-      if (Environment.TickCount - LastClickTick > 500)
+      // LastHintTick is the time of the last flip.
+      if (Environment.TickCount - LastHintTick > 500)
       {
-        LastClickTick = Environment.TickCount;
+        LastHintTick = Environment.TickCount;
         ShowsTourHint = !ShowsTourHint;
         Controller.UpdateScene();
 
       }
 
-      // Until TourProgress reaches 100 and no animation runs, LastBoardTick keeps being reset, so
+      // Until WorkProgress reaches 100 and no animation runs, LastBoardTick keeps being reset, so
       // the board and thumbnail intervals count from the moment the scene settles.
-      if (TourProgress != 100 || Controller.IsAnimating)
+      if (WorkProgress != 100 || Controller.IsAnimating)
       {
         LastBoardTick = Environment.TickCount;
 
@@ -346,8 +343,7 @@ namespace Dranefen.Showroom
           {
             tourFocusedBoard.Focus();
 
-            Board board = tourFocusedBoard;
-            board.SetThumbnailsLevel(ThumbnailsLevel + 1);
+            tourFocusedBoard.SetThumbnailsLevel(ThumbnailsLevel + 1);
           }
 
           // Incremented even past the maximum, so the level reaches MaxThumbnailsLevel + 1 and the
@@ -378,12 +374,12 @@ namespace Dranefen.Showroom
       Controller.Boards.UnFocus();
     }
 
-    private void OpenMenuButtonContext(object sender, EventArgs e)
+    private void ShowQuickEditMenu(object sender, EventArgs e)
     {
-      Dranefen.GUI.General.OpenControlContextMenu(clearButton, IconContextMenu, 0.0f, -1f, 0.0f, -1f);
+      Dranefen.GUI.General.OpenControlContextMenu(quickEditButton, quickEditContextMenu, 0.0f, -1f, 0.0f, -1f);
     }
 
-    private void ClearBoardFromHost(object sender, EventArgs e)
+    private void ReloadFolderBoard(object sender, EventArgs e)
     {
       Board target = GetClickedBoard(sender);
       // Only folder boards are reloaded; a null or album board is ignored.

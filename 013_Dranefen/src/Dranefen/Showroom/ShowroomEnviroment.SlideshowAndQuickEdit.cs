@@ -88,7 +88,7 @@ namespace Dranefen.Showroom
             SlideshowForm slideshowForm = new SlideshowForm();
             if (this.Controller.IsFullScreen)
                 this.Controller.ExitFullScreen();
-            this.isDragging = this.Controller.CurrentCamera.SwingEnabled;
+            this.swingWasEnabled = this.Controller.CurrentCamera.SwingEnabled;
             this.Controller.CurrentCamera.SwingEnabled = false;
 
             SlideshowStage stage = slideshowForm.Stage;
@@ -135,7 +135,7 @@ namespace Dranefen.Showroom
                     stage.SkipTo(startImagePath);
             }
 
-            this.Controller.CurrentCamera.SwingEnabled = this.isDragging;
+            this.Controller.CurrentCamera.SwingEnabled = this.swingWasEnabled;
             slideshowForm.AttachStage();
             stage.Play();
             slideshowForm.ShowSlideshow(this, this.GetShowroomConfiguration().SlideshowFullScreen);
@@ -190,9 +190,7 @@ namespace Dranefen.Showroom
           object sender,
           ImageViewer.QuickEditEventArgs e)
         {
-            string fullName = e.FileInfo.FullName;
-            bool flag = this.ApplyQuickEditToFile(fullName, e.Action);
-            e.Handled = flag;
+            e.Handled = this.ApplyQuickEditToFile(e.FileInfo.FullName, e.Action);
         }
 
         private void OnStartSlideshowRequested(object sender, ImageViewer.FileEventArgs e)
@@ -211,7 +209,7 @@ namespace Dranefen.Showroom
 
         private void ApplyQuickEdit(Thumbnail currentThumbnail, QuickEditActions action)
         {
-            ShowroomPanel.azo = true;
+            ShowroomPanel.WorkingOnFiles = true;
             if (this.Controller.SelectedThumbnails.Count > 0)
             {
                 List<string> stringList = new List<string>();
@@ -228,16 +226,15 @@ namespace Dranefen.Showroom
             {
                 this.ApplyQuickEditToFile(currentThumbnail.Info.FullName, action);
             }
-            ShowroomPanel.azo = false;
+            ShowroomPanel.WorkingOnFiles = false;
         }
 
         private bool ApplyQuickEditToFile(string imagePath, QuickEditActions action)
         {
-            bool flag = this.ShowBatchDialog(new string[1]
+            return this.ShowBatchDialog(new string[1]
             {
         imagePath
             }, action);
-            return flag;
         }
 
         private bool ShowBatchDialog(string[] imagePaths, QuickEditActions action)
