@@ -1,7 +1,7 @@
 /*
  * Stand-in for kernel32.dll's moveable global memory under Mono, as Explorer's stand-in makes the
  * HDROP of a selection with it: handles are small numbers (not addresses), so they fit the 32-bit
- * handle fields of the context-menu extension (011).
+ * handle fields of the context-menu extension.
  */
 #include <stdint.h>
 #include <stdlib.h>

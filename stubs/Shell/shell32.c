@@ -13,7 +13,7 @@ void SHChangeNotify(int wEventId, unsigned int uFlags, const void *dwItem1, cons
 	(void)dwItem2;
 }
 
-/* shell32 DragQueryFile, for the context-menu extension (011), mapped by its .dll.config. */
+/* shell32 DragQueryFile, for the context-menu extension, mapped by its .dll.config. */
 #include <stdint.h>
 #include <string.h>
 

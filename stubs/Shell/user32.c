@@ -1,5 +1,5 @@
 /*
- * Stand-in for user32.dll's popup menus, for the Explorer context-menu extension (011) and its host
+ * Stand-in for user32.dll's popup menus, for the Explorer context-menu extension and its host
  * under Mono: CreatePopupMenu, InsertMenu, AppendMenu, and the readers Explorer shows a menu with
  * (GetMenuItemCount, GetMenuItemID, GetMenuState, GetMenuString, GetSubMenu). Menus are kept in
  * memory; nothing is drawn. Strings are UTF-8, as Mono marshals them here. Mapped by the .dll.config

@@ -1,4 +1,4 @@
-// Stand-in for Explorer, the host of the context-menu extension (011): it hands the extension the
+// Stand-in for Explorer, the host of the context-menu extension: it hands the extension the
 // selected paths, builds the context menu through it, reads the menu back, asks for help texts and
 // runs the chosen item, the way Explorer calls IShellExtInit and IContextMenu.
 using System;

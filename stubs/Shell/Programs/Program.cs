@@ -1,4 +1,4 @@
-// Stand-in for the product's other programs that the Explorer context menu (011) starts: the
+// Stand-in for the product's other programs that the Explorer context menu starts: the
 // slideshow, the image viewer, the editor, the batch processor. The build copies it under each of
 // their names; started, it appends the name it runs under and the arguments it got, one line, to
 // commandlines.txt in its own folder, and exits.
