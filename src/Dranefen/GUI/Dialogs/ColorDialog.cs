@@ -479,13 +479,13 @@ namespace Dranefen.GUI.Dialogs
 		{
 			if(updatesEnabled)
 			{
-				byte a = color.A;
+				byte alpha = color.A;
 				// Maps the marker's X across the picker width to 0 to 255; with a width of 256, X
 				// = 128 gives 127.5, rounded to 128.
-				int r = (int)Math.Round((float)redPicker.PickedLocation.X / (redPicker.Width - 1) * 255f);
-				byte g = color.G;
-				byte b = color.B;
-				Color = Color.FromArgb(a, r, g, b);
+				int red = (int)Math.Round((float)redPicker.PickedLocation.X / (redPicker.Width - 1) * 255f);
+				byte green = color.G;
+				byte blue = color.B;
+				Color = Color.FromArgb(alpha, red, green, blue);
 			}
 		}
 
@@ -493,11 +493,11 @@ namespace Dranefen.GUI.Dialogs
 		{
 			if(updatesEnabled)
 			{
-				byte a = color.A;
-				byte r = color.R;
-				int g = (int)Math.Round((float)greenPicker.PickedLocation.X / (greenPicker.Width - 1) * 255f);
-				byte b = color.B;
-				Color = Color.FromArgb(a, r, g, b);
+				byte alpha = color.A;
+				byte red = color.R;
+				int green = (int)Math.Round((float)greenPicker.PickedLocation.X / (greenPicker.Width - 1) * 255f);
+				byte blue = color.B;
+				Color = Color.FromArgb(alpha, red, green, blue);
 			}
 		}
 
@@ -505,13 +505,12 @@ namespace Dranefen.GUI.Dialogs
 		{
 			if(updatesEnabled)
 			{
-				byte a = color.A;
-				byte r = color.R;
-				byte g = color.G;
+				byte alpha = color.A;
+				byte red = color.R;
+				byte green = color.G;
 				var point = bluePicker.PickedLocation;
-				double c = (float)point.X / (float)(bluePicker.Width - 1) * 255f;
-				double b = Math.Round(c);
-				Color = Color.FromArgb(a, r, g, (int)b);
+				int blue = (int)Math.Round((float)point.X / (bluePicker.Width - 1) * 255f);
+				Color = Color.FromArgb(alpha, red, green, blue);
 			}
 		}
 
@@ -520,12 +519,11 @@ namespace Dranefen.GUI.Dialogs
 			if(updatesEnabled)
 			{
 				var point = alphaPicker.PickedLocation;
-				double c = (float)point.X / (float)(alphaPicker.Width - 1) * 255f;
-				int alpha = (int)Math.Round(c);
-				byte r = color.R;
-				byte g = color.G;
-				byte b = color.B;
-				Color = Color.FromArgb(alpha, r, g, b);
+				int alpha = (int)Math.Round((float)point.X / (alphaPicker.Width - 1) * 255f);
+				byte red = color.R;
+				byte green = color.G;
+				byte blue = color.B;
+				Color = Color.FromArgb(alpha, red, green, blue);
 			}
 		}
 
@@ -533,11 +531,11 @@ namespace Dranefen.GUI.Dialogs
 		{
 			if(updatesEnabled)
 			{
-				byte a = color.A;
-				int r = (int)redNumeric.Value;
-				byte g = color.G;
-				byte b = color.B;
-				Color = Color.FromArgb(a, r, g, b);
+				byte alpha = color.A;
+				int red = (int)redNumeric.Value;
+				byte green = color.G;
+				byte blue = color.B;
+				Color = Color.FromArgb(alpha, red, green, blue);
 			}
 		}
 
@@ -545,11 +543,11 @@ namespace Dranefen.GUI.Dialogs
 		{
 			if(updatesEnabled)
 			{
-				byte a = color.A;
-				byte r = color.R;
-				int g = (int)greenNumeric.Value;
-				byte b = color.B;
-				Color = Color.FromArgb(a, r, g, b);
+				byte alpha = color.A;
+				byte red = color.R;
+				int green = (int)greenNumeric.Value;
+				byte blue = color.B;
+				Color = Color.FromArgb(alpha, red, green, blue);
 			}
 		}
 
@@ -557,11 +555,11 @@ namespace Dranefen.GUI.Dialogs
 		{
 			if(updatesEnabled)
 			{
-				byte a = color.A;
-				byte r = color.R;
-				byte g = color.G;
-				int b = (int)blueNumeric.Value;
-				Color = Color.FromArgb(a, r, g, b);
+				byte alpha = color.A;
+				byte red = color.R;
+				byte green = color.G;
+				int blue = (int)blueNumeric.Value;
+				Color = Color.FromArgb(alpha, red, green, blue);
 			}
 		}
 
@@ -569,11 +567,11 @@ namespace Dranefen.GUI.Dialogs
 		{
 			if(updatesEnabled)
 			{
-				int a = (int)alphaNumeric.Value;
-				byte r = color.R;
-				byte g = color.G;
-				byte b = color.B;
-				Color = Color.FromArgb(a, r, g, b);
+				int alpha = (int)alphaNumeric.Value;
+				byte red = color.R;
+				byte green = color.G;
+				byte blue = color.B;
+				Color = Color.FromArgb(alpha, red, green, blue);
 			}
 		}
 
@@ -582,10 +580,8 @@ namespace Dranefen.GUI.Dialogs
 			if(updatesEnabled)
 			{
 				hue = (float)hueNumeric.Value;
-				byte a = color.A;
-				float s = saturation;
-				float v = brightness;
-				Color = FromHSV(a, hue, s, v);
+				byte alpha = color.A;
+				Color = FromHSV(alpha, hue, saturation, brightness);
 			}
 		}
 
@@ -595,11 +591,9 @@ namespace Dranefen.GUI.Dialogs
 			{
 				var point = huePicker.PickedLocation;
 				// Hue is held in degrees, so the picker spans 0 to 359.
-				hue = (float)point.X / (float)(huePicker.Width - 1) * 359f;
-				byte a = color.A;
-				float s = saturation;
-				float v = brightness;
-				Color = FromHSV(a, hue, s, v);
+				hue = (float)point.X / (huePicker.Width - 1) * 359f;
+				byte alpha = color.A;
+				Color = FromHSV(alpha, hue, saturation, brightness);
 			}
 		}
 
@@ -608,12 +602,9 @@ namespace Dranefen.GUI.Dialogs
 			if(updatesEnabled)
 			{
 				// The numeric boxes show percent; 50 becomes a saturation of 0.5.
-				float saturationValue = (float)saturationNumeric.Value / 100f;
-				saturation = saturationValue;
-				byte a = color.A;
-				float h = hue;
-				float v = brightness;
-				Color = FromHSV(a, h, saturationValue, v);
+				saturation = (float)saturationNumeric.Value / 100f;
+				byte alpha = color.A;
+				Color = FromHSV(alpha, hue, saturation, brightness);
 			}
 		}
 
@@ -621,12 +612,9 @@ namespace Dranefen.GUI.Dialogs
 		{
 			if(updatesEnabled)
 			{
-				float brightnessValue = (float)brightnessNumeric.Value / 100f;
-				brightness = brightnessValue;
-				byte a = color.A;
-				float h = hue;
-				float s = saturation;
-				Color = FromHSV(a, h, s, brightnessValue);
+				brightness = (float)brightnessNumeric.Value / 100f;
+				byte alpha = color.A;
+				Color = FromHSV(alpha, hue, saturation, brightness);
 			}
 		}
 
@@ -634,11 +622,8 @@ namespace Dranefen.GUI.Dialogs
 		{
 			if(updatesEnabled)
 			{
-				byte a = (byte)hsbAlphaNumeric.Value;
-				float h = hue;
-				float s = saturation;
-				float v = brightness;
-				Color = FromHSV(a, h, s, v);
+				byte alpha = (byte)hsbAlphaNumeric.Value;
+				Color = FromHSV(alpha, hue, saturation, brightness);
 			}
 		}
 
@@ -647,12 +632,9 @@ namespace Dranefen.GUI.Dialogs
 			if(updatesEnabled)
 			{
 				var point = saturationPicker.PickedLocation;
-				saturation = (float)point.X / (float)saturationPicker.Width;
-				byte a = color.A;
-				float h = hue;
-				float s = saturation;
-				float v = brightness;
-				Color = FromHSV(a, h, s, v);
+				saturation = (float)point.X / saturationPicker.Width;
+				byte alpha = color.A;
+				Color = FromHSV(alpha, hue, saturation, brightness);
 			}
 		}
 
@@ -661,12 +643,9 @@ namespace Dranefen.GUI.Dialogs
 			if(updatesEnabled)
 			{
 				var point = brightnessPicker.PickedLocation;
-				brightness = (float)point.X / (float)brightnessPicker.Width;
-				byte a = color.A;
-				float h = hue;
-				float s = saturation;
-				float v = brightness;
-				Color = FromHSV(a, h, s, v);
+				brightness = (float)point.X / brightnessPicker.Width;
+				byte alpha = color.A;
+				Color = FromHSV(alpha, hue, saturation, brightness);
 			}
 		}
 
@@ -675,10 +654,8 @@ namespace Dranefen.GUI.Dialogs
 			if(updatesEnabled)
 			{
 				var point = hsbAlphaPicker.PickedLocation;
-				byte a = (byte)Math.Round((float)point.X / (float)(hsbAlphaPicker.Width - 1) * 255f);
-				float h = hue;
-				float s = saturation;
-				Color = FromHSV(a, h, s, brightness);
+				byte alpha = (byte)Math.Round((float)point.X / (hsbAlphaPicker.Width - 1) * 255f);
+				Color = FromHSV(alpha, hue, saturation, brightness);
 			}
 		}
 
