@@ -23,9 +23,9 @@ namespace Dranefen.Example
 				Console.WriteLine("{0} vs {1}: hues {2:0.###}, areas {3:0.###}, hue bins {4:0.###} / {5:0.###}",
 					args[0], other == a ? args[0] : args[1],
 					Signature.CompareSignatures(a, other, new SignatureSettings()),
-					Signature.CompareSignatures1(a, other, new SignatureSettings()),
-					Signature.CompareSignatures2(a, other, new SignatureSettings()),
-					Signature.CompareSignatures3(a, other, new SignatureSettings()));
+					Signature.CompareSignaturesByHueRuns(a, other, new SignatureSettings()),
+					Signature.CompareSignaturesByHueBins(a, other, new SignatureSettings()),
+					Signature.CompareSignaturesByHueBinsStepwise(a, other, new SignatureSettings()));
 			return 0;
 		}
 

@@ -143,7 +143,7 @@ namespace Dranefen.Tests
 		{
 			Func<Signature, Signature, SignatureSettings, float>[] scores =
 			{
-				Signature.CompareSignatures, Signature.CompareSignatures1, Signature.CompareSignatures2, Signature.CompareSignatures3
+				Signature.CompareSignatures, Signature.CompareSignaturesByHueRuns, Signature.CompareSignaturesByHueBins, Signature.CompareSignaturesByHueBinsStepwise
 			};
 			using (Bitmap a = TwoColours(64, 64, 40, Color.Orange, Color.Navy))
 			using (Bitmap copy = TwoColours(64, 64, 40, Color.Orange, Color.Navy))
@@ -152,9 +152,9 @@ namespace Dranefen.Tests
 				Signature x = new Signature(a), same = new Signature(copy), different = new Signature(b);
 				foreach (var score in scores)
 					Assert.True(score(x, same, new SignatureSettings()) > score(x, different, new SignatureSettings()), score.Method.Name);
-				Assert.Equal(1f, Signature.CompareSignatures2(x, same, new SignatureSettings()));
+				Assert.Equal(1f, Signature.CompareSignaturesByHueBins(x, same, new SignatureSettings()));
 				Assert.Equal(1f, Signature.CompareSignatures(x, same, new SignatureSettings()));
-				Assert.Equal(1f, Signature.CompareSignatures1(x, same, new SignatureSettings()));
+				Assert.Equal(1f, Signature.CompareSignaturesByHueRuns(x, same, new SignatureSettings()));
 			}
 		}
 
@@ -173,11 +173,11 @@ namespace Dranefen.Tests
 			// Hue 10: saturation 255 against 120 is too far apart; hue 300 matches (2 of 6 cells).
 			Signature x = new Signature { Cells = new[] { HueCell(10, 255), HueCell(300, 0) } };
 			Signature y = new Signature { Cells = new[] { HueCell(10, 120), HueCell(10, 120), HueCell(10, 120), HueCell(300, 0) } };
-			Assert.Equal(2f / 6, Signature.CompareSignatures1(x, y, new SignatureSettings()), 5);
+			Assert.Equal(2f / 6, Signature.CompareSignaturesByHueRuns(x, y, new SignatureSettings()), 5);
 			// A run under the threshold is left out; the single cells after it all match.
 			x.Cells = new[] { HueCell(5, 100, 5), HueCell(20, 100), HueCell(200, 100), HueCell(300, 100) };
 			y.Cells = new[] { HueCell(20, 100), HueCell(200, 100), HueCell(300, 100) };
-			Assert.Equal(1f, Signature.CompareSignatures1(x, y, new SignatureSettings()));
+			Assert.Equal(1f, Signature.CompareSignaturesByHueRuns(x, y, new SignatureSettings()));
 		}
 
 		[Fact]

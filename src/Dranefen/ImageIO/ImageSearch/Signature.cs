@@ -62,14 +62,14 @@ namespace Dranefen.ImageIO.ImageSearch
 
 			// Shifting hue by 8 bits lets saturation (0 to 255) break ties only within one hue:
 			// hue 10, sat 200 gives 2760, which is below hue 11, sat 0 at 2816.
-			int a = (cellX.Dominators.HSB.Hue << 8) +
+			int keyX = (cellX.Dominators.HSB.Hue << 8) +
 				cellX.Dominators.HSB.Saturation;
-			int b = (cellY.Dominators.HSB.Hue << 8) +
+			int keyY = (cellY.Dominators.HSB.Hue << 8) +
 				cellY.Dominators.HSB.Saturation;
 
-			if (a < b) 
+			if (keyX < keyY) 
 				return -1;
-			else if (a > b) 
+			else if (keyX > keyY) 
 				return 1;
 			else
 				return 0;
@@ -324,11 +324,11 @@ namespace Dranefen.ImageIO.ImageSearch
             // Average red of the pixels at the dominant intensity: 4 pixels at that intensity with
             // a red sum of 480 give 120.
             cell.Dominators.RGB.Red = (byte)((float)redByIntensity[dominatingIntensity] /
-               (float)intensityProfile[dominatingIntensity]);
+               intensityProfile[dominatingIntensity]);
             cell.Dominators.RGB.Green = (byte)((float)greenByIntensity[dominatingIntensity] /
-               (float)intensityProfile[dominatingIntensity]);
+               intensityProfile[dominatingIntensity]);
             cell.Dominators.RGB.Blue = (byte)((float)blueByIntensity[dominatingIntensity] /
-               (float)intensityProfile[dominatingIntensity]);
+               intensityProfile[dominatingIntensity]);
             cell.Dominators.RGB.Intensity = dominatingIntensity;
 
             // get the dominant hue
@@ -383,7 +383,7 @@ namespace Dranefen.ImageIO.ImageSearch
         //    Note that signatureX is the signature of the original image
         //    and signatureY is the signature of query image.
         //--------------------------------------------------------------------
-        public static float CompareSignatures1(Signature signatureX, Signature signatureY, SignatureSettings settings)
+        public static float CompareSignaturesByHueRuns(Signature signatureX, Signature signatureY, SignatureSettings settings)
 		{
             // This also sets the caller's threshold to 0.1 for both the X and the Y checks.
             settings.MinimumColorThreshold = 0.1f;
@@ -432,7 +432,7 @@ namespace Dranefen.ImageIO.ImageSearch
 					// A run is kept only if the share of its area carrying the dominant hue
 					// exceeds the threshold: a count of 300 over an area of 2000 gives 0.15, which
 					// is kept.
-					if ( ( ( (float)countCellX / (float)areaX ) > settings.MinimumColorThreshold ) )
+					if ( ( ( (float)countCellX / areaX ) > settings.MinimumColorThreshold ) )
 					{
 						// Accepted cell counts from both signatures form the denominator of the
 						// result.
@@ -462,7 +462,7 @@ namespace Dranefen.ImageIO.ImageSearch
 
 					satY = (float)satSumY / (j - startColumnY);
 
-					if ( ( (float)countCellY / (float)areaY ) > settings.MinimumColorThreshold )
+					if ( ( (float)countCellY / areaY ) > settings.MinimumColorThreshold )
 					{
 						areaFound += j - startColumnY;
 						isAreaFoundY = true;
@@ -490,10 +490,10 @@ namespace Dranefen.ImageIO.ImageSearch
 			}
 			// If no run passed the threshold, areaFound is 0 and the float division gives NaN
 			// instead of throwing.
-			return (float)identicalCells/(float)areaFound;
+			return (float)identicalCells/areaFound;
 		}
 
-        public static float CompareSignatures2(Signature signatureX, Signature signatureY, SignatureSettings settings)
+        public static float CompareSignaturesByHueBins(Signature signatureX, Signature signatureY, SignatureSettings settings)
         {
             int count = 0;
             short xHue, yHue;
@@ -513,7 +513,7 @@ namespace Dranefen.ImageIO.ImageSearch
                 // each cell is paired at most once.
                 if (xIndex == yIndex)
                 {
-                    count += 255 - (int)Math.Abs(signatureX.Cells[i].Dominators.HSB.Saturation - signatureY.Cells[j].Dominators.HSB.Saturation);
+                    count += 255 - Math.Abs(signatureX.Cells[i].Dominators.HSB.Saturation - signatureY.Cells[j].Dominators.HSB.Saturation);
                     ++i;
                     ++j;
                 }
@@ -524,13 +524,13 @@ namespace Dranefen.ImageIO.ImageSearch
                     ++j;
             }
             // Normalised by 255 per grid cell, so pairing every cell at equal saturation scores 1.
-            return (float)count / (float)(255 * cellCount);
+            return (float)count / (255 * cellCount);
         }
 
         /// <summary>
-        /// Same pairing and scoring as CompareSignatures2.
+        /// Same pairing and scoring as CompareSignaturesByHueBins.
         /// </summary>
-        public static float CompareSignatures3(Signature signatureX, Signature signatureY, SignatureSettings settings)
+        public static float CompareSignaturesByHueBinsStepwise(Signature signatureX, Signature signatureY, SignatureSettings settings)
         {
             int count = 0;
             short xHue, yHue;
@@ -549,8 +549,8 @@ namespace Dranefen.ImageIO.ImageSearch
                     xSat = signatureX.Cells[i].Dominators.HSB.Saturation;
                     ySat = signatureY.Cells[j].Dominators.HSB.Saturation;
 
-                    int diffS = Math.Abs(xSat - ySat);
-                    count += 255 - diffS;
+                    int satDiff = Math.Abs(xSat - ySat);
+                    count += 255 - satDiff;
                     ++i;
                     ++j;
                 }
@@ -560,7 +560,7 @@ namespace Dranefen.ImageIO.ImageSearch
                 else
                     ++j;
             }
-            return (float)count / (float)(255 * cellCount);
+            return (float)count / (255 * cellCount);
         }
 
         public static float CompareSignatures(Signature signatureX, Signature signatureY, SignatureSettings settings)
@@ -588,8 +588,8 @@ namespace Dranefen.ImageIO.ImageSearch
             float[] normedHistoY = new float[360];
             for (i = 0; i < 360; ++i)
             {
-                normedHistoX[i] = (float)histoX[i] / (float)numOfCells;
-                normedHistoY[i] = (float)histoY[i] / (float)numOfCells;
+                normedHistoX[i] = (float)histoX[i] / numOfCells;
+                normedHistoY[i] = (float)histoY[i] / numOfCells;
             }
             double sum = 0.0f;
             int count = 0;
