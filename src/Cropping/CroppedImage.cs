@@ -42,8 +42,7 @@ namespace Cropping
         ///<param name="fileName">The name of the file, including its extension, of <paramref name="image"/>.</param>
         public static CroppedImage FromRegions(Bitmap image, Rectangle[] rectangles, string fileName)
         {
-            CroppedImage item = 
-             default(CroppedImage);
+            CroppedImage item = default(CroppedImage);
 
             // A null or empty region list means the whole image is stored, so restoring writes
             // back every pixel.
@@ -98,8 +97,7 @@ namespace Cropping
                 // properties are attached to an image rather than stored alone.
                 item.Image = new Bitmap(1, 1, PixelFormat.Format32bppArgb);
 
-                ExifEditor editor = 
-                    new ExifEditor(item.Image);
+                ExifEditor editor = new ExifEditor(item.Image);
 
                 foreach (PropertyItem property in properties)
                 {
@@ -145,8 +143,7 @@ namespace Cropping
                 {
                     for (int x = rectangles[i].Left; x < rectangles[i].Right; x++)
                     {
-                        *
-                            (int*)(destinationBuffer + (y - clippingBounds.Top) * destinationData.Stride + (x - clippingBounds.Left) * 4) = 
+                        *(int*)(destinationBuffer + (y - clippingBounds.Top) * destinationData.Stride + (x - clippingBounds.Left) * 4) = 
                             *(int*)(sourceBuffer + y * sourceData.Stride + x * 4);
                     }
                 }
@@ -188,8 +185,7 @@ namespace Cropping
                 {
                     for (int x = rectangles[i].Left; x < rectangles[i].Right; x++)
                     {
-                        *
-                            (int*)(destinationBuffer + y * destinationData.Stride + x * 4) = 
+                        *(int*)(destinationBuffer + y * destinationData.Stride + x * 4) = 
                             *(int*)(sourceBuffer + (y - clippingBounds.Top) * sourceData.Stride + (x - clippingBounds.Left) * 4);
                     }
                 }
