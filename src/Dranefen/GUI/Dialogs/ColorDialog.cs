@@ -316,7 +316,7 @@ namespace Dranefen.GUI.Dialogs
 
 		private void showColor(Color value)
 		{
-			string str;
+			string format;
 			int hueValue, saturationValue, brightnessValue;
 
 			// While this is false the value- and selection-changed handlers ignore the events
@@ -397,8 +397,8 @@ namespace Dranefen.GUI.Dialogs
 			{
 				// The four fields are filled in A, R, G, B order, matching the AARRGGBB layout
 				// that the hex handlers parse back.
-				str = TextHelpers.DecodeBase64Text("ewAwADoAWAAyAH0AewAxADoAWAAyAH0AewAyADoAWAAyAH0AewAzADoAWAAyAH0A");
-				hexTextBox.Text = string.Format(str, value.A, value.R, value.G, value.B);
+				format = TextHelpers.DecodeBase64Text("ewAwADoAWAAyAH0AewAxADoAWAAyAH0AewAyADoAWAAyAH0AewAzADoAWAAyAH0A");
+				hexTextBox.Text = string.Format(format, value.A, value.R, value.G, value.B);
 			}
 			else
 			{
