@@ -25,7 +25,7 @@ namespace Dranefen.ImageIO.Filtering
 			// The product is taken in long before converting, so it cannot overflow for realistic
 			// sizes. With TotalBytes of zero the float division gives NaN or infinity rather than
 			// an exception, e.g. 50 of 200 bytes gives 25.
-			get { return ((float)(this.currentByteLong * 100) / (float)this.totalBytesLong); }
+			get { return ((float)(this.currentByteLong * 100) / this.totalBytesLong); }
 		}
 
 		/// <summary>

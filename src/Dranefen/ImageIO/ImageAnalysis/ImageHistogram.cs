@@ -372,10 +372,10 @@ namespace Dranefen.ImageIO.ImageAnalysis
 			}
 
 			// Calculate the vertical scale.
-			float yScale = (float)this.backingImage.Height / (float)this.maxCount[channel];
+			float yScale = (float)this.backingImage.Height / this.maxCount[channel];
 
 			// Calculate the horizontal scale.
-			float xScale = (float)this.backingImage.Width / 256f;
+			float xScale = this.backingImage.Width / 256f;
 
 			// Each bar spans from the previous bar's right border to its own, so bar i covers
 			// bin i. With the 256-wide bitmap xScale is 1, giving bars one pixel wide.
@@ -387,10 +387,10 @@ namespace Dranefen.ImageIO.ImageAnalysis
 				for (int i = 0; i < 256; i++)
 				{
 					// Calculate X coord of the right border.
-					int x = (int)((float)(i + 1) * xScale);
+					int x = (int)((i + 1) * xScale);
 
 					// Calculate Y coord of the top border.
-					int y = (int)((float)this.countHistogram[channel, i] * yScale);
+					int y = (int)(this.countHistogram[channel, i] * yScale);
 
 					// Beginning sample index.
 					int sampleStart = nextX;
