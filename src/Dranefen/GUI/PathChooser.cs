@@ -68,8 +68,8 @@ namespace Dranefen.GUI {
 				        {
 					        // Rebuilt for each root node because the recursion pops entries; a
 					        // shared stack would reach later roots already partly used.
-					        Stack<string> _path = GetParentDirectories(Path);
-					        UpdatePathsRecursive(DirNode, _path);
+					        Stack<string> parentDirectories = GetParentDirectories(Path);
+					        UpdatePathsRecursive(DirNode, parentDirectories);
 				        }
             }
 
