@@ -112,11 +112,8 @@ namespace Dranefen.ShellExtensions
 			
 				try
 				{
-					IntPtr ptr = pici;
-					Type type = typeof(INVOKECOMMANDINFO);
-
 					INVOKECOMMANDINFO invoke =
-						(INVOKECOMMANDINFO)Marshal.PtrToStructure(ptr, type);
+						(INVOKECOMMANDINFO)Marshal.PtrToStructure(pici, typeof(INVOKECOMMANDINFO));
 					switch (_selection)
 					{
 						case Selection.none:
@@ -500,11 +497,8 @@ namespace Dranefen.ShellExtensions
 					Process.Start(info1);
 					break;
 				case 3:
-					string S1 = _home;
-					string S2 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
-					string S3 = S.DecodeBase64("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA=");
-					string path1 = System.IO.Path.Combine(S1, S2);
-					ProcessStartInfo info2 = new ProcessStartInfo(path1, string.Format(S3, listFile));
+					string path1 = Path.Combine(_home, S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA"));
+					ProcessStartInfo info2 = new ProcessStartInfo(path1, string.Format(S.DecodeBase64("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA="), listFile));
 					Process.Start(info2);
 					break;
 				case 4:
@@ -529,19 +523,13 @@ namespace Dranefen.ShellExtensions
 					Process.Start(info);
 					break;
 				case 2:
-					string S1 = _home;
-					string S2 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
-					string path1 = Path.Combine(S1, S2);
-					string S3 = S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
-					ProcessStartInfo viewerInfo = new ProcessStartInfo(path1, string.Format(S3, listFile));
+					string path1 = Path.Combine(_home, S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA"));
+					ProcessStartInfo viewerInfo = new ProcessStartInfo(path1, string.Format(S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), listFile));
 					Process.Start(viewerInfo);
 					break;
 				case 3:
-					string S4 = _home;
-					string S5 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
-					string path2 = Path.Combine(S4, S5);
-					string S6 = S.DecodeBase64("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA=");
-					ProcessStartInfo printInfo = new ProcessStartInfo(path2, string.Format(S6, listFile));
+					string path2 = Path.Combine(_home, S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA"));
+					ProcessStartInfo printInfo = new ProcessStartInfo(path2, string.Format(S.DecodeBase64("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA="), listFile));
 					Process.Start(printInfo);
 					break;
 				case 4:
@@ -561,27 +549,18 @@ namespace Dranefen.ShellExtensions
 			switch (invoke.verb)
 			{
 				case 1:
-					string S1 = _home;
-					string S2 = S.DecodeBase64("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA=");
-					string path1 = Path.Combine(S1, S2);
-					string S3 = S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
-					ProcessStartInfo info = new ProcessStartInfo(path1, string.Format(S3, listFile));
+					string path1 = Path.Combine(_home, S.DecodeBase64("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA="));
+					ProcessStartInfo info = new ProcessStartInfo(path1, string.Format(S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), listFile));
 					Process.Start(info);
 					break;
 				case 2:
-					string S4 = _home;
-					string S5 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
-					string path2 = Path.Combine(S4, S5);
-					string S6 = S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
-					ProcessStartInfo viewerInfo = new ProcessStartInfo(path2, string.Format(S6, listFile));
+					string path2 = Path.Combine(_home, S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA"));
+					ProcessStartInfo viewerInfo = new ProcessStartInfo(path2, string.Format(S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), listFile));
 					Process.Start(viewerInfo);
 					break;
 				case 3:
-					string S7 = _home;
-					string S8 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
-					string path3 = Path.Combine(S7, S8);
-					string S9 = S.DecodeBase64("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA=");
-					ProcessStartInfo printInfo = new ProcessStartInfo(path3, string.Format(S9, listFile));
+					string path3 = Path.Combine(_home, S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA"));
+					ProcessStartInfo printInfo = new ProcessStartInfo(path3, string.Format(S.DecodeBase64("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA="), listFile));
 					Process.Start(printInfo);
 					break;
 				case 4:
@@ -601,27 +580,18 @@ namespace Dranefen.ShellExtensions
 			switch (invoke.verb)
 			{
 				case 1:
-					string S1 = _home;
-					string S2 = S.DecodeBase64("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA=");
-					string path1 = Path.Combine(S1, S2);
-					string S3 = S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
-					ProcessStartInfo info = new ProcessStartInfo(path1, string.Format(S3, listFile));
+					string path1 = Path.Combine(_home, S.DecodeBase64("UgBlAHMAZQB0AFMAaQB6AGUALgBlAHgAZQA="));
+					ProcessStartInfo info = new ProcessStartInfo(path1, string.Format(S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), listFile));
 					Process.Start(info);
 					break;
 				case 2:
-					string S4 = _home;
-					string S5 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
-					string path2 = Path.Combine(S4, S5);
-					string S6 = S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA");
-					ProcessStartInfo viewerInfo = new ProcessStartInfo(path2, string.Format(S6, listFile));
+					string path2 = Path.Combine(_home, S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA"));
+					ProcessStartInfo viewerInfo = new ProcessStartInfo(path2, string.Format(S.DecodeBase64("LwBpAG0AYQBnAGUAIAAiAHsAMAB9ACIA"), listFile));
 					Process.Start(viewerInfo);
 					break;
 				case 3:
-					string S7 = _home;
-					string S8 = S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA");
-					string path3 = Path.Combine(S7, S8);
-					string S9 = S.DecodeBase64("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA=");
-					ProcessStartInfo printInfo = new ProcessStartInfo(path3, string.Format(S9, listFile));
+					string path3 = Path.Combine(_home, S.DecodeBase64("SQBtAGEAZwBlAFYAaQBlAHcAZQByAC4AZQB4AGUA"));
+					ProcessStartInfo printInfo = new ProcessStartInfo(path3, string.Format(S.DecodeBase64("LwBwAHIAaQBuAHQAIAAvAGYAcgBvAG0AbABpAHMAdAAgACIAewAwAH0AIgA="), listFile));
 					Process.Start(printInfo);
 					break;
 				case 4:
@@ -707,9 +677,7 @@ namespace Dranefen.ShellExtensions
 					Process.Start(info14);
 					break;
 				case 11:
-					string mod1 = _home;
-					string bat1 = S.DecodeBase64("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA");
-					string reNoise = Path.Combine(mod1, bat1);
+					string reNoise = Path.Combine(_home, S.DecodeBase64("QgBhAHQAYwBoAFAAcgBvAGMAZQBzAHMAbwByAC4AZQB4AGUA"));
 					ProcessStartInfo info20 = new ProcessStartInfo(reNoise, string.Format(S.DecodeBase64("LwBhAGMAdABpAG8AbgAgAHIAZQBtAG8AdgBlAF8AbgBvAGkAcwBlACAAewAxAH0AIAAiAHsAMAB9ACIA"),
 						path, sub));
 					Process.Start(info20);
