@@ -17,20 +17,20 @@ namespace Dranefen.Update
 			this.finishedPanel = new HostedPanel();
 			this.columnType = new ColumnHeader();
 			this.columnDetails = new ColumnHeader();
-			this.label1 = new Label();
-			this.label2 = new Label();
+			this.welcomeLabel = new Label();
+			this.clickNextToCheckLabel = new Label();
 			this.panelAdvancedOptions = new Panel();
 			this.finalVersionsOnlyCheckBox = new Dranefen.GUI.CheckBox();
 			this.betaNotePanel = new Panel();
-			this.label10 = new Label();
-			this.panel4 = new Panel();
-			this.label19 = new Label();
-			this.labelCreditText = new Label();
-			this.label14 = new Label();
+			this.betaNoteLabel = new Label();
+			this.updateServerPanel = new Panel();
+			this.updateServerCaptionLabel = new Label();
+			this.updateServerNoteLabel = new Label();
+			this.checkingLabel = new Label();
 			this.inlineHelpLabel = new Label();
-			this.label6 = new Label();
+			this.installedVersionCaptionLabel = new Label();
 			this.installedVersionLabel = new Label();
-			this.label7 = new Label();
+			this.newVersionCaptionLabel = new Label();
 			this.newVersionLabel = new Label();
 			this.updateDetailsLabel = new Label();
 			this.showChangesLinkLabel = new LinkLabel();
@@ -42,35 +42,35 @@ namespace Dranefen.Update
 			this.labelDownloadPageSteps2 = new Label();
 			this.directDownloadLinkLabel = new LinkLabel();
 			this.labelDownloadPageSteps3 = new Label();
-			this.label8 = new Label();
+			this.installingLabel = new Label();
 			this.labelFileProgress = new Label();
 			this.progressBarFile = new Dranefen.GUI.ProgressBar();
-			this.label9 = new Label();
+			this.downloadProgressLabel = new Label();
 			this.progressBarTotal = new Dranefen.GUI.ProgressBar();
-			this.label16 = new Label();
+			this.pendingActionsNoteLabel = new Label();
 			this.resultPanelsHost = new PanelsHost();
 			this.labelHeader = new Label();
 			this.labelMessage = new Label();
 			this.downloadPageLinkLabel = new LinkLabel();
-			this.label17 = new Label();
-			this.label18 = new Label();
+			this.updatePreparedLabel = new Label();
+			this.clickFinishLabel = new Label();
 			this.SuspendLayout();
 			//
-			// label1
+			// welcomeLabel
 			//
-			this.label1.Location = new Point(0, 0);
-			this.label1.Name = "label1";
-			this.label1.Size = new Size(480, 36);
-			this.label1.Text = "This wizard looks for a newer version of the program on the update server and installs it.";
-			this.defaultPanel1.Controls.Add(this.label1);
+			this.welcomeLabel.Location = new Point(0, 0);
+			this.welcomeLabel.Name = "welcomeLabel";
+			this.welcomeLabel.Size = new Size(480, 36);
+			this.welcomeLabel.Text = "This wizard looks for a newer version of the program on the update server and installs it.";
+			this.defaultPanel1.Controls.Add(this.welcomeLabel);
 			//
-			// label2
+			// clickNextToCheckLabel
 			//
-			this.label2.Location = new Point(0, 40);
-			this.label2.Name = "label2";
-			this.label2.Size = new Size(480, 20);
-			this.label2.Text = "Click Next to look for updates.";
-			this.defaultPanel1.Controls.Add(this.label2);
+			this.clickNextToCheckLabel.Location = new Point(0, 40);
+			this.clickNextToCheckLabel.Name = "clickNextToCheckLabel";
+			this.clickNextToCheckLabel.Size = new Size(480, 20);
+			this.clickNextToCheckLabel.Text = "Click Next to look for updates.";
+			this.defaultPanel1.Controls.Add(this.clickNextToCheckLabel);
 			//
 			// panelAdvancedOptions
 			//
@@ -95,44 +95,44 @@ namespace Dranefen.Update
 			this.betaNotePanel.Size = new Size(460, 60);
 			this.panelAdvancedOptions.Controls.Add(this.betaNotePanel);
 			//
-			// label10
+			// betaNoteLabel
 			//
-			this.label10.Location = new Point(0, 0);
-			this.label10.Name = "label10";
-			this.label10.Size = new Size(460, 56);
-			this.label10.Text = "Beta versions are offered too. They may still hold errors that the final versions will not.";
-			this.betaNotePanel.Controls.Add(this.label10);
+			this.betaNoteLabel.Location = new Point(0, 0);
+			this.betaNoteLabel.Name = "betaNoteLabel";
+			this.betaNoteLabel.Size = new Size(460, 56);
+			this.betaNoteLabel.Text = "Beta versions are offered too. They may still hold errors that the final versions will not.";
+			this.betaNotePanel.Controls.Add(this.betaNoteLabel);
 			//
-			// panel4
+			// updateServerPanel
 			//
-			this.panel4.Location = new Point(0, 200);
-			this.panel4.Name = "panel4";
-			this.panel4.Size = new Size(480, 60);
-			this.defaultPanel1.Controls.Add(this.panel4);
+			this.updateServerPanel.Location = new Point(0, 200);
+			this.updateServerPanel.Name = "updateServerPanel";
+			this.updateServerPanel.Size = new Size(480, 60);
+			this.defaultPanel1.Controls.Add(this.updateServerPanel);
 			//
-			// label19
+			// updateServerCaptionLabel
 			//
-			this.label19.Location = new Point(0, 0);
-			this.label19.Name = "label19";
-			this.label19.Size = new Size(480, 20);
-			this.label19.Text = "Update server:";
-			this.panel4.Controls.Add(this.label19);
+			this.updateServerCaptionLabel.Location = new Point(0, 0);
+			this.updateServerCaptionLabel.Name = "updateServerCaptionLabel";
+			this.updateServerCaptionLabel.Size = new Size(480, 20);
+			this.updateServerCaptionLabel.Text = "Update server:";
+			this.updateServerPanel.Controls.Add(this.updateServerCaptionLabel);
 			//
-			// labelCreditText
+			// updateServerNoteLabel
 			//
-			this.labelCreditText.Location = new Point(0, 22);
-			this.labelCreditText.Name = "labelCreditText";
-			this.labelCreditText.Size = new Size(480, 36);
-			this.labelCreditText.Text = "The versions and their files come from the update server set for this program.";
-			this.panel4.Controls.Add(this.labelCreditText);
+			this.updateServerNoteLabel.Location = new Point(0, 22);
+			this.updateServerNoteLabel.Name = "updateServerNoteLabel";
+			this.updateServerNoteLabel.Size = new Size(480, 36);
+			this.updateServerNoteLabel.Text = "The versions and their files come from the update server set for this program.";
+			this.updateServerPanel.Controls.Add(this.updateServerNoteLabel);
 			//
-			// label14
+			// checkingLabel
 			//
-			this.label14.Location = new Point(0, 0);
-			this.label14.Name = "label14";
-			this.label14.Size = new Size(480, 20);
-			this.label14.Text = "Looking for updates on the update server...";
-			this.pageChecking.Controls.Add(this.label14);
+			this.checkingLabel.Location = new Point(0, 0);
+			this.checkingLabel.Name = "checkingLabel";
+			this.checkingLabel.Size = new Size(480, 20);
+			this.checkingLabel.Text = "Looking for updates on the update server...";
+			this.pageChecking.Controls.Add(this.checkingLabel);
 			//
 			// inlineHelpLabel
 			//
@@ -142,13 +142,13 @@ namespace Dranefen.Update
 			this.inlineHelpLabel.Text = "This may take a moment.";
 			this.pageChecking.Controls.Add(this.inlineHelpLabel);
 			//
-			// label6
+			// installedVersionCaptionLabel
 			//
-			this.label6.Location = new Point(0, 0);
-			this.label6.Name = "label6";
-			this.label6.Size = new Size(140, 20);
-			this.label6.Text = "Installed version:";
-			this.defaultPanel2.Controls.Add(this.label6);
+			this.installedVersionCaptionLabel.Location = new Point(0, 0);
+			this.installedVersionCaptionLabel.Name = "installedVersionCaptionLabel";
+			this.installedVersionCaptionLabel.Size = new Size(140, 20);
+			this.installedVersionCaptionLabel.Text = "Installed version:";
+			this.defaultPanel2.Controls.Add(this.installedVersionCaptionLabel);
 			//
 			// installedVersionLabel
 			//
@@ -157,13 +157,13 @@ namespace Dranefen.Update
 			this.installedVersionLabel.Size = new Size(330, 20);
 			this.defaultPanel2.Controls.Add(this.installedVersionLabel);
 			//
-			// label7
+			// newVersionCaptionLabel
 			//
-			this.label7.Location = new Point(0, 22);
-			this.label7.Name = "label7";
-			this.label7.Size = new Size(140, 20);
-			this.label7.Text = "New version:";
-			this.defaultPanel2.Controls.Add(this.label7);
+			this.newVersionCaptionLabel.Location = new Point(0, 22);
+			this.newVersionCaptionLabel.Name = "newVersionCaptionLabel";
+			this.newVersionCaptionLabel.Size = new Size(140, 20);
+			this.newVersionCaptionLabel.Text = "New version:";
+			this.defaultPanel2.Controls.Add(this.newVersionCaptionLabel);
 			//
 			// newVersionLabel
 			//
@@ -185,7 +185,7 @@ namespace Dranefen.Update
 			this.showChangesLinkLabel.Location = new Point(0, 70);
 			this.showChangesLinkLabel.Name = "showChangesLinkLabel";
 			this.showChangesLinkLabel.Size = new Size(480, 20);
-			this.showChangesLinkLabel.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabel_Click);
+			this.showChangesLinkLabel.LinkClicked += new LinkLabelLinkClickedEventHandler(this.showChangesLinkLabel_LinkClicked);
 			this.defaultPanel2.Controls.Add(this.showChangesLinkLabel);
 			//
 			// changesPanel
@@ -255,13 +255,13 @@ namespace Dranefen.Update
 			this.labelDownloadPageSteps3.Text = "and install it over this version.";
 			this.fullSetupPanel.Controls.Add(this.labelDownloadPageSteps3);
 			//
-			// label8
+			// installingLabel
 			//
-			this.label8.Location = new Point(0, 0);
-			this.label8.Name = "label8";
-			this.label8.Size = new Size(480, 20);
-			this.label8.Text = "The new version is being installed.";
-			this.pageUpdating.Controls.Add(this.label8);
+			this.installingLabel.Location = new Point(0, 0);
+			this.installingLabel.Name = "installingLabel";
+			this.installingLabel.Size = new Size(480, 20);
+			this.installingLabel.Text = "The new version is being installed.";
+			this.pageUpdating.Controls.Add(this.installingLabel);
 			//
 			// labelFileProgress
 			//
@@ -277,12 +277,12 @@ namespace Dranefen.Update
 			this.progressBarFile.Size = new Size(480, 20);
 			this.pageUpdating.Controls.Add(this.progressBarFile);
 			//
-			// label9
+			// downloadProgressLabel
 			//
-			this.label9.Location = new Point(0, 80);
-			this.label9.Name = "label9";
-			this.label9.Size = new Size(480, 20);
-			this.pageUpdating.Controls.Add(this.label9);
+			this.downloadProgressLabel.Location = new Point(0, 80);
+			this.downloadProgressLabel.Name = "downloadProgressLabel";
+			this.downloadProgressLabel.Size = new Size(480, 20);
+			this.pageUpdating.Controls.Add(this.downloadProgressLabel);
 			//
 			// progressBarTotal
 			//
@@ -291,13 +291,13 @@ namespace Dranefen.Update
 			this.progressBarTotal.Size = new Size(480, 20);
 			this.pageUpdating.Controls.Add(this.progressBarTotal);
 			//
-			// label16
+			// pendingActionsNoteLabel
 			//
-			this.label16.Location = new Point(0, 134);
-			this.label16.Name = "label16";
-			this.label16.Size = new Size(480, 36);
-			this.label16.Text = "The pending-actions processor puts the files in place once this program has closed.";
-			this.pageUpdating.Controls.Add(this.label16);
+			this.pendingActionsNoteLabel.Location = new Point(0, 134);
+			this.pendingActionsNoteLabel.Name = "pendingActionsNoteLabel";
+			this.pendingActionsNoteLabel.Size = new Size(480, 36);
+			this.pendingActionsNoteLabel.Text = "The pending-actions processor puts the files in place once this program has closed.";
+			this.pageUpdating.Controls.Add(this.pendingActionsNoteLabel);
 			//
 			// resultPanelsHost
 			//
@@ -329,21 +329,21 @@ namespace Dranefen.Update
 			this.downloadPageLinkLabel.Size = new Size(480, 20);
 			this.errorPanel.Controls.Add(this.downloadPageLinkLabel);
 			//
-			// label17
+			// updatePreparedLabel
 			//
-			this.label17.Location = new Point(0, 0);
-			this.label17.Name = "label17";
-			this.label17.Size = new Size(480, 20);
-			this.label17.Text = "The update has been prepared.";
-			this.finishedPanel.Controls.Add(this.label17);
+			this.updatePreparedLabel.Location = new Point(0, 0);
+			this.updatePreparedLabel.Name = "updatePreparedLabel";
+			this.updatePreparedLabel.Size = new Size(480, 20);
+			this.updatePreparedLabel.Text = "The update has been prepared.";
+			this.finishedPanel.Controls.Add(this.updatePreparedLabel);
 			//
-			// label18
+			// clickFinishLabel
 			//
-			this.label18.Location = new Point(0, 24);
-			this.label18.Name = "label18";
-			this.label18.Size = new Size(480, 20);
-			this.label18.Text = "Click Finish to close the wizard.";
-			this.finishedPanel.Controls.Add(this.label18);
+			this.clickFinishLabel.Location = new Point(0, 24);
+			this.clickFinishLabel.Name = "clickFinishLabel";
+			this.clickFinishLabel.Size = new Size(480, 20);
+			this.clickFinishLabel.Text = "Click Finish to close the wizard.";
+			this.finishedPanel.Controls.Add(this.clickFinishLabel);
 			//
 			// columnType, columnDetails
 			//

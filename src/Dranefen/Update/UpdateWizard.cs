@@ -14,9 +14,9 @@ namespace Dranefen.Update
 	{
 		private IContainer components;
 
-		private Label label1;
+		private Label welcomeLabel;
 
-		private Label label2;
+		private Label clickNextToCheckLabel;
 
 		private Panel changesPanel;
 
@@ -26,17 +26,17 @@ namespace Dranefen.Update
 
 		private Label clickNextLabel;
 
-		private Label label6;
+		private Label installedVersionCaptionLabel;
 
 		private HostedPanel pageUpdating;
 
 		private HostedPanel pageResult;
 
-		private Label label7;
+		private Label newVersionCaptionLabel;
 
-		private Label label8;
+		private Label installingLabel;
 
-		private Label label9;
+		private Label downloadProgressLabel;
 
 		private Dranefen.GUI.ProgressBar progressBarFile;
 
@@ -54,7 +54,7 @@ namespace Dranefen.Update
 
 		private ColumnHeader columnDetails;
 
-		private Label label10;
+		private Label betaNoteLabel;
 
 		private Label installedVersionLabel;
 
@@ -70,7 +70,7 @@ namespace Dranefen.Update
 
 		private Panel fullSetupPanel;
 
-		private Label labelCreditText;
+		private Label updateServerNoteLabel;
 
 		private LinkLabel directDownloadLinkLabel;
 
@@ -88,19 +88,19 @@ namespace Dranefen.Update
 
 		private HostedPanel pageChecking;
 
-		private Label label14;
+		private Label checkingLabel;
 
 		private Label inlineHelpLabel;
 
-		private Label label16;
+		private Label pendingActionsNoteLabel;
 
-		private Label label17;
+		private Label updatePreparedLabel;
 
-		private Label label18;
+		private Label clickFinishLabel;
 
-		private Panel panel4;
+		private Panel updateServerPanel;
 
-		private Label label19;
+		private Label updateServerCaptionLabel;
 
 		private ThreadQueueManager manager = new ThreadQueueManager(1);
 
@@ -370,10 +370,10 @@ namespace Dranefen.Update
 
 			if (!Directory.Exists(this.applicationLocations.StartupPath))
 			{
-				string format = string.Format(
+				string message = string.Format(
 					TextCodec.DecodeBase64("VQBuAGEAYgBsAGUAIAB0AG8AIABzAHQAYQByAHQAIAB0AGgAZQAgAHUAcABkAGEAdABlACAAcAByAG8AYwBlAHMAcwA6ACAAJwB7ADAAfQAnACAAaQBzACAAbgBvAHQAIABhACAAdgBhAGwAaQBkACAAZgBvAGwAZABlAHIA"), this.applicationLocations.StartupPath);
 				MsgBox.Show(
-					format, TextCodec.DecodeBase64("RgBvAGwAZABlAHIAIABOAG8AdAAgAEYAbwB1AG4AZAA="),
+					message, TextCodec.DecodeBase64("RgBvAGwAZABlAHIAIABOAG8AdAAgAEYAbwB1AG4AZAA="),
 					MessageBoxButtons.OK, MessageBoxIcon.Hand, this);
 				base.Close();
 				return;
@@ -438,7 +438,7 @@ namespace Dranefen.Update
 				!this.finalVersionsOnlyCheckBox.Checked;
 		}
 
-		private void linkLabel_Click(object sender, LinkLabelLinkClickedEventArgs e)
+		private void showChangesLinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
 			this.ShowHideChangesPanel(!this.changesPanel.Visible);
 		}
@@ -620,7 +620,7 @@ namespace Dranefen.Update
 				base.Invoke(new EventHandler<ProgressEventArgs>(this.UpdateProcess_SnapshotProgressChanged), new object[] { sender, e });
 				return;
 			}
-			this.label9.Text = string.Format("Downloaded: {0}%", e.Percentage);
+			this.downloadProgressLabel.Text = string.Format("Downloaded: {0}%", e.Percentage);
 		}
 
 		private void UpdateProcess_SnapshotCompleted(object sender, EventArgs e)
