@@ -168,10 +168,9 @@ namespace Dranefen.Update
 		{
 			if (disposing)
 			{
-				IContainer container = this.components;
-				if (container != null)
+				if (this.components != null)
 				{
-					container.Dispose();
+					this.components.Dispose();
 				}
 			}
 			base.Dispose(disposing);
@@ -256,8 +255,7 @@ namespace Dranefen.Update
 					this.listViewChanges.Items.Add(item);
 				}
 			}
-			bool expandingPanel = true;
-			this.ShowHideChangesPanel(expandingPanel);
+			this.ShowHideChangesPanel(true);
 		}
 
 		private void ShowErrorPage(string message, string details)
@@ -398,13 +396,10 @@ namespace Dranefen.Update
 		protected override void OnFormClosing(FormClosingEventArgs e)
 		{
 			base.OnFormClosing(e);
-			HostedPanel selectedPanel = base.PanelsHost.SelectedPanel;
-			if (selectedPanel == this.pageUpdating &&
+			if (base.PanelsHost.SelectedPanel == this.pageUpdating &&
 				this.threadManager != null)
 			{
-				RunningState runningState = this.threadManager.GetState();
-
-				if (runningState == RunningState.Running)
+				if (this.threadManager.GetState() == RunningState.Running)
 				{
 					e.Cancel = true;
 					base.CloseEnabled = false;
@@ -419,8 +414,7 @@ namespace Dranefen.Update
 			{
 				base.NextEnabled = true;
 			}
-			HostedPanel selectedPanel = base.PanelsHost.SelectedPanel;
-			if (selectedPanel == this.pageChecking)
+			if (base.PanelsHost.SelectedPanel == this.pageChecking)
 			{
 				this.ShowCheckingForUpdatesPage();
 				return;
