@@ -687,9 +687,8 @@ namespace Dranefen.ShellExtensions
 
 		bool IsExtensionValid(string value)
 		{
-			string pattern = _imageExtensions;
 			// One of the listed extensions, as the folders' files are listed by them, not a part of one
-			foreach (string extension in pattern.Split(';'))
+			foreach (string extension in _imageExtensions.Split(';'))
 				if (extension.Trim().TrimStart('*').Equals(value, StringComparison.OrdinalIgnoreCase))
 					return true;
 			return false;
@@ -785,9 +784,7 @@ namespace Dranefen.ShellExtensions
 
 		string SaveFolderListToTemp(string folder, SearchOption searchOption)
 		{
-			string defaultExtension = _imageExtensions;
-			char[] separators = new char[] { ';' };
-			string[] extensions = defaultExtension.Split(separators);
+			string[] extensions = _imageExtensions.Split(';');
 			List<string> groupList = new List<string>();
 			groupList.AddRange(General.Files.ListFilesRaw(folder, extensions, searchOption));
 			string[] groupArray = new string[groupList.Count];
@@ -796,9 +793,7 @@ namespace Dranefen.ShellExtensions
 		}
 		string SaveSelectedFoldersListToTemp(SearchOption searchOption)
 		{
-			string defaultExtension = _imageExtensions;
-			char[] separators = new char[] { ';' };
-			string[] extensions = defaultExtension.Split(separators);
+			string[] extensions = _imageExtensions.Split(';');
 			List<string> dirList = new List<string>();
 			foreach (string path in _selectedFolders)
 			{
@@ -817,9 +812,7 @@ namespace Dranefen.ShellExtensions
 		}
 		string SaveSelectionListToTemp(SearchOption searchOption)
 		{
-			string defaultExtension = _imageExtensions;
-			char[] separators = new char[] { ';' };
-			string[] extensions = defaultExtension.Split(separators);
+			string[] extensions = _imageExtensions.Split(';');
 			List<string> groupList = new List<string>();
 			foreach (string item in _selectedFolders)
 			{
