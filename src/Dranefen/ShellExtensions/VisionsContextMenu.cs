@@ -454,9 +454,9 @@ namespace Dranefen.ShellExtensions
 			switch (invoke.verb)
 			{
 				case 1:
-					string file1 = _selectedFiles[0];
-					string list1 = SaveFolderListToTemp(Path.GetDirectoryName(file1), SearchOption.TopDirectoryOnly);
-					ProcessStartInfo info1 = new ProcessStartInfo(Path.Combine(_home, S.DecodeBase64("")), string.Format(S.DecodeBase64(""), _selectedFiles[0], list1));
+					string selectedFile = _selectedFiles[0];
+					string folderListFile = SaveFolderListToTemp(Path.GetDirectoryName(selectedFile), SearchOption.TopDirectoryOnly);
+					ProcessStartInfo info1 = new ProcessStartInfo(Path.Combine(_home, S.DecodeBase64("")), string.Format(S.DecodeBase64(""), _selectedFiles[0], folderListFile));
 					Process.Start(info1);
 					break;
 				case 2:
