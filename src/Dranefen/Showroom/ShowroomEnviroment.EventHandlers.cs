@@ -158,32 +158,32 @@ namespace Dranefen.Showroom
 
 		void UpdateFileMenuItem(ShowroomBase sender, ContextItemEventArgs e)
 		{
-			Thumbnail t = e.Item as Thumbnail;
-			this.FileNameMenuItem.Text = CropTooltipText(t.Info.Name);
-			this.FileNameMenuItem.ToolTipText = t.Info.FullName;
+			Thumbnail thumbnail = e.Item as Thumbnail;
+			this.FileNameMenuItem.Text = CropTooltipText(thumbnail.Info.Name);
+			this.FileNameMenuItem.ToolTipText = thumbnail.Info.FullName;
 		}
 
 		void UpdateBoardMenus(ShowroomBase sender, ContextItemEventArgs e)
 		{
-			Board b = e.Item as Board;
+			Board board = e.Item as Board;
 
-			this.BoardTitleMenuItem.Text = this.BoardTitleMenuItem.ToolTipText = CropTooltipText(b.Title);
-			if (!String.IsNullOrEmpty(b.Subtitle))
+			this.BoardTitleMenuItem.Text = this.BoardTitleMenuItem.ToolTipText = CropTooltipText(board.Title);
+			if (!String.IsNullOrEmpty(board.Subtitle))
 			{
-				this.BoardTitleMenuItem.ToolTipText += TextHelpers.DecodeBase64Text("DQAKAA==") + CropTooltipText(b.Subtitle);
+				this.BoardTitleMenuItem.ToolTipText += TextHelpers.DecodeBase64Text("DQAKAA==") + CropTooltipText(board.Subtitle);
 			}
-			this.FocusMenuItem.Text = (this.Controller.Boards.FocusedBoard == b ? TextHelpers.DecodeBase64Text("WgBvAG8AbQAgAE8AdQB0AA==") : TextHelpers.DecodeBase64Text("WgBvAG8AbQAgAEkAbgA="));
-			this.AddBoardMenuItem.Text = CropTooltipText(String.Format(TextHelpers.DecodeBase64Text("QQBkAGQAIAAiAHsAMAB9ACIAIAB0AG8AIABCAGEAcwBrAGUAdAA="), b.Title));
+			this.FocusMenuItem.Text = (this.Controller.Boards.FocusedBoard == board ? TextHelpers.DecodeBase64Text("WgBvAG8AbQAgAE8AdQB0AA==") : TextHelpers.DecodeBase64Text("WgBvAG8AbQAgAEkAbgA="));
+			this.boardAddToBasketMenuItem.Text = CropTooltipText(String.Format(TextHelpers.DecodeBase64Text("QQBkAGQAIAAiAHsAMAB9ACIAIAB0AG8AIABCAGEAcwBrAGUAdAA="), board.Title));
 			// Actions on the board's selection are enabled only while the board holds at least one
 			// selected thumbnail.
-			this.ClearImageSelectionMenuItem.Enabled = this.SelectedImagesMenuItem.Enabled = b.Thumbnails.ContainsSelectedThumbnails();
-			this.SelectedBoardsMenuItem.Enabled = (this.Controller.SelectedBoards.Count > 0);
+			this.ClearImageSelectionMenuItem.Enabled = this.boardAddSelectedToBasketMenuItem.Enabled = board.Thumbnails.ContainsSelectedThumbnails();
+			this.boardRemoveSelectedBoardsMenuItem.Enabled = (this.Controller.SelectedBoards.Count > 0);
 			// The extra board items are shown only for boards the controller owns or references.
 			// Details are shown only for boards it owns.
-			bool showBoardProp = this.Controller.OwnsBoard(b) || this.Controller.ReferencesBoard(b);
+			bool showBoardProp = this.Controller.OwnsBoard(board) || this.Controller.ReferencesBoard(board);
 			this.BoardSeparator.Visible = showBoardProp;
 			this.ReloadFolderMenuItem.Visible = showBoardProp;
-			this.DetailsMenuItem.Visible = this.Controller.OwnsBoard(b);
+			this.DetailsMenuItem.Visible = this.Controller.OwnsBoard(board);
 		}
 
 		void UpdateBoardSelectionMenu(ShowroomBase sender, ContextItemEventArgs e)
@@ -382,23 +382,23 @@ namespace Dranefen.Showroom
 		
 		private void SyncThumbnailsLevel (object sender, EventArgs e)
 		{
-			Board b = Controller.Boards.FocusedBoard;
+			Board board = Controller.Boards.FocusedBoard;
 
 			// With only one board, that board is synced even when nothing is focused.
 			if (Controller.Boards.Count == 1)
 			{
-				b = Controller.Boards[0];
+				board = Controller.Boards[0];
 			}
 			
-			if (b != null)
+			if (board != null)
 			{
 				int desiredValue = ThumbnailScrollBar.Value;
 
 				// The level is set only when it differs from the scroll bar value, which avoids a
 				// redundant reposition when the scroll bar raises repeated change events.
-				if (b.ThumbnailsLevel != desiredValue)
+				if (board.ThumbnailsLevel != desiredValue)
 				{
-					b.SetThumbnailsLevel(desiredValue, true);
+					board.SetThumbnailsLevel(desiredValue, true);
 				}
 			}
 		}

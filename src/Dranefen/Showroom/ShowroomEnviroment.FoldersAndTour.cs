@@ -17,7 +17,7 @@ namespace Dranefen.Showroom
       System.Drawing.Text.TextRenderingHint old = e.Graphics.TextRenderingHint;
       e.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
 
-      SkinnedForm f = TopLevelControl as SkinnedForm;
+      SkinnedForm form = TopLevelControl as SkinnedForm;
 
       Font font = Font;
 
@@ -52,7 +52,7 @@ namespace Dranefen.Showroom
       --rect.Y;
 
       // The text is drawn only inside a SkinnedForm, since its color comes from the skin.
-      if (f != null) using (SolidBrush brush = new SolidBrush(f.SkinDesign.BasicBaseColor)) e.Graphics.DrawString(item.Text, titleFont, brush, rect, format);
+      if (form != null) using (SolidBrush brush = new SolidBrush(form.SkinDesign.BasicBaseColor)) e.Graphics.DrawString(item.Text, titleFont, brush, rect, format);
 
       // Restores the hint so later painting on this Graphics is unaffected.
       e.Graphics.TextRenderingHint = old;
@@ -132,7 +132,7 @@ namespace Dranefen.Showroom
 
         if (subFolders)
         {
-          CollectFolderPaths(folderTreeNode.Nodes);
+          LoadFolderNodes(folderTreeNode.Nodes);
         }
       }
     }
@@ -140,16 +140,16 @@ namespace Dranefen.Showroom
     /// <summary>
     /// Depth-first: each folder is loaded before its children.
     /// </summary>
-    void CollectFolderPaths(GraphicTreeNodeCollection col)
+    void LoadFolderNodes(GraphicTreeNodeCollection nodes)
     {
-      foreach (GraphicTreeNode graphicTreeNode in col)
+      foreach (GraphicTreeNode graphicTreeNode in nodes)
       {
         FolderTreeNode folderTreeNode = graphicTreeNode as FolderTreeNode;
         Controller.LoadFolder(folderTreeNode.LogicalNode.Path);
 
         if (folderTreeNode.Nodes.Count > 0)
         {
-          CollectFolderPaths(folderTreeNode.Nodes);
+          LoadFolderNodes(folderTreeNode.Nodes);
         }
       }
     }

@@ -305,7 +305,7 @@ namespace Dranefen.Showroom
         }
 
         private void UpdatePasteMenuItem() {
-            this.gridMenuItem.Enabled = this.boardPasteMenuItem.Enabled = !this.Controller.IsNothingToPaste();
+            this.thumbnailPasteMenuItem.Enabled = this.boardPasteMenuItem.Enabled = !this.Controller.IsNothingToPaste();
         }
 
         private void UpdateAllBoardsButtons() {

@@ -288,7 +288,7 @@ namespace Dranefen.Showroom
             UpdateFormationState();
         }
 
-        private void OnShowroomRefreshed(object sender, EventArgs e)
+        private void OnShowroomLoad(object sender, EventArgs e)
         {
             UpdateFormationState();
         }
@@ -309,7 +309,7 @@ namespace Dranefen.Showroom
             UpdateBoardButtons();
             UpdateThumbnailButtons();
             UpdateAllBoardsButtons();
-            // Save and board actions are enabled only while the event carries a board.
+            // The focused board's basket actions are enabled only while the event carries a board.
             InvokeManager.SetEnabled(addFocusedBoardToBasketMenuItem, e.Board != null);
             InvokeManager.SetEnabled(addFocusedBoardToBasketButton, e.Board != null);
         }
