@@ -40,33 +40,33 @@ namespace Dranefen.Plugins.Searching {
         /// <param name="providerParams">Plugin specific parameters.</param>
         /// <returns>True if the file matches to the passed parameters, otherwise - false.</returns>
         public override bool AnalyzeFile(ExaminedFile file, SearchParameters searchParams, ProviderParameters providerParams) {
-            FileSearchCriteria fParams = providerParams as FileSearchCriteria;
-            System.IO.FileInfo fi = null;
+            FileSearchCriteria fileSearchParams = providerParams as FileSearchCriteria;
+            System.IO.FileInfo fileInfo = null;
             bool result = searchParams.MatchAll;
 
-            if (fParams != null) {
+            if (fileSearchParams != null) {
                 // name and extension
-                if (!string.IsNullOrEmpty(fParams.Keyword)) {
-                    bool matchName = searchParams.StringsMatch(file.Filename.ShortName, fParams.Keyword);
+                if (!string.IsNullOrEmpty(fileSearchParams.Keyword)) {
+                    bool matchName = searchParams.StringsMatch(file.Filename.ShortName, fileSearchParams.Keyword);
                     result = searchParams.MatchAll ? result & matchName : result | matchName;
                     if (result != searchParams.MatchAll)
                         return !searchParams.MatchAll;
                 }
 
                 // size
-                if (fParams.Size != null) {
-                    if (fi == null) fi = new System.IO.FileInfo(file.Filename.FullName);
+                if (fileSearchParams.Size != null) {
+                    if (fileInfo == null) fileInfo = new System.IO.FileInfo(file.Filename.FullName);
                     bool matchSize = true;
 
-                    switch (fParams.Size.CompareMode) {
+                    switch (fileSearchParams.Size.CompareMode) {
                         case CompareModes.Equal:
-                            matchSize = fi.Length == fParams.Size.Size;
+                            matchSize = fileInfo.Length == fileSearchParams.Size.Size;
                             break;
                         case CompareModes.Bigger:
-                            matchSize = fi.Length >= fParams.Size.Size;
+                            matchSize = fileInfo.Length >= fileSearchParams.Size.Size;
                             break;
                         case CompareModes.Smaller:
-                            matchSize = fi.Length <= fParams.Size.Size;
+                            matchSize = fileInfo.Length <= fileSearchParams.Size.Size;
                             break;
                     }
                     result = searchParams.MatchAll ? result & matchSize : result | matchSize;
@@ -75,19 +75,19 @@ namespace Dranefen.Plugins.Searching {
                 }
 
                 // date
-                if (fParams.Date != null) {
-                    if (fi == null) fi = new System.IO.FileInfo(file.Filename.FullName);
+                if (fileSearchParams.Date != null) {
+                    if (fileInfo == null) fileInfo = new System.IO.FileInfo(file.Filename.FullName);
                     bool matchDate = true;
 
-                    switch (fParams.Date.LookAt) {
+                    switch (fileSearchParams.Date.LookAt) {
                         case FileDate.Created:
-                            matchDate = fi.CreationTime >= fParams.Date.Start && fi.CreationTime <= fParams.Date.End;
+                            matchDate = fileInfo.CreationTime >= fileSearchParams.Date.Start && fileInfo.CreationTime <= fileSearchParams.Date.End;
                             break;
                         case FileDate.Written:
-                            matchDate = fi.LastWriteTime >= fParams.Date.Start && fi.LastWriteTime <= fParams.Date.End;
+                            matchDate = fileInfo.LastWriteTime >= fileSearchParams.Date.Start && fileInfo.LastWriteTime <= fileSearchParams.Date.End;
                             break;
                         case FileDate.Accessed:
-                            matchDate = fi.LastAccessTime >= fParams.Date.Start && fi.LastAccessTime <= fParams.Date.End;
+                            matchDate = fileInfo.LastAccessTime >= fileSearchParams.Date.Start && fileInfo.LastAccessTime <= fileSearchParams.Date.End;
                             break;
                     }
                     result = searchParams.MatchAll ? result & matchDate : result | matchDate;

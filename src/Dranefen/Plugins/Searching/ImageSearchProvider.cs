@@ -96,15 +96,15 @@ namespace Dranefen {
                         if (imageSearchParams.Orientation != null)
                         {
                             bool isOrientation = searchParams.MatchAll;
-                            float side = (float)imageEditor.Bitmap.Width / imageEditor.Bitmap.Height;
+                            float ratio = (float)imageEditor.Bitmap.Width / imageEditor.Bitmap.Height;
 
                             switch (imageSearchParams.Orientation.Orientation)
                             {
                                 case AspectMode.Wider:
-                                    isOrientation = side > 1f;
+                                    isOrientation = ratio > 1f;
                                     break;
                                 case AspectMode.Narrower:
-                                    isOrientation = side < 1f;
+                                    isOrientation = ratio < 1f;
                                     break;
                             }
 
