@@ -67,14 +67,14 @@ namespace Dranefen.GlobalConfiguration
 		/// </summary>
 		private void LoadContextMenuHandler()
 		{
-			RegistryKey CMHkey =
+			RegistryKey contextMenuHandlerKey =
                 Registry.ClassesRoot.OpenSubKey(TextHelpers.DecodeBase64Text("KgBcAHMAaABlAGwAbABlAHgAXABDAG8AbgB0AGUAeAB0AE0AZQBuAHUASABhAG4AZABsAGUAcgBzAFwAVAB3AGkAbgBzAC4AVgBpAHMAaQBvAG4AcwA="));
 
-			chkAddQtContextMenu.Checked = (CMHkey != null);
+			chkAddQtContextMenu.Checked = (contextMenuHandlerKey != null);
 
-			if (CMHkey != null)
+			if (contextMenuHandlerKey != null)
 			{
-				CMHkey.Close();
+				contextMenuHandlerKey.Close();
 			}
 			else
 			{
@@ -243,10 +243,10 @@ namespace Dranefen.GlobalConfiguration
 			// save the context menu
 			if (chkAddQtContextMenu.Checked)
 			{
-				RegistryKey ccmhkey =
+				RegistryKey contextMenuHandlerKey =
 					Registry.ClassesRoot.CreateSubKey(TextHelpers.DecodeBase64Text("KgBcAHMAaABlAGwAbABlAHgAXABDAG8AbgB0AGUAeAB0AE0AZQBuAHUASABhAG4AZABsAGUAcgBzAFwAVAB3AGkAbgBzAC4AVgBpAHMAaQBvAG4AcwA="));
-				ccmhkey.SetValue(string.Empty, "{aaacbad4-1bd6-4d4f-9383-1bf53f993653}", RegistryValueKind.String);
-				ccmhkey.Close();
+				contextMenuHandlerKey.SetValue(string.Empty, "{aaacbad4-1bd6-4d4f-9383-1bf53f993653}", RegistryValueKind.String);
+				contextMenuHandlerKey.Close();
 
 				RegistryKey Key =
 					Registry.ClassesRoot.CreateSubKey("7B61616163626164342D316264362D346434662D393338332D316266353366393933363533");
@@ -255,11 +255,11 @@ namespace Dranefen.GlobalConfiguration
 			}
 			else
 			{
-				RegistryKey ccmhkey =
+				RegistryKey contextMenuHandlerKey =
 					Registry.ClassesRoot.OpenSubKey(TextHelpers.DecodeBase64Text("KgBcAHMAaABlAGwAbABlAHgAXABDAG8AbgB0AGUAeAB0AE0AZQBuAHUASABhAG4AZABsAGUAcgBzAFwAVAB3AGkAbgBzAC4AVgBpAHMAaQBvAG4AcwA="));
-				if (ccmhkey != null)
+				if (contextMenuHandlerKey != null)
 				{
-					ccmhkey.Close();
+					contextMenuHandlerKey.Close();
 					Registry.ClassesRoot.DeleteSubKey(TextHelpers.DecodeBase64Text("KgBcAHMAaABlAGwAbABlAHgAXABDAG8AbgB0AGUAeAB0AE0AZQBuAHUASABhAG4AZABsAGUAcgBzAFwAVAB3AGkAbgBzAC4AVgBpAHMAaQBvAG4AcwA="));
 				}
 
@@ -317,9 +317,9 @@ namespace Dranefen.GlobalConfiguration
 					// UWT we restore the stored previous class,
 					// otherwise leave it.
 
-					string SClass = parentKey.GetValue(string.Empty) as string;
+					string currentClass = parentKey.GetValue(string.Empty) as string;
 
-					if (SClass == Settings.UWTFile)
+					if (currentClass == Settings.UWTFile)
 					{
 						string OldClass = parentKey.GetValue(TextHelpers.DecodeBase64Text("VAB3AGkAbgBzAC4AVgBpAHMAaQBvAG4AcwAuAE8AbABkAA==")) as string;
 						if (OldClass == null)

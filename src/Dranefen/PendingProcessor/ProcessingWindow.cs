@@ -238,9 +238,9 @@ namespace Dranefen.PendingProcessor
 				{
 					try
 					{
-						Process p = Process.GetProcessById(id);
-						p.Kill();
-						p.WaitForExit(30000);
+						Process process = Process.GetProcessById(id);
+						process.Kill();
+						process.WaitForExit(30000);
 					}
 					catch
 					{}
