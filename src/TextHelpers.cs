@@ -26,12 +26,12 @@ internal class TextHelpers
     /// </summary>
     internal static string InvertText(string str)
     {
-        string str2 = "";
+        string result = "";
         for (int i = 0; i < str.Length; i++)
         {
-            str2 = str2 + ((char) (0xff - (byte) str[i]));
+            result = result + ((char) (0xff - (byte) str[i]));
         }
-        return str2;
+        return result;
     }
 
     internal static string DecodeBase64Text(string base64)
