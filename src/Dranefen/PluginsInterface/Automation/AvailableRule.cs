@@ -102,8 +102,8 @@ namespace Dranefen.PluginsInterface.Automation
 			if (properties == null)
 				return this.simplePreviewString;
 			// If we don't want to check advanced properties, then use simple.
-			string replacedString = properties.SkipAdvancedProperties ? this.simplePreviewString : this.advancedPreviewString;
-			return ParsePreviewString(replacedString, this.availableProperties, properties);
+			string previewString = properties.SkipAdvancedProperties ? this.simplePreviewString : this.advancedPreviewString;
+			return ParsePreviewString(previewString, this.availableProperties, properties);
 		}
 		/// <summary>
 		/// Parses the specific <see cref="SimplePreviewString"/> of this rule, replacing all parameters with their values if such variables are handled by this plugin. 

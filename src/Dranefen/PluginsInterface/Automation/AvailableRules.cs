@@ -105,17 +105,17 @@ namespace Dranefen.PluginsInterface.Automation
 			if (x != null)
 			{
 				if (x.Count > 0)
-				foreach (AvailableRule i in x)
+				foreach (AvailableRule rule in x)
 				{
-					result.Add(i);
+					result.Add(rule);
 				}
 			}
 			if (y != null)
 			{
 				if (y.Count > 0)
-				foreach (AvailableRule i in y)
+				foreach (AvailableRule rule in y)
 				{
-					result.Add(i);
+					result.Add(rule);
 				}
 			}
 			return result;
