@@ -100,7 +100,7 @@ namespace Dranefen.Slideshow
 			// the values run 0 to count-1 without gaps; otherwise it can pick a value with no case
 			// and throw.
 			if (transitionType == TransitionType.Random)
-				while (transitionType == TransitionType.Random || transitionType == 0)
+				while (transitionType == TransitionType.Random || transitionType == TransitionType.None)
 					transitionType = (TransitionType)(int)( Enum.GetNames(typeof(TransitionType)).Length * ValueGenerator.GenerateRandomDouble() );
 
 			switch (transitionType)

@@ -22,10 +22,10 @@ namespace Dranefen.Slideshow
 		
 		public int Add( Slide slide ) 
         {
-            int r = List.Add(slide);
+            int index = List.Add(slide);
             // Notification happens after the change, so handlers see the new count.
             m_stage.OnSlideCountChanged(m_stage, EventArgs.Empty);
-            return r;
+            return index;
         }
          
         public void Remove( Slide slide ) 
