@@ -64,7 +64,7 @@ namespace ShowroomInteraction
 			supportedExtensions = Dranefen.General.MainApplication.Configuration.GetSupportedImageFilesExtensions(
 				TextHelpers.DecodeBase64Text("KgAuAA=="), string.Empty);
 			InitializeThreadQueue();
-			InitializeComponents();
+			InitializeTextStyles();
 			InitializeUpdateList();
 			InitializeTimer();
 		}
@@ -139,7 +139,7 @@ namespace ShowroomInteraction
 			set
 			{
 				boardSize = value;
-				InitializeComponents();
+				InitializeTextStyles();
 			}
 		}
 
@@ -197,8 +197,8 @@ namespace ShowroomInteraction
 		}
 		#endregion
 
-		#region InitializeComponents
-		private void InitializeComponents()
+		#region InitializeTextStyles
+		private void InitializeTextStyles()
 		{
 			titleColor = Color.White;
 			subtitleColor = Color.White;
@@ -455,7 +455,7 @@ namespace ShowroomInteraction
 			focusedBoard = board;
 			focusedBoard.Focus();
 
-			DrawBoardImage(board, BoardImageState.Pressed);
+			DrawBoardImage(board, BoardKind.Search);
 
 			refreshTimer.Start();
 		}
@@ -608,7 +608,7 @@ namespace ShowroomInteraction
 			Board board;
 			board = boardMap.GetBoard(folderPath);
 
-			DrawBoardImage(board, BoardImageState.Normal);
+			DrawBoardImage(board, BoardKind.Folder);
 		}
 
 		/// <summary>
@@ -620,7 +620,7 @@ namespace ShowroomInteraction
 			Board board;
 			board = boardMap.GetBoard(album);
 
-			DrawBoardImage(board, BoardImageState.Highlighted);
+			DrawBoardImage(board, BoardKind.Album);
 		}
 
 		/// <summary>
@@ -721,7 +721,7 @@ namespace ShowroomInteraction
 
 			board.Thumbnails.RepositionWithoutAnimation();
 
-			DrawBoardImage(board, BoardImageState.Highlighted);
+			DrawBoardImage(board, BoardKind.Album);
 
 			if (loadedByThread) {
 				ReportBoardLoaded(board);
@@ -834,7 +834,7 @@ namespace ShowroomInteraction
 			board.Thumbnails.LoadFromFileList(directory.FullName, supportedExtensions);
 			board.Thumbnails.RepositionWithoutAnimation();
 
-			DrawBoardImage(board, BoardImageState.Normal);
+			DrawBoardImage(board, BoardKind.Folder);
 		}
 
 		public bool IsFolderBoard(Board board)
@@ -971,14 +971,14 @@ namespace ShowroomInteraction
 
 		private void OnRefreshTimerElapsed(object sender, ElapsedEventArgs e)
 		{
-			DrawBoardImage(focusedBoard, BoardImageState.Pressed);
+			DrawBoardImage(focusedBoard, BoardKind.Search);
 		}
 
 		private void SetFocusedBoardTitle(string title)
 		{
 			focusedBoard.Title = title;
 
-			DrawBoardImage(focusedBoard, BoardImageState.Pressed);
+			DrawBoardImage(focusedBoard, BoardKind.Search);
 		}
 		#endregion
 
@@ -1012,16 +1012,16 @@ namespace ShowroomInteraction
 		private void UpdateBoardImage(Board board)
 		{
 			if (IsFolderBoard(board))
-				DrawBoardImage(board, BoardImageState.Normal);
+				DrawBoardImage(board, BoardKind.Folder);
 			else if (IsAlbumBoard(board))
-				DrawBoardImage(board, BoardImageState.Highlighted);
+				DrawBoardImage(board, BoardKind.Album);
 			else if (IsImageBoard(board))
-				DrawBoardImage(board, BoardImageState.Pressed);
+				DrawBoardImage(board, BoardKind.Search);
 			else
-				DrawBoardImage(board, BoardImageState.Disabled);
+				DrawBoardImage(board, BoardKind.Unknown);
 		}
 
-		private void DrawBoardImage(Board board, BoardImageState state)
+		private void DrawBoardImage(Board board, BoardKind kind)
 		{
 			if (IsDisposingState || IsDisposedState)
 				return;
@@ -1059,12 +1059,12 @@ namespace ShowroomInteraction
 			Bitmap textImage = fontexer.GetTextImage(imageSize);
 
 			using (Graphics graphics = Graphics.FromImage(textImage)) {
-				using Bitmap icon = GetStateIcon(state);
+				using Bitmap icon = GetKindIcon(kind);
 
 				graphics.DrawImage(icon,
 					new Rectangle(GetBoardPoint(0.048828125f, 0.078125f), GetBoardSize(0.0625f, 0.0625f)));
 
-				DrawSearchProgress(graphics, board, state);
+				DrawSearchProgress(graphics, board, kind);
 			}
 
 			board.TextImage = textImage;
@@ -1073,23 +1073,23 @@ namespace ShowroomInteraction
 			textImage.Dispose();
 		}
 
-		private Bitmap GetStateIcon(BoardImageState state)
+		private Bitmap GetKindIcon(BoardKind kind)
 		{
-			switch (state) {
-				case BoardImageState.Normal:
+			switch (kind) {
+				case BoardKind.Folder:
 					return Resources.FolderBoardIcon();
-				case BoardImageState.Highlighted:
+				case BoardKind.Album:
 					return Resources.AlbumBoardIcon();
-				case BoardImageState.Pressed:
+				case BoardKind.Search:
 					return Resources.SearchBoardIcon();
 				default:
 					return Resources.UnknownBoardIcon();
 			}
 		}
 
-		private void DrawSearchProgress(Graphics graphics, Board board, BoardImageState state)
+		private void DrawSearchProgress(Graphics graphics, Board board, BoardKind kind)
 		{
-			if (state != BoardImageState.Pressed)
+			if (kind != BoardKind.Search)
 				return;
 
 			if (!(searchProgress < 1f) || !(searchProgress > 0f))
@@ -1865,12 +1865,12 @@ namespace ShowroomInteraction
 			}
 		}
 
-		private enum BoardImageState
+		private enum BoardKind
 		{
-			Normal = 0,
-			Highlighted = 1,
-			Pressed = 2,
-			Disabled = 3,
+			Folder = 0,
+			Album = 1,
+			Search = 2,
+			Unknown = 3,
 		}
 		#endregion
 	}
