@@ -498,8 +498,7 @@ namespace ShowroomInteraction
 		/// showroom.</param>
 		public void RemoveFolder(string path)
 		{
-			DirectoryInfo directory;
-			directory = new DirectoryInfo(path);
+			DirectoryInfo directory = new DirectoryInfo(path);
 			string fullPath = directory.FullName;
 
 			if (!boardMap.ContainsItem(fullPath))
@@ -605,8 +604,7 @@ namespace ShowroomInteraction
 		/// <param name="folderPath">The full path that identifies the board.</param>
 		public void RefreshBoardByPath(string folderPath)
 		{
-			Board board;
-			board = boardMap.GetBoard(folderPath);
+			Board board = boardMap.GetBoard(folderPath);
 
 			DrawBoardImage(board, BoardKind.Folder);
 		}
@@ -617,8 +615,7 @@ namespace ShowroomInteraction
 		/// <param name="album">The Album that identifies the board.</param>
 		public void RefreshBoardByAlbum(Album album)
 		{
-			Board board;
-			board = boardMap.GetBoard(album);
+			Board board = boardMap.GetBoard(album);
 
 			DrawBoardImage(board, BoardKind.Album);
 		}

@@ -110,8 +110,7 @@ namespace Dranefen.Showroom
 						this.OnGeneralContextMenuShow(this, context);
 						if (!context.Cancel)
 						{
-							ShowroomMenuStrip menu = this.GeneralContextMenu;
-							menu.Show(this.PointToScreen(e.Location));
+							this.GeneralContextMenu.Show(this.PointToScreen(e.Location));
 						}
 					}
 				}
@@ -125,8 +124,7 @@ namespace Dranefen.Showroom
 								this.OnBoardContextMenuShow(this, context);
 								if (!context.Cancel)
 								{
-									ShowroomMenuStrip menu = this.BoardContextMenu;
-									menu.Show(this.PointToScreen(e.Location));
+									this.BoardContextMenu.Show(this.PointToScreen(e.Location));
 								}
 							}
 							break;
@@ -136,9 +134,7 @@ namespace Dranefen.Showroom
 								this.OnThumbnailContextMenuShow(this, context);
 								if (!context.Cancel)
 								{
-									ShowroomMenuStrip menu = this.ThumbnailContextMenu;
-									Point location = this.PointToScreen(e.Location);
-									menu.Show(location);
+									this.ThumbnailContextMenu.Show(this.PointToScreen(e.Location));
 								}
 							}
 							break;
@@ -205,8 +201,7 @@ namespace Dranefen.Showroom
 		}
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
-			System.Windows.Forms.Keys key = e.KeyCode;
-			if (key == System.Windows.Forms.Keys.Escape) this.ExitFullScreen();
+			if (e.KeyCode == System.Windows.Forms.Keys.Escape) this.ExitFullScreen();
 			base.OnKeyDown(e);
 		}
 		/// <summary>

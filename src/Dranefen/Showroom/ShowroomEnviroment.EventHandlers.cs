@@ -105,10 +105,9 @@ namespace Dranefen.Showroom
 		
 		private void OnLoadProgressChanged (object sender, ProgressEventArgs e)
 		{
-			float newProgress = e.Progress;
 			// Progress arrives as a fraction, so 0.5 becomes 50. The cast truncates, and 0.999
 			// gives 99, which keeps the loading text visible until the value reaches exactly 1.
-			this.LoadProgress = (int)(newProgress * 100);
+			this.LoadProgress = (int)(e.Progress * 100);
 		}
 		
 		private void OnBoardInserted (object sender, BoardEventArgs e)
@@ -223,8 +222,7 @@ namespace Dranefen.Showroom
 		
 		private void OnThumbnailSelected(object sender, ThumbnailEventArgs e)
 		{
-			Thumbnail thumbnail = e.Thumbnail;
-			ViewThumbnailImage(thumbnail);
+			ViewThumbnailImage(e.Thumbnail);
 		}
 		
 		private void OnUserInteraction(object sender, System.EventArgs e)
@@ -241,8 +239,7 @@ namespace Dranefen.Showroom
 				return;
 			}
 			
-			String note = (e.Item as Thumbnail).Info.FullName;
-			ApplicationPanel.Host.UpdateExtraDetails(note);
+			ApplicationPanel.Host.UpdateExtraDetails((e.Item as Thumbnail).Info.FullName);
 		}
 		
 		private void OnTourInterrupted(object sender, ItemEventArgs e)

@@ -175,9 +175,7 @@ namespace Dranefen.Showroom
 
     void ShowThumbnailProperties(object sender, EventArgs e)
     {
-      Thumbnail thumbnail = GetClickedThumbnail(sender);
-      string file = thumbnail.Info.FullName;
-      ShowroomPanel.DisplayFileProperties(file);
+      ShowroomPanel.DisplayFileProperties(GetClickedThumbnail(sender).Info.FullName);
     }
 
     void OnTourToggleClicked(object sender, EventArgs e)
