@@ -94,9 +94,7 @@ namespace Dranefen.Plugins.Searching
 					{
 						if (!String.IsNullOrEmpty(options.Camera.Model))
 						{
-							bool matchModel = searchParams.MatchAll;
-
-							matchModel = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.EquipModel), options.Camera.Model);
+							bool matchModel = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.EquipModel), options.Camera.Model);
 							result = (searchParams.MatchAll ? result && matchModel : result || matchModel);
 
 							if (result != searchParams.MatchAll)
@@ -109,9 +107,7 @@ namespace Dranefen.Plugins.Searching
 						// Artist
 						if (!String.IsNullOrEmpty(options.Artist.Name))
 						{
-							bool matchArtist = searchParams.MatchAll;
-
-							matchArtist = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.Artist), options.Artist.Name);
+							bool matchArtist = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.Artist), options.Artist.Name);
 							result = (searchParams.MatchAll ? result && matchArtist : result || matchArtist);
 
 							if (result != searchParams.MatchAll)
@@ -121,9 +117,7 @@ namespace Dranefen.Plugins.Searching
 						// Comment
 						if (!String.IsNullOrEmpty(options.Artist.Comments))
 						{
-							bool matchComment = searchParams.MatchAll;
-
-							matchComment = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.UserComment), options.Artist.Comments);
+							bool matchComment = searchParams.StringsMatch(exifEditor.GetPropertyString(EXIFIDCodes.UserComment), options.Artist.Comments);
 							result = (searchParams.MatchAll ? result && matchComment : result || matchComment);
 
 							if (result != searchParams.MatchAll)
