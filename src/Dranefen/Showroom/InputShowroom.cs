@@ -122,7 +122,7 @@ namespace Dranefen.Showroom
 		/// <summary>
 		/// Focuses the board and shows the level holding the thumbnail (when given).
 		/// </summary>
-		public void MoveToBoard(Board board, Thumbnail thumbnail)
+		public void ShowOnBoard(Board board, Thumbnail thumbnail)
 		{
 			Boards.Focus(board);
 			if (thumbnail != null) board.SetThumbnailsLevel(thumbnail.Index / (board.Columns * board.Rows), true);

@@ -145,9 +145,9 @@ namespace Dranefen.Showroom {
       Controller.SetCameraControl(true);
     }
 
-    void OnMoveToBoardClick(object sender, EventArgs e) {
+    void OnShowOnBoardClick(object sender, EventArgs e) {
       Thumbnail Thumb = GetClickedThumbnail(sender);
-      Controller.MoveToBoard(Thumb.Board, Thumb);
+      Controller.ShowOnBoard(Thumb.Board, Thumb);
     }
 
     void OnShowImageLocationClick(object sender, EventArgs e) {

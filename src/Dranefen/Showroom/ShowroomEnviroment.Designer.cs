@@ -258,7 +258,7 @@ namespace Dranefen.Showroom
 			this.thumbnailShowOnBoardMenuItem = new ToolStripMenuItem();
 			this.thumbnailShowOnBoardMenuItem.Name = "thumbnailShowOnBoardMenuItem";
 			this.thumbnailShowOnBoardMenuItem.Text = "Show on Its Board";
-			this.thumbnailShowOnBoardMenuItem.Click += new EventHandler(this.OnMoveToBoardClick);
+			this.thumbnailShowOnBoardMenuItem.Click += new EventHandler(this.OnShowOnBoardClick);
 			this.thumbnailMenuStrip.Items.Add(this.thumbnailShowOnBoardMenuItem);
 			this.thumbnailLocationMenuItem = new ToolStripMenuItem();
 			this.thumbnailLocationMenuItem.Name = "thumbnailLocationMenuItem";
@@ -449,7 +449,7 @@ namespace Dranefen.Showroom
 			this.editInTimelineMenuItem.Text = "Edit in Timeline";
 			this.editInTimelineMenuItem.Click += new EventHandler(this.OnEditInTimelineClick);
 			this.quickEditContextMenu.Items.Add(this.editInTimelineMenuItem);
-			// Items no handler serves yet
+			// Items no handler serves
 			this.thumbnailPasteMenuItem = new ToolStripMenuItem();
 			this.thumbnailPasteMenuItem.Name = "thumbnailPasteMenuItem";
 			this.listClearSelectionMenuItem = new ToolStripMenuItem();
