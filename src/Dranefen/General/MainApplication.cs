@@ -89,11 +89,11 @@ namespace Dranefen.General
                 // Without the keys the installer writes there is no location: null
                 if (environmentKey == null)
                     return null;
-                string strSubkey = environmentKey.GetValue(TextHelpers.DecodeBase64Text("QQBjAHQAaQB2AGUAVgBlAHIAcwBpAG8AbgA=")) as string;
+                string versionSubkey = environmentKey.GetValue(TextHelpers.DecodeBase64Text("QQBjAHQAaQB2AGUAVgBlAHIAcwBpAG8AbgA=")) as string;
                 environmentKey.Close();
 
                 // Find where the application location is stored
-                RegistryKey applicationKey = Registry.LocalMachine.OpenSubKey(string.Format("SOFTWARE\\Actannotateor{0}", strSubkey));
+                RegistryKey applicationKey = Registry.LocalMachine.OpenSubKey(string.Format("SOFTWARE\\Actannotateor{0}", versionSubkey));
                 if (applicationKey == null)
                     return null;
                 m_strApplicationLocation = applicationKey.GetValue(TextHelpers.DecodeBase64Text("QQBwAHAAbABpAGMAYQB0AGkAbwBuAEwAbwBjAGEAdABpAG8AbgA=")) as string;

@@ -20,7 +20,7 @@ namespace Dranefen.General
             this.command = command;
             timer = new Timer();
             timer.Interval = idleInterval;
-            timer.Tick += timerTick;
+            timer.Tick += OnTimerTick;
         }
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace Dranefen.General
             timer.Stop();
         }
 
-        private void timerTick(object sender, EventArgs e)
+        private void OnTimerTick(object sender, EventArgs e)
         {
             timer.Stop();
             command();
