@@ -156,16 +156,16 @@ namespace Dranefen.Showroom
 			this.separatorAfterZoom = new ToolStripSeparator();
 			this.separatorAfterZoom.Name = "separatorAfterZoom";
 			this.boardMenuStrip.Items.Add(this.separatorAfterZoom);
-			this.AddBoardMenuItem = new ToolStripMenuItem();
-			this.AddBoardMenuItem.Name = "AddBoardMenuItem";
-			this.AddBoardMenuItem.Text = "Add to Basket";
-			this.AddBoardMenuItem.Click += new EventHandler(this.OnBoardAddToBasketClick);
-			this.boardMenuStrip.Items.Add(this.AddBoardMenuItem);
-			this.SelectedImagesMenuItem = new ToolStripMenuItem();
-			this.SelectedImagesMenuItem.Name = "SelectedImagesMenuItem";
-			this.SelectedImagesMenuItem.Text = "Add Selected Images to Basket";
-			this.SelectedImagesMenuItem.Click += new EventHandler(this.OnBoardAddSelectedToBasketClick);
-			this.boardMenuStrip.Items.Add(this.SelectedImagesMenuItem);
+			this.boardAddToBasketMenuItem = new ToolStripMenuItem();
+			this.boardAddToBasketMenuItem.Name = "boardAddToBasketMenuItem";
+			this.boardAddToBasketMenuItem.Text = "Add to Basket";
+			this.boardAddToBasketMenuItem.Click += new EventHandler(this.OnBoardAddToBasketClick);
+			this.boardMenuStrip.Items.Add(this.boardAddToBasketMenuItem);
+			this.boardAddSelectedToBasketMenuItem = new ToolStripMenuItem();
+			this.boardAddSelectedToBasketMenuItem.Name = "boardAddSelectedToBasketMenuItem";
+			this.boardAddSelectedToBasketMenuItem.Text = "Add Selected Images to Basket";
+			this.boardAddSelectedToBasketMenuItem.Click += new EventHandler(this.OnBoardAddSelectedToBasketClick);
+			this.boardMenuStrip.Items.Add(this.boardAddSelectedToBasketMenuItem);
 			this.boardSlideshowMenuItem = new ToolStripMenuItem();
 			this.boardSlideshowMenuItem.Name = "boardSlideshowMenuItem";
 			this.boardSlideshowMenuItem.Text = "Slideshow";
@@ -189,11 +189,11 @@ namespace Dranefen.Showroom
 			this.selectOnlyBoardMenuItem.Text = "Select Only This Board";
 			this.selectOnlyBoardMenuItem.Click += new EventHandler(this.OnSelectOnlyBoardClick);
 			this.boardMenuStrip.Items.Add(this.selectOnlyBoardMenuItem);
-			this.SelectedBoardsMenuItem = new ToolStripMenuItem();
-			this.SelectedBoardsMenuItem.Name = "SelectedBoardsMenuItem";
-			this.SelectedBoardsMenuItem.Text = "Remove Selected Boards";
-			this.SelectedBoardsMenuItem.Click += new EventHandler(this.OnBoardRemoveSelectedBoardsClick);
-			this.boardMenuStrip.Items.Add(this.SelectedBoardsMenuItem);
+			this.boardRemoveSelectedBoardsMenuItem = new ToolStripMenuItem();
+			this.boardRemoveSelectedBoardsMenuItem.Name = "boardRemoveSelectedBoardsMenuItem";
+			this.boardRemoveSelectedBoardsMenuItem.Text = "Remove Selected Boards";
+			this.boardRemoveSelectedBoardsMenuItem.Click += new EventHandler(this.OnBoardRemoveSelectedBoardsClick);
+			this.boardMenuStrip.Items.Add(this.boardRemoveSelectedBoardsMenuItem);
 			this.separatorAfterBoardSelection = new ToolStripSeparator();
 			this.separatorAfterBoardSelection.Name = "separatorAfterBoardSelection";
 			this.boardMenuStrip.Items.Add(this.separatorAfterBoardSelection);
@@ -258,7 +258,7 @@ namespace Dranefen.Showroom
 			this.thumbnailShowOnBoardMenuItem = new ToolStripMenuItem();
 			this.thumbnailShowOnBoardMenuItem.Name = "thumbnailShowOnBoardMenuItem";
 			this.thumbnailShowOnBoardMenuItem.Text = "Show on Its Board";
-			this.thumbnailShowOnBoardMenuItem.Click += new EventHandler(this.OnMoveToBoardClick);
+			this.thumbnailShowOnBoardMenuItem.Click += new EventHandler(this.OnShowOnBoardClick);
 			this.thumbnailMenuStrip.Items.Add(this.thumbnailShowOnBoardMenuItem);
 			this.thumbnailLocationMenuItem = new ToolStripMenuItem();
 			this.thumbnailLocationMenuItem.Name = "thumbnailLocationMenuItem";
@@ -449,9 +449,9 @@ namespace Dranefen.Showroom
 			this.editInTimelineMenuItem.Text = "Edit in Timeline";
 			this.editInTimelineMenuItem.Click += new EventHandler(this.OnEditInTimelineClick);
 			this.quickEditContextMenu.Items.Add(this.editInTimelineMenuItem);
-			// Items no handler serves yet
-			this.gridMenuItem = new ToolStripMenuItem();
-			this.gridMenuItem.Name = "gridMenuItem";
+			// Items no handler serves
+			this.thumbnailPasteMenuItem = new ToolStripMenuItem();
+			this.thumbnailPasteMenuItem.Name = "thumbnailPasteMenuItem";
 			this.listClearSelectionMenuItem = new ToolStripMenuItem();
 			this.listClearSelectionMenuItem.Name = "listClearSelectionMenuItem";
 			this.listPropertiesMenuItem = new ToolStripMenuItem();
@@ -703,7 +703,7 @@ namespace Dranefen.Showroom
 			this.Controls.Add(this.sidePanel);
 			this.Controls.Add(this.leftPanel);
 			this.Controls.Add(this.bottomPanel);
-			this.Load += new EventHandler(this.OnShowroomRefreshed);
+			this.Load += new EventHandler(this.OnShowroomLoad);
 			this.Name = "ShowroomEnviroment";
 			this.Size = new Size(800, 600);
 			this.FullScreenPanel.ResumeLayout(false);
